@@ -1,0 +1,11 @@
+namespace Cyotek.ApplicationServices {
+  /// <summary>
+  /// None is zero, so an unset direction means no navigation.
+  /// </summary>
+  public enum NavigationDirection {
+    None = 0,
+    Home = 1,
+    Back = 2,
+    Forward = 3,
+  }
+}

@@ -1,0 +1,22 @@
+namespace Cyotek.ApplicationServices.Windows.Forms
+{
+	/// <summary>
+	/// Defines common BHO Browser Emulation modes
+	/// </summary>
+	public enum BrowserEmulationVersion
+	{
+		/// <summary>
+		/// Default is 0; the other values name the emulation level as a number.
+		/// </summary>
+		Default = 0,
+		Version7 = 7000,
+		Version8 = 8000,
+		Version8Standards = 8888,
+		Version9 = 9000,
+		Version9Standards = 9999,
+		Version10 = 10000,
+		Version10Standards = 10001,
+		Version11 = 11000,
+		Version11Edge = 11001
+	}
+}

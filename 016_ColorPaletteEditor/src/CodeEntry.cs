@@ -1,0 +1,10 @@
+internal struct CodeEntry
+{
+  #region Fields
+
+  public int Code;
+
+  public int Length;
+
+  #endregion
+}

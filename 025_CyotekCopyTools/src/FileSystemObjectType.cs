@@ -1,0 +1,11 @@
+namespace Cyotek.CopyTools
+{
+	/// <summary>
+	/// Starts at 1, so a zero value names neither a file nor a directory.
+	/// </summary>
+	public enum FileSystemObjectType : byte
+	{
+		File = 1,
+		Directory = 2
+	}
+}

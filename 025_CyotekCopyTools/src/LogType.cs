@@ -1,0 +1,13 @@
+namespace Cyotek.CopyTools
+{
+	/// <summary>
+	/// Sets the kind of each log entry, which supports logging only errors and summaries.
+	/// </summary>
+	public enum LogType
+	{
+		Info,
+		Summary,
+		Error,
+		Overview
+	}
+}

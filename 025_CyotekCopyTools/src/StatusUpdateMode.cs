@@ -1,0 +1,15 @@
+namespace Cyotek.CopyTools
+{
+  /// <summary>
+  /// Start and End members come in pairs around the analyze and copy phases; None is zero.
+  /// </summary>
+  public enum StatusUpdateMode
+  {
+    None,
+    StartAnalyze,
+    EndAnalyze,
+    StartCopy,
+    EndCopy,
+    ProcessAction
+  }
+}

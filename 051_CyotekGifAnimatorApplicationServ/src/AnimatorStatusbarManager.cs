@@ -1,0 +1,43 @@
+using Cyotek.ApplicationServices;
+using Cyotek.ApplicationServices.Windows.Forms;
+
+namespace Cyotek.GifAnimator.ApplicationServices
+{
+  /// <summary>
+  /// Adds the frame selection and frame size fields to the status bar, directly after the image
+  /// frame item.
+  /// </summary>
+  public class AnimatorStatusbarManager : StatusbarManager
+  {
+    #region Constructors
+
+    public AnimatorStatusbarManager(IApplication application) : base(application)
+    {
+    }
+
+    #endregion Constructors
+
+    #region Methods
+
+    public override void Initialize()
+    {
+      int index;
+
+      base.Initialize();
+
+      ICommandBarItems items;
+
+      items = this.Application.StatusItems;
+      // If the image frame item is not found, IndexOf gives -1 and the fields are inserted at the
+      // start, from index 0.
+      index = items.IndexOf(AppCommandKeys.CommandImageFrame);
+
+      // The pre-increment puts each field immediately after the one before, so the order is frame
+      // item, selection, size.
+      items.Insert(++index, "commandBarFrameSelection", string.Empty);
+      items.Insert(++index, "commandBarFrameSize", string.Empty);
+    }
+
+    #endregion Methods
+  }
+}

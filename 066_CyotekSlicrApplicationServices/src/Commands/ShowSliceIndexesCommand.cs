@@ -1,0 +1,28 @@
+using Cyotek.ApplicationServices;
+using Cyotek.ApplicationServices.Commands;
+using Cyotek.Slicr.ApplicationServices.Properties;
+using Cyotek.Slicr.Ui;
+
+namespace Cyotek.Slicr.ApplicationServices.Commands
+{
+  /// <summary>
+  /// Toggles the saved ProjectEditor_ShowSliceIndexes setting; nameof ties the key to the settings
+  /// property.
+  /// </summary>
+  [AutoLoad]
+  public class ShowSliceIndexesCommand : BooleanAppSettingsCommand
+  {
+    #region Instance Members
+
+    public ShowSliceIndexesCommand()
+      : base(SlicrCommands.ShowSliceIndexes, nameof(SlicrSettings.Default.ProjectEditor_ShowSliceIndexes))
+    {
+      this.Text = SlicrCommands.ShowSliceIndexesName;
+      this.ToolTipText = SlicrCommands.ShowSliceIndexesTip;
+      // Icon name is taken with nameof so a missing resource fails at compile time.
+      this.SmallImageName = nameof(SlicrResources.Index_16);
+    }
+
+    #endregion
+  }
+}

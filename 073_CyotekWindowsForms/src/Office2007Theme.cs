@@ -1,0 +1,21 @@
+namespace Cyotek.Windows.Forms
+{
+  /// <summary>
+  /// Defines the Office 2007 theme to use.
+  /// </summary>
+  public enum Office2007Theme
+  {
+    /// <summary>
+    /// The black theme
+    /// </summary>
+    Black,
+    /// <summary>
+    /// The blue theme
+    /// </summary>
+    Blue,
+    /// <summary>
+    /// The silver theme
+    /// </summary>
+    Silver
+  }
+}

@@ -1,0 +1,19 @@
+namespace Cyotek.Web.Crawler
+{
+  /// <summary>
+  /// Flags enum, so further options can be added as new bits.
+  /// </summary>
+  [System.Flags]
+  public enum LinkInfoWalkerOption
+  {
+    /// <summary>
+    /// No options provided
+    /// </summary>
+    None = 0,
+
+    /// <summary>
+    /// Sort the nodes
+    /// </summary>
+    Sort = 1 << 0
+  }
+}

@@ -1,0 +1,19 @@
+namespace Cyotek.Web.Crawler
+{
+  /// <summary>
+  /// Determines whether to populate items outside of the maximum depth, or exclude them.
+  /// </summary>
+  public enum MaxDepthBehavior
+  {
+    /// <summary>
+    /// Exclude all items outside of maximum depth
+    /// </summary>
+    Exclude = 0,
+
+    /// <summary>
+    /// Skip all items outside of maximum depth
+    /// </summary>
+    Skip = 1
+
+  }
+}

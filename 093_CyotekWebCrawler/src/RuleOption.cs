@@ -1,0 +1,28 @@
+using System;
+using System.ComponentModel;
+
+namespace Cyotek.Web.Crawler
+{
+  [Flags]
+  public enum RuleOption
+  {
+    None = 0,
+    Exclude = 1 << 0,
+    [Description("Don't Crawl Content")]
+    DisableCrawl = 1 << 1,
+    /// <summary>
+    /// Bits 2, 3 and 7 are unused, so existing stored values keep their meaning.
+    /// </summary>
+    IncludeImages = 1 << 4,
+    /// <summary>
+    /// Display text here reads "Crawl Content" although the member is named DisableLinks.
+    /// </summary>
+    [Description("Crawl Content")]
+    DisableLinks = 1 << 5,
+    Include = 1 << 6,
+    Reversed = 1 << 8,
+    StopProcessing = 1 << 9,
+    HighPriority = 1 << 10,
+    LowPriority = 1 << 11,
+  }
+}

@@ -1,0 +1,405 @@
+using System;
+using System.Collections;
+using System.Collections.Generic;
+using System.IO;
+using System.Net;
+using Cyotek.Collections;
+using Cyotek.Net.Http;
+using Cyotek.Web.Crawler.DocumentCrawlers;
+using HttpStatusCode = Cyotek.Net.Http.HttpStatusCode;
+
+namespace Cyotek.Web.Crawler
+{
+  public partial class WebCrawler : IDisposable
+  {
+    #region Methods
+
+    private SkipReason AnalyzeResult(IHttpResponse result, UriInfo parentUri, LinkInfo uriInfo, bool logSkip)
+    {
+      SkipReason reason = SkipReason.None;
+      string mimeType = MimeHelpers.GetMimeType(result.ContentType);
+      long length = result.ContentLength;
+
+      // The checks run in priority order and the first match wins, so a resource that is both
+      // excluded and too large is reported as excluded.
+      if (this.rn && this.so.IsContentTypeExcluded(parentUri.Uri, mimeType))
+      {
+        reason = SkipReason.Excluded;
+      }
+      else if (length > 0 && this.sb > 0 && length > this.sb && !MimeHelpers.IsHtmlOrCss(mimeType))
+      {
+        reason = SkipReason.FileTooLarge;
+      }
+      else if (length > 0 && this.sg > 0 && length < this.sg && !MimeHelpers.IsHtmlOrCss(mimeType))
+      {
+        reason = SkipReason.FileTooSmall;
+      }
+      else if (this.IsTooDistant(mimeType, uriInfo.Distance))
+      {
+        reason = SkipReason.DistanceTooLarge;
+      }
+      else if (!this.so.IsDownloadableHost(uriInfo, false) && MimeHelpers.IsHtml(mimeType))
+      {
+        reason = SkipReason.External;
+      }
+      else if (this.IsAboveWebsiteRoot(result.Uri, mimeType))
+      {
+        reason = SkipReason.AboveRoot;
+      }
+      else if (HttpClient.IsRedirectResponse(result))
+      {
+        // Only ordinary redirects are followed and recorded; 304 means the cached copy stands,
+        // while 305 and 306 are refused.
+        if (result.StatusCode != HttpStatusCode.Unused && result.StatusCode != HttpStatusCode.UseProxy && result.StatusCode != HttpStatusCode.NotModified)
+        {
+          reason = SkipReason.Redirect;
+          this.ProcessRedirect(parentUri, result, uriInfo);
+        }
+        else if (result.StatusCode == HttpStatusCode.NotModified)
+        {
+          reason = SkipReason.NotModified;
+        }
+        else
+        {
+          reason = SkipReason.ProxyRedirectNotPermitted;
+        }
+      }
+      else if (!HttpClient.IsSucessResponse(result))
+      {
+        reason = SkipReason.Failed;
+      }
+      else
+      {
+        reason = SkipReason.None;
+      }
+
+      // The skip is logged whenever the caller asks, even when the reason is None.
+      if (logSkip)
+      {
+        this.LogSkip(result);
+      }
+
+      return reason;
+    }
+
+    private void AnalyzeResults(UriInfo uri, IEnumerable<LinkData> links)
+    {
+      if (links != null)
+      {
+        LinkInfoCollection parentLinks = this.so.LinkMap;
+
+        foreach (LinkData item in links)
+        {
+          // Relative links are resolved against the page that contained them; links that cannot
+          // form a URI are dropped silently.
+          if (Uri.TryCreate(uri.Uri, item.Url, out Uri resolvedUri))
+          {
+            string key = resolvedUri.OriginalString;
+
+            // The seen set stops the same resolved address from being recorded or logged twice in
+            // one crawl.
+            if (!this.sn.Contains(key))
+            {
+              LinkInfo doc;
+
+              this.sn.Add(key);
+
+              doc = parentLinks[resolvedUri];
+
+              this.AddLink(doc, uri);
+
+              // Links reaching this method are recorded as unsupported protocols, one level
+              // further from the start than their parent.
+              doc.SkipReason = SkipReason.UnsupportedProtocol;
+              doc.Distance = uri.Distance + 1;
+
+              this.CreateSkipLog(resolvedUri, SkipReason.UnsupportedProtocol, default(HttpStatusCode));
+            }
+          }
+        }
+      }
+    }
+
+    private void ConfigureProjectTransientProperties(Exception ex, LinkInfo doc)
+    {
+      LinkInfo uriInfo = doc;
+      if (uriInfo != null)
+      {
+        LinkInfo item = doc;
+        Exception e = ex;
+        item.Exception = e;
+        this.ConfigureExtraExceptionInfo(ex, doc.Uri);
+
+        // A certificate trust failure gets its own skip reason so it can be told apart from other
+        // failures.
+        if ((ex is WebException webEx) && webEx.Status == WebExceptionStatus.TrustFailure)
+        {
+          doc.SkipReason = SkipReason.TrustFailure;
+        }
+      }
+    }
+
+    private void CreateSkipLog(Uri uri, SkipReason reason, HttpStatusCode status)
+    {
+      this.OnUriSkipped(new UriSkippedEventArgs(uri, reason, status));
+    }
+
+    private void EnsureFormIsComplete(Uri uri, string html, FormDataCollection inputParameters)
+    {
+      FormParser parser = new FormParser();
+
+      parser.Parse(this.qm, uri, html);
+
+      if (parser.FindMatchingForm(uri) != null)
+      {
+        parser.MergeParameters(uri, inputParameters);
+      }
+    }
+
+    private void FinalizeRemapping()
+    {
+      // The progress total is widened by the link map size so remapping continues the request
+      // count.
+      this.TotalRequests = this.ss + this.so.LinkMap.Count;
+
+      foreach (LinkInfo uriInfo in this.so.LinkMap)
+      {
+        if (this.CanUriBeRemapped(uriInfo, out IDocumentCrawler crawler))
+        {
+          this.FinalizeUri(uriInfo, crawler);
+        }
+
+        this.CurrentRequest = this.rd + 1;
+      }
+    }
+
+    private void FinalizeUri(LinkInfo uriInfo, IDocumentCrawler crawler)
+    {
+      UriCancelEventArgs e;
+      Uri uri = uriInfo.Uri;
+
+      e = new UriCancelEventArgs(uri);
+
+      this.OnRemapping(e);
+      if (!e.Cancel)
+      {
+        crawler.RemapLinks(uriInfo.LocalFileName, uri);
+
+        this.OnRemapped(new UriEventArgs(uri));
+      }
+    }
+
+    private void Initialize()
+    {
+      // The save folder is emptied only when the project asks for it and neither the qw nor the rt
+      // flag is set.
+      if (!this.qw && !this.rt && this.so.EmptySaveFolderBeforeCrawl)
+      {
+        this.ClearCache();
+      }
+
+      // The seen set is replaced rather than cleared, so each crawl starts with no remembered
+      // addresses.
+      this.sn = new HashSet<string>();
+      this.qo.Clear();
+      this.qq.Clear();
+    }
+
+    private void InjectCookieJar(bool originalResource)
+    {
+      LinkInfoCollection links = this.so.LinkMap;
+      // When the link map is kept, clearing local file names for the original resource forces
+      // every file to be saved again.
+      if (!this.so.ClearLinkMapBeforeAnalyze)
+      {
+        if (originalResource)
+        {
+          foreach (LinkInfo item in links)
+          {
+            item.LocalFileName = null;
+          }
+        }
+      }
+      else
+      {
+        links.Clear();
+      }
+    }
+
+    private void InitializeSslCapability()
+    {
+      // The process-wide protocol setting is written only when it differs, because it affects
+      // every connection in the application domain.
+      if (ServicePointManager.SecurityProtocol != this.si)
+      {
+        ServicePointManager.SecurityProtocol = this.si;
+      }
+    }
+
+    private void ConfigureExtraExceptionInfo(Exception ex, Uri uri)
+    {
+      IDictionary data = ex.Data;
+      // An existing Uri entry is kept, so the first address attached to an exception is the one
+      // reported.
+      if (!data.Contains("Uri"))
+      {
+        data.Add("Uri", UriHelpers.ToRawString(uri));
+      }
+    }
+
+    private bool ShouldEnforceHttps(UriInfo uriInfo)
+    {
+      bool result;
+
+      // Only plain HTTP addresses can be upgraded; other schemes always return false.
+      if (!UriHelpers.IsHttp(uriInfo.Uri))
+      {
+        result = false;
+      }
+      else
+      {
+        switch (this.so.ForceHttps)
+        {
+          case ForceHttpsOption.Custom:
+            result = this.so.ForceHttpsDomains.Contains(uriInfo.Uri.Host);
+            break;
+
+          case ForceHttpsOption.Always:
+            result = true;
+            break;
+
+          default:
+            result = false;
+            break;
+        }
+      }
+
+      return result;
+    }
+
+    private bool ShouldRemapExtension(string extension, string newExtension, RemapExtensionsMode remapMode)
+    {
+      bool result = false;
+
+      if (!string.IsNullOrEmpty(newExtension))
+      {
+        // Arbitrary mode remaps only to .htm, while OnlyIfNotArbitrary never remaps to .html and
+        // defers to IsArbitraryExtension for the rest.
+        if (remapMode == RemapExtensionsMode.Arbitrary && string.Equals(newExtension, ".htm", StringComparison.OrdinalIgnoreCase))
+        {
+          result = true;
+        }
+        else if (remapMode == RemapExtensionsMode.OnlyIfNotArbitrary && !string.Equals(newExtension, ".html", StringComparison.OrdinalIgnoreCase))
+        {
+          result = !this.IsArbitraryExtension(extension, newExtension);
+        }
+        else if (remapMode == RemapExtensionsMode.Enabled)
+        {
+          result = true;
+        }
+        else if (remapMode == RemapExtensionsMode.OnlyIfNotPresent && string.IsNullOrEmpty(extension))
+        {
+          result = true;
+        }
+      }
+
+      return result;
+    }
+
+    private void StoreInitialFields()
+    {
+      RuleCollection rules;
+      string cachePath = this.CachePath;
+
+      this.sq = new TempFileCollection(cachePath);
+      // The sw flag is false when the cache path is a UNC path.
+      this.sw = !Cyotek.IO.Path.IsUncPath(cachePath);
+      this.qx = this.so.GetUri();
+      this.rb = this.so.CrawlMode;
+      this.sj = this.so.OriginReport;
+      // A depth override in ry takes precedence over the project's scan depth; zero means no
+      // override.
+      this.rh = (this.rb & CrawlMode.LinkedResources) == CrawlMode.LinkedResources;
+      this.rx = this.ry != 0 ? this.ry : this.ConvertToInt32(this.so.ScanDepth);
+      this.su = new Dictionary<string, int>(StringComparer.OrdinalIgnoreCase);
+      this.qv = this.rf.CreateRegistry();
+      this.rz = this.ConvertToInt32(this.so.MaximumDistance);
+      this.sa = this.ConvertToInt32(this.so.MaximumFiles);
+      this.sg = this.ConvertToInt32(this.so.MinimumFileSize);
+      this.sb = this.ConvertToInt32(this.so.MaximumFileSize);
+      rules = this.so.Rules;
+      this.ro = this.so.AuthenticationCredentials.Count > 0;
+      this.rp = rules.ContainsOption(RuleOption.Include);
+      this.rn = rules.ContainsComponent(RuleComponent.ContentType) ||
+                this.so.InclusionMode == InclusionMode.OnlyIncluding &&
+                this.so.IncludedContentTypes.Count > 0 ||
+                this.so.InclusionMode == InclusionMode.AllExcluding &&
+                this.so.ExcludedContentTypes.Count > 0;
+      this.rq = rules.ContainsOption(RuleOption.HighPriority) || rules.ContainsOption(RuleOption.LowPriority);
+      // Any of these filters requires a response to be analysed before it is kept, so this flag is
+      // on whenever one of them is active.
+      this.sh = this.rh || this.rn || this.rz > 0 || this.sg > 0 || this.sb > 0;
+    }
+
+    private void LinkParentAndChild(LinkInfo childUri, LinkInfo parentUri)
+    {
+      // Both directions are recorded so the graph can be walked from either end.
+      childUri.AddIncomingLink(parentUri.Id);
+      parentUri.AddOutgoingLink(childUri.Id);
+    }
+
+    private void OptimizeRequirements()
+    {
+      // Remapping and timestamp copying are skipped when the ru or rt flag is set.
+      if (!this.ru && !this.rt)
+      {
+        if (!this.so.DisableUriRemapping)
+        {
+          this.FinalizeRemapping();
+        }
+
+        if (this.so.UpdateLocalTimestamps)
+        {
+          this.CopyTimestamps();
+        }
+      }
+    }
+
+    private void RemoveLink(Uri uri, LinkInfo uriInfo)
+    {
+      // The temporary download file is deleted along with the pending entry so it is not left in
+      // the cache.
+      this.qq.Remove(uri);
+      this.SafeDelete(uriInfo.TempFileName);
+    }
+
+    private void CopyTimestamp(LinkInfo uriInfo)
+    {
+      DateTime? timestamp = uriInfo.LastModifiedTimestamp;
+
+      if (timestamp.HasValue && !string.IsNullOrEmpty(uriInfo.LocalFileName) && File.Exists(uriInfo.LocalFileName))
+      {
+        DateTime value = timestamp.Value;
+
+        // Timestamps before 1980 are skipped; for example a value of 1970-01-01 leaves the file's
+        // times unchanged.
+        if (value.Year >= 1980)
+        {
+          try
+          {
+            // The creation time is set before the last write time, and both use the same UTC value
+            // taken from the server.
+            File.SetCreationTimeUtc(uriInfo.LocalFileName, value);
+            File.SetLastWriteTimeUtc(uriInfo.LocalFileName, value);
+          }
+          catch (ArgumentOutOfRangeException)
+          {
+            // the file system cannot store this timestamp
+          }
+        }
+      }
+    }
+
+    #endregion Methods
+  }
+}

@@ -1,0 +1,8 @@
+/// <summary>
+/// Literal/length tree and distance tree used together while decoding one block.
+/// </summary>
+internal sealed class HuffmanTablePair
+{
+  internal HuffmanNode LiteralTree;
+  internal HuffmanNode DistanceTree;
+}

@@ -1,0 +1,30 @@
+using System;
+using System.Windows.Forms;
+using Cyotek.ApplicationServices;
+using Cyotek.ApplicationServices.Windows.Forms;
+
+namespace Cyotek.GifAnimator.Extensions.EffectBuilder.Client
+{
+    internal static class ApplicationBootstrap
+    {
+        /// <summary>
+        /// Windows Forms needs a single-threaded apartment for clipboard and common dialogs.
+        /// </summary>
+        [STAThread]
+        private static void Main()
+        {
+            // Runs first, so native libraries loaded later by the runner resolve from this search
+            // directory.
+            ApplicationEnvironment.InstallNativeSearchDirectory();
+
+            SimpleApplicationRunner runner;
+            string args;
+
+            args = "--create-project";
+
+            runner = new SimpleApplicationRunner();
+            runner.ResolvePaths.Add("IFXBUILD");
+            runner.Run(args);
+        }
+    }
+}

@@ -1,0 +1,4 @@
+internal struct an {
+  public int st;
+  public int su;
+}
