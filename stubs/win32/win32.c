@@ -1,0 +1,519 @@
+/*
+ * Stand-in for the Windows system DLLs (kernel32, user32, wintrust, ...) that the suite calls through
+ * P/Invoke. Windows is the host this machine lacks: under Mono on Linux each assembly's .dll.config maps
+ * the Windows DLL names to this library. Each function does the plain Linux equivalent of the Windows call
+ * that a job reaches; a function that only drives Windows itself answers as Windows does when it can't
+ * help, so the code's own fallback runs. Strings are UTF-16 (CharSet.Unicode); errors go to errno, which
+ * Mono reads for Marshal.GetLastWin32Error.
+ */
+#define _GNU_SOURCE
+#include <dirent.h>
+#include <errno.h>
+#include <fcntl.h>
+#include <fnmatch.h>
+#include <limits.h>
+#include <stdint.h>
+#include <stdio.h>
+#include <stdlib.h>
+#include <string.h>
+#include <strings.h>
+#include <sys/stat.h>
+#include <sys/statvfs.h>
+#include <unistd.h>
+
+typedef uint16_t wchar;
+
+#define ERROR_FILE_NOT_FOUND 2
+#define ERROR_PATH_NOT_FOUND 3
+#define ERROR_ACCESS_DENIED 5
+#define ERROR_NO_MORE_FILES 18
+#define ERROR_FILE_EXISTS 80
+#define ERROR_INSUFFICIENT_BUFFER 122
+#define ERROR_ALREADY_EXISTS 183
+#define ERROR_REQUEST_ABORTED 1235
+#define ERROR_CALL_NOT_IMPLEMENTED 120
+
+/* ---- UTF-16 <-> UTF-8 ---- */
+
+static char *to_utf8(const wchar *s)
+{
+  size_t n = 0, i = 0, o = 0;
+  char *r;
+  if (!s)
+    return NULL;
+  while (s[n])
+    n++;
+  r = malloc(n * 3 + 1);
+  for (i = 0; i < n; i++)
+  {
+    uint32_t c = s[i];
+    if (c >= 0xD800 && c < 0xDC00 && i + 1 < n)
+      c = 0x10000 + ((c - 0xD800) << 10) + (s[++i] - 0xDC00);
+    if (c < 0x80)
+      r[o++] = (char)c;
+    else if (c < 0x800)
+    {
+      r[o++] = 0xC0 | (c >> 6);
+      r[o++] = 0x80 | (c & 0x3F);
+    }
+    else if (c < 0x10000)
+    {
+      r[o++] = 0xE0 | (c >> 12);
+      r[o++] = 0x80 | ((c >> 6) & 0x3F);
+      r[o++] = 0x80 | (c & 0x3F);
+    }
+    else
+    {
+      r = realloc(r, n * 3 + o + 5);
+      r[o++] = 0xF0 | (c >> 18);
+      r[o++] = 0x80 | ((c >> 12) & 0x3F);
+      r[o++] = 0x80 | ((c >> 6) & 0x3F);
+      r[o++] = 0x80 | (c & 0x3F);
+    }
+  }
+  r[o] = 0;
+  return r;
+}
+
+/* Writes s into buf (size in UTF-16 units, including the terminator); returns the units written. */
+static uint32_t from_utf8(const char *s, wchar *buf, uint32_t size)
+{
+  uint32_t o = 0;
+  const unsigned char *p = (const unsigned char *)s;
+  while (*p && o + 1 < size)
+  {
+    uint32_t c = *p++;
+    if (c >= 0xF0 && p[0] && p[1] && p[2])
+    {
+      c = ((c & 7) << 18) | ((p[0] & 0x3F) << 12) | ((p[1] & 0x3F) << 6) | (p[2] & 0x3F);
+      p += 3;
+    }
+    else if (c >= 0xE0 && p[0] && p[1])
+    {
+      c = ((c & 0xF) << 12) | ((p[0] & 0x3F) << 6) | (p[1] & 0x3F);
+      p += 2;
+    }
+    else if (c >= 0xC0 && p[0])
+      c = ((c & 0x1F) << 6) | (*p++ & 0x3F);
+    if (c >= 0x10000)
+    {
+      if (o + 2 >= size)
+        break;
+      c -= 0x10000;
+      buf[o++] = 0xD800 + (c >> 10);
+      c = 0xDC00 + (c & 0x3FF);
+    }
+    buf[o++] = (wchar)c;
+  }
+  if (size)
+    buf[o] = 0;
+  return o;
+}
+
+/* Windows paths may use backslashes; Linux uses forward slashes. */
+static char *path_utf8(const wchar *s)
+{
+  char *r = to_utf8(s), *p;
+  for (p = r; p && *p; p++)
+    if (*p == '\\')
+      *p = '/';
+  return r;
+}
+
+static int win_error(int e)
+{
+  switch (e)
+  {
+  case ENOENT:
+    return ERROR_FILE_NOT_FOUND;
+  case ENOTDIR:
+    return ERROR_PATH_NOT_FOUND;
+  case EACCES:
+  case EPERM:
+    return ERROR_ACCESS_DENIED;
+  case EEXIST:
+    return ERROR_FILE_EXISTS;
+  default:
+    return e;
+  }
+}
+
+/* ---- process and loader ---- */
+
+/* The running program: under Mono, the first .exe named on the command line; else the binary itself. */
+uint32_t GetModuleFileNameW(void *module, wchar *buf, uint32_t size)
+{
+  char cmd[8192], path[PATH_MAX], *found = NULL;
+  ssize_t len = 0;
+  int fd = open("/proc/self/cmdline", O_RDONLY);
+  uint32_t n;
+  if (fd >= 0)
+  {
+    len = read(fd, cmd, sizeof(cmd) - 1);
+    close(fd);
+  }
+  for (ssize_t i = 0; i < len && !found; i += strlen(cmd + i) + 1)
+  {
+    size_t l = strlen(cmd + i);
+    if (l > 4 && strcasecmp(cmd + i + l - 4, ".exe") == 0)
+      found = cmd + i;
+  }
+  if (!(found && realpath(found, path)))
+  {
+    len = readlink("/proc/self/exe", path, sizeof(path) - 1);
+    path[len < 0 ? 0 : len] = 0;
+  }
+  n = from_utf8(path, buf, size);
+  if (strlen(path) >= size)
+  {
+    errno = ERROR_INSUFFICIENT_BUFFER;
+    return size;
+  }
+  errno = 0;
+  return n;
+}
+
+int SetDllDirectoryW(const wchar *path)
+{
+  return 1;
+}
+
+/* ---- file finding ---- */
+
+typedef struct
+{
+  uint32_t low, high;
+} filetime;
+
+typedef struct
+{
+  uint32_t attributes;
+  filetime created, accessed, written;
+  uint32_t size_high, size_low, reserved0, reserved1;
+  wchar name[260];
+  wchar alternate[14];
+} find_data;
+
+typedef struct
+{
+  DIR *dir;
+  char *folder, *mask;
+} find_state;
+
+static filetime to_filetime(time_t t, long nsec)
+{
+  uint64_t v = ((uint64_t)t + 11644473600ULL) * 10000000ULL + nsec / 100;
+  filetime f = {(uint32_t)v, (uint32_t)(v >> 32)};
+  return f;
+}
+
+static void fill_find_data(const char *folder, const char *name, find_data *data)
+{
+  char full[PATH_MAX];
+  struct stat st;
+  memset(data, 0, sizeof(*data));
+  snprintf(full, sizeof(full), "%s/%s", folder, name);
+  if (stat(full, &st) == 0)
+  {
+    data->attributes = S_ISDIR(st.st_mode) ? 0x10 : 0x80;
+    if (!(st.st_mode & S_IWUSR))
+      data->attributes |= 0x1;
+    data->created = to_filetime(st.st_ctim.tv_sec, st.st_ctim.tv_nsec);
+    data->accessed = to_filetime(st.st_atim.tv_sec, st.st_atim.tv_nsec);
+    data->written = to_filetime(st.st_mtim.tv_sec, st.st_mtim.tv_nsec);
+    if (!S_ISDIR(st.st_mode))
+    {
+      data->size_high = (uint32_t)((uint64_t)st.st_size >> 32);
+      data->size_low = (uint32_t)st.st_size;
+    }
+  }
+  if (name[0] == '.' && strcmp(name, ".") && strcmp(name, ".."))
+    data->attributes = (data->attributes & ~0x80u) | 0x2;
+  from_utf8(name, data->name, 260);
+}
+
+int FindNextFileW(find_state *state, find_data *data)
+{
+  struct dirent *entry;
+  while ((entry = readdir(state->dir)))
+  {
+    if (fnmatch(state->mask, entry->d_name, FNM_CASEFOLD) == 0)
+    {
+      fill_find_data(state->folder, entry->d_name, data);
+      errno = 0;
+      return 1;
+    }
+  }
+  errno = ERROR_NO_MORE_FILES;
+  return 0;
+}
+
+int FindClose(find_state *state)
+{
+  if (!state || state == (void *)-1)
+    return 0;
+  closedir(state->dir);
+  free(state->folder);
+  free(state->mask);
+  free(state);
+  return 1;
+}
+
+void *FindFirstFileW(const wchar *search, find_data *data)
+{
+  char *path = path_utf8(search), *slash = strrchr(path, '/');
+  find_state *state = calloc(1, sizeof(find_state));
+  state->folder = strdup(slash ? (slash == path ? "/" : (*slash = 0, path)) : ".");
+  state->mask = strdup(slash ? slash + 1 : path);
+  if (strcmp(state->mask, "*.*") == 0)
+    state->mask[1] = 0;
+  free(path);
+  state->dir = opendir(state->folder);
+  if (!state->dir)
+  {
+    int e = win_error(errno);
+    free(state->folder);
+    free(state->mask);
+    free(state);
+    errno = e == ERROR_FILE_NOT_FOUND ? ERROR_PATH_NOT_FOUND : e;
+    return (void *)-1;
+  }
+  if (!FindNextFileW(state, data))
+  {
+    FindClose(state);
+    errno = ERROR_FILE_NOT_FOUND;
+    return (void *)-1;
+  }
+  return state;
+}
+
+void *FindFirstFileExW(const wchar *search, int level, find_data *data, int op, void *filter, uint32_t flags)
+{
+  return FindFirstFileW(search, data);
+}
+
+/* ---- INI profile strings ---- */
+
+static char *trim(char *s)
+{
+  char *e;
+  while (*s == ' ' || *s == '\t')
+    s++;
+  e = s + strlen(s);
+  while (e > s && (e[-1] == ' ' || e[-1] == '\t' || e[-1] == '\r' || e[-1] == '\n'))
+    *--e = 0;
+  return s;
+}
+
+uint32_t GetPrivateProfileStringW(const wchar *section, const wchar *key, const wchar *fallback, wchar *buf, uint32_t size, const wchar *file)
+{
+  char *name = path_utf8(file), *want_section = to_utf8(section), *want_key = to_utf8(key), line[4096], *value = NULL;
+  FILE *f = fopen(name, "r");
+  int in_section = 0;
+  uint32_t n;
+  while (f && !value && fgets(line, sizeof(line), f))
+  {
+    char *t = trim(line), *eq;
+    if (*t == '[')
+    {
+      char *end = strchr(t, ']');
+      if (end)
+        *end = 0;
+      in_section = strcasecmp(trim(t + 1), want_section) == 0;
+    }
+    else if (in_section && *t != ';' && (eq = strchr(t, '=')))
+    {
+      *eq = 0;
+      if (strcasecmp(trim(t), want_key) == 0)
+        value = strdup(trim(eq + 1));
+    }
+  }
+  if (f)
+    fclose(f);
+  if (value)
+  {
+    n = from_utf8(value, buf, size);
+    free(value);
+  }
+  else
+  {
+    char *d = to_utf8(fallback);
+    n = from_utf8(d ? d : "", buf, size);
+    free(d);
+  }
+  free(name);
+  free(want_section);
+  free(want_key);
+  errno = 0;
+  return n;
+}
+
+/* Sets key=value in section (value NULL removes the key, key NULL removes the section). */
+int WritePrivateProfileStringW(const wchar *section, const wchar *key, const wchar *value, const wchar *file)
+{
+  char *name = path_utf8(file), *want_section = to_utf8(section), *want_key = to_utf8(key), *new_value = to_utf8(value);
+  char line[4096], *out = NULL;
+  size_t out_size = 0;
+  FILE *f = fopen(name, "r"), *o = open_memstream(&out, &out_size);
+  int in_section = 0, found_section = 0, written = 0;
+  while (f && fgets(line, sizeof(line), f))
+  {
+    char copy[4096], *t, *eq;
+    strcpy(copy, line);
+    t = trim(copy);
+    if (*t == '[')
+    {
+      char *end = strchr(t, ']');
+      if (in_section && !written && want_key && new_value)
+        fprintf(o, "%s=%s\n", want_key, new_value), written = 1;
+      if (end)
+        *end = 0;
+      in_section = strcasecmp(trim(t + 1), want_section) == 0;
+      found_section |= in_section;
+      if (in_section && !want_key)
+        continue;
+    }
+    else if (in_section && !want_key)
+      continue;
+    else if (in_section && *t != ';' && (eq = strchr(t, '=')))
+    {
+      *eq = 0;
+      if (strcasecmp(trim(t), want_key) == 0)
+      {
+        if (new_value && !written)
+          fprintf(o, "%s=%s\n", want_key, new_value);
+        written = 1;
+        continue;
+      }
+    }
+    fputs(line, o);
+    if (line[strlen(line) - 1] != '\n')
+      fputc('\n', o);
+  }
+  if (!written && want_key && new_value)
+  {
+    if (!found_section)
+      fprintf(o, "[%s]\n", want_section);
+    fprintf(o, "%s=%s\n", want_key, new_value);
+  }
+  if (f)
+    fclose(f);
+  fclose(o);
+  f = fopen(name, "w");
+  if (f)
+  {
+    fwrite(out, 1, out_size, f);
+    fclose(f);
+  }
+  free(out);
+  free(name);
+  free(want_section);
+  free(want_key);
+  free(new_value);
+  errno = f ? 0 : ERROR_ACCESS_DENIED;
+  return f != NULL;
+}
+
+/* ---- copy and move with progress ---- */
+
+typedef uint32_t (*progress_routine)(int64_t total, int64_t transferred, int64_t stream_size, int64_t stream_transferred, uint32_t stream, uint32_t reason, void *source, void *destination, void *data);
+
+#define PROGRESS_CANCEL 1
+#define PROGRESS_STOP 2
+#define PROGRESS_QUIET 3
+
+static int copy_file(const char *source, const char *destination, progress_routine progress, void *data, int *cancel, int fail_if_exists)
+{
+  char buffer[65536];
+  struct stat st;
+  int in, out, result = 1, quiet = !progress;
+  int64_t done = 0;
+  ssize_t n;
+  if (stat(source, &st) != 0 || (in = open(source, O_RDONLY)) < 0)
+  {
+    errno = win_error(errno);
+    return 0;
+  }
+  out = open(destination, O_WRONLY | O_CREAT | O_TRUNC | (fail_if_exists ? O_EXCL : 0), st.st_mode & 0777);
+  if (out < 0)
+  {
+    int e = win_error(errno);
+    close(in);
+    errno = e;
+    return 0;
+  }
+  if (!quiet)
+  {
+    uint32_t r = progress(st.st_size, 0, st.st_size, 0, 1, 1, NULL, NULL, data);
+    quiet = r == PROGRESS_QUIET;
+    if (r == PROGRESS_CANCEL || r == PROGRESS_STOP)
+      result = -(int)r;
+  }
+  while (result > 0 && (n = read(in, buffer, sizeof(buffer))) > 0)
+  {
+    if (write(out, buffer, n) != n)
+    {
+      result = 0;
+      break;
+    }
+    done += n;
+    if (cancel && *cancel)
+      result = -PROGRESS_CANCEL;
+    else if (!quiet)
+    {
+      uint32_t r = progress(st.st_size, done, st.st_size, done, 1, 0, NULL, NULL, data);
+      quiet = r == PROGRESS_QUIET;
+      if (r == PROGRESS_CANCEL || r == PROGRESS_STOP)
+        result = -(int)r;
+    }
+  }
+  close(in);
+  close(out);
+  if (result > 0)
+  {
+    struct timespec times[2] = {st.st_atim, st.st_mtim};
+    utimensat(AT_FDCWD, destination, times, 0);
+    errno = 0;
+    return 1;
+  }
+  if (result == -PROGRESS_CANCEL)
+    unlink(destination);
+  errno = result < 0 ? ERROR_REQUEST_ABORTED : ERROR_ACCESS_DENIED;
+  return 0;
+}
+
+int CopyFileExW(const wchar *source, const wchar *destination, progress_routine progress, void *data, int *cancel, uint32_t flags)
+{
+  char *s = path_utf8(source), *d = path_utf8(destination);
+  int r = copy_file(s, d, progress, data, cancel, flags & 1);
+  int e = errno;
+  free(s);
+  free(d);
+  errno = e;
+  return r;
+}
+
+/* flags: 1 replace an existing file, 2 copy and delete across file systems. */
+int MoveFileWithProgressW(const wchar *source, const wchar *destination, progress_routine progress, void *data, uint32_t flags)
+{
+  char *s = path_utf8(source), *d = path_utf8(destination);
+  struct stat st;
+  int r = 0, e;
+  if (!(flags & 1) && stat(d, &st) == 0)
+    e = ERROR_ALREADY_EXISTS;
+  else if (rename(s, d) == 0)
+    r = 1, e = 0;
+  else if (errno == EXDEV && (flags & 2))
+  {
+    r = copy_file(s, d, progress, data, NULL, 0);
+    e = errno;
+    if (r)
+      unlink(s);
+  }
+  else
+    e = win_error(errno);
+  free(s);
+  free(d);
+  errno = e;
+  return r;
+}
