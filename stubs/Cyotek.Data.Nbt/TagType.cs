@@ -1,0 +1,40 @@
+// Stand-in for the Cyotek.Data.Nbt library, written from its callers.
+
+namespace Cyotek.Data.Nbt
+{
+  public enum TagType
+  {
+    End = 0,
+
+    Byte = 1,
+
+    Short = 2,
+
+    Int = 3,
+
+    Int32 = Int,
+
+    Long = 4,
+
+    Float = 5,
+
+    Double = 6,
+
+    ByteArray = 7,
+
+    String = 8,
+
+    List = 9,
+
+    Compound = 10,
+
+    IntArray = 11
+  }
+
+  public enum NbtFormat
+  {
+    Binary,
+
+    Xml
+  }
+}
