@@ -179,7 +179,17 @@ namespace Cyotek
         case PluginDiscoveryMode.FileManifest:
           LoadFromFileManifests(searchFolder, assemblyLoader, typeLoader);
           break;
+        case PluginDiscoveryMode.ManualOnly:
+          // plugins are added by the caller
+          break;
         default:
+          // The folder modes (alone or combined with a manifest flag) probe the folder.
+          if (discoveryMode > PluginDiscoveryMode.FileManifest && discoveryMode < PluginDiscoveryMode.ManualOnly)
+          {
+            LoadAssembliesFromFolder(searchFolder, assemblyLoader);
+            break;
+          }
+
           // Values outside the enum, such as casts from int, end here.
           throw new ArgumentOutOfRangeException("discoveryMode", discoveryMode, null);
       }

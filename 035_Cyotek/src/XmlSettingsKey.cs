@@ -235,7 +235,7 @@ namespace Cyotek
 
       for (int i = 0; i < subKeys.Length; i++)
       {
-        result[i] = subKeys[i].AttributeAsString("key");
+        result[i] = subKeys[i].AttributeAsString("name");
       }
 
       return result;
@@ -268,10 +268,9 @@ namespace Cyotek
       }
       else
       {
-        // This overload creates a "setting" element keyed by "key". The lookups above and below
-        // search for "value" elements matched on "name".
-        setting = this._document.CreateElement("setting");
-        setting.AddAttribute("key", valueName);
+        // Created the same way as the object overload, so the lookups find it again.
+        setting = this._document.CreateElement("value");
+        setting.AddAttribute("name", valueName);
         setting.InnerText = value;
         this._element.AppendChild(setting);
         this.OnPropertyChanged(new PropertyChangedEventArgs(valueName));

@@ -110,16 +110,6 @@ static uint32_t from_utf8(const char *s, wchar *buf, uint32_t size)
   return o;
 }
 
-/* Windows paths may use backslashes; Linux uses forward slashes. */
-static char *path_utf8(const wchar *s)
-{
-  char *r = to_utf8(s), *p;
-  for (p = r; p && *p; p++)
-    if (*p == '\\')
-      *p = '/';
-  return r;
-}
-
 static int win_error(int e)
 {
   switch (e)
@@ -261,7 +251,7 @@ int FindClose(find_state *state)
 
 void *FindFirstFileW(const wchar *search, find_data *data)
 {
-  char *path = path_utf8(search), *slash = strrchr(path, '/');
+  char *path = to_utf8(search), *slash = strrchr(path, '/');
   find_state *state = calloc(1, sizeof(find_state));
   state->folder = strdup(slash ? (slash == path ? "/" : (*slash = 0, path)) : ".");
   state->mask = strdup(slash ? slash + 1 : path);
@@ -307,7 +297,7 @@ static char *trim(char *s)
 
 uint32_t GetPrivateProfileStringW(const wchar *section, const wchar *key, const wchar *fallback, wchar *buf, uint32_t size, const wchar *file)
 {
-  char *name = path_utf8(file), *want_section = to_utf8(section), *want_key = to_utf8(key), line[4096], *value = NULL;
+  char *name = to_utf8(file), *want_section = to_utf8(section), *want_key = to_utf8(key), line[4096], *value = NULL;
   FILE *f = fopen(name, "r");
   int in_section = 0;
   uint32_t n;
@@ -351,7 +341,7 @@ uint32_t GetPrivateProfileStringW(const wchar *section, const wchar *key, const 
 /* Sets key=value in section (value NULL removes the key, key NULL removes the section). */
 int WritePrivateProfileStringW(const wchar *section, const wchar *key, const wchar *value, const wchar *file)
 {
-  char *name = path_utf8(file), *want_section = to_utf8(section), *want_key = to_utf8(key), *new_value = to_utf8(value);
+  char *name = to_utf8(file), *want_section = to_utf8(section), *want_key = to_utf8(key), *new_value = to_utf8(value);
   char line[4096], *out = NULL;
   size_t out_size = 0;
   FILE *f = fopen(name, "r"), *o = open_memstream(&out, &out_size);
@@ -484,7 +474,7 @@ static int copy_file(const char *source, const char *destination, progress_routi
 
 int CopyFileExW(const wchar *source, const wchar *destination, progress_routine progress, void *data, int *cancel, uint32_t flags)
 {
-  char *s = path_utf8(source), *d = path_utf8(destination);
+  char *s = to_utf8(source), *d = to_utf8(destination);
   int r = copy_file(s, d, progress, data, cancel, flags & 1);
   int e = errno;
   free(s);
@@ -496,7 +486,7 @@ int CopyFileExW(const wchar *source, const wchar *destination, progress_routine 
 /* flags: 1 replace an existing file, 2 copy and delete across file systems. */
 int MoveFileWithProgressW(const wchar *source, const wchar *destination, progress_routine progress, void *data, uint32_t flags)
 {
-  char *s = path_utf8(source), *d = path_utf8(destination);
+  char *s = to_utf8(source), *d = to_utf8(destination);
   struct stat st;
   int r = 0, e;
   if (!(flags & 1) && stat(d, &st) == 0)
@@ -516,4 +506,32 @@ int MoveFileWithProgressW(const wchar *source, const wchar *destination, progres
   free(d);
   errno = e;
   return r;
+}
+
+/* kernel32 GetConsoleWindow: a console "window" exists when standard output is a terminal. */
+void *GetConsoleWindow(void)
+{
+  return isatty(STDOUT_FILENO) ? (void *)1 : NULL;
+}
+
+/* ---- what only Windows itself can answer ---- */
+
+/* Loading a Windows module for its resources: there are none here (ERROR_BAD_EXE_FORMAT). */
+void *LoadLibraryExW(const wchar *name, void *file, uint32_t flags)
+{
+  errno = 193;
+  return NULL;
+}
+
+/* Authenticode: no file here carries a signature (TRUST_E_NOSIGNATURE). */
+uint32_t WinVerifyTrust(void *window, void *action, void *data)
+{
+  return 0x800B0100u;
+}
+
+/* NTFS compression: the volume does not support it (ERROR_INVALID_FUNCTION). */
+int DeviceIoControl(void *device, int code, void *in, int in_size, void *out, int out_size, int *returned, void *overlapped)
+{
+  errno = 1;
+  return 0;
 }

@@ -9,6 +9,8 @@ namespace Cyotek.Collections
   [Serializable]
   public class Pair<T, T2>
   {
+    protected const string _itemDelimiter = ", ";
+
     #region Instance Fields
 
     private T item1;

@@ -4,6 +4,7 @@ using System.Collections;
 using System.Collections.Generic;
 using System.IO;
 using Path = Cyotek.IO.Path;
+using Directory = System.IO.Directory;
 
 namespace Cyotek.Collections
 {

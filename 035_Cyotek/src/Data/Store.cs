@@ -4,6 +4,9 @@ using System.ComponentModel;
 using System.Data;
 using System.IO;
 using Cyotek.IO;
+using Directory = System.IO.Directory;
+using File = System.IO.File;
+using Path = System.IO.Path;
 
 namespace Cyotek.Data
 {

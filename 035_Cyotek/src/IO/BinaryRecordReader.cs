@@ -84,7 +84,7 @@ namespace Cyotek.IO
       Stream stream;
 
       // The reader opens the file and closes it on dispose.
-      stream = File.OpenRead(path);
+      stream = System.IO.File.OpenRead(path);
       this.Initialize(stream, encoding, false);
     }
 

@@ -6,50 +6,58 @@ namespace Cyotek.IO
   /// </summary>
   internal enum CodeSymbol : byte
   {
-    Symbol0 = 0,
+    Unknown = 0,
 
-    Symbol1 = 1,
+    ResultStart = 1,
 
-    Symbol2 = 2,
+    ResultEnd = 2,
 
-    Symbol3 = 3,
+    RecordStart = 3,
 
-    Symbol4 = 4,
+    RecordEnd = 4,
 
-    Symbol5 = 5,
+    Boolean = 5,
 
-    Symbol6 = 6,
+    Byte = 6,
 
-    Symbol7 = 7,
+    ByteArray = 7,
 
-    Symbol8 = 8,
+    ShortByteArray = 8,
 
-    Symbol9 = 9,
+    TinyByteArray = 9,
 
-    Symbol10 = 10,
+    Char = 10,
 
-    Symbol11 = 11,
+    Single = 11,
 
-    Symbol12 = 12,
+    Double = 12,
 
-    Symbol13 = 13,
+    Guid = 13,
 
-    Symbol14 = 14,
+    Int16 = 14,
 
-    Symbol15 = 15,
+    Int32 = 15,
 
-    Symbol16 = 16,
+    Int64 = 16,
 
-    Symbol17 = 17,
+    String = 17,
 
-    Symbol18 = 18,
+    ShortString = 18,
 
-    Symbol19 = 19,
+    TinyString = 19,
 
-    Symbol20 = 20,
+    DateTime = 20,
 
     Symbol21 = 21,
 
-    Symbol22 = 22
+    Symbol22 = 22,
+
+    // writer names for the same codes
+    EndFile = Unknown,
+    RecordSet = ResultStart,
+    EndRecordSet = ResultEnd,
+    Record = RecordStart,
+    EndRecord = RecordEnd,
+    Binary = ByteArray
   }
 }

@@ -26,6 +26,9 @@ namespace Cyotek.IO
     /// <summary>
     /// Value is 8, kept distinct from the other flags so they can be combined.
     /// </summary>
-    AllowDecryptedDestination = 1 << 3
+    AllowDecryptedDestination = 1 << 3,
+
+    // the Windows COPY_FILE_* name of the same flag
+    FailIfExists = FailIfDestinationExists
   }
 }

@@ -1,5 +1,6 @@
 using System;
 using System.IO;
+using Cyotek.Win32;
 
 namespace Cyotek.IO
 {
@@ -37,6 +38,15 @@ namespace Cyotek.IO
             _destination = destination;
             _callback = callback;
             _state = state;
+        }
+
+        #endregion
+
+        #region Properties
+
+        public NativeMethods.CopyProgressRoutine Handler
+        {
+            get { return this.OnProgress; }
         }
 
         #endregion

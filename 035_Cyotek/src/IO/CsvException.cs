@@ -1,6 +1,5 @@
 using System;
 using System.Runtime.Serialization;
-using Cyotek.Collections.ObjectModel;
 
 namespace Cyotek.IO
 {

@@ -8,7 +8,6 @@ using System.Threading;
 using System.Threading.Tasks;
 using Cyotek.Collections;
 using Cyotek.Collections.Generic;
-using Cyotek.Collections.ObjectModel;
 using Cyotek.Win32;
 
 namespace Cyotek.IO

@@ -26,6 +26,11 @@ namespace Cyotek.IO
     /// <summary>
     /// The function does not return until the file has actually been moved on the disk.
     /// </summary>
-    WaitForFlush = 1 << 3
+    WaitForFlush = 1 << 3,
+
+    // the Windows MOVEFILE_* names of the same flags
+    ReplaceExisting = Overwrite,
+    CopyAllowed = Simulate,
+    WriteThrough = WaitForFlush
   }
 }

@@ -1,6 +1,6 @@
 #pragma warning disable 1591
 
-namespace Cyotek.Resources {
+namespace Cyotek {
     using System;
     
     

@@ -5,9 +5,9 @@ namespace Cyotek.Security
   /// </summary>
   internal enum CipherMode
   {
-    First = 0,
+    HGlobal = 0,
 
-    Second = 1
+    CoTaskMem = 1
   }
 
   /// <summary>
@@ -15,7 +15,7 @@ namespace Cyotek.Security
   /// </summary>
   internal enum KeySize
   {
-    First = 1,
+    File = 1,
 
     Second = 2,
 
@@ -30,7 +30,7 @@ namespace Cyotek.Security
   {
     First = 1,
 
-    Second = 2,
+    None = 2,
 
     Third = 3,
 
@@ -39,14 +39,14 @@ namespace Cyotek.Security
 
   internal enum HashKind
   {
-    First = 0,
+    None = 0,
 
     Second = 1
   }
 
   internal enum ChainMode
   {
-    First = 0,
+    Ignore = 0,
 
     Second = 1,
 
@@ -76,7 +76,7 @@ namespace Cyotek.Security
 
     Seventh = 128,
 
-    Eighth = 256,
+    Safer = 256,
 
     Ninth = 512,
 
@@ -87,7 +87,7 @@ namespace Cyotek.Security
 
   internal enum SignatureKind
   {
-    First = 0,
+    Execute = 0,
 
     Second = 1
   }

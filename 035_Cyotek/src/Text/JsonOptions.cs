@@ -48,6 +48,41 @@ namespace Cyotek.Text
     /// <summary>
     /// (Always) Save a version of the previous file
     /// </summary>
-    SavePreviousVersion = 1 << 6
+    SavePreviousVersion = 1 << 6,
+
+    /// <summary>
+    /// Same as WriteWhitespace
+    /// </summary>
+    PrettyPrint = WriteWhitespace,
+
+    /// <summary>
+    /// Same as WriteWhitespace
+    /// </summary>
+    Pretty = WriteWhitespace,
+
+    /// <summary>
+    /// Write enum values as their names rather than numbers
+    /// </summary>
+    WriteEnumStrings = 1 << 7,
+
+    /// <summary>
+    /// Skip keys that match no member instead of failing
+    /// </summary>
+    IgnoreMissingMembers = 1 << 8,
+
+    /// <summary>
+    /// Match keys to member names in lower case, so case is ignored
+    /// </summary>
+    ResultToLowerCase = 1 << 9,
+
+    /// <summary>
+    /// Empty input gives no value instead of an error
+    /// </summary>
+    AllowEmptyOrNullValues = 1 << 10,
+
+    /// <summary>
+    /// Fail when data follows the end of the root value
+    /// </summary>
+    ErrorOnTrailingData = 1 << 11
   }
 }

@@ -35,5 +35,10 @@ namespace Cyotek.Text
     SemiColon,
 
     Comma,
+
+    /// <summary>
+    /// A key in a dictionary, reported by Read.
+    /// </summary>
+    PropertyName,
   }
 }

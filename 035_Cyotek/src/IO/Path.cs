@@ -1,0 +1,185 @@
+using System;
+using System.Linq;
+
+namespace Cyotek.IO
+{
+  /// <summary>
+  /// Path helpers beyond System.IO.Path: separators, relative/absolute conversion, random and
+  /// extended-length names.
+  /// </summary>
+  public static class Path
+  {
+    #region Constants
+
+    private const string ExtendedPathPrefix = @"\\?\";
+
+    private const string ExtendedUncPrefix = @"\\?\UNC\";
+
+    #endregion
+
+    #region Static Fields
+
+    public static readonly char[] DirectorySeparators = { '\\', '/' };
+
+    public static readonly char[] PathSeparators = { ';', System.IO.Path.PathSeparator };
+
+    #endregion
+
+    #region Static Properties
+
+    public static string TemporaryPath
+    {
+      get { return System.IO.Path.GetTempPath(); }
+    }
+
+    #endregion
+
+    #region Static Methods
+
+    public static string Combine(string path1, string path2)
+    {
+      return System.IO.Path.Combine(path1, path2);
+    }
+
+    /// <summary>
+    /// Gives the \\?\ form of a drive or UNC path so that native calls keep trailing spaces and
+    /// accept long names; other paths are returned as they are.
+    /// </summary>
+    public static string ConvertToExtendedPath(string path)
+    {
+      if (string.IsNullOrEmpty(path) || path.StartsWith(ExtendedPathPrefix, StringComparison.Ordinal))
+      {
+        return path;
+      }
+
+      if (IsUncPath(path))
+      {
+        return ExtendedUncPrefix + path.Substring(2);
+      }
+
+      if (path.Length > 2 && path[1] == ':' && char.IsLetter(path[0]) && (path[2] == '\\' || path[2] == '/'))
+      {
+        return ExtendedPathPrefix + path;
+      }
+
+      return path;
+    }
+
+    public static string GetAbsoluteFileName(string basePath, string fileName)
+    {
+      return GetAbsolutePath(basePath, fileName);
+    }
+
+    public static string GetAbsolutePath(string basePath, string path)
+    {
+      if (string.IsNullOrEmpty(path) || System.IO.Path.IsPathRooted(path) || string.IsNullOrEmpty(basePath))
+      {
+        return path;
+      }
+
+      return System.IO.Path.GetFullPath(System.IO.Path.Combine(basePath, path));
+    }
+
+    public static string GetDirectoryName(string path)
+    {
+      return System.IO.Path.GetDirectoryName(path);
+    }
+
+    public static string GetExtension(string path)
+    {
+      return System.IO.Path.GetExtension(path);
+    }
+
+    public static string GetFileName(string path)
+    {
+      return System.IO.Path.GetFileName(path);
+    }
+
+    public static string GetRandomFileName(string path)
+    {
+      return System.IO.Path.Combine(path, System.IO.Path.GetRandomFileName());
+    }
+
+    public static string GetRandomFileName(string path, string extension)
+    {
+      return System.IO.Path.ChangeExtension(GetRandomFileName(path), extension);
+    }
+
+    public static string GetRelativeDirectoryName(string basePath, string path)
+    {
+      return GetRelativeFileName(basePath, path);
+    }
+
+    /// <summary>
+    /// Gives fileName relative to the folder basePath, or fileName unchanged when the two share no
+    /// root.
+    /// </summary>
+    public static string GetRelativeFileName(string basePath, string fileName)
+    {
+      Uri baseUri;
+      Uri fileUri;
+
+      if (string.IsNullOrEmpty(basePath) || string.IsNullOrEmpty(fileName) || !System.IO.Path.IsPathRooted(fileName))
+      {
+        return fileName;
+      }
+
+      if (!basePath.EndsWith(System.IO.Path.DirectorySeparatorChar.ToString(), StringComparison.Ordinal))
+      {
+        basePath += System.IO.Path.DirectorySeparatorChar;
+      }
+
+      baseUri = new Uri(System.IO.Path.GetFullPath(basePath));
+      fileUri = new Uri(System.IO.Path.GetFullPath(fileName));
+
+      if (baseUri.Scheme != fileUri.Scheme || !string.Equals(baseUri.Host, fileUri.Host, StringComparison.OrdinalIgnoreCase))
+      {
+        return fileName;
+      }
+
+      return Uri.UnescapeDataString(baseUri.MakeRelativeUri(fileUri).ToString()).Replace('/', System.IO.Path.DirectorySeparatorChar);
+    }
+
+    /// <summary>
+    /// Replaces characters not allowed in a file name with underscores.
+    /// </summary>
+    public static string GetSafeName(string name)
+    {
+      char[] invalid;
+      char[] result;
+
+      invalid = System.IO.Path.GetInvalidFileNameChars().Concat(new[] { '\\', '/', ':', '*', '?', '"', '<', '>', '|' }).ToArray();
+      result = name.ToCharArray();
+
+      for (int i = 0; i < result.Length; i++)
+      {
+        if (Array.IndexOf(invalid, result[i]) != -1)
+        {
+          result[i] = '_';
+        }
+      }
+
+      return new string(result);
+    }
+
+    public static bool IsUncPath(string path)
+    {
+      return !string.IsNullOrEmpty(path) && path.Length > 2 && path.StartsWith(@"\\", StringComparison.Ordinal) && path[2] != '?' && path[2] != '.';
+    }
+
+    public static bool IsValidFileName(string name)
+    {
+      return !string.IsNullOrWhiteSpace(name) && name.IndexOfAny(System.IO.Path.GetInvalidFileNameChars()) == -1 && name.IndexOfAny(DirectorySeparators) == -1;
+    }
+
+    /// <summary>
+    /// True for a rooted path without characters that paths may not hold.
+    /// </summary>
+    public static bool IsValidFullPath(string path)
+    {
+      return !string.IsNullOrWhiteSpace(path) && path.IndexOfAny(System.IO.Path.GetInvalidPathChars()) == -1 && System.IO.Path.IsPathRooted(path);
+    }
+
+    #endregion
+  }
+}

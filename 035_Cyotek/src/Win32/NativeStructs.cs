@@ -1,0 +1,42 @@
+using System.IO;
+using System.Runtime.InteropServices;
+using FILETIME = System.Runtime.InteropServices.ComTypes.FILETIME;
+
+namespace Cyotek.Win32
+{
+  /// <summary>
+  /// Windows structures used with <see cref="NativeMethods"/>.
+  /// </summary>
+  internal static class NativeStructs
+  {
+    #region Structs
+
+    [StructLayout(LayoutKind.Sequential, CharSet = CharSet.Unicode)]
+    public struct WIN32_FIND_DATA
+    {
+      public FileAttributes dwFileAttributes;
+
+      public FILETIME ftCreationTime;
+
+      public FILETIME ftLastAccessTime;
+
+      public FILETIME ftLastWriteTime;
+
+      public uint nFileSizeHigh;
+
+      public uint nFileSizeLow;
+
+      public uint dwReserved0;
+
+      public uint dwReserved1;
+
+      [MarshalAs(UnmanagedType.ByValTStr, SizeConst = 260)]
+      public string cFileName;
+
+      [MarshalAs(UnmanagedType.ByValTStr, SizeConst = 14)]
+      public string cAlternateFileName;
+    }
+
+    #endregion
+  }
+}
