@@ -4,6 +4,7 @@ using System.IO;
 using System.Xml;
 using Cyotek.IO;
 using Cyotek.Xml;
+using File = System.IO.File;
 
 namespace Cyotek.Net.Ftp.Profiles
 {

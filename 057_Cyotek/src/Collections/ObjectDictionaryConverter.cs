@@ -30,6 +30,11 @@ namespace Cyotek.Collections
 
     #region Methods
 
+    public static IDictionary<string, object> ToDictionary(this object values)
+    {
+      return ConvertToDictionary(values);
+    }
+
     /// <summary>
     /// Converts to an IDictionary.
     /// </summary>

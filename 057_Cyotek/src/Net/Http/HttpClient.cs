@@ -13,7 +13,9 @@ using System.Runtime.CompilerServices;
 using System.Text;
 using System.Threading;
 using Cyotek.Collections;
+using BrotliSharpLib;
 using Cyotek.IO.Compression;
+using ICSharpCode.SharpZipLib.BZip2;
 
 #endregion
 
@@ -119,9 +121,9 @@ namespace Cyotek.Net.Http
       {
         { ContentEncoding.Deflate, s => new DeflateStream(s, CompressionMode.Decompress, true) },
         { ContentEncoding.GZip, s => new GZipStream(s, CompressionMode.Decompress, true) },
-        { ContentEncoding.BZip2, s => new BZip2Stream(s) },
-        { ContentEncoding.Compress, s => new LZWStream(s) },
-        { ContentEncoding.Brotli, s => new BrotliStream(s) }
+        { ContentEncoding.BZip2, s => new BZip2InputStream(s) { IsStreamOwner = false } },
+        { ContentEncoding.Compress, s => new LzwDecompressStream(s) },
+        { ContentEncoding.Brotli, s => new BrotliStream(s, CompressionMode.Decompress, true) }
       };
     }
 
@@ -365,9 +367,7 @@ namespace Cyotek.Net.Http
       }
       else if (string.Equals(contentEncoding, "None", StringComparison.OrdinalIgnoreCase))
       {
-        // The text "None" maps to GZip here, not to None. Callers that rely on this mapping should
-        // note it before the branch is touched.
-        encoding = ContentEncoding.GZip;
+        encoding = ContentEncoding.None;
       }
       else if (string.Equals(contentEncoding, "Brotli", StringComparison.OrdinalIgnoreCase))
       {
@@ -1367,11 +1367,8 @@ namespace Cyotek.Net.Http
           TimeSpan estimatedTime;
 
           bytesRemaining = totalBytesToReceive - bytesRead;
-          // Speed is whole bytes per second, but the division is integer before the multiply, so
-          // it truncates to whole bytes per millisecond first. For example, 1500 bytes after 1000
-          // ms gives 1 * 1000 = 1000, not 1500. Any rate under one byte per millisecond reports as
-          // zero, which also forces the estimated time to zero.
-          speed = sw.ElapsedMilliseconds > 0 ? (bytesRead / sw.ElapsedMilliseconds) * 1000 : 0;
+          // Speed is bytes per second; before the first millisecond it reports zero.
+          speed = sw.ElapsedMilliseconds > 0 ? bytesRead * 1000D / sw.ElapsedMilliseconds : 0;
           elapsed = sw.Elapsed;
           if (speed > 0D)
           {

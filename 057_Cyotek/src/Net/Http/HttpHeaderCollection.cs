@@ -4,6 +4,7 @@ using System.Collections.Generic;
 using System.Diagnostics.CodeAnalysis;
 using System.Net;
 using System.Text;
+using System.Text.RegularExpressions;
 
 namespace Cyotek.Net.Http
 {
@@ -73,8 +74,8 @@ namespace Cyotek.Net.Http
       };
 
     /// <summary>
-    /// Indexed by HttpResponseHeader values the same way; these names are the enum member names,
-    /// not the wire header names.
+    /// Indexed by HttpResponseHeader values the same way; the static constructor turns the enum
+    /// member names into wire header names.
     /// </summary>
     private static readonly string[] _responseHeaders =
       {
@@ -113,6 +114,13 @@ namespace Cyotek.Net.Http
     #endregion
 
     #region Constructors
+
+    static HttpHeaderCollection()
+    {
+      // The enum member names become wire names, e.g. ContentEncoding gives Content-Encoding.
+      ToWireNames(_requestHeaders);
+      ToWireNames(_responseHeaders);
+    }
 
     public HttpHeaderCollection()
     {
@@ -403,6 +411,17 @@ namespace Cyotek.Net.Http
         }
       }
       return value;
+    }
+
+    private static void ToWireNames(string[] names)
+    {
+      for (int i = 0; i < names.Length; i++)
+      {
+        if (names[i] != "ETag")
+        {
+          names[i] = Regex.Replace(names[i], "(?<=[a-z])(?=[A-Z])", "-");
+        }
+      }
     }
 
     /// <summary>
