@@ -91,6 +91,26 @@ namespace Cyotek
       return true;
     }
 
+    /// <summary>
+    /// As UpdateAssignment, calling changed with the old and new value before PropertyChanged is raised.
+    /// </summary>
+    protected bool UpdateAssignment<T>(ref T field, T value, string propertyName, System.Action<T, T> changed)
+    {
+      T oldValue;
+
+      if (EqualityComparer<T>.Default.Equals(field, value))
+      {
+        return false;
+      }
+
+      oldValue = field;
+      field = value;
+      changed?.Invoke(oldValue, value);
+      this.OnPropertyChanged(propertyName);
+
+      return true;
+    }
+
     #endregion
 
     #region IObservableObject Interface

@@ -174,8 +174,8 @@ namespace Cyotek.Drawing
       switch (e.ChangeType)
       {
         // Removed items are not handled, so removing a frame never shrinks the canvas.
-        case ChangeType.ItemChanged:
-        case ChangeType.ItemAdded:
+        case ChangeType.Replace:
+        case ChangeType.Insert:
           this.UpdateMaximumSize(e.Item);
           break;
       }

@@ -9,7 +9,7 @@ using System.Linq;
 namespace Cyotek.Drawing
 {
   using Cyotek.Collections;
-  using ChangeType=Collections.ObservableCollectionChangedEventArgs<Cyotek.Drawing.IAnimationFrame>.ChangeType;
+  using ChangeType=Cyotek.ChangeType;
 
   /// <summary>
   /// Provides a <see cref="T:System.Collections.Generic.IList`1" /> collection of <see cref="AnimationFrame"/> objects.
@@ -267,7 +267,7 @@ namespace Cyotek.Drawing
 
       // Clear raises a single Reset notification and no per-item Remove notifications. The frames
       // keep their Owner and Index.
-      this.OnCollectionChanged(new ObservableCollectionChangedEventArgs<IAnimationFrame>(ChangeType.Reset));
+      this.OnCollectionChanged(new ObservableCollectionChangedEventArgs<IAnimationFrame>(ChangeType.Clear));
     }
 
     /// <summary>

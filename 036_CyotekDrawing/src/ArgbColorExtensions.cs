@@ -18,6 +18,70 @@ namespace Cyotek.Drawing
       return ArgbColor.FromArgb(color.A, r, g, b);
     }
 
+    /// <summary>
+    /// Returns the number of distinct colours in the pixels.
+    /// </summary>
+    public static int ColorCount(this ArgbColor[] pixels)
+    {
+      return new System.Collections.Generic.HashSet<ArgbColor>(pixels).Count;
+    }
+
+    public static ArgbColorPalette GetColorTable(this ArgbColor[] pixels)
+    {
+      return pixels.GetColorTable(false, false);
+    }
+
+    /// <summary>
+    /// Returns the distinct colours of the pixels in order of first use, optionally as opaque colours and
+    /// without the fully transparent pixels.
+    /// </summary>
+    public static ArgbColorPalette GetColorTable(this ArgbColor[] pixels, bool ignoreAlpha, bool skipTransparent)
+    {
+      System.Collections.Generic.List<ArgbColor> colors;
+      System.Collections.Generic.HashSet<ArgbColor> seen;
+
+      colors = new System.Collections.Generic.List<ArgbColor>();
+      seen = new System.Collections.Generic.HashSet<ArgbColor>();
+
+      foreach (ArgbColor pixel in pixels)
+      {
+        ArgbColor color;
+
+        color = ignoreAlpha ? ArgbColor.FromArgb(255, pixel.R, pixel.G, pixel.B) : pixel;
+
+        if ((!skipTransparent || pixel.A != 0) && seen.Add(color))
+        {
+          colors.Add(color);
+        }
+      }
+
+      return new ArgbColorPalette(colors);
+    }
+
+    /// <summary>
+    /// Returns the palette index of each pixel; pixels missing from the palette get index 0.
+    /// </summary>
+    public static byte[] GetIndexedPixels(this ArgbColor[] pixels, ArgbColorPalette palette)
+    {
+      System.Collections.Generic.Dictionary<ArgbColor, byte> lookup;
+      byte[] result;
+
+      lookup = new System.Collections.Generic.Dictionary<ArgbColor, byte>();
+      result = new byte[pixels.Length];
+
+      for (int i = palette.Count - 1; i >= 0; i--)
+      {
+        lookup[palette[i]] = (byte)i;
+      }
+
+      for (int i = 0; i < pixels.Length; i++)
+      {
+        lookup.TryGetValue(pixels[i], out result[i]);
+      }
+
+      return result;
+    }
+
     public static ArgbColor Mix(this ArgbColor color, ArgbColor blendColor, float opacity)
     {
       float r, g, b, a2, r2, g2, b2;

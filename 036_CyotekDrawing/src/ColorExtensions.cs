@@ -71,7 +71,7 @@ namespace Cyotek.Drawing
     /// occurs in imageData, then a 16-colour list, then the web palette. Color.Empty is returned if
     /// all three fail.
     /// </summary>
-    public static Color GetUnusedColor(ArgbColorPalette palette, byte[] imageData, bool checkPaletteFirst)
+    public static Color GetUnusedColor(this ArgbColorPalette palette, byte[] imageData, bool checkPaletteFirst)
     {
       Color retVal;
 

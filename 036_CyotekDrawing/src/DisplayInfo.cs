@@ -68,8 +68,8 @@ namespace Cyotek.Drawing
       int dpiX;
       int dpiY;
 
-      dpiX = NativeMethods.GetDeviceCaps(hDC, DeviceUnits.LOGPIXELSX);
-      dpiY = NativeMethods.GetDeviceCaps(hDC, DeviceUnits.LOGPIXELSY);
+      dpiX = NativeMethods.GetDeviceCaps(hDC, NativeConstants.StepSize); // LOGPIXELSX
+      dpiY = NativeMethods.GetDeviceCaps(hDC, NativeConstants.Margin); // LOGPIXELSY
 
       return new Point(dpiX, dpiY);
     }

@@ -74,7 +74,7 @@ namespace Cyotek.Drawing
       }
 
       // The loop extension must precede the first frame, so it is written before the frame loop.
-      if (animation.RepeatMode != AnimationRepeatMode.NoRepeat)
+      if (animation.RepeatMode != AnimationRepeatMode.None)
       {
         // An infinite repeat is stored as a loop count of zero.
         this.WriteNetscapeExtension(stream, animation.RepeatMode == AnimationRepeatMode.Infinite, animation.LoopCount);

@@ -102,6 +102,11 @@ namespace Cyotek.Drawing
     Size Size { get; set; }
 
     /// <summary>
+    /// Gets or sets an object the application attaches to the frame.
+    /// </summary>
+    object Tag { get; set; }
+
+    /// <summary>
     /// Gets or sets the top position of the frame.
     /// </summary>
     /// <value>The top position.</value>

@@ -26,11 +26,6 @@ namespace Cyotek.Drawing
     #region  Static Fields
 
     /// <summary>
-    /// Represents an empty CMY color
-    /// </summary>
-    public static readonly CmyColor Empty = new CmyColor { IsEmpty = true };
-
-    /// <summary>
     /// Channel order here fixes the indexes 0, 1 and 2 that the C, M and Y properties and the
     /// CmyChannel indexer read and write.
     /// </summary>
@@ -40,6 +35,11 @@ namespace Cyotek.Drawing
                                                                                                         new ColorChannelDefinition("M", 0, 1, TypeCode.Single),
                                                                                                         new ColorChannelDefinition("Y", 0, 1, TypeCode.Single)
                                                                                                       });
+
+    /// <summary>
+    /// Represents an empty CMY color
+    /// </summary>
+    public static readonly CmyColor Empty = new CmyColor { IsEmpty = true };
 
     #endregion
 

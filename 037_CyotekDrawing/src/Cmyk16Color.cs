@@ -32,11 +32,6 @@ namespace Cyotek.Drawing
     #region  Static Fields
 
     /// <summary>
-    /// Represents an empty CMYK color
-    /// </summary>
-    public static readonly Cmyk16Color Empty = new Cmyk16Color { IsEmpty = true };
-
-    /// <summary>
     /// Channel order C, M, Y, K fixes indexes 0 to 3 for the properties and the CmykChannel
     /// indexer.
     /// </summary>
@@ -47,6 +42,11 @@ namespace Cyotek.Drawing
                                                                                                           new ColorChannelDefinition("Y", 0, ushort.MaxValue, TypeCode.Single),
                                                                                                           new ColorChannelDefinition("K", 0, ushort.MaxValue, TypeCode.Single)
                                                                                                         });
+
+    /// <summary>
+    /// Represents an empty CMYK color
+    /// </summary>
+    public static readonly Cmyk16Color Empty = new Cmyk16Color { IsEmpty = true };
 
     #endregion
 
@@ -98,7 +98,7 @@ namespace Cyotek.Drawing
 
       // Name is kept; channels are set in a single call below.
       result = new CmykColor { Name = this.Name };
-      result.UpdateChannels(scale * this[CmykChannel.Cyan], scale * this[CmykChannel.Magenta], scale * this[CmykChannel.Yellow], scale * this[CmykChannel.Black]);
+      result.UpdateChannels(scale * this[CmykChannel.Cyan], scale * this[CmykChannel.Magenta], scale * this[CmykChannel.Yellow], scale * this[CmykChannel.Key]);
 
       return result;
     }

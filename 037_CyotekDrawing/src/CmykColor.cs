@@ -25,11 +25,6 @@ namespace Cyotek.Drawing
     #region  Static Fields
 
     /// <summary>
-    /// Represents an empty CMYK color
-    /// </summary>
-    public static readonly CmykColor Empty = new CmykColor { IsEmpty = true };
-
-    /// <summary>
     /// Channel order here matches the hard-coded indexes 0 to 3 used by the properties.
     /// </summary>
     private static readonly ColorDefinition _definition = new ColorDefinition("CMYK", ColorSpace.Cmyk, new[]
@@ -39,6 +34,11 @@ namespace Cyotek.Drawing
                                                                                                           new ColorChannelDefinition("Y", 0, 1, TypeCode.Single),
                                                                                                           new ColorChannelDefinition("K", 0, 1, TypeCode.Single)
                                                                                                         });
+
+    /// <summary>
+    /// Represents an empty CMYK color
+    /// </summary>
+    public static readonly CmykColor Empty = new CmykColor { IsEmpty = true };
 
     #endregion
 

@@ -14,8 +14,8 @@ namespace Cyotek.Drawing.PaletteFormat
       base.Name = "CorelDRAW! 3.0 Palette";
       base.Minimum = 1;
       base.Maximum = int.MaxValue;
-      base.FormatSupport = FormatSupport.Export;
-      base.PersistenceOptions = PersistenceOptions.None | PersistenceOptions.PrimaryColorOnly | PersistenceOptions.PrimaryColorStorage;
+      base.FormatSupport = FormatSupport.SwatchNames;
+      base.PersistenceOptions = PersistenceOptions.Write; // export only
     }
 
     #endregion

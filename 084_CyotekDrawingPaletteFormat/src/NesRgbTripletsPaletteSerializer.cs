@@ -30,8 +30,8 @@ namespace Cyotek.Drawing.PaletteFormat
       this.Name              = "NES RGB Palette";
       this.Minimum           = NES_PALETTE_LENGTH;
       this.Maximum           = NES_PALETTE_LENGTH;
-      this.FormatSupport     = FormatSupport.NoneOnly;
-      this.PersistenceOptions = PersistenceOptions.CanLoad | PersistenceOptions.CanSave;
+      this.FormatSupport     = FormatSupport.None;
+      this.PersistenceOptions = PersistenceOptions.Read | PersistenceOptions.Write;
     }
 
     #endregion

@@ -25,8 +25,8 @@ namespace Cyotek.Drawing.PaletteFormat
       this.Name = "24-bit RGB VGA Palette";
       this.Minimum = 256;
       this.Maximum = 256;
-      this.FormatSupport = FormatSupport.ReadOnly;
-      this.PersistenceOptions = PersistenceOptions.File;
+      this.FormatSupport = FormatSupport.None;
+      this.PersistenceOptions = PersistenceOptions.Read; // read only
     }
 
     #endregion

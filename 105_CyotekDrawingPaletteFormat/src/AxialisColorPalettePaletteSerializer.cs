@@ -15,8 +15,8 @@ namespace Cyotek.Drawing.PaletteFormat
       this.Minimum = 1;
       this.Maximum = int.MaxValue;
       // Save only, although reading is implemented below.
-      this.FormatSupport = FormatSupport.Save;
-      this.PersistenceOptions = PersistenceOptions.CanDeserializeFromStream | PersistenceOptions.CanSerializeToStream;
+      this.FormatSupport = FormatSupport.SwatchNames;
+      this.PersistenceOptions = PersistenceOptions.Write;
     }
 
     #endregion

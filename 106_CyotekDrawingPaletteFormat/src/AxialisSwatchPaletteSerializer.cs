@@ -2,7 +2,6 @@ using System;
 using System.Collections.Generic;
 using System.IO;
 using System.Text;
-using Cyotek.Drawing.Color.Abstractions;
 
 namespace Cyotek.Drawing.PaletteFormat
 {
@@ -17,8 +16,8 @@ namespace Cyotek.Drawing.PaletteFormat
       this.Name = "Axialis Color Swatch";
       this.Minimum = 1;
       this.Maximum = int.MaxValue;
-      this.FormatSupport = FormatSupport.Load;
-      this.PersistenceOptions = PersistenceOptions.Colors | PersistenceOptions.Name;
+      this.FormatSupport = FormatSupport.SwatchNames;
+      this.PersistenceOptions = PersistenceOptions.Read; // load only
     }
 
     public override string[] Extensions => _extensions;

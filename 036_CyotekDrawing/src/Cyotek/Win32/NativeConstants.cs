@@ -26,8 +26,8 @@ namespace Cyotek.Win32
 
     public enum ItemState
     {
-      Single = 1,
-      Double = 2
+      Transparent = 1,
+      Opaque = 2
     }
 
     public enum MessageCode

@@ -1,0 +1,43 @@
+using System.Drawing;
+using System.Drawing.Drawing2D;
+
+namespace Cyotek.Drawing
+{
+  /// <summary>
+  /// Extension methods for <see cref="Rectangle"/>.
+  /// </summary>
+  public static class RectangleExtensions
+  {
+    #region Static Methods
+
+    /// <summary>
+    /// Returns the smallest rectangle holding the rectangle's corners transformed by the matrix.
+    /// </summary>
+    public static Rectangle GetBoundingBox(this Rectangle rectangle, Matrix matrix)
+    {
+      PointF[] corners;
+      float left;
+      float top;
+      float right;
+      float bottom;
+
+      corners = new PointF[] { new PointF(rectangle.Left, rectangle.Top), new PointF(rectangle.Right, rectangle.Top), new PointF(rectangle.Right, rectangle.Bottom), new PointF(rectangle.Left, rectangle.Bottom) };
+      matrix.TransformPoints(corners);
+
+      left = right = corners[0].X;
+      top = bottom = corners[0].Y;
+
+      foreach (PointF corner in corners)
+      {
+        left = System.Math.Min(left, corner.X);
+        top = System.Math.Min(top, corner.Y);
+        right = System.Math.Max(right, corner.X);
+        bottom = System.Math.Max(bottom, corner.Y);
+      }
+
+      return Rectangle.FromLTRB((int)System.Math.Floor(left), (int)System.Math.Floor(top), (int)System.Math.Ceiling(right), (int)System.Math.Ceiling(bottom));
+    }
+
+    #endregion
+  }
+}
