@@ -337,6 +337,14 @@ namespace Cyotek
       return FromEscapedLiteral(value);
     }
 
+    /// <summary>
+    /// Removes one occurrence of the character from the end of the text.
+    /// </summary>
+    public static string TrimEndChar(this string value, char character)
+    {
+      return !string.IsNullOrEmpty(value) && value[value.Length - 1] == character ? value.Substring(0, value.Length - 1) : value;
+    }
+
     public static string TrimEndingDirectorySeparatorCharacters(this string value)
     {
       return value?.TrimEnd(IO.Path.DirectorySeparators);
@@ -345,6 +353,14 @@ namespace Cyotek
     public static string TrimStartingDirectorySeparatorCharacters(this string value)
     {
       return value?.TrimStart(IO.Path.DirectorySeparators);
+    }
+
+    /// <summary>
+    /// Removes one occurrence of the character from the start of the text.
+    /// </summary>
+    public static string TrimStartChar(this string value, char character)
+    {
+      return !string.IsNullOrEmpty(value) && value[0] == character ? value.Substring(1) : value;
     }
 
     public static string TrimWhitespace(this string value)
