@@ -28,9 +28,9 @@ namespace Cyotek.Windows.Forms
 
     private Image _header;
 
-    private TextBox _productNameTextBox;
+    private System.Windows.Forms.TextBox _productNameTextBox;
 
-    private TextBox _productVersionTextBox;
+    private System.Windows.Forms.TextBox _productVersionTextBox;
 
     private Label _copyright;
 

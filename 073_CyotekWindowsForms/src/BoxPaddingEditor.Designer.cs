@@ -67,12 +67,12 @@ namespace Cyotek.Windows.Forms
             | System.Windows.Forms.AnchorStyles.Right)));
       this.topIntegerUpDown.Location = new System.Drawing.Point(53, 0);
       this.topIntegerUpDown.Margin = new System.Windows.Forms.Padding(0, 0, 0, 3);
-      this.topIntegerUpDown.Maximum = new decimal(new int[] {
+      this.topIntegerUpDown.Maximum = (int)new decimal(new int[] {
             100,
             0,
             0,
             0});
-      this.topIntegerUpDown.Minimum = new decimal(new int[] {
+      this.topIntegerUpDown.Minimum = (int)new decimal(new int[] {
             0,
             0,
             0,
@@ -80,7 +80,7 @@ namespace Cyotek.Windows.Forms
       this.topIntegerUpDown.Name = "integerUpDown1";
       this.topIntegerUpDown.Size = new System.Drawing.Size(53, 20);
       this.topIntegerUpDown.TabIndex = 0;
-      this.topIntegerUpDown.Value = new decimal(new int[] {
+      this.topIntegerUpDown.Value = (int)new decimal(new int[] {
             0,
             0,
             0,
@@ -94,12 +94,12 @@ namespace Cyotek.Windows.Forms
             | System.Windows.Forms.AnchorStyles.Right)));
       this.leftIntegerUpDown.Location = new System.Drawing.Point(0, 24);
       this.leftIntegerUpDown.Margin = new System.Windows.Forms.Padding(0, 0, 3, 0);
-      this.leftIntegerUpDown.Maximum = new decimal(new int[] {
+      this.leftIntegerUpDown.Maximum = (int)new decimal(new int[] {
             100,
             0,
             0,
             0});
-      this.leftIntegerUpDown.Minimum = new decimal(new int[] {
+      this.leftIntegerUpDown.Minimum = (int)new decimal(new int[] {
             0,
             0,
             0,
@@ -107,7 +107,7 @@ namespace Cyotek.Windows.Forms
       this.leftIntegerUpDown.Name = "integerUpDown2";
       this.leftIntegerUpDown.Size = new System.Drawing.Size(50, 20);
       this.leftIntegerUpDown.TabIndex = 1;
-      this.leftIntegerUpDown.Value = new decimal(new int[] {
+      this.leftIntegerUpDown.Value = (int)new decimal(new int[] {
             0,
             0,
             0,
@@ -121,12 +121,12 @@ namespace Cyotek.Windows.Forms
             | System.Windows.Forms.AnchorStyles.Right)));
       this.rightIntegerUpDown.Location = new System.Drawing.Point(109, 24);
       this.rightIntegerUpDown.Margin = new System.Windows.Forms.Padding(3, 0, 0, 0);
-      this.rightIntegerUpDown.Maximum = new decimal(new int[] {
+      this.rightIntegerUpDown.Maximum = (int)new decimal(new int[] {
             100,
             0,
             0,
             0});
-      this.rightIntegerUpDown.Minimum = new decimal(new int[] {
+      this.rightIntegerUpDown.Minimum = (int)new decimal(new int[] {
             0,
             0,
             0,
@@ -134,7 +134,7 @@ namespace Cyotek.Windows.Forms
       this.rightIntegerUpDown.Name = "integerUpDown3";
       this.rightIntegerUpDown.Size = new System.Drawing.Size(51, 20);
       this.rightIntegerUpDown.TabIndex = 2;
-      this.rightIntegerUpDown.Value = new decimal(new int[] {
+      this.rightIntegerUpDown.Value = (int)new decimal(new int[] {
             0,
             0,
             0,
@@ -148,12 +148,12 @@ namespace Cyotek.Windows.Forms
             | System.Windows.Forms.AnchorStyles.Right)));
       this.bottomIntegerUpDown.Location = new System.Drawing.Point(53, 48);
       this.bottomIntegerUpDown.Margin = new System.Windows.Forms.Padding(0);
-      this.bottomIntegerUpDown.Maximum = new decimal(new int[] {
+      this.bottomIntegerUpDown.Maximum = (int)new decimal(new int[] {
             100,
             0,
             0,
             0});
-      this.bottomIntegerUpDown.Minimum = new decimal(new int[] {
+      this.bottomIntegerUpDown.Minimum = (int)new decimal(new int[] {
             0,
             0,
             0,
@@ -161,7 +161,7 @@ namespace Cyotek.Windows.Forms
       this.bottomIntegerUpDown.Name = "integerUpDown4";
       this.bottomIntegerUpDown.Size = new System.Drawing.Size(53, 20);
       this.bottomIntegerUpDown.TabIndex = 3;
-      this.bottomIntegerUpDown.Value = new decimal(new int[] {
+      this.bottomIntegerUpDown.Value = (int)new decimal(new int[] {
             0,
             0,
             0,

@@ -4,7 +4,6 @@ using System.Diagnostics.CodeAnalysis;
 using System.Drawing;
 using System.Drawing.Design;
 using Cyotek.Drawing;
-using Cyotek.Windows.Forms.Drawing;
 using Cyotek.Windows.Forms.Properties;
 using System.Windows.Forms;
 using Cyotek.Win32;
@@ -722,7 +721,7 @@ namespace Cyotek.Windows.Forms
     {
       // Text is top-left aligned, wraps on words and ends in an ellipsis when it overflows its
       // rectangle.
-      DrawTextFlags result = DrawTextFlags.Left | DrawTextFlags.Top | DrawTextFlags.WordBreak | DrawTextFlags.EndEllipsis | DrawTextFlags.NoFullWidthCharacterBreak;
+      DrawTextFlags result = DrawTextFlags.Left | DrawTextFlags.WordBreak | DrawTextFlags.EndEllipsis | DrawTextFlags.NoFullWidthCharBreak;
 
       // With keyboard cues off, the ampersand is hidden rather than shown as an underline.
       if (!drawKeyboardCues)

@@ -17,7 +17,7 @@ namespace Cyotek.Windows.Forms
 
     private IContainer components;
 
-    private TextBox _fileNameTextBox;
+    private System.Windows.Forms.TextBox _fileNameTextBox;
 
     private Label _fileNameLabel;
 
@@ -31,7 +31,7 @@ namespace Cyotek.Windows.Forms
 
     private Label _columnsLabel;
 
-    private TextBox _separatorTextBox;
+    private System.Windows.Forms.TextBox _separatorTextBox;
 
     private Label _separatorLabel;
 

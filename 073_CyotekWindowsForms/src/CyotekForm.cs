@@ -6,6 +6,7 @@ using System.Runtime.InteropServices;
 using System.Windows.Forms;
 using Cyotek.Drawing;
 using Cyotek.Win32;
+using Cyotek.Windows.Forms.Properties;
 using NativeMethods = Cyotek.Win32.NativeMethods;
 
 namespace Cyotek.Windows.Forms
@@ -574,7 +575,7 @@ namespace Cyotek.Windows.Forms
 
         // An exact type match on Button skips subclasses, which may draw themselves. A control
         // that is converted is not walked further, and the same is true for combo boxes.
-        if (controlToProcess is ButtonBase buttonToProcess &&
+        if (controlToProcess is System.Windows.Forms.ButtonBase buttonToProcess &&
             (buttonToProcess.GetType() == typeof(System.Windows.Forms.Button) || buttonToProcess is RadioButton || buttonToProcess is CheckBox))
         {
           if (buttonToProcess.FlatStyle == FlatStyle.Standard &&

@@ -47,10 +47,10 @@ namespace Cyotek.Windows.Forms
         case Cyotek.Windows.Forms.ButtonState.Normal:
           buttonState = System.Windows.Forms.ButtonState.Normal;
           break;
-        case Cyotek.Windows.Forms.ButtonState.Pushed:
+        case Cyotek.Windows.Forms.ButtonState.Pressed:
           buttonState = System.Windows.Forms.ButtonState.Pushed;
           break;
-        case Cyotek.Windows.Forms.ButtonState.Inactive:
+        case Cyotek.Windows.Forms.ButtonState.Disabled:
           buttonState = System.Windows.Forms.ButtonState.Inactive;
           break;
         // Any state with no matching value maps to Normal.

@@ -12,6 +12,8 @@ namespace Cyotek.Windows.Forms
     Auto,
 
     /// <summary>Always flow break after this control</summary>
-    Always
+    Always,
+
+    After = Always
   }
 }

@@ -4,8 +4,8 @@ using System.Runtime.InteropServices;
 using System.Security.Permissions;
 using System.Windows.Forms;
 using Cyotek.Win32;
-using Cyotek.Win32.NativeConstants;
-using Cyotek.Win32.NativeStructs;
+using static Cyotek.Win32.NativeConstants;
+using static Cyotek.Win32.NativeStructs;
 
 namespace Cyotek.Windows.Forms
 {
@@ -69,6 +69,68 @@ namespace Cyotek.Windows.Forms
       }
     }
 
+    /// <summary>
+    /// The filter type of each column's filter edit, as a data type.
+    /// </summary>
+    public ColumnDataType[] ColumnDataTypes
+    {
+      get
+      {
+        ColumnDataType[] result;
+
+        result = new ColumnDataType[this.GetItemCount()];
+
+        for (int i = 0; i < result.Length; i++)
+        {
+          HDITEM item;
+
+          item = new HDITEM { mask = HDI.HDI_FILTER };
+          NativeMethods.SendMessage(this.Handle, HDM.HDM_GETITEM, new IntPtr(i), ref item);
+          result[i] = (item.type & 0x3) == 1 ? ColumnDataType.Number : (item.type & 0x3) == 2 ? ColumnDataType.Date : ColumnDataType.String;
+        }
+
+        return result;
+      }
+    }
+
+    /// <summary>
+    /// The text typed in each column's filter edit.
+    /// </summary>
+    public string[] FilterTexts
+    {
+      get
+      {
+        string[] result;
+
+        result = new string[this.GetItemCount()];
+
+        for (int i = 0; i < result.Length; i++)
+        {
+          HDTEXTFILTER filter;
+          HDITEM item;
+          IntPtr filterPointer;
+
+          filter = new HDTEXTFILTER { pszText = Marshal.AllocHGlobal(512), cchTextMax = 256 };
+          filterPointer = Marshal.AllocHGlobal(Marshal.SizeOf(filter));
+
+          try
+          {
+            Marshal.StructureToPtr(filter, filterPointer, false);
+            item = new HDITEM { mask = HDI.HDI_FILTER, type = 0, pvFilter = filterPointer };
+            NativeMethods.SendMessage(this.Handle, HDM.HDM_GETITEM, new IntPtr(i), ref item);
+            result[i] = Marshal.PtrToStringUni(filter.pszText);
+          }
+          finally
+          {
+            Marshal.FreeHGlobal(filter.pszText);
+            Marshal.FreeHGlobal(filterPointer);
+          }
+        }
+
+        return result;
+      }
+    }
+
     public bool Filtering
     {
       get => _filtering;
@@ -104,6 +166,11 @@ namespace Cyotek.Windows.Forms
       {
         this.UpdateFiltering();
       }
+    }
+
+    private int GetItemCount()
+    {
+      return NativeMethods.SendMessage(this.Handle, HDM.GETITEMCOUNT, IntPtr.Zero, IntPtr.Zero).ToInt32();
     }
 
     private void UpdateFiltering()

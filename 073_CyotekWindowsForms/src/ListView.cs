@@ -80,7 +80,7 @@ namespace Cyotek.Windows.Forms
 
     private bool _dragging;
 
-    private DrawingHelper _drawingHelper;
+    private ColumnVisibilityMenu _drawingHelper;
 
     private string _emptyText;
 
@@ -525,12 +525,12 @@ namespace Cyotek.Windows.Forms
         }
         else
         {
-          this._filterBar.ShowFilterBar = true;
+          this._filterBar.Filtering = true;
         }
       }
       else if (this._filterBar != null)
       {
-        this._filterBar.ShowFilterBar = false;
+        this._filterBar.Filtering = false;
       }
     }
 
@@ -1887,10 +1887,10 @@ namespace Cyotek.Windows.Forms
       {
         if (this._drawingHelper == null)
         {
-          this._drawingHelper = new DrawingHelper(this);
+          this._drawingHelper = new ColumnVisibilityMenu(this);
         }
 
-        this._drawingHelper.ShowContextMenu(e.LParam);
+        this._drawingHelper.ShowFromMessage(e.LParam);
       }
     }
 

@@ -10,13 +10,13 @@ namespace Cyotek.Windows.Forms
   {
     #region Fields
 
-    private readonly ListView _listView;
+    private readonly System.Windows.Forms.ListView _listView;
 
     #endregion Fields
 
     #region Constructors
 
-    public ListViewExporter(ListView listView, int[] mapping)
+    public ListViewExporter(System.Windows.Forms.ListView listView, int[] mapping)
     {
       _listView = listView;
       this.ColumnIndexes = mapping;
@@ -94,7 +94,7 @@ namespace Cyotek.Windows.Forms
 
     private void WriteStream(string fileName)
     {
-      using (FileStream fileStream = File.Create(fileName))
+      using (FileStream fileStream = System.IO.File.Create(fileName))
       {
         // The file is UTF-8 with no byte order mark.
         using (StreamWriter writer = new StreamWriter(fileStream, CyotekEncoding.UTF8WithoutBom))

@@ -16,6 +16,14 @@ namespace Cyotek.Windows.Forms
     /// <summary>
     /// The silver theme
     /// </summary>
-    Silver
+    Silver,
+    /// <summary>
+    /// The Access theme
+    /// </summary>
+    Access,
+    /// <summary>
+    /// The Outlook theme
+    /// </summary>
+    Outlook
   }
 }

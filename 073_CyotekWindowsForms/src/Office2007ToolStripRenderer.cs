@@ -56,7 +56,7 @@ namespace Cyotek.Windows.Forms
           break;
         case Office2007Theme.Outlook:
           ToolStripItem item = eventArgs.Item;
-          ToolStrip currentParent = item.GetCurrentParent();
+          System.Windows.Forms.ToolStrip currentParent = item.GetCurrentParent();
           // Selected or pressed items keep the base color so they stay readable over their
           // highlight; only idle items on menu and status strips turn white.
           if (!item.Selected && !item.Pressed && (currentParent is System.Windows.Forms.MenuStrip || currentParent is StatusStrip))
@@ -77,7 +77,7 @@ namespace Cyotek.Windows.Forms
           break;
         case Office2007Theme.Outlook:
           ToolStripItem item = eventArgs.Item;
-          ToolStrip currentParent = item.GetCurrentParent();
+          System.Windows.Forms.ToolStrip currentParent = item.GetCurrentParent();
           // Same rule as for arrows, so text and arrows on one item always match.
           if (!item.Selected && !item.Pressed && (currentParent is System.Windows.Forms.MenuStrip || currentParent is StatusStrip))
           {
@@ -139,7 +139,7 @@ namespace Cyotek.Windows.Forms
       {
         // apply gradient to toolbars
 
-        ToolStrip toolstrip = eventArgs.ToolStrip;
+        System.Windows.Forms.ToolStrip toolstrip = eventArgs.ToolStrip;
         Control control = toolstrip.Parent;
 
         // A zero-sized parent would give the brush equal start and end points, so painting is

@@ -24,12 +24,12 @@ namespace Cyotek.Windows.Forms
       // association.
       if (string.IsNullOrEmpty(customCommandLine) && shellMode == DocumentShellMode.Custom)
       {
-        shellMode = DocumentShellMode.ShellDefault;
+        shellMode = DocumentShellMode.RegisteredApplication;
       }
 
       switch (shellMode)
       {
-        case DocumentShellMode.ShellDefault:
+        case DocumentShellMode.RegisteredApplication:
           fileName = documentFileName;
           arguments = null;
           break;

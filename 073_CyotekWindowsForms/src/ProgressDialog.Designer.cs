@@ -1,7 +1,6 @@
 namespace Cyotek.Windows.Forms
 {
   using System.Windows.Forms;
-  using Cyotek.Windows.Forms.Globalization;
 
   partial class ProgressDialog
   {

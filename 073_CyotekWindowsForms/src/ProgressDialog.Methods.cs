@@ -4,7 +4,6 @@ namespace Cyotek.Windows.Forms
   using System.ComponentModel;
   using System.Timers;
   using System.Windows.Forms;
-  using Cyotek.Windows.Forms.Globalization;
 
   partial class ProgressDialog
   {

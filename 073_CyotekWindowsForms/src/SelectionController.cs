@@ -137,7 +137,7 @@ namespace Cyotek.Windows.Forms
 
       if (index != INVALID_INDEX)
       {
-        bool clickedOnSelected = _iconListBox.SelectedIndices.Contains(index);
+        bool clickedOnSelected = _iconListBox.SelectedIndexList.Contains(index);
 
         // Shift-click anchors on the focused item rather than _selectionStart, and SelectRange
         // throws if FocusedIndex is out of range.
@@ -162,7 +162,7 @@ namespace Cyotek.Windows.Forms
 
     public void UpdateSelection(int index)
     {
-      IList<int> selected = _iconListBox.SelectedIndices;
+      IList<int> selected = _iconListBox.SelectedIndexList;
 
       _iconListBox.BeginUpdate();
 
@@ -189,7 +189,7 @@ namespace Cyotek.Windows.Forms
 
     public void RestoreSelection(IList<int> indices)
     {
-      IList<int> selected = _iconListBox.SelectedIndices;
+      IList<int> selected = _iconListBox.SelectedIndexList;
 
       // AreEqual is order-sensitive, so the same indices in a different order still cause a
       // rebuild and a SelectionChanged call.
@@ -217,7 +217,7 @@ namespace Cyotek.Windows.Forms
         }
 
         _iconListBox.EndUpdate();
-        _iconListBox.OnSelectionChanged();
+        _iconListBox.RaiseSelectedIndexChanged();
       }
     }
 
@@ -227,11 +227,11 @@ namespace Cyotek.Windows.Forms
       int startetIndex = _iconListBox.TopItem;
       // Example: TopItem 12, 3 visible rows, 4 columns gives 12 + 12 = 24, clamped to ItemCount -
       // 1. The inclusive bound also tests one item past the visible block.
-      int endIndex = Math.Min(_iconListBox.ItemCount - 1, startetIndex + (_iconListBox.VisibleItemCount * _iconListBox.Columns));
+      int endIndex = Math.Min(_iconListBox.TotalItemCount - 1, startetIndex + (_iconListBox.PageRowCount * _iconListBox.Columns));
 
       for (int i = startetIndex; i <= endIndex; i++)
       {
-        Rectangle itemRectangle = _iconListBox.GetItemRectangle(i);
+        Rectangle itemRectangle = _iconListBox.GetItemRect(i);
 
         if (!range.IntersectsWith(itemRectangle))
         {
@@ -302,18 +302,18 @@ namespace Cyotek.Windows.Forms
         case NavigationDirection.PageUp:
           // A page is the visible rows times the columns. For example, 3 rows of 4 moves 12 items,
           // clamped to the list edges.
-          result = Move(-(_iconListBox.VisibleItemCount * _iconListBox.Columns), false);
+          result = Move(-(_iconListBox.PageRowCount * _iconListBox.Columns), false);
           break;
         case NavigationDirection.PageDown:
-          result = Move(_iconListBox.VisibleItemCount * _iconListBox.Columns, false);
+          result = Move(_iconListBox.PageRowCount * _iconListBox.Columns, false);
           break;
         case NavigationDirection.Home:
           // Home and End move by the full item count and rely on clamping to land on the first or
           // last item.
-          result = Move(-_iconListBox.ItemCount, false);
+          result = Move(-_iconListBox.TotalItemCount, false);
           break;
         case NavigationDirection.End:
-          result = Move(_iconListBox.ItemCount, false);
+          result = Move(_iconListBox.TotalItemCount, false);
           break;
         default:
           result = -1;
@@ -334,9 +334,9 @@ namespace Cyotek.Windows.Forms
         {
           result = 0;
         }
-        else if (result >= _iconListBox.ItemCount)
+        else if (result >= _iconListBox.TotalItemCount)
         {
-          result = _iconListBox.ItemCount - 1;
+          result = _iconListBox.TotalItemCount - 1;
         }
       }
 
@@ -376,7 +376,7 @@ namespace Cyotek.Windows.Forms
     private bool InBounds(int index)
     {
       // Non-short-circuit & is harmless here because both operands are plain comparisons.
-      return index >= 0 & index < _iconListBox.ItemCount;
+      return index >= 0 & index < _iconListBox.TotalItemCount;
     }
 
     private void MoveSelection(NavigationDirection direction)
@@ -420,7 +420,7 @@ namespace Cyotek.Windows.Forms
         end = t;
       }
 
-      IList<int> selected = _iconListBox.SelectedIndices;
+      IList<int> selected = _iconListBox.SelectedIndexList;
 
       _iconListBox.BeginUpdate();
 
@@ -439,14 +439,14 @@ namespace Cyotek.Windows.Forms
       // SelectedIndices must tolerate duplicate adds.
       for (int i = start; i <= end; i++)
       {
-        _iconListBox.SelectedIndices.Add(i);
+        _iconListBox.SelectedIndexList.Add(i);
       }
 
       // Sets SelectedIndex to the end of the range, so for a range built upward this is the lower
       // index, not the clicked one.
       _iconListBox.SelectedIndex = end;
       _iconListBox.EndUpdate();
-      _iconListBox.OnSelectionChanged();
+      _iconListBox.RaiseSelectedIndexChanged();
     }
 
     private void FocusIndex(int index)
@@ -484,13 +484,13 @@ namespace Cyotek.Windows.Forms
           case SelectionMode.Toggle:
             // Toggle changes SelectedIndices directly without calling OnSelectionChanged or moving
             // the anchor.
-            if (_iconListBox.SelectedIndices.Contains(index))
+            if (_iconListBox.SelectedIndexList.Contains(index))
             {
-              _iconListBox.SelectedIndices.Remove(index);
+              _iconListBox.SelectedIndexList.Remove(index);
             }
             else
             {
-              _iconListBox.SelectedIndices.Add(index);
+              _iconListBox.SelectedIndexList.Add(index);
             }
             break;
         }

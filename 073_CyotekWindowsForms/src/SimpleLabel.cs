@@ -603,7 +603,7 @@ namespace Cyotek.Windows.Forms
       }
       else if (ContentAlignmentExtensions.IsCenterAligned(_textAlign))
       {
-        result |= DrawTextFlags.HorizontalCenter;
+        result |= DrawTextFlags.Center;
       }
 
       // Vertical alignment flags only apply to single-line text under DrawText rules, so with

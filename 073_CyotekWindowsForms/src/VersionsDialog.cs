@@ -3,6 +3,7 @@ using System.Diagnostics;
 using System.Reflection;
 using System.Windows.Forms;
 using Cyotek.IO;
+using Cyotek.Windows.Forms.Properties;
 
 namespace Cyotek.Windows.Forms
 {

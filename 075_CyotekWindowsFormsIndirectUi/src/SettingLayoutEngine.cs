@@ -102,7 +102,7 @@ namespace Cyotek.Windows.Forms.IndirectUi
               }
               // The header Name is a prefix plus the group name, so dropping the first character
               // recovers the key; this relies on the prefix being exactly one character long.
-              labelWidth = this.GetLabelWidth(((System.Collections.ObjectModel.KeyedCollection<string, UiSettingGroup>)groups)[control.Name.Substring(1)]);
+              labelWidth = this.GetLabelWidth(((System.Collections.ObjectModel.KeyedCollection<string, UiSettingGroup>)groups)[control.Name.Substring(StringResources.GetString(23381).Length)]);
               this.PositionGroupHeader(control);
               break;
             case ControlKind.Separator:
@@ -478,6 +478,21 @@ namespace Cyotek.Windows.Forms.IndirectUi
       // the same 15 to keep the right edge.
       control.SetBounds(_left - 15, _top, _width + 12 + 3, 0, BoundsSpecified.X | BoundsSpecified.Y | BoundsSpecified.Width);
       _top += control.Height + 9;
+    }
+
+    /// <summary>
+    /// Places a caption at the current position. A caption to the left of its editor leaves the
+    /// running top alone; any other caption takes the full width and moves the top below it.
+    /// </summary>
+    private void PositionLabel(System.Windows.Forms.Control label)
+    {
+      label.Location = new System.Drawing.Point(_left, _top);
+
+      if (!(label.Tag is LabelPosition position && position == LabelPosition.Left))
+      {
+        label.MaximumSize = new System.Drawing.Size(_width, 0);
+        _top += label.Height + 3;
+      }
     }
 
     private void PositionTextLabel(System.Windows.Forms.Label label)

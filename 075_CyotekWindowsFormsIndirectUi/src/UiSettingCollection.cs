@@ -56,6 +56,14 @@ namespace Cyotek.Windows.Forms.IndirectUi
 
     #region Public Methods
 
+    public void AddRange(IEnumerable<UiSetting> items)
+    {
+      foreach (UiSetting item in items)
+      {
+        this.Add(item);
+      }
+    }
+
     /// <summary>
     /// Clones every setting into a new collection; each clone is still shallow, as in
     /// UiSetting.Clone.

@@ -19,6 +19,7 @@
 #include <strings.h>
 #include <sys/stat.h>
 #include <sys/statvfs.h>
+#include <time.h>
 #include <unistd.h>
 
 typedef uint16_t wchar;
@@ -534,4 +535,43 @@ int DeviceIoControl(void *device, int code, void *in, int in_size, void *out, in
 {
   errno = 1;
   return 0;
+}
+
+/* ---- the Windows shell and user interface ----
+ * Mono draws its own windows on X11, so these calls have no Windows window, theme or shell to work on. Each
+ * answers as Windows does when it can't help: 0, FALSE or a NULL handle, or a failed HRESULT for the
+ * COM-style calls, so that the code's own fallback runs. */
+
+#define CANT_HELP(name) \
+  intptr_t name() { return 0; }
+#define FAILED_HRESULT(name) \
+  int32_t name() { return (int32_t)0x80004005; }
+
+CANT_HELP(AppendMenuW) CANT_HELP(AppendMenu) CANT_HELP(BitBlt) CANT_HELP(CloseThemeData) CANT_HELP(CreateCompatibleBitmap)
+CANT_HELP(CreateCompatibleDC) CANT_HELP(CreateFontIndirectW) CANT_HELP(CreateFontIndirect) CANT_HELP(CreateIconIndirect) CANT_HELP(DeleteDC)
+CANT_HELP(DeleteObject) CANT_HELP(DestroyIcon) CANT_HELP(DrawIconEx) CANT_HELP(DrawTextExW)
+CANT_HELP(GetDC) CANT_HELP(GetDesktopWindow) CANT_HELP(GetDlgItem) CANT_HELP(GetFocus) CANT_HELP(GetIconInfo)
+CANT_HELP(GetPixel) CANT_HELP(GetScrollInfo) CANT_HELP(GetSystemMenu) CANT_HELP(GetWindowLong) CANT_HELP(GetWindowLongW)
+CANT_HELP(GetWindowLongPtr) CANT_HELP(GetWindowLongPtrW) CANT_HELP(GetWindowPlacement) CANT_HELP(GetWindowRect)
+CANT_HELP(ImageList_GetIcon) CANT_HELP(InsertMenuItemW) CANT_HELP(LoadImageW) CANT_HELP(OpenThemeData) CANT_HELP(RealGetWindowClassW)
+CANT_HELP(ReleaseCapture) CANT_HELP(ReleaseDC) CANT_HELP(SelectObject) CANT_HELP(SendMessage) CANT_HELP(SendMessageW)
+CANT_HELP(SetBkColor) CANT_HELP(SetBkMode) CANT_HELP(SetCapture) CANT_HELP(SetForegroundWindow) CANT_HELP(SetPixel)
+CANT_HELP(SetTextColor) CANT_HELP(SetWindowLong) CANT_HELP(SetWindowLongW) CANT_HELP(SetWindowPos) CANT_HELP(SetWindowTheme)
+CANT_HELP(SHAddToRecentDocs) CANT_HELP(SHGetFileInfoW) CANT_HELP(ShellExecuteExW) CANT_HELP(StretchBlt) CANT_HELP(SystemParametersInfo)
+CANT_HELP(SystemParametersInfoW) CANT_HELP(WindowFromPoint)
+
+FAILED_HRESULT(GetThemeColor) FAILED_HRESULT(GetThemeFont) FAILED_HRESULT(SHCreateItemFromParsingName)
+FAILED_HRESULT(SHGetStockIconInfo) FAILED_HRESULT(TaskDialog) FAILED_HRESULT(TaskDialogIndirect)
+
+/* Screen resolution: the 96 dots per inch of an X display (LOGPIXELSX 88, LOGPIXELSY 90). */
+int GetDeviceCaps(void *dc, int index)
+{
+  return index == 88 || index == 90 ? 96 : 0;
+}
+
+uint32_t GetTickCount(void)
+{
+  struct timespec now;
+  clock_gettime(CLOCK_MONOTONIC, &now);
+  return (uint32_t)(now.tv_sec * 1000 + now.tv_nsec / 1000000);
 }

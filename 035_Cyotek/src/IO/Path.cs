@@ -162,6 +162,27 @@ namespace Cyotek.IO
       return new string(result);
     }
 
+    /// <summary>
+    /// False when the item cannot be read: a folder whose entries cannot be listed, or an item that
+    /// is gone.
+    /// </summary>
+    public static bool HasAccess(System.IO.FileSystemInfo info)
+    {
+      try
+      {
+        if (info is System.IO.DirectoryInfo directory)
+        {
+          directory.EnumerateFileSystemInfos().FirstOrDefault();
+        }
+
+        return info.Exists;
+      }
+      catch (Exception ex) when (ex is UnauthorizedAccessException || ex is System.IO.IOException)
+      {
+        return false;
+      }
+    }
+
     public static bool IsUncPath(string path)
     {
       return !string.IsNullOrEmpty(path) && path.Length > 2 && path.StartsWith(@"\\", StringComparison.Ordinal) && path[2] != '?' && path[2] != '.';

@@ -56,7 +56,7 @@ namespace Cyotek.Drawing
       NativeConstants.SHGFI flags;
 
       flags = DEFAULT_FLAGS;
-      if (folderType == ShellIconFolderState.OpenFolderIcon)
+      if (folderType == ShellIconFolderState.Open)
       {
         flags |= NativeConstants.SHGFI.SHGFI_OPENICON;
       }

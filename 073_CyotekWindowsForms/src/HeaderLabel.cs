@@ -1,0 +1,9 @@
+namespace Cyotek.Windows.Forms
+{
+  /// <summary>
+  /// A heading label.
+  /// </summary>
+  public class HeaderLabel : SimpleLabel
+  {
+  }
+}

@@ -1,0 +1,13 @@
+namespace Cyotek.Windows.Forms
+{
+  public enum ImageBoxBorderStyle
+  {
+    None,
+
+    FixedSingle,
+
+    FixedSingleDropShadow,
+
+    FixedSingleGlowShadow
+  }
+}

@@ -1,0 +1,15 @@
+namespace Cyotek.Windows.Forms
+{
+  public enum ImageBoxGridScale
+  {
+    None,
+
+    Tiny,
+
+    Small,
+
+    Medium,
+
+    Large
+  }
+}

@@ -1,0 +1,13 @@
+namespace Cyotek.Windows.Forms
+{
+  public enum ImageBoxPanMode
+  {
+    None,
+
+    Left,
+
+    Middle,
+
+    Both
+  }
+}

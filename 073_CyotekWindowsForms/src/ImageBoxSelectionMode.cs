@@ -1,0 +1,11 @@
+namespace Cyotek.Windows.Forms
+{
+  public enum ImageBoxSelectionMode
+  {
+    None,
+
+    Rectangle,
+
+    Zoom
+  }
+}

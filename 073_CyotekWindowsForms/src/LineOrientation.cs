@@ -1,0 +1,9 @@
+namespace Cyotek.Windows.Forms
+{
+  public enum LineOrientation
+  {
+    Horizontal,
+
+    Vertical
+  }
+}

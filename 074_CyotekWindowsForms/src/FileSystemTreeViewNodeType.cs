@@ -1,0 +1,13 @@
+namespace Cyotek.Windows.Forms
+{
+  public enum FileSystemTreeViewNodeType
+  {
+    Unknown,
+
+    Drive,
+
+    Directory,
+
+    File
+  }
+}

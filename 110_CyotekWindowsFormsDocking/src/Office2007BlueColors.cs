@@ -1,0 +1,54 @@
+using System.Drawing;
+
+namespace Cyotek.Windows.Forms.Docking
+{
+  /// <summary>
+  /// Office 2007 blue palette shared by the blue colour table.
+  /// </summary>
+  internal static class Office2007BlueColors
+  {
+    #region Fields
+
+    public static readonly Color ApplicationWorkspace = Color.FromArgb(101, 147, 207);
+
+    public static readonly Color ButtonPressedBorder = Color.FromArgb(251, 140, 60);
+
+    public static readonly Color ButtonPressedGradientBegin = Color.FromArgb(248, 181, 106);
+
+    public static readonly Color ButtonPressedGradientEnd = Color.FromArgb(255, 208, 134);
+
+    public static readonly Color ButtonPressedGradientMiddle = Color.FromArgb(251, 140, 60);
+
+    public static readonly Color ButtonSelectedBorder = Color.FromArgb(255, 189, 105);
+
+    public static readonly Color ButtonSelectedGradientBegin = Color.FromArgb(255, 245, 204);
+
+    public static readonly Color ButtonSelectedGradientEnd = Color.FromArgb(255, 232, 166);
+
+    public static readonly Color ButtonSelectedGradientMiddle = Color.FromArgb(255, 219, 117);
+
+    public static readonly Color ButtonSelectedHighlight = Color.FromArgb(255, 231, 162);
+
+    public static readonly Color CaptionGradientBegin = Color.FromArgb(227, 239, 255);
+
+    public static readonly Color CaptionGradientEnd = Color.FromArgb(175, 210, 255);
+
+    public static readonly Color CaptionText = Color.FromArgb(21, 66, 139);
+
+    public static readonly Color FormBackground = Color.FromArgb(191, 219, 255);
+
+    public static readonly Color MenuBorder = Color.FromArgb(101, 147, 207);
+
+    public static readonly Color ToolStripBackground = Color.FromArgb(191, 219, 255);
+
+    public static readonly Color ToolStripBorder = Color.FromArgb(111, 157, 217);
+
+    public static readonly Color ToolStripGradientBegin = Color.FromArgb(227, 239, 255);
+
+    public static readonly Color ToolStripPanelGradientBegin = Color.FromArgb(191, 219, 255);
+
+    public static readonly Color ToolStripPanelGradientEnd = Color.FromArgb(101, 147, 207);
+
+    #endregion Fields
+  }
+}
