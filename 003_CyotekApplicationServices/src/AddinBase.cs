@@ -14,7 +14,7 @@ namespace Cyotek.ApplicationServices
   /// Application and ViewManager return null only if the container lacks the service, but throw
   /// before Initialize has run because the container is still null.
   /// </summary>
-  public abstract class AddinBase : IAddin
+  public abstract class AddinBase : IAddin, IPluginSupportInfo
   {
     #region Fields
 

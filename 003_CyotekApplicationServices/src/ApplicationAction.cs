@@ -57,6 +57,29 @@ namespace Cyotek.ApplicationServices
     /// Refreshes the active document.
     /// </summary>
     Refresh,
+    // Members the two framework generations and their callers use (same-meaning names share a value).
+    Clear,
+    Undo,
+    Redo,
+    SyncColors,
+    PreviousFrame,
+    AnimationProperties,
+    EditCopy = Copy,
+    ClipboardCopy = Copy,
+    EditCut = Cut,
+    ClipboardCut = Cut,
+    EditPaste = Paste,
+    ClipboardPaste = Paste,
+    EditDelete = Delete,
+    EditSelectAll = SelectAll,
+    SelectNone = ClearSelection,
+    Deselect = ClearSelection,
+    DeselectAll = ClearSelection,
+    EditClearSelection = ClearSelection,
+    SelectionInvert = InvertSelection,
+    EditInvertSelection = InvertSelection,
+    ShowPrintPreview = PrintPreview,
+    RefreshView = Refresh,
     /// <summary>
     /// A custom action.
     /// </summary>

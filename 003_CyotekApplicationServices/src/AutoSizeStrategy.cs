@@ -51,5 +51,15 @@ namespace Cyotek.ApplicationServices
     /// The window will use 100% of the available width
     /// </summary>
     FixedWidth100Percent,
+    // Members the callers of both framework generations use (same-meaning names share a value).
+    Fill,
+    FillWidth,
+    Growth,
+    Shrink,
+    Width,
+    Height,
+    Horizontal,
+    Vertical,
+    EntireCellColumn
   }
 }

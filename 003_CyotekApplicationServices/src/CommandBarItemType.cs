@@ -60,5 +60,16 @@ namespace Cyotek.ApplicationServices
     /// A split button control.
     /// </summary>
     SplitButton = 1 << 11,
+    // Members the callers of both framework generations use (same-meaning names share a value).
+    Command = 1 << 12,
+    MainMenu = 1 << 13,
+    Toolbar = 1 << 14,
+    StatusBar = 1 << 15,
+    VerticalSeparator = 1 << 16,
+    ProgressBar = Progress,
+    DropDownButton = 1 << 17,
+    DropDownList = 1 << 18,
+    LabelText = 1 << 19,
+    FlushStatusStripItem = 1 << 20
   }
 }

@@ -80,6 +80,25 @@ namespace Cyotek.ApplicationServices
       }
     }
 
+    public virtual void Bind(ToolStripItem item)
+    {
+      // Copies the command's state onto a tool strip item that shows it.
+      item.Enabled = this.Enabled;
+      item.Visible = this.Visible;
+      item.Text = this.Text;
+      item.ToolTipText = this.ToolTipText;
+      item.Image = this.SmallImage;
+
+      if (item is ToolStripButton button)
+      {
+        button.Checked = this.Selected;
+      }
+      else if (item is ToolStripMenuItem menuItem)
+      {
+        menuItem.Checked = this.Selected;
+      }
+    }
+
     void ICommand.Popup(object sender, EventArgs e)
     {
       this.Popup(sender, e);

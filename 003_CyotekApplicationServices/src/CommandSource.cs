@@ -28,6 +28,23 @@ namespace Cyotek.ApplicationServices
     /// <summary>
     /// The command came from a user defined source not otherwise listed.
     /// </summary>
-    User
+    User,
+    // Members the two framework generations and their callers use (same-meaning names share a value).
+    Keyboard,
+    ContextMenu,
+    Control,
+    List,
+    Code,
+    Other,
+    Internal,
+    ContentPage,
+    UserInterface,
+    Menu = MenuItem,
+    Toolbar = ToolbarItem,
+    CommandBar = ToolbarItem,
+    Ui = UserInterface,
+    InterfaceElement = UserInterface,
+    Delete = Keyboard,
+    Action = Internal
   }
 }

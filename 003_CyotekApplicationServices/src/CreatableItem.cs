@@ -12,6 +12,21 @@ namespace Cyotek.ApplicationServices
 
     #endregion Constructors
 
+    #region Methods
+
+    // The other part of this class is missing; a plain item opens no file and has no designer.
+    protected virtual bool CanOpenFile(string fileName)
+    {
+      return false;
+    }
+
+    protected virtual Control CreateDesigner(string fileName)
+    {
+      return null;
+    }
+
+    #endregion Methods
+
     #region ICreatableItem Members
 
     /// <summary>

@@ -26,5 +26,7 @@ namespace Cyotek.ApplicationServices
     /// Align to the bottom edge.
     /// </summary>
     Bottom = 4,
+    // Members the callers of both framework generations use (same-meaning names share a value).
+    Unknown = None
   }
 }

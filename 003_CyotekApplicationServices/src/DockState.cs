@@ -52,6 +52,8 @@ namespace Cyotek.ApplicationServices
     /// <summary>
     /// The window is hidden.
     /// </summary>
-    Hidden
+    Hidden,
+    // Members the callers of both framework generations use (same-meaning names share a value).
+    Float = Floating
   }
 }

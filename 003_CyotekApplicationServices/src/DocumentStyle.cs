@@ -26,6 +26,11 @@ namespace Cyotek.ApplicationServices
     /// Documents are displayed as standard MDI child windows.
     /// </summary>
     [Description("MDI")]
-    SystemMdi
+    SystemMdi,
+    // Members the callers of both framework generations use (same-meaning names share a value).
+    [Browsable(false)] None,
+    Documents = DockingMdi,
+    Mdi = SystemMdi,
+    MdiDocument = SystemMdi
   }
 }

@@ -11,7 +11,7 @@ namespace Cyotek.ApplicationServices
   /// <summary>
   /// Encapsulates a collection of <see cref="ExternalTool"/> instances.
   /// </summary>
-  public class ExternalToolsCollection : Collection<ExternalTool>, ICloneable
+  public class ExternalToolsCollection : Cyotek.Collections.Collection<ExternalTool>, ICloneable
   {
     #region Constants
 
@@ -276,7 +276,7 @@ namespace Cyotek.ApplicationServices
       // collection is left empty or partly filled, and Loaded is not raised.
       base.Clear();
 
-      using (Store store = new XmlStore(fileName))
+      Store store = new XmlStore(fileName); // Store holds no open file, so there is nothing to dispose
       {
         while (store.SeekNext())
         {

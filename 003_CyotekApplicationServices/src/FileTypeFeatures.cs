@@ -36,5 +36,10 @@ namespace Cyotek.ApplicationServices
     /// Multiple instances are allowed.
     /// </summary>
     MultipleInstances = 1 << 5,
+    // Members the callers of both framework generations use (same-meaning names share a value).
+    Read = Load,
+    CanRead = Load,
+    Write = Save,
+    CanWrite = Save
   }
 }

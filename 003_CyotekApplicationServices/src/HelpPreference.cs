@@ -20,6 +20,10 @@ namespace Cyotek.ApplicationServices
     /// <summary>
     /// Help is displayed in an internal browser.
     /// </summary>
-    InternalBrowser
+    InternalBrowser,
+    // Members the callers of both framework generations use (same-meaning names share a value).
+    HelpViewer = Viewer,
+    OnlineHelp = ExternalBrowser,
+    OnlineHelpThenLocal = InternalBrowser
   }
 }

@@ -1,7 +1,6 @@
 using System;
 using System.ComponentModel;
 using Cyotek.Collections;
-using Cyotek.ComponentModel;
 
 namespace Cyotek.ApplicationServices
 {
@@ -230,16 +229,16 @@ namespace Cyotek.ApplicationServices
     {
       switch (e.ChangeType)
       {
-        case ChangeType.ItemInserted:
+        case Cyotek.ChangeType.Insert:
           this.OnItemAdded(new ListItemEventArgs(e.Item, e.Index));
           break;
 
-        case ChangeType.ItemRemoved:
+        case Cyotek.ChangeType.Remove:
           this.OnItemRemoved(new ListItemEventArgs(e.Item, e.Index));
           break;
 
-        case ChangeType.ItemChanged:
-        case ChangeType.Reset:
+        case Cyotek.ChangeType.Replace:
+        case Cyotek.ChangeType.Clear:
         default:
           return;
       }

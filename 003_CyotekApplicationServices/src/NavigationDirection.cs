@@ -7,5 +7,9 @@ namespace Cyotek.ApplicationServices {
     Home = 1,
     Back = 2,
     Forward = 3,
+    // Members the callers of both framework generations use (same-meaning names share a value).
+    Current = 4,
+    Previous = Back,
+    Next = Forward
   }
 }

@@ -6,5 +6,7 @@ namespace Cyotek.ApplicationServices {
     None = 0,
     Open = 0x1,
     Untitled = 0x2,
+    // Members the callers of both framework generations use (same-meaning names share a value).
+    Loaded = Open
   }
 }

@@ -8,5 +8,12 @@ namespace Cyotek.ApplicationServices {
   public enum PropertyEditorFlags {
     None = 0,
     IntegratedLabel = 1,
+    // Members the callers of both framework generations use (same-meaning names share a value).
+    IsSelfLabelled = IntegratedLabel,
+    NoLabel = 2,
+    IgnoreLabel = NoLabel,
+    FullWidth = 4,
+    IsReadOnly = 8,
+    Nested = 16
   }
 }

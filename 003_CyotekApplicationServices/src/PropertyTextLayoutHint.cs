@@ -7,5 +7,7 @@ namespace Cyotek.ApplicationServices {
     Above = 1,
     Left = 2,
     Right = 3,
+    // Members the callers of both framework generations use (same-meaning names share a value).
+    Full = 4
   }
 }

@@ -6,5 +6,11 @@ namespace Cyotek.ApplicationServices {
     DoNotSaveChanges = 0,
     SaveChanges = 1,
     PromptToSaveChanges = 2,
+    // Members the callers of both framework generations use (same-meaning names share a value).
+    Never = DoNotSaveChanges,
+    No = DoNotSaveChanges,
+    Always = SaveChanges,
+    Ask = PromptToSaveChanges,
+    Prompt = PromptToSaveChanges
   }
 }

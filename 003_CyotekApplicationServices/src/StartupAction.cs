@@ -17,5 +17,7 @@ namespace Cyotek.ApplicationServices {
     ShowOpenDialog = 0x0004,
     [Description("Show New Project dialog box")]
     ShowNewDialog = 0x0005,
+    // Members the callers of both framework generations use (same-meaning names share a value).
+    ReopenDocuments = 0x0006
   }
 }

@@ -6,7 +6,6 @@ using System.ComponentModel.Design;
 using System.Drawing;
 using System.Windows.Forms;
 using Cyotek.Analytics;
-using Cyotek.ApplicationServices.ComponentModel;
 using Cyotek.ApplicationServices.Resources;
 using Cyotek.Windows.Forms;
 
@@ -150,7 +149,7 @@ namespace Cyotek.ApplicationServices
         // existing name is refused before any other work is done.
         if (_nameLookup.ContainsKey(view.Name))
         {
-          throw new ViewerException(view, string.Format(Strings.ViewerDuplicateItem, view.Name, viewType.FullName));
+          throw new ViewerException(view, string.Format(Resources.Strings.ViewerDuplicateItem, view.Name, viewType.FullName));
         }
 
         // A second instance of an already registered type is only accepted when the type carries
@@ -164,7 +163,7 @@ namespace Cyotek.ApplicationServices
           // ReSharper disable once SimplifyConditionalTernaryExpression
           if (multiples.Length == 0 || !((AllowMultipleAttribute)multiples[0]).AllowMultiple)
           {
-            throw new ViewerException(view, string.Format(string.Format(Strings.ViewerTypeMultipleViewsNotAllowed,
+            throw new ViewerException(view, string.Format(string.Format(Resources.Strings.ViewerTypeMultipleViewsNotAllowed,
                                                                         viewType.FullName), view.Name,
                                                           viewType.FullName));
           }
@@ -421,7 +420,17 @@ namespace Cyotek.ApplicationServices
     None = 0,
     DisableIfEmpty = 1,
     DisableIfNoSelection = 2,
-    MultiSelect = 4
+    MultiSelect = 4,
+    // Members the commands use (same-meaning names share a value).
+    DisableWithMultipleSelection = 8,
+    UpdateOnChange = 16,
+    AllItems = DisableIfEmpty,
+    Items = DisableIfEmpty,
+    RequiresSelection = DisableIfNoSelection,
+    DisableWithNoSelection = DisableIfNoSelection,
+    ItemSelect = DisableIfNoSelection,
+    UpdateOnSelect = DisableIfNoSelection,
+    MultipleSelection = MultiSelect
   }
 
   /// <summary>

@@ -10,5 +10,10 @@ namespace Cyotek.ApplicationServices {
     ShowShortcutKeys = 0x0001,
     CheckOnClick = 0x0002,
     Stretch = 0x0004,
+    // Members the callers of both framework generations use (same-meaning names share a value).
+    ShowShortCutKeys = ShowShortcutKeys,
+    ToggleOnClick = CheckOnClick,
+    Spring = Stretch,
+    DefaultsToOff = 0x0008
   }
 }

@@ -12,5 +12,12 @@ namespace Cyotek.ApplicationServices {
     Checked = 0x4,
     Default = 0x8,
     Text = 0x10,
+    // Members the callers of both framework generations use (same-meaning names share a value).
+    DefaultItem = Default,
+    IsDefault = Default,
+    ShowText = Text,
+    Hidden = 0x20,
+    HideWhenNoCommand = 0x40,
+    DisableWhenNoCommand = 0x80
   }
 }

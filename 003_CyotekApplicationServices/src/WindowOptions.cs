@@ -8,5 +8,8 @@ namespace Cyotek.ApplicationServices {
   public enum WindowOptions {
     None = 0,
     LayoutPersist = 0x1,
+    // Members the callers of both framework generations use (same-meaning names share a value).
+    Persistent = LayoutPersist,
+    CanClose = 0x2
   }
 }

@@ -10,5 +10,10 @@ namespace Cyotek.ApplicationServices {
     ToolWindow = 0x1,
     Document = 0x2,
     Any = 0x3,
+    // Members the callers of both framework generations use (same-meaning names share a value).
+    Tool = ToolWindow,
+    Window = ToolWindow,
+    All = Any,
+    AnimationEditor = 0x4
   }
 }

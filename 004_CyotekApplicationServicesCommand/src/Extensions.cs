@@ -1,7 +1,7 @@
 using System;
 using System.IO;
 using System.Windows.Forms;
-using Cyotek.SettingsKey;
+using static Cyotek.SettingsKey;
 using Cyotek.Windows.Forms;
 
 namespace Cyotek.ApplicationServices.Commands
@@ -29,7 +29,7 @@ namespace Cyotek.ApplicationServices.Commands
       {
         if (string.IsNullOrEmpty(fileName) || !Directory.Exists(Path.GetDirectoryName(fileName)))
         {
-          folderName = DefaultSettings.GetString(Resources.DEFAULT_FOLDER_SETTING, Environment.GetFolderPath(Environment.SpecialFolder.Personal));
+          folderName = DefaultSettings.GetString(Resources.Resources.DEFAULT_FOLDER_SETTING, Environment.GetFolderPath(Environment.SpecialFolder.Personal));
         }
         else
         {
@@ -45,7 +45,7 @@ namespace Cyotek.ApplicationServices.Commands
       {
         // The folder is remembered only when the user confirms with OK; a cancelled dialog leaves
         // the saved default unchanged.
-        DefaultSettings.SaveSetting(Resources.DEFAULT_FOLDER_SETTING, Path.GetDirectoryName(dialog.FileName));
+        DefaultSettings.SaveSetting(Resources.Resources.DEFAULT_FOLDER_SETTING, Path.GetDirectoryName(dialog.FileName));
       }
 
       return result;

@@ -1,5 +1,4 @@
 using System.Windows.Forms;
-using Cyotek.ApplicationServices.Controls.Dialogs;
 
 namespace Cyotek.ApplicationServices.Commands
 {
@@ -112,7 +111,7 @@ namespace Cyotek.ApplicationServices.Commands
 
       using (FileDialog dialog = new OpenFileDialog())
       {
-        if (FileDialogHelpers.ExecuteFileDialog(dialog, defaultFileName, this.DialogTitle, this.Filter, this.DefaultExtension) == DialogResult.OK)
+        if (Extensions.SetFileDialogInformation(dialog, defaultFileName, this.DialogTitle, this.Filter, this.DefaultExtension) == DialogResult.OK)
         {
           result = dialog.FileName;
           // The chosen filter is remembered, so the next save dialog opens with the same filter.
@@ -151,7 +150,7 @@ namespace Cyotek.ApplicationServices.Commands
         // Restores the last used filter before the dialog is shown. A value of 0 means no index
         // has been recorded yet, because FilterIndex is 1-based.
         dialog.FilterIndex = this.FilterIndex;
-        if (FileDialogHelpers.ExecuteFileDialog(dialog, defaultFileName, this.DialogTitle, this.Filter, this.DefaultExtension) == DialogResult.OK)
+        if (Extensions.SetFileDialogInformation(dialog, defaultFileName, this.DialogTitle, this.Filter, this.DefaultExtension) == DialogResult.OK)
         {
           result = dialog.FileName;
           // Only a confirmed dialog updates the remembered filter. If the dialog is cancelled, the

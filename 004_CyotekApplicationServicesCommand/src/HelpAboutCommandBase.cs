@@ -1,5 +1,5 @@
 using System.Windows.Forms;
-using Cyotek.ApplicationServices.Controls.Dialogs;
+using System.ComponentModel;
 
 namespace Cyotek.ApplicationServices.Commands
 {

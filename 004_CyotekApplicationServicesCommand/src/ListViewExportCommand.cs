@@ -1,5 +1,6 @@
 using Cyotek.Windows.Forms;
 using System.Windows.Forms;
+using ListView = System.Windows.Forms.ListView;
 
 namespace Cyotek.ApplicationServices.Commands
 {

@@ -1,4 +1,4 @@
-using Cyotek.SettingsKey;
+using static Cyotek.SettingsKey;
 using Cyotek.Windows.Forms;
 
 namespace Cyotek.ApplicationServices.Commands
@@ -14,7 +14,7 @@ namespace Cyotek.ApplicationServices.Commands
     #region Public Constructors
 
     public ToolbarMenuCommand(IToolbar toolbar)
-      : base(Resources.TOOLBAR_MENU_COMMAND + toolbar.Name)
+      : base(Resources.Resources.TOOLBAR_MENU_COMMAND + toolbar.Name)
     {
       this._toolbar = toolbar;
       // Starts checked to match whether the toolbar is currently shown.
@@ -34,7 +34,7 @@ namespace Cyotek.ApplicationServices.Commands
 
       this._toolbar.Visible = this.Selected;
       // The setting key includes the toolbar name, so each toolbar keeps its own visibility.
-      DefaultSettings.SaveSetting(string.Format(Resources.MENU_SETTINGS_VISIBLE_FORMAT, this._toolbar.Name), this.Selected);
+      DefaultSettings.SaveSetting(string.Format(Resources.Resources.MENU_SETTINGS_VISIBLE_FORMAT, this._toolbar.Name), this.Selected);
     }
 
     #endregion Public Methods

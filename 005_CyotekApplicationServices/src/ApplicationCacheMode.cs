@@ -18,6 +18,11 @@ namespace Cyotek.ApplicationServices
     /// <summary>
     /// Application caching is enabled, however cache-specific headers are permitted to control the caching features.
     /// </summary>
-    Ignored = 2
+    Ignored = 2,
+    // Members the callers of both framework generations use (same-meaning names share a value).
+    Enabled = On,
+    Disabled = Off,
+    Offline = 3,
+    Refresh = 4
   }
 }

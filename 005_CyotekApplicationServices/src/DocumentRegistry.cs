@@ -6,7 +6,7 @@ namespace Cyotek.ApplicationServices
   using System.ComponentModel;
   using System.Drawing;
 
-  using Cyotek.CustomAttributeProviderExtensions;
+  using static Cyotek.CustomAttributeProviderExtensions;
   using Cyotek.Data.Nbt;
 
   #endregion

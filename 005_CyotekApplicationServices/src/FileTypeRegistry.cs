@@ -296,6 +296,13 @@ namespace Cyotek.ApplicationServices
       }
     }
 
+    public IFileType GetFileType(Type type)
+    {
+      this.InitializeFileTypeCache();
+
+      return _commonFileTypes.Find(fileType => fileType.GetType() == type);
+    }
+
     private void InitializeFileTypeCache()
     {
       if (_commonFileTypes == null)

@@ -56,6 +56,11 @@ namespace Cyotek.ApplicationServices
       return this.GetByte(name);
     }
 
+    byte ISettingsKey.GetByte(string name, byte defaultValue)
+    {
+      return this.GetValue(name, defaultValue);
+    }
+
     global::System.Drawing.Color ISettingsKey.GetColor(string name)
     {
       return this.GetColor(name);
@@ -81,6 +86,11 @@ namespace Cyotek.ApplicationServices
       return this.GetInt16(name);
     }
 
+    short ISettingsKey.GetInt16(string name, short defaultValue)
+    {
+      return this.GetValue(name, defaultValue);
+    }
+
     int ISettingsKey.GetInt32(string name)
     {
       return this.GetInt32(name);
@@ -89,6 +99,11 @@ namespace Cyotek.ApplicationServices
     long ISettingsKey.GetInt64(string name)
     {
       return this.GetInt64(name);
+    }
+
+    long ISettingsKey.GetInt64(string name, long defaultValue)
+    {
+      return this.GetValue(name, defaultValue);
     }
 
     string ISettingsKey.GetString(string name)
@@ -103,7 +118,7 @@ namespace Cyotek.ApplicationServices
 
     object ISettingsKey.GetValue(string name)
     {
-      return this.GetValue(name);
+      return this.GetValue(name, null);
     }
 
     void ISettingsKey.SaveSetting(string name, float value)

@@ -134,6 +134,32 @@ namespace Cyotek
       return true;
     }
 
+    public static string MailMerge(this string value, IDictionary<string, string> fields)
+    {
+      return value.MailMerge(fields, "%", "%");
+    }
+
+    public static string MailMerge(this string value, IDictionary<string, string> fields, char tokenStart, char tokenEnd)
+    {
+      return value.MailMerge(fields, tokenStart.ToString(), tokenEnd.ToString());
+    }
+
+    /// <summary>
+    /// Replaces each tokenStart + field name + tokenEnd (name ignoring case) with the field's value; other text stays.
+    /// </summary>
+    public static string MailMerge(this string value, IDictionary<string, string> fields, string tokenStart, string tokenEnd)
+    {
+      if (!string.IsNullOrEmpty(value) && fields != null)
+      {
+        foreach (KeyValuePair<string, string> field in fields)
+        {
+          value = System.Text.RegularExpressions.Regex.Replace(value, System.Text.RegularExpressions.Regex.Escape(tokenStart + field.Key + tokenEnd), (field.Value ?? string.Empty).Replace("$", "$$"), System.Text.RegularExpressions.RegexOptions.IgnoreCase);
+        }
+      }
+
+      return value;
+    }
+
     /// <summary>
     /// Whether the two strings are equal, ignoring case.
     /// </summary>

@@ -15,15 +15,15 @@ namespace Cyotek.ApplicationServices.Commands
     /// </summary>
     internal static readonly object[] EmptyArguments = new object[0];
 
-    private static readonly object _stateChangedEvent;
+    private static readonly object _stateChangedEvent = new object();
 
-    private static readonly object _enabledChangedEvent;
+    private static readonly object _enabledChangedEvent = new object();
 
-    private static readonly object _checkedChangedEvent;
+    private static readonly object _checkedChangedEvent = new object();
 
-    private static readonly object _visibleChangedEvent;
+    private static readonly object _visibleChangedEvent = new object();
 
-    private static readonly object _behaviorOptionsChangedEvent;
+    private static readonly object _behaviorOptionsChangedEvent = new object();
 
     #endregion
 

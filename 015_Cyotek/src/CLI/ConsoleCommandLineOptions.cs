@@ -5,6 +5,27 @@ namespace Cyotek.CLI;
 /// </summary>
 public class ConsoleCommandLineOptions : CommandLineOptions
 {
+  #region Constants
+
+  /// <summary>
+  /// Switch names tested directly on the tokenizer by <see cref="ConsoleRunner"/>.
+  /// </summary>
+  public const string EDIT = "edit";
+  public const string LOG = "logappend";
+  public const string LOG_FILE_NAME = "log";
+  public const string NO_EXCEPTION_SERVICE = "nocrashreport";
+  public const string PAUSE = "pause";
+  public const string QUIET = "quiet";
+  public const string SHOW_GENERAL_HELP = "?";
+  public const string SHOW_HEADER = "nologo";
+  public const string SHOW_HELP = "help";
+  public const string SHOW_HELP_ALIAS = "h";
+  public const string SHOW_PARAMETERS = "list-arguments";
+  public const string SHOW_VERSION = "version";
+  public const string WANT_STATS = "statistics";
+
+  #endregion Constants
+
   #region Fields
 
   /// <summary>

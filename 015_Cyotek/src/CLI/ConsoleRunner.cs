@@ -14,6 +14,7 @@ using Cyotek.IO;
 using Cyotek.Web;
 using Debugger = System.Diagnostics.Debugger;
 using Path = Cyotek.IO.Path;
+using File = System.IO.File;
 
 namespace Cyotek.CLI
 {
@@ -409,9 +410,9 @@ namespace Cyotek.CLI
 
             fileOptions = DirectoryListerOptions.Files;
 
-            if (!includeSubFolders)
+            if (includeSubFolders)
             {
-              fileOptions |= DirectoryListerOptions.Flatten;
+              fileOptions |= DirectoryListerOptions.SubFolders;
             }
 
             list = new DirectoryLister
@@ -720,7 +721,7 @@ namespace Cyotek.CLI
 
     protected virtual string GetHelpResourceName() => "Cyotek.CLI.Help.Default.txt";
 
-    protected abstract Task<int> MainAsync();
+    protected virtual Task<int> MainAsync() => Task.FromResult(this.Main());
 
     protected virtual bool LoadArguments()
     {

@@ -181,7 +181,7 @@ namespace Cyotek.CLI
         }
         else
         {
-          foreach (string line in raw.NormalizeLinebreaks(LinebreakStyle.CarriageReturnLineFeed).SplitEx('\n'))
+          foreach (string line in raw.NormalizeLinebreaks(LinebreakStyle.Windows).SplitEx('\n'))
           {
             columnWidth = Math.Max(columnWidth, line.Length);
           }
@@ -201,7 +201,7 @@ namespace Cyotek.CLI
       {
         // The trailing newline is trimmed first so text built with AppendLine does not render an
         // extra blank row.
-        foreach (string line in value.NormalizeLinebreaks(LinebreakStyle.CarriageReturnLineFeed).TrimEndChar('\n').SplitEx('\n'))
+        foreach (string line in value.NormalizeLinebreaks(LinebreakStyle.Windows).TrimEndChar('\n').SplitEx('\n'))
         {
           this.WriteRowSegment(line, settings, output, columnWidth);
         }
@@ -309,6 +309,7 @@ namespace Cyotek.CLI
     {
       None = 0,
       Center = 1,
+      Header = Center,
     }
 
     #endregion

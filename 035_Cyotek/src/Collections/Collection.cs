@@ -5,5 +5,12 @@ namespace Cyotek.Collections
   /// </summary>
   public class Collection<T> : System.Collections.ObjectModel.Collection<T>
   {
+    public void AddRange(System.Collections.Generic.IEnumerable<T> items)
+    {
+      foreach (T item in items)
+      {
+        this.Add(item);
+      }
+    }
   }
 }

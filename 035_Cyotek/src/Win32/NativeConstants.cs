@@ -11,6 +11,8 @@ namespace Cyotek.Win32
 
     public const int ERROR_PATH_NOT_FOUND = 3;
 
+    public const uint FO_DELETE = 3;
+
     #endregion
 
     #region Enums

@@ -35,6 +35,9 @@ namespace Cyotek.Win32
     [return: MarshalAs(UnmanagedType.Bool)]
     public static extern bool DeviceIoControl(SafeFileHandle hDevice, int dwIoControlCode, ref short lpInBuffer, int nInBufferSize, IntPtr lpOutBuffer, int nOutBufferSize, ref int lpBytesReturned, IntPtr lpOverlapped);
 
+    [DllImport("shell32.dll", CharSet = CharSet.Unicode)]
+    public static extern int SHFileOperation(ref NativeStructs.SHFILEOPSTRUCT lpFileOp);
+
     [DllImport("kernel32.dll", SetLastError = true)]
     [return: MarshalAs(UnmanagedType.Bool)]
     public static extern bool FindClose(IntPtr hFindFile);

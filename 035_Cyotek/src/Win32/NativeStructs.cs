@@ -37,6 +37,27 @@ namespace Cyotek.Win32
       public string cAlternateFileName;
     }
 
+    [StructLayout(LayoutKind.Sequential, CharSet = CharSet.Unicode)]
+    public struct SHFILEOPSTRUCT
+    {
+      public System.IntPtr hwnd;
+
+      public uint wFunc;
+
+      public string pFrom;
+
+      public string pTo;
+
+      public ushort fFlags;
+
+      [MarshalAs(UnmanagedType.Bool)]
+      public bool fAnyOperationsAborted;
+
+      public System.IntPtr hNameMappings;
+
+      public string lpszProgressTitle;
+    }
+
     #endregion
   }
 }

@@ -1,0 +1,43 @@
+using System.ComponentModel;
+using Cyotek.Win32;
+
+namespace Cyotek.IO
+{
+  /// <summary>
+  /// File operations through the Windows shell (SHFileOperation), which can use the recycle bin.
+  /// </summary>
+  public static class Shell
+  {
+    #region Static Methods
+
+    public static void Delete(string path, bool useRecycleBin)
+    {
+      NativeStructs.SHFILEOPSTRUCT operation;
+      ShellOperationFlags flags;
+      int result;
+
+      flags = ShellOperationFlags.Silent | ShellOperationFlags.NoConfirmation | ShellOperationFlags.NoErrorUi;
+
+      if (useRecycleBin)
+      {
+        flags |= ShellOperationFlags.UseRecycleBin;
+      }
+
+      operation = new NativeStructs.SHFILEOPSTRUCT
+                  {
+                    wFunc = NativeConstants.FO_DELETE,
+                    pFrom = path + "\0\0",
+                    fFlags = (ushort)flags
+                  };
+
+      result = NativeMethods.SHFileOperation(ref operation);
+
+      if (result != 0)
+      {
+        throw new Win32Exception(result);
+      }
+    }
+
+    #endregion
+  }
+}
