@@ -10,6 +10,11 @@ namespace Cyotek.Drawing
   {
     #region Static Methods
 
+    public static Point Center(this Rectangle rectangle)
+    {
+      return new Point(rectangle.X + rectangle.Width / 2, rectangle.Y + rectangle.Height / 2);
+    }
+
     /// <summary>
     /// Returns the smallest rectangle holding the rectangle's corners transformed by the matrix.
     /// </summary>

@@ -35,7 +35,7 @@ namespace Cyotek.Drawing.Imaging.Effects.Design
     public AnchorEdgeComboBox()
     {
       this.DropDownStyle = ComboBoxStyle.DropDownList;
-      this.AnchorEdge = AnchorEdge.NorthWest;
+      this.AnchorEdge = AnchorEdge.TopLeft;
 
       if (!this.IsDesignTime())
       {
@@ -64,7 +64,7 @@ namespace Cyotek.Drawing.Imaging.Effects.Design
 
     #region Properties
 
-    [DefaultValue(AnchorEdge.NorthWest)]
+    [DefaultValue(AnchorEdge.TopLeft)]
     [Category("Appearance")]
     public virtual AnchorEdge AnchorEdge
     {

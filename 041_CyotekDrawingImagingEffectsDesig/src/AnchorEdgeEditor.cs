@@ -76,7 +76,7 @@ namespace Cyotek.Drawing.Imaging.Effects.Design
       this.SetStyle(ControlStyles.Selectable, false);
       this.TabStop = false;
 
-      this.AnchorEdge = AnchorEdge.NorthWest;
+      this.AnchorEdge = AnchorEdge.TopLeft;
     }
 
     #endregion
@@ -100,7 +100,7 @@ namespace Cyotek.Drawing.Imaging.Effects.Design
 
     #region Properties
 
-    [DefaultValue(AnchorEdge.NorthWest)]
+    [DefaultValue(AnchorEdge.TopLeft)]
     [Category("Appearance")]
     public AnchorEdge AnchorEdge
     {
@@ -367,15 +367,15 @@ namespace Cyotek.Drawing.Imaging.Effects.Design
     protected override void OnResize(EventArgs e)
     {
       // The first argument is the column and the second the row, both 0 to 2.
-      _regions[AnchorEdge.NorthWest] = this.GetRegionBounds(0, 0);
-      _regions[AnchorEdge.North] = this.GetRegionBounds(1, 0);
-      _regions[AnchorEdge.NorthEast] = this.GetRegionBounds(2, 0);
-      _regions[AnchorEdge.West] = this.GetRegionBounds(0, 1);
-      _regions[AnchorEdge.Center] = this.GetRegionBounds(1, 1);
-      _regions[AnchorEdge.East] = this.GetRegionBounds(2, 1);
-      _regions[AnchorEdge.SouthWest] = this.GetRegionBounds(0, 2);
-      _regions[AnchorEdge.South] = this.GetRegionBounds(1, 2);
-      _regions[AnchorEdge.SouthEast] = this.GetRegionBounds(2, 2);
+      _regions[AnchorEdge.TopLeft] = this.GetRegionBounds(0, 0);
+      _regions[AnchorEdge.Top] = this.GetRegionBounds(1, 0);
+      _regions[AnchorEdge.TopRight] = this.GetRegionBounds(2, 0);
+      _regions[AnchorEdge.Left] = this.GetRegionBounds(0, 1);
+      _regions[AnchorEdge.Middle] = this.GetRegionBounds(1, 1);
+      _regions[AnchorEdge.Right] = this.GetRegionBounds(2, 1);
+      _regions[AnchorEdge.BottomLeft] = this.GetRegionBounds(0, 2);
+      _regions[AnchorEdge.Bottom] = this.GetRegionBounds(1, 2);
+      _regions[AnchorEdge.BottomRight] = this.GetRegionBounds(2, 2);
 
       base.OnResize(e);
     }

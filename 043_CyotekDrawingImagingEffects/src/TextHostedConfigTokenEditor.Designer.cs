@@ -2,6 +2,7 @@ using System;
 using System.Windows.Forms;
 using Cyotek.Drawing.Imaging.Effects.Design;
 using Cyotek.Windows.Forms;
+using TextBox = System.Windows.Forms.TextBox;
 
 namespace Cyotek.Drawing.Imaging.Effects
 {

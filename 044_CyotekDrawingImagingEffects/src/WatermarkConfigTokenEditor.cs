@@ -6,7 +6,6 @@ namespace Cyotek.Drawing.Imaging.Effects
   using System.Windows.Forms;
   using Cyotek.Drawing.Imaging.Effects.Design;
   using Hosting;
-  using Hosting.WinForms;
   using Imaging;
   using Windows.Forms;
 

@@ -5,8 +5,9 @@ using System.Reflection;
 using System.Windows.Forms;
 using Cyotek.Drawing.Imaging.ColorReduction;
 using Cyotek.Windows.Forms;
+using RadioButton = System.Windows.Forms.RadioButton;
 
-namespace Cyotek.Drawing.Imaging.Effects
+namespace Cyotek.Drawing.Imaging.Effects.Design
 {
   [ToolboxItem(false)]
   internal class DitherEditor : UserControl

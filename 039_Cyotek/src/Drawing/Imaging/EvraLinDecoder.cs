@@ -2,6 +2,7 @@ using System;
 using System.Drawing;
 using System.IO;
 using System.Linq;
+using Cyotek.Text;
 
 namespace Cyotek.Drawing.Imaging
 {
@@ -82,7 +83,7 @@ namespace Cyotek.Drawing.Imaging
       {
         IJsonReader jsonReader;
 
-        jsonReader = new Reader(reader, JsonOptions.None);
+        jsonReader = new JsonReader(reader, JsonOptions.None);
 
         // Keys match case-insensitively and may come in any order. The exception is width and
         // height, which must come before frames: LoadFrames copies the animation size at the
@@ -230,6 +231,10 @@ namespace Cyotek.Drawing.Imaging
                                else if (string.Equals(key, "data", StringComparison.OrdinalIgnoreCase))
                                {
                                  frame.RawPixelData = this.LoadColorArray(reader);
+                               }
+                               else if (string.Equals(key, "palette", StringComparison.OrdinalIgnoreCase))
+                               {
+                                 frame.Palette = this.LoadPalette(reader);
                                }
       });
     }

@@ -1,5 +1,6 @@
 using System.Drawing;
 using System.IO;
+using Cyotek.Text;
 
 namespace Cyotek.Drawing.Imaging
 {
@@ -36,7 +37,7 @@ namespace Cyotek.Drawing.Imaging
 
         // Whitespace makes the output readable. The pixel, index and palette arrays pass
         // DontWriteWhitespace so that long lists stay compact.
-        jsonWriter = new Writer(writer, JsonOptions.WriteWhitespace | JsonOptions.StrictParser);
+        jsonWriter = new JsonWriter(writer, JsonOptions.WriteWhitespace | JsonOptions.StrictParser);
 
         jsonWriter.WriteDictionary(delegate
                                      {

@@ -18,6 +18,10 @@ namespace Cyotek.Drawing.Imaging.Effects
     /// <summary>
     /// The effect category matches that of Adjustment
     /// </summary>
-    Adjustment = 2
+    ColorAdjustment = 2,
+
+    Image = 3,
+
+    Stylize = 4
   }
 }

@@ -16,6 +16,18 @@ namespace Cyotek.Drawing.Imaging.Effects
     /// <summary>
     /// The effect is configurable.
     /// </summary>
-    Configurable = 0x0001
+    Configurable = 0x0001,
+
+    HasConfiguration = Configurable,
+
+    /// <summary>
+    /// Configurable, and its settings are shown against a live preview of the image.
+    /// </summary>
+    Preview = 0x0002 | Configurable,
+
+    /// <summary>
+    /// Configurable, and its settings refer to a bitmap of their own (such as a watermark image).
+    /// </summary>
+    ConfigurationBitmap = 0x0004 | Configurable
   }
 }

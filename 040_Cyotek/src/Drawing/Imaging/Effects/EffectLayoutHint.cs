@@ -18,6 +18,24 @@ namespace Cyotek.Drawing.Imaging.Effects
     /// <summary>
     /// Effect controls are in a horizontal layout
     /// </summary>
-    Horizontal = 2
+    Horizontal = 2,
+
+    Default = None,
+
+    /// <summary>
+    /// The editor and the preview sit side by side.
+    /// </summary>
+    LandscapeMode = Vertical,
+
+    /// <summary>
+    /// The editor sits above the preview.
+    /// </summary>
+    PortraitMode = Horizontal,
+
+    FitClient = 3,
+
+    ParentImage = 4,
+
+    Wide = 5
   }
 }

@@ -268,6 +268,9 @@ namespace Cyotek.Drawing.Imaging.Effects
           case ImagePixelFormat.Format32bppArgb:
             this.ConvertTo32BppArgb();
             break;
+          case ImagePixelFormat.Format24bppRgb:
+            this.ConvertTo24BppRgb();
+            break;
           default:
             throw new ArgumentException("Unsupported pixel format.", nameof(format));
         }
@@ -444,6 +447,20 @@ namespace Cyotek.Drawing.Imaging.Effects
       else
       {
         throw new InvalidOperationException("The current format cannot be converted.");
+      }
+    }
+
+    private void ConvertTo24BppRgb()
+    {
+      // The pixels stay in the 32bpp layout; only the alpha channel is dropped.
+      if (_pixelFormat == ImagePixelFormat.Format8bppIndexed)
+      {
+        this.ConvertTo32BppArgb();
+      }
+
+      for (int i = 0; i < _rawPixelData.Length; i++)
+      {
+        _rawPixelData[i].A = 255;
       }
     }
 

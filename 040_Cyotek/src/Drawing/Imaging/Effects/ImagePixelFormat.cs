@@ -21,6 +21,18 @@ namespace Cyotek.Drawing.Imaging.Effects
     /// <summary>
     /// The default pixel format for 8bpp indexed images. This matches that used by <see cref="PixelFormat.Format8bppIndexed"/>.
     /// </summary>
-    Format8bppIndexed = PixelFormat.Format8bppIndexed
+    Format8bppIndexed = PixelFormat.Format8bppIndexed,
+
+    /// <summary>
+    /// 32bpp data whose alpha is dropped (every pixel opaque).
+    /// </summary>
+    Format24bppRgb = PixelFormat.Format24bppRgb,
+
+    Indexed = PixelFormat.Indexed,
+
+    /// <summary>
+    /// Hint: the effect takes any format as it is, so nothing is converted for it.
+    /// </summary>
+    All = -1
   }
 }

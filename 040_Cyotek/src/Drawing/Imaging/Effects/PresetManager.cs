@@ -1,5 +1,6 @@
 using System;
 using System.IO;
+using Cyotek.Text;
 
 
 namespace Cyotek.Drawing.Imaging.Effects
