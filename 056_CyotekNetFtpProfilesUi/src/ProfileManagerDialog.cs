@@ -11,6 +11,7 @@ using Cyotek.IO;
 using Cyotek.Net.Ftp.Profiles.Ui.Properties;
 using Cyotek.Windows.Forms;
 using Cyotek.Xml;
+using File = System.IO.File;
 
 namespace Cyotek.Net.Ftp.Profiles.Ui
 {

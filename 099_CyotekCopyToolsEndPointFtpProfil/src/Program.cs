@@ -16,6 +16,8 @@ namespace Cyotek.CopyTools.EndPoint.Ftp.ProfileManager
 
       // Profiles are read from and saved to this file in the user's settings folder.
       path = Path.Combine(ApplicationEnvironment.UserSettingsFolder, Constants.QuickFtpSettingsFileName);
+      // The folder may not exist yet on a first run; OK then saves into it.
+      Directory.CreateDirectory(ApplicationEnvironment.UserSettingsFolder);
 
       dialog = new ProfileManagerDialog(path);
       // The dialog is reused as the main window, so it gets taskbar, icon and resize controls.
