@@ -4,6 +4,7 @@ using System.Collections.Generic;
 using System.IO;
 using Cyotek.IO;
 using Cyotek.Text;
+using Directory = System.IO.Directory;
 
 namespace Cyotek.ApplicationServices.ResourceManager
 {

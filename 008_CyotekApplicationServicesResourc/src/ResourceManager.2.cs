@@ -118,9 +118,9 @@ namespace Cyotek.ApplicationServices.ResourceManager
       T obj = Cyotek.Text.Json.ParseFile<T>(fileName, JsonOptions.ResultToLowerCase);
       obj.Name = Path.GetFileNameWithoutExtension(fileName);
       obj.FileName = fileName;
-      // A freshly loaded item starts with ey false, so Save does not write it back unless it
+      // A freshly loaded item starts with IsModified false, so Save does not write it back unless it
       // changes later.
-      obj.ey = false;
+      obj.IsModified = false;
       return obj;
     }
 
@@ -166,7 +166,7 @@ namespace Cyotek.ApplicationServices.ResourceManager
       {
         T obj = this.items[index];
         // System items are never written; only changed user items are saved.
-        if (!obj.IsSystem && obj.ey)
+        if (!obj.IsSystem && obj.IsModified)
           this.SaveItem(obj, path);
         ++index;
       }
@@ -271,7 +271,7 @@ namespace Cyotek.ApplicationServices.ResourceManager
     private void SaveItem(T item, string path)
     {
       string fileName = Path.Combine(path, item.Name + this.Extension);
-      item.ey = false;
+      item.IsModified = false;
       item.Save(fileName);
     }
   }

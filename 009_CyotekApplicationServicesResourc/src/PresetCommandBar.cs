@@ -8,6 +8,7 @@ namespace Cyotek.ApplicationServices.ResourceManager
   using System.Drawing;
   using System.Windows.Forms;
   using Cyotek.Windows.Forms;
+  using ComboBox = System.Windows.Forms.ComboBox;
 
   #endregion
 

@@ -583,7 +583,9 @@ namespace Cyotek
 
     public void Load()
     {
-      this.Load(ApplicationEnvironment.StartupPath);
+      // A named plugin folder (the group, relative to the startup path) is searched in place of the
+      // startup folder.
+      this.Load(discoveryMode == PluginDiscoveryMode.Named && !string.IsNullOrEmpty(pluginGroup) ? pluginGroup : ApplicationEnvironment.StartupPath);
     }
 
     /// <summary>

@@ -11,6 +11,7 @@
 #include <errno.h>
 #include <fcntl.h>
 #include <fnmatch.h>
+#include <ftw.h>
 #include <limits.h>
 #include <stdint.h>
 #include <stdio.h>
@@ -513,6 +514,45 @@ int MoveFileWithProgressW(const wchar *source, const wchar *destination, progres
 void *GetConsoleWindow(void)
 {
   return isatty(STDOUT_FILENO) ? (void *)1 : NULL;
+}
+
+/* ---- shell file operations ---- */
+
+typedef struct
+{
+  void *window;
+  uint32_t function;
+  const wchar *from, *to;
+  uint16_t flags;
+  int aborted;
+  void *name_mappings;
+  const wchar *title;
+} shell_file_operation;
+
+static int remove_entry(const char *path, const struct stat *st, int type, struct FTW *ftw)
+{
+  return remove(path);
+}
+
+/* FO_DELETE (3) only: removes each file or folder (with its contents) of the double-null-terminated list.
+ * There is no recycle bin here, so FOF_ALLOWUNDO deletes too. */
+int SHFileOperationW(shell_file_operation *operation)
+{
+  const wchar *item;
+  if (operation->function != 3)
+    return ERROR_CALL_NOT_IMPLEMENTED;
+  for (item = operation->from; item && *item; item += 1)
+  {
+    char *path = to_utf8(item);
+    int failed = nftw(path, remove_entry, 16, FTW_DEPTH | FTW_PHYS);
+    int e = win_error(errno);
+    free(path);
+    if (failed)
+      return e;
+    while (*item)
+      item++;
+  }
+  return 0;
 }
 
 /* ---- what only Windows itself can answer ---- */
