@@ -15,6 +15,8 @@ namespace Cyotek
     Insert = 1,
     Remove = 2,
     Replace = 4,
-    Clear = 8
+    Clear = 8,
+    Added = Insert,
+    Removed = Remove
   }
 }

@@ -245,6 +245,12 @@ namespace Cyotek
         {
           LoadAssemblies(path, discoveryMode, assemblyLoader, typeLoader);
         }
+        else if ((discoveryMode & PluginDiscoveryMode.Extended) != 0 && File.Exists(path))
+        {
+          // Extended: a file names the folders to search, one <path> element each, relative to
+          // the file's folder.
+          LoadAssemblies(Path.GetDirectoryName(path), LoadFolderList(path), discoveryMode, assemblyLoader, typeLoader);
+        }
       }
     }
 
@@ -383,6 +389,23 @@ namespace Cyotek
       }
 
       typeLoader(type);
+    }
+
+    private static string[] LoadFolderList(string fileName)
+    {
+      System.Xml.XmlDocument document;
+      List<string> folders;
+
+      document = new System.Xml.XmlDocument();
+      document.Load(fileName);
+      folders = new List<string>();
+
+      foreach (System.Xml.XmlNode node in document.DocumentElement.SelectNodes("path"))
+      {
+        folders.Add(node.InnerText.Trim());
+      }
+
+      return folders.Count != 0 ? folders.ToArray() : new[] { "." };
     }
 
     private static void LoadAssembliesFromFolder(string searchFolder, Action<Assembly> assemblyLoader)

@@ -14,6 +14,8 @@ namespace Cyotek
 
     private static readonly object _propertyChangedKey = new object();
 
+    private static readonly object _propertyChangingKey = new object();
+
     #endregion
 
     #region Fields
@@ -32,6 +34,12 @@ namespace Cyotek
     {
       add { this.Events.AddHandler(_propertyChangedKey, value); }
       remove { this.Events.RemoveHandler(_propertyChangedKey, value); }
+    }
+
+    public event PropertyChangingEventHandler PropertyChanging
+    {
+      add { this.Events.AddHandler(_propertyChangingKey, value); }
+      remove { this.Events.RemoveHandler(_propertyChangingKey, value); }
     }
 
     #endregion
@@ -71,6 +79,14 @@ namespace Cyotek
       else
       {
         _isUpdatePending = true;
+      }
+    }
+
+    protected virtual void OnPropertyChanging(PropertyChangingEventArgs e)
+    {
+      if (_lockCount == 0)
+      {
+        (this.Events[_propertyChangingKey] as PropertyChangingEventHandler)?.Invoke(this, e);
       }
     }
 

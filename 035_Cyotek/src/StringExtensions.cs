@@ -8,7 +8,7 @@ namespace Cyotek
   /// <summary>
   /// String helpers: matching, splitting, escaping, line breaks and mnemonics.
   /// </summary>
-  public static class StringExtensions
+  public static partial class StringExtensions
   {
     #region Static Methods
 

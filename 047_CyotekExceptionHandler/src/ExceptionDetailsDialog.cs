@@ -9,12 +9,19 @@ namespace Cyotek.ExceptionHandler
   /// </summary>
   internal class ExceptionDetailsDialog : ErrorDialog
   {
+    #region Fields
+
+    private readonly string _text;
+
+    #endregion
+
     #region Constructors
 
     public ExceptionDetailsDialog(string text)
     {
       Button closeButton;
 
+      _text = text;
       this.Text = "Error Details";
       this.ClientSize = new Size(500, 360);
       this.FormBorderStyle = FormBorderStyle.Sizable;
@@ -25,7 +32,6 @@ namespace Cyotek.ExceptionHandler
         ReadOnly = true,
         ScrollBars = ScrollBars.Both,
         WordWrap = false,
-        Text = text,
         Bounds = new Rectangle(12, 12, 476, 303),
         Anchor = AnchorStyles.Top | AnchorStyles.Bottom | AnchorStyles.Left | AnchorStyles.Right
       };
@@ -48,6 +54,20 @@ namespace Cyotek.ExceptionHandler
     #region Properties
 
     public TextBox DetailsTextBox { get; }
+
+    #endregion
+
+    #region Methods
+
+    /// <summary>
+    /// The report is set after the base load, so its braces are not taken for placeholders.
+    /// </summary>
+    protected override void OnLoad(EventArgs e)
+    {
+      base.OnLoad(e);
+
+      this.DetailsTextBox.Text = _text;
+    }
 
     #endregion
   }

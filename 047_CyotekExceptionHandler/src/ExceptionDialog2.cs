@@ -68,7 +68,7 @@ namespace Cyotek.ExceptionHandler
     {
       string text;
 
-      text = ErrorReporter.BuildPacket(_exception, _startTime, false, this.ContactEmail, string.Empty, string.Empty, _tags).ToString(true);
+      text = ErrorReporter.BuildPacket(_exception, _startTime, false, string.Empty, string.Empty, this.ContactEmail, _tags).ToString(true);
 
       using (ExceptionDetailsDialog dialog = new ExceptionDetailsDialog(text))
       {

@@ -42,6 +42,47 @@ namespace Cyotek.IO
     }
 
     /// <summary>
+    /// Joins two parts of a path with the given separator (for paths of other systems, such as FTP).
+    /// </summary>
+    public static string Combine(string path1, string path2, char separator)
+    {
+      return string.IsNullOrEmpty(path1) ? path2 : string.IsNullOrEmpty(path2) ? path1 : path1.TrimEnd(separator) + separator + path2;
+    }
+
+    /// <summary>
+    /// Whether the volume holding the path has the given label.
+    /// </summary>
+    public static bool DoesVolumeLabelMatch(string path, string label)
+    {
+      return !IsUncPath(path) && IsDeviceReady(path) && string.Equals(new System.IO.DriveInfo(System.IO.Path.GetPathRoot(path)).VolumeLabel, label, StringComparison.OrdinalIgnoreCase);
+    }
+
+    /// <summary>
+    /// Whether the drive or share holding the path can be read.
+    /// </summary>
+    public static bool IsDeviceReady(string path)
+    {
+      string root;
+
+      root = string.IsNullOrEmpty(path) ? null : System.IO.Path.GetPathRoot(path);
+
+      return !string.IsNullOrEmpty(root) && (IsUncPath(root) ? IsUncDeviceReady(root) : new System.IO.DriveInfo(root).IsReady);
+    }
+
+    public static bool IsUncDeviceReady(string path)
+    {
+      return IsUncPath(path) && System.IO.Directory.Exists(System.IO.Path.GetPathRoot(path));
+    }
+
+    /// <summary>
+    /// The first non-empty directory among the values: a value that is a directory itself, else its directory part.
+    /// </summary>
+    public static string GetFirstDirectoryName(params string[] values)
+    {
+      return values.Where(value => !string.IsNullOrEmpty(value)).Select(value => System.IO.Directory.Exists(value) ? value : System.IO.Path.GetDirectoryName(value)).FirstOrDefault(value => !string.IsNullOrEmpty(value));
+    }
+
+    /// <summary>
     /// Gives the \\?\ form of a drive or UNC path so that native calls keep trailing spaces and
     /// accept long names; other paths are returned as they are.
     /// </summary>
@@ -181,6 +222,46 @@ namespace Cyotek.IO
       {
         return false;
       }
+    }
+
+    /// <summary>
+    /// Whether path lies inside the folder basePath (or is that folder).
+    /// </summary>
+    public static bool IsSubFolder(string basePath, string path)
+    {
+      string folder;
+      string fullPath;
+
+      folder = System.IO.Path.GetFullPath(basePath).TrimEnd(DirectorySeparators);
+      fullPath = System.IO.Path.GetFullPath(path);
+
+      return fullPath.Length == folder.Length ? string.Equals(fullPath, folder, StringComparison.OrdinalIgnoreCase) : fullPath.StartsWith(folder, StringComparison.OrdinalIgnoreCase) && Array.IndexOf(DirectorySeparators, fullPath[folder.Length]) != -1;
+    }
+
+    /// <summary>
+    /// The first of "path (2)", "path (3)" ... that names no file or folder.
+    /// </summary>
+    public static string NextAvailableDirectoryName(string path)
+    {
+      string result;
+      int index;
+
+      index = 2;
+
+      do
+      {
+        result = path + " (" + index++ + ")";
+      } while (System.IO.File.Exists(result) || System.IO.Directory.Exists(result));
+
+      return result;
+    }
+
+    /// <summary>
+    /// Whether the path is too long for a Windows folder (248 characters or more).
+    /// </summary>
+    public static bool IsLongPath(string path)
+    {
+      return path != null && path.Length >= 248;
     }
 
     public static bool IsUncPath(string path)

@@ -38,6 +38,28 @@ namespace Cyotek.IO
       }
     }
 
+    /// <summary>
+    /// Deletes everything inside the folder, keeping the folder itself.
+    /// </summary>
+    public static void EmptyFolder(string path, ShellOperationFlags flags)
+    {
+      foreach (string entry in System.IO.Directory.EnumerateFileSystemEntries(path))
+      {
+        if ((flags & ShellOperationFlags.UseRecycleBin) != 0)
+        {
+          Delete(entry, true);
+        }
+        else if (System.IO.Directory.Exists(entry))
+        {
+          System.IO.Directory.Delete(entry, true);
+        }
+        else
+        {
+          System.IO.File.Delete(entry);
+        }
+      }
+    }
+
     #endregion
   }
 }

@@ -2,6 +2,7 @@ using System;
 using System.IO;
 using Cyotek.Data.Nbt;
 using Cyotek.IO;
+using File = System.IO.File;
 
 namespace Cyotek.Web.Crawler
 {
