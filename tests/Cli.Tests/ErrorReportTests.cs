@@ -104,6 +104,17 @@ namespace Cli.Tests
       Assert.Contains("disk full", details);
     }
 
+    [Fact]
+    public void FatalExceptionDialogOpensWithItsIcon()
+    {
+      Type dialogType = typeof(ExceptionManager).Assembly.GetType("Cyotek.ExceptionHandler.ExceptionDialog");
+
+      using (Form dialog = (Form)Activator.CreateInstance(dialogType, CreateException(), true, new string[0]))
+      {
+        Assert.NotNull(dialog.Icon);
+      }
+    }
+
     private static Exception CreateException()
     {
       try
