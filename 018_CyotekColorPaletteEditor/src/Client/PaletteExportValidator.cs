@@ -4,6 +4,7 @@ using System.Text;
 using System.Windows.Forms;
 using Cyotek.Drawing;
 using Cyotek.Windows.Forms;
+using ColorCollection = Cyotek.Drawing.ColorCollection;
 
 namespace Cyotek.ColorPaletteEditor.Client
 {
@@ -52,7 +53,7 @@ namespace Cyotek.ColorPaletteEditor.Client
           sb.AppendLine(TranslationProvider.Translate(Constants.ColorTypeMismatchWarning));
         }
 
-        if (HasUnsupportedEntries(colors, serializer.FormatSupport, FormatSupport.Names, entry => !string.IsNullOrEmpty(entry.Name)))
+        if (HasUnsupportedEntries(colors, serializer.FormatSupport, FormatSupport.SwatchNames, entry => !string.IsNullOrEmpty(entry.Name)))
         {
           sb.AppendLine(TranslationProvider.Translate(Constants.ColorNamesLostWarning));
         }

@@ -11,6 +11,7 @@ using Cyotek.Collections;
 using Cyotek.ColorPaletteEditor.Serialization;
 using Cyotek.Drawing;
 using Cyotek.IO;
+using File = System.IO.File;
 
 #endregion
 
@@ -214,8 +215,8 @@ namespace Cyotek.ColorPaletteEditor
       result = null;
 
       // A serializer that cannot read from a stream is rejected before the file is opened.
-      if ((serializer.PersistenceOptions & SerializerPersistenceOptions.LoadFromStream) !=
-          SerializerPersistenceOptions.LoadFromStream)
+      if ((serializer.PersistenceOptions & PersistenceOptions.Read) !=
+          PersistenceOptions.Read)
       {
         throw new InvalidOperationException(global::StringLookup.er(25091));
       }
@@ -314,8 +315,7 @@ namespace Cyotek.ColorPaletteEditor
 
     public void Clear()
     {
-      // Clear is undone by restoring a snapshot. SetPaletteInternal swaps the field directly and
-      // does not rewire change handlers.
+      // Clear is undone by restoring a snapshot. SetPaletteInternal swaps the field directly.
       _undoManager.Add(this.SetPaletteInternal, _palette.Clone(),
                        global::StringLookup.er(25209));
       _palette.Clear();
@@ -526,8 +526,8 @@ namespace Cyotek.ColorPaletteEditor
       }
 
       if ((serializer.PersistenceOptions &
-           SerializerPersistenceOptions.SaveToStream) !=
-          SerializerPersistenceOptions.SaveToStream)
+           PersistenceOptions.Write) !=
+          PersistenceOptions.Write)
       {
         throw new
           InvalidOperationException(global::StringLookup.er(24651));
@@ -678,8 +678,8 @@ namespace Cyotek.ColorPaletteEditor
       {
         foreach (ColorEntry color in e)
         {
-          // Each entry is converted through Color, which can change its concrete entry type.
-          _palette.Add(((Color) color));
+          // Entries are added as they are, keeping their type and name.
+          _palette.Add(color);
         }
       }
     }
@@ -717,8 +717,10 @@ namespace Cyotek.ColorPaletteEditor
 
     private void SetPaletteInternal(ColorCollection e)
     {
-      // Only the field is replaced here. The collection-changed subscription is not moved to the
-      // restored snapshot.
+      // The field is replaced without a property change; the current collection is recorded so the
+      // swap can be reversed, and the collection-changed subscription moves to the restored snapshot.
+      _undoManager.Add(this.SetPaletteInternal, _palette, global::StringLookup.er(25464));
+      this.OnPaletteAssigned(_palette, e);
       _palette = e;
     }
 

@@ -116,12 +116,12 @@ namespace Cyotek.ColorPaletteEditor.Serialization
       _serializers.Add(e);
 
       // Do the least amount of work possible here, as this is called by LoadSerializers
-      if ((e.PersistenceOptions & ColorPersistenceOptions.Deserialize) == ColorPersistenceOptions.Deserialize)
+      if ((e.PersistenceOptions & PersistenceOptions.Read) == PersistenceOptions.Read)
       {
         _readableProviders.Add(e);
       }
 
-      if ((e.PersistenceOptions & ColorPersistenceOptions.Serialize) == ColorPersistenceOptions.Serialize)
+      if ((e.PersistenceOptions & PersistenceOptions.Write) == PersistenceOptions.Write)
       {
         _writableProviders.Add(e);
       }
@@ -335,18 +335,17 @@ namespace Cyotek.ColorPaletteEditor.Serialization
 
           if (all.Length != 0)
           {
-            all.Append(';');
+            all.Append(";*.");
           }
 
           all.Append(extension);
         }
 
-        // Builds "Name|*.a;b|*.a;b". Because "all" holds "a;b" and only the first entry gets the
-        // "*." prefix, a serializer with extensions "aco" and "act" yields
-        // "Name|*.aco;act|*.aco;act".
-        filter = $"{serializer.Name}|*." + all + "|*." + all;
+        // Builds the pair "Name (*.a;*.b)|*.a;*.b": a serializer with extensions "aco" and "act"
+        // yields "Name (*.aco;*.act)|*.aco;*.act".
+        filter = $"{serializer.Name} (*." + all + ")|*." + all;
 
-        if ((serializer.PersistenceOptions & ColorPersistenceOptions.Deserialize) == ColorPersistenceOptions.Deserialize)
+        if ((serializer.PersistenceOptions & PersistenceOptions.Read) == PersistenceOptions.Read)
         {
           if (open.Length != 0)
           {
@@ -356,7 +355,7 @@ namespace Cyotek.ColorPaletteEditor.Serialization
           open.Append(filter);
         }
 
-        if ((serializer.PersistenceOptions & ColorPersistenceOptions.Serialize) == ColorPersistenceOptions.Serialize)
+        if ((serializer.PersistenceOptions & PersistenceOptions.Write) == PersistenceOptions.Write)
         {
           if (save.Length != 0)
           {
@@ -371,7 +370,7 @@ namespace Cyotek.ColorPaletteEditor.Serialization
       {
         string allExts;
 
-        allExts = string.Join(";", allExtensions.ToArray());
+        allExts = string.Join(";*.", allExtensions.ToArray());
 
         // The combined entry is inserted at the front so it becomes the first, and so the default,
         // choice in the open dialog. Extensions listed by several serializers appear in it only

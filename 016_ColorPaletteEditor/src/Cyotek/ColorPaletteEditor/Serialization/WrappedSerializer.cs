@@ -78,12 +78,12 @@ namespace Cyotek.ColorPaletteEditor.Serialization
 
       if (HasLoad(type))
       {
-        options |= PersistenceOptions.CanLoad;
+        options |= PersistenceOptions.Read;
       }
 
       if (HasSave(type))
       {
-        options |= PersistenceOptions.CanSave;
+        options |= PersistenceOptions.Write;
       }
 
       this._type = type;
@@ -95,7 +95,7 @@ namespace Cyotek.ColorPaletteEditor.Serialization
       this.Maximum = short.MaxValue;
       // Read/write support is judged only by whether a Load taking a names array exists, not by
       // whether Save exists.
-      this.FormatSupport = GetLoadPalette(type) == null ? FormatSupport.ReadOnly : FormatSupport.ReadWrite;
+      this.FormatSupport = GetLoadPalette(type) == null ? FormatSupport.None : FormatSupport.SwatchNames;
     }
 
     public override string[] Extensions
