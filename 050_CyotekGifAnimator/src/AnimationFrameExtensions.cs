@@ -1,4 +1,5 @@
 using System.Drawing;
+using System.Linq;
 using Cyotek.Drawing;
 
 namespace Cyotek.GifAnimator
@@ -64,11 +65,11 @@ namespace Cyotek.GifAnimator
       }
 
       // NOTE frames usually aren't any bigger than 8bpp, but added for completeness
-      if (depth <= ColorDepth.Depth8)
+      if (depth <= ColorDepth.Depth8Bit)
       {
         state |= AnimationFrameState.Indexed;
       }
-      else if (depth > ColorDepth.Depth8)
+      else if (depth > ColorDepth.Depth8Bit)
       {
         state |= AnimationFrameState.Pure;
       }
@@ -107,9 +108,20 @@ namespace Cyotek.GifAnimator
       for (state = AnimationFrameState.None, i = 0; i < frames.Length; i++)
       {
         state |= frames[i].GetState();
+
+        // frames whose palettes hold other colours do not give one index the same colour
+        if (i > 0 && !AnimationFrameExtensions.IsSamePalette(frames[0].GetPalette(), frames[i].GetPalette()))
+        {
+          state |= AnimationFrameState.DifferentPalettes;
+        }
       }
 
       return state;
+    }
+
+    private static bool IsSamePalette(ArgbColorPalette a, ArgbColorPalette b)
+    {
+      return ReferenceEquals(a, b) || (a != null && b != null && a.SequenceEqual(b));
     }
 
     #endregion

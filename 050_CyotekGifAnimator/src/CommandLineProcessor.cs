@@ -301,8 +301,8 @@ namespace Cyotek.GifAnimator
         {
           // The export format comes from the extension of the extract file name; with no extract
           // file, the constructor default of Png is kept.
-          _imageFormat = FileFormat.GetFormatFromExtension<DefaultImageFormat>(commandLine.GetString(LookupKeys.ExtractFile), DefaultImageFormat.Unknown);
-          if (_imageFormat == DefaultImageFormat.Unknown)
+          _imageFormat = FileFormat.GetFormatFromFileName<DefaultImageFormat>(commandLine.GetString(LookupKeys.ExtractFile), DefaultImageFormat.Default);
+          if (_imageFormat == DefaultImageFormat.Default)
           {
             this.AddError("Invalid image format specified.", CommandLineProcessorExitCode.InvalidParameter);
           }
@@ -365,8 +365,8 @@ namespace Cyotek.GifAnimator
         _showGifInfo = commandLine.IsFlagSet(LookupKeys.ShowGifInfo);
         _stripComments = commandLine.IsFlagSet(LookupKeys.StripComments);
 
-        _reductionMethod = commandLine.GetEnum(LookupKeys.ReductionMethod, ReductionMethod.NeuralNetQuantizer);
-        _frameDisposalMethod = commandLine.GetEnum(LookupKeys.DisposalMethod, GifDisposalMethod.None);
+        _reductionMethod = commandLine.GetEnum(LookupKeys.ReductionMethod, ReductionMethod.NearestColor);
+        _frameDisposalMethod = commandLine.GetEnum(LookupKeys.DisposalMethod, GifDisposalMethod.Undefined);
         _frameLocation = new Point(commandLine.GetInteger("lx"), commandLine.GetInteger("ly"));
         _frameDuration = commandLine.GetInteger(LookupKeys.Duration);
         _transparentFrames = commandLine.GetBoolean(LookupKeys.SetFrameTransparency);
@@ -480,7 +480,7 @@ namespace Cyotek.GifAnimator
         if (!string.IsNullOrEmpty(_imageFileName))
         {
           this.OnWriteStatus("Loading gif: {0}", Path.GetFileName(_imageFileName));
-          animation = GifDecoder.LoadGif(_imageFileName, GifDecoderSettings.Default);
+          animation = GifDecoder.LoadGif(_imageFileName, GifDecoder.DefaultSettings);
         }
         else
         {
@@ -495,11 +495,11 @@ namespace Cyotek.GifAnimator
           // Without the loop flag the repeat setting of a loaded GIF is left unchanged.
           if (_repeatCount == 0)
           {
-            animation.RepeatMode = AnimationRepeatMode.Loop;
+            animation.RepeatMode = AnimationRepeatMode.Infinite;
           }
           else
           {
-            animation.RepeatMode = AnimationRepeatMode.Count;
+            animation.RepeatMode = AnimationRepeatMode.Counter;
             animation.LoopCount = _repeatCount;
           }
         }
@@ -611,7 +611,7 @@ namespace Cyotek.GifAnimator
           {
             // Default extract name: for "anim.gif" with Png this gives "anim_frame_" plus the
             // placeholder plus the Png extension, in the folder of the input.
-            _extractFileName = Path.Combine(Path.GetDirectoryName(_imageFileName), Path.GetFileNameWithoutExtension(_imageFileName) + "_frame_" + PathExtensions.FileNamePlaceholder + FileFormat.GetExtension(_imageFormat));
+            _extractFileName = Path.Combine(Path.GetDirectoryName(_imageFileName), Path.GetFileNameWithoutExtension(_imageFileName) + "_frame_" + PathExtensions.FileNamePlaceholder + "." + FileFormat.GetExtension(_imageFormat));
           }
 
           foreach (IAnimationFrame animationFrame in animation.Frames)
@@ -620,7 +620,7 @@ namespace Cyotek.GifAnimator
 
             // The placeholder becomes the 1-based frame number, padded based on the frame count so
             // the file names sort in order (for example frame 7 of 12 gives 07).
-            extractFileName = Path.Combine(Environment.CurrentDirectory, _extractFileName).ReplaceEx(PathExtensions.FileNamePlaceholder, (animationFrame.Index + 1).Pad(animation.Frames.Count));
+            extractFileName = Path.Combine(Environment.CurrentDirectory, _extractFileName).Replace(PathExtensions.FileNamePlaceholder, (animationFrame.Index + 1).Pad(animation.Frames.Count));
 
             e = new ExportFrameCancelEventArgs(animationFrame, extractFileName);
             this.OnExportingFrame(e);

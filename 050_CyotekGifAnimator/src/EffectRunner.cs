@@ -5,6 +5,7 @@ using System.Windows.Forms;
 using Cyotek.Drawing;
 using Cyotek.Drawing.Imaging.Effects;
 using Cyotek.Drawing.Imaging.Effects.Hosting;
+using ColorDepth = Cyotek.Drawing.ColorDepth;
 
 namespace Cyotek.GifAnimator
 {
@@ -60,12 +61,12 @@ namespace Cyotek.GifAnimator
 
         switch (dstArgs.Format)
         {
-          case ImagePixelFormat.GdiIndexed:
+          case ImagePixelFormat.Format8bppIndexed:
             frame.Size = dstArgs.Size;
 
             // When the palette differs, the frame takes it as a local palette and stops using the
             // global one.
-            if ((frame.UseGlobalPalette && frame.Owner.Palette != dstArgs.Palette) || frame.Palette != dstArgs.Palette)
+            if ((frame.UseGlobalPalette && frame.Owner.Palette != dstArgs.Palette) || (!frame.UseGlobalPalette && frame.Palette != dstArgs.Palette))
             {
               frame.Palette = dstArgs.Palette;
               frame.UseGlobalPalette = false;
@@ -75,7 +76,7 @@ namespace Cyotek.GifAnimator
             frame.TransparentColorIndex = dstArgs.TransparentIndex;
 
             break;
-          case ImagePixelFormat.Rgba:
+          case ImagePixelFormat.Format32bppArgb:
             frame.Size = dstArgs.Size;
             // A 32-bit result carries its own alpha, so the indexed transparency flag is cleared.
             frame.IsTransparent = false;
@@ -188,28 +189,28 @@ namespace Cyotek.GifAnimator
 
       switch (frame.ColorDepth)
       {
-        case ColorDepth.Depth8:
-          imageData.Format = ImagePixelFormat.GdiIndexed;
+        case ColorDepth.Depth8Bit:
+          imageData.Format = ImagePixelFormat.Format8bppIndexed;
           imageData.IndexedPixelData = frame.IndexedPixelData;
           imageData.Palette = frame.UseGlobalPalette ? frame.Owner.Palette : frame.Palette;
           // -1 marks no transparent index for an opaque frame.
           imageData.TransparentIndex = frame.IsTransparent ? frame.TransparentColorIndex : -1;
           break;
-        case ColorDepth.Depth32:
-          imageData.Format = ImagePixelFormat.Rgba;
+        case ColorDepth.Depth32Bit:
+          imageData.Format = ImagePixelFormat.Format32bppArgb;
           imageData.RawPixelData = frame.RawPixelData;
           break;
         default:
           throw new ArgumentException("Unsupported color depth", nameof(frame));
       }
 
-      var hintAttribute = effect.GetType().GetAttributeValue<PixelFormatHintAttribute, ImagePixelFormat>(e => e.PixelFormat, 0, true);
+      var hintAttribute = effect.GetType().GetAttributeValue<PixelFormatHintAttribute, ImagePixelFormat>(e => e.PixelFormat, 0);
       // Zero means the effect type carries no pixel format hint.
       if (hintAttribute != 0)
       {
         if (imageData.CanConvert(hintAttribute))
         {
-          imageData.Convert(ImagePixelFormat.Rgba);
+          imageData.Convert(ImagePixelFormat.Format32bppArgb);
         }
       }
 

@@ -40,7 +40,7 @@ namespace Cyotek.GifAnimator
 
       GifDecoder decoder;
 
-      decoder = new GifDecoder(GifDecoderSettings.All);
+      decoder = new GifDecoder(GifDecoderSettings.RaiseEvents | GifDecoderSettings.FullFrames);
       decoder.Progress += this.GifDecoder_Progress;
       decoder.ReadingBlock += this.GifDecoder_ReadingBlock;
       decoder.ReadBlock += this.GifDecoder_ReadBlock;
@@ -112,11 +112,9 @@ namespace Cyotek.GifAnimator
         case GifControlCode.CommentExtension:
           _records.Peek().Item2 = ((GifDecoder)sender).PendingFrameProperties.Comment;
           break;
-        case GifControlCode.GraphicsControlExtension:
+        case GifControlCode.GraphicControlExtension:
           GifDecoder decoder = (GifDecoder)sender;
-          // Four arguments are passed but the format uses only three placeholders, so the label
-          // text and the values shown do not line up one for one.
-          _records.Peek().Item2 = string.Format("Delay: {0}, Transparent: {1}, ColorIndex: {2}", decoder.PendingFrameProperties.DisposalMethod, TranslationProvider.TranslateYesNo(decoder.PendingFrameProperties.IsTransparent), decoder.PendingFrameProperties.Duration, decoder.PendingFrameProperties.TransparentColorIndex);
+          _records.Peek().Item2 = string.Format("Disposal: {0}, Transparent: {1}, Delay: {2}, ColorIndex: {3}", decoder.PendingFrameProperties.DisposalMethod, TranslationProvider.TranslateYesNo(decoder.PendingFrameProperties.IsTransparent), decoder.PendingFrameProperties.Duration, decoder.PendingFrameProperties.TransparentColorIndex);
           break;
         case GifControlCode.ImageDescriptor:
           StringBuilder text;
@@ -199,7 +197,7 @@ namespace Cyotek.GifAnimator
           case GifControlCode.CommentExtension:
             record.Item1 = "Comment extension";
             break;
-          case GifControlCode.GraphicsControlExtension:
+          case GifControlCode.GraphicControlExtension:
             record.Item1 = "Graphic control extension";
             break;
           case GifControlCode.ImageDescriptor:

@@ -35,7 +35,7 @@ namespace Cyotek.GifAnimator
         {
           report.Append(": ");
 
-          if (!StringExtensions.Contains(record.Item2, '\0'))
+          if (!Enumerable.Contains(record.Item2, '\0'))
           {
             report.Append(record.Item2);
           }

@@ -33,7 +33,7 @@ namespace Cyotek.GifAnimator
     public GifOptimizationPreset()
     {
       this.MaxColors = 255;
-      this.ReductionMethod = ReductionMethod.Quantize;
+      this.ReductionMethod = ReductionMethod.NearestColor;
       // The dither algorithm is stored as an assembly-qualified type name rather than an instance,
       // so the preset holds only a string and can be copied as one.
       this.DitheringTypeName = typeof(FloydSteinbergDithering).AssemblyQualifiedName;
@@ -138,16 +138,16 @@ namespace Cyotek.GifAnimator
 
       switch (this.ReductionMethod)
       {
-        case ReductionMethod.MedianCut:
-          builder.Append("Median Cut");
+        case ReductionMethod.NearestColor:
+          builder.Append("Nearest Color");
           break;
 
-        case ReductionMethod.Octree:
-          builder.Append("Octree");
+        case ReductionMethod.OrderedDither:
+          builder.Append("Ordered Dither");
           break;
 
-        case ReductionMethod.Quantize:
-          builder.Append("Quantize");
+        case ReductionMethod.ErrorDiffusion:
+          builder.Append("Error Diffusion");
           break;
 
         // A ReductionMethod value not listed above throws rather than producing a partial

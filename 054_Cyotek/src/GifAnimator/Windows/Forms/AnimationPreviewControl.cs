@@ -672,7 +672,7 @@ namespace Cyotek.GifAnimator.Windows.Forms
           {
             // Processed frames are drawn as bitmaps using the chosen disposal method. Raw frames
             // come back as plain images with no processing.
-            result = this.ShowProcessedFrames ? frame.GetImage(AnimationFrameImageType.Bitmap, AnimationFrameImageFlags.Processed, this.DisposalMethod) : frame.GetImage(AnimationFrameImageType.Image);
+            result = this.ShowProcessedFrames ? frame.GetImage(AnimationFrameImageType.Post, AnimationFrameImageFlags.Transparent, this.DisposalMethod) : frame.GetImage(AnimationFrameImageType.Base);
           }
         }
         catch (Exception ex)

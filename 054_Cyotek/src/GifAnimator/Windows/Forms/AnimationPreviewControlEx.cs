@@ -2,6 +2,7 @@ using System;
 using System.ComponentModel;
 using Cyotek.Drawing;
 using Cyotek.Windows.Forms;
+using Cyotek.Windows.Forms.Editors.Imaging;
 
 namespace Cyotek.GifAnimator.Windows.Forms
 {
