@@ -83,7 +83,7 @@ namespace Cyotek.ApplicationServices
       }
 
       qualified_name = GetQualifiedResourceName(assembly, resourceName);
-      stream = assembly.GetManifestResourceStream(qualified_name);
+      stream = qualified_name != null ? assembly.GetManifestResourceStream(qualified_name) : null;
 
       // The Bitmap made from the stream is cloned so that the returned image stays valid after the
       // stream goes away.

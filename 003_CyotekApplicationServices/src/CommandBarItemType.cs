@@ -61,15 +61,15 @@ namespace Cyotek.ApplicationServices
     /// </summary>
     SplitButton = 1 << 11,
     // Members the callers of both framework generations use (same-meaning names share a value).
-    Command = 1 << 12,
-    MainMenu = 1 << 13,
-    Toolbar = 1 << 14,
-    StatusBar = 1 << 15,
-    VerticalSeparator = 1 << 16,
+    Command = Default,
+    MainMenu = Menu,
+    Toolbar = Button,
+    StatusBar = StatusLabel,
+    VerticalSeparator = Separator,
     ProgressBar = Progress,
-    DropDownButton = 1 << 17,
+    DropDownButton = SplitButton,
     DropDownList = 1 << 18,
-    LabelText = 1 << 19,
+    LabelText = Label,
     FlushStatusStripItem = 1 << 20
   }
 }

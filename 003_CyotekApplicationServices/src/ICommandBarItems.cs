@@ -7,7 +7,7 @@ namespace Cyotek.ApplicationServices
   /// Ordered items of a bar or submenu; every Add and Insert overload returns the new item so
   /// callers can go on configuring it.
   /// </summary>
-  public interface ICommandBarItems : IComponentCollection<ICommandBarItem>
+  public interface ICommandBarItems : IMenuItems
   {
     #region  Properties
 

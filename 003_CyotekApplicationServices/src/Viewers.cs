@@ -444,7 +444,8 @@ namespace Cyotek.ApplicationServices
     Document = 1,
     Properties = 2,
     View = 4,
-    Report = 8
+    Report = 8,
+    Tool = 16
   }
 
   public delegate string ExternalToolProcessCommandLineCallback(string data);

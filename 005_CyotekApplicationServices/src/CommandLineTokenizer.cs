@@ -9,6 +9,9 @@ namespace Cyotek.ApplicationServices
   {
     public CommandLineTokenizer()
       : base() { }
+
+    public CommandLineTokenizer(IEnumerable<string> args)
+      : base(args) { }
     #region ICommandLineArguments Members
 
 

@@ -182,7 +182,7 @@ namespace Cyotek.ApplicationServices
     {
       // Rebuilds the handle from the stored type name; Type.GetType returns null when the type
       // cannot be resolved, so reading TypeHandle on that result throws.
-      return Type.GetType(tag.GetStringValue(StringResources.GetString(31174))).TypeHandle;
+      return Type.GetType(tag.GetStringValue(StringResources.GetString(31192))).TypeHandle;
     }
 
     private void StoreItem(TagCompound tag, RuntimeTypeHandle type)

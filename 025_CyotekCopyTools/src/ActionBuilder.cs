@@ -588,7 +588,7 @@ namespace Cyotek.CopyTools
       // If either end point stores coarse timestamps, times are compared to the second; otherwise
       // a millisecond difference would make every file look newer.
       this._comparePrecision = (this._destinationConfiguration != null && (this._destinationConfiguration.Definition.Options & EndPointDefinitionOptions.LowResolutionTimestamps) != 0)
-                              || (this._sourceConfiguration.Definition.Options & EndPointDefinitionOptions.LowResolutionTimestamps) != 0 ? TruncateDateTimeComponent.Second : TruncateDateTimeComponent.Millisecond;
+                              || (this._sourceConfiguration.Definition.Options & EndPointDefinitionOptions.LowResolutionTimestamps) != 0 ? TruncateDateTimeComponent.Seconds : TruncateDateTimeComponent.Milliseconds;
     }
 
     private void InitializeTokenServices()

@@ -40,6 +40,17 @@ namespace Cyotek.CopyTools
 
     #endregion Indexers
 
+    #region Methods
+
+    private bool TryGetValue(string name, out SettingsKey? key)
+    {
+      key = this.Contains(name) ? base[name] : null;
+
+      return key != null;
+    }
+
+    #endregion
+
     #region Overridden Methods
 
     /// <summary>

@@ -799,6 +799,14 @@ namespace Cyotek.CopyTools
     #region Methods
 
     /// <summary>
+    /// A copy of the operation with another action; paths, size, type, flags and reason are kept.
+    /// </summary>
+    public static FileOperation CloneWithOperation(FileOperation source, Operation operation)
+    {
+      return new FileOperation(operation, source._source, source._destination, source._size, source._type, source._flags, source._reason);
+    }
+
+    /// <summary>
     /// Indicates whether the current object is equal to another object of the same type.
     /// </summary>
     /// <param name="obj">An object to compare with this object.</param>

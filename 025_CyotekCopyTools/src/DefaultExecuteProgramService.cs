@@ -25,7 +25,7 @@ namespace Cyotek.CopyTools
       // path with no space is used whole.
       if (program.Program.Contains(' '))
       {
-        ProgramInfo.ExtractExecutableAndArguments(program.Program, out path, out arguments);
+        ProgramInfo.SplitCommand(program.Program, out path, out arguments);
       }
       else
       {

@@ -5,6 +5,7 @@ namespace Cyotek.CopyTools
 	/// </summary>
 	public enum FileSystemObjectType : byte
 	{
+		None = 0,
 		File = 1,
 		Directory = 2
 	}

@@ -11,6 +11,8 @@ namespace Cyotek.CopyTools
 	{
 		bool ClearLogAtStartup { get; set; }
 
+		string CommonLogFileName { get; }
+
 		string CompareToolCommandLine { get; set; }
 
 		Color CopyColor { get; set; }

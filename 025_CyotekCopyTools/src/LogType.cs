@@ -8,6 +8,10 @@ namespace Cyotek.CopyTools
 		Info,
 		Summary,
 		Error,
-		Overview
+		Overview,
+		// names used by the log viewer (029)
+		Normal = Info,
+		Heading = Summary,
+		Warning
 	}
 }

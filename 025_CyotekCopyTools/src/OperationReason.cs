@@ -10,6 +10,7 @@ namespace Cyotek.CopyTools
     Missing,
     Archive,
     Forced,
-    MultipleMove
+    MultipleMove,
+    Mirroring
   }
 }

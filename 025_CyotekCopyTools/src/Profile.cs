@@ -21,6 +21,8 @@ namespace Cyotek.CopyTools
     /// </summary>
     public static readonly TimeSpan DefaultRetryInterval = new TimeSpan(0, 0, 30);
 
+    public const string CopyModePropertyName = nameof(CopyMode);
+
     #endregion
 
     #region Fields

@@ -85,7 +85,6 @@ namespace Cyotek.CopyTools
       {
         switch (e.ChangeType)
         {
-          case ChangeType.Add:
           case ChangeType.Insert:
             e.Item.PropertyChanged += new PropertyChangedEventHandler(_profile_PropertyChanged);
             break;

@@ -5,6 +5,15 @@ namespace Cyotek.CopyTools
 {
   public static class ProfileExtensions
   {
+    #region Constants
+
+    /// <summary>
+    /// The name of the <see cref="Profile.NextRun"/> property in change notifications.
+    /// </summary>
+    public const string NextRun = nameof(Profile.NextRun);
+
+    #endregion
+
     #region Methods
 
     /// <summary>

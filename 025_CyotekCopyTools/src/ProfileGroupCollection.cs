@@ -74,7 +74,6 @@ namespace Cyotek.CopyTools
     {
       switch (e.ChangeType)
       {
-        case ChangeType.Add:
         case ChangeType.Insert:
           e.Item.PropertyChanged += this._profileGroup_PropertyChanged;
           break;

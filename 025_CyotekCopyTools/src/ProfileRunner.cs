@@ -822,12 +822,12 @@ namespace Cyotek.CopyTools
       {
         if (move)
         {
-          _ = destinationFileSystem.Move(source, destination, this._fileSystemOptions, this._token);
+          destinationFileSystem.Move(source, destination, this._fileSystemOptions, this._token);
           this._filesDeleted++;
         }
         else
         {
-          _ = destinationFileSystem.Copy(source, destination, this._fileSystemOptions, this._token);
+          destinationFileSystem.Copy(source, destination, this._fileSystemOptions, this._token);
         }
 
         this._filesCopied++;
@@ -854,8 +854,8 @@ namespace Cyotek.CopyTools
         // For a local destination the temporary file goes in the destination folder. Otherwise it
         // goes in the system temp folder.
         var tempPath = this._destinationIsIsLocal
-          ? this._destinationFileSystem.CombinePath(this._destinationFileSystem.GetDirectoryName(destination), Path.GetRandomFileName())
-          : Path.GetTempFileName();
+          ? this._destinationFileSystem.CombinePath(this._destinationFileSystem.GetDirectoryName(destination), System.IO.Path.GetRandomFileName())
+          : System.IO.Path.GetTempFileName();
 
         using (var tempFile = new TempFile(tempPath))
         {
@@ -903,11 +903,11 @@ namespace Cyotek.CopyTools
 
       if (!string.IsNullOrEmpty(source))
       {
-        _ = sourceFileSystem.CreateDirectory(source, this._fileSystemOptions, this._token);
+        sourceFileSystem.CreateDirectory(source, this._fileSystemOptions, this._token);
       }
       if (!string.IsNullOrEmpty(destination))
       {
-        _ = destinationFileSystem.CreateDirectory(destination, this._fileSystemOptions, this._token);
+        destinationFileSystem.CreateDirectory(destination, this._fileSystemOptions, this._token);
       }
     }
 
@@ -970,9 +970,9 @@ namespace Cyotek.CopyTools
     {
       // The source is read fully into the interim stream, then the stream is rewound so the
       // destination write starts at the first byte.
-      _ = sourceFileSystem.Copy(source, stream, this._fileSystemOptions, this._token);
+      sourceFileSystem.Copy(source, stream, this._fileSystemOptions, this._token);
       stream.Position = 0;
-      _ = destinationFileSystem.Copy(stream, destination, this._fileSystemOptions, this._token);
+      destinationFileSystem.Copy(stream, destination, this._fileSystemOptions, this._token);
 
       // For a move the source is deleted only after the destination write returned without
       // throwing.

@@ -414,7 +414,7 @@ namespace Cyotek.CopyTools
         throw new ArgumentNullException(nameof(fileName));
       }
 
-      if (!File.Exists(fileName))
+      if (!System.IO.File.Exists(fileName))
       {
         throw new FileNotFoundException();
       }
@@ -496,7 +496,7 @@ namespace Cyotek.CopyTools
       // is wanted the backup count is passed as zero.
       TempFile.SaveFile(fileName, delegate(string temporaryFileName)
                                     {
-                                      using (FileStream fileStream = File.Create(temporaryFileName))
+                                      using (FileStream fileStream = System.IO.File.Create(temporaryFileName))
                                       using (XmlWriter writer = CyotekXml.CreateXmlWriter(fileStream))
                                       {
                                         writer.WriteStartDocument(true);
@@ -559,9 +559,9 @@ namespace Cyotek.CopyTools
             throw new InvalidOperationException(@"Directory not known.");
           }
 
-          if (!Directory.Exists(path))
+          if (!System.IO.Directory.Exists(path))
           {
-            Directory.CreateDirectory(path);
+            System.IO.Directory.CreateDirectory(path);
           }
 
           this.Save();
@@ -695,7 +695,7 @@ namespace Cyotek.CopyTools
           foreach (XmlNode node in root.SelectNodes("descendant::Profiles/Profile"))
           {
             profile = new Profile();
-            profile.ReadCore(node, options);
+            profile.Read(node, options);
             this._profiles.Add(profile);
           }
 
@@ -706,7 +706,7 @@ namespace Cyotek.CopyTools
             group = new ProfileGroup();
             ((IXmlPersistance)group).Read(options.FileName, node);
 
-            foreach (XmlNode profileNode in node.SelectNodes("descendant::Profiles/Profile"))
+            foreach (XmlNode profileNode in node.SelectNodes("Profiles/" + Strings.ItemPropertyName))
             {
               Profile targetProfile;
 
@@ -792,17 +792,17 @@ namespace Cyotek.CopyTools
     {
       switch (e.ChangeType)
       {
-        case ChangeType.Added:
+        case ChangeType.Insert:
           this.OnProfileAdded(new ProfileEventArgs(e.Item));
           break;
-        case ChangeType.Removed:
+        case ChangeType.Remove:
           this.OnProfileRemoved(new ProfileEventArgs(e.Item));
           break;
         // A replaced item is reported as added; the item it replaced gets no removed event.
-        case ChangeType.Replaced:
+        case ChangeType.Replace:
           this.OnProfileAdded(new ProfileEventArgs(e.Item));
           break;
-        case ChangeType.Reset:
+        case ChangeType.Clear:
           this.OnProfilesCleared(EventArgs.Empty);
           break;
       }
@@ -820,16 +820,16 @@ namespace Cyotek.CopyTools
     {
       switch (e.ChangeType)
       {
-        case ChangeType.Added:
+        case ChangeType.Insert:
           this.OnGroupAdded(new ProfileGroupEventArgs(e.Item));
           break;
-        case ChangeType.Removed:
+        case ChangeType.Remove:
           this.OnGroupRemoved(new ProfileGroupEventArgs(e.Item));
           break;
-        case ChangeType.Replaced:
+        case ChangeType.Replace:
           this.OnGroupAdded(new ProfileGroupEventArgs(e.Item));
           break;
-        case ChangeType.Reset:
+        case ChangeType.Clear:
           this.OnGroupsCleared(EventArgs.Empty);
           break;
       }

@@ -11,6 +11,13 @@ namespace Cyotek.CopyTools
     InProgress,
     Completed,
     Failed,
-    Cancelled
+    Cancelled,
+    CompletedWithErrors,
+    Cancelling,
+    // names used by the client (001) and editors (029)
+    None = NotStarted,
+    Waiting = Queued,
+    Running = InProgress,
+    PartiallyCompleted = CompletedWithErrors
   }
 }

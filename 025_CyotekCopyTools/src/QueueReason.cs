@@ -9,6 +9,9 @@ namespace Cyotek.CopyTools
     Scheduled,
     Manual,
     StartUp,
-    ShutDown
+    ShutDown,
+    DriveDetection,
+    CopyProfile,
+    ManualScheduling
   }
 }

@@ -22,6 +22,10 @@ namespace Cyotek.CopyTools
     /// <summary>
     /// The profile will be re-queued, and retries when all profiles have been processed. Once the retry timer has expired
     /// </summary>
-    Queue
+    Queue,
+    AskAgain,
+    Cancel,
+    // no retry: the run goes on with the next operation
+    Continue = None
   }
 }

@@ -44,6 +44,20 @@ namespace Cyotek.CopyTools
     /// <summary>
     /// Automatically run after network connectivity is available
     /// </summary>
-    WhenOnline
+    WhenOnline,
+
+    /// <summary>
+    /// Automatically run once, at the next run time.
+    /// </summary>
+    Once,
+
+    /// <summary>
+    /// Automatically run when the program starts.
+    /// </summary>
+    Startup,
+
+    // names used by the editors (029)
+    None = Manual,
+    AfterTask = AfterProfile
   }
 }

@@ -65,6 +65,17 @@ namespace Cyotek.CopyTools
       }
     }
 
+    /// <summary>
+    /// The date meant: the fixed date, or today less the sliding number of days.
+    /// </summary>
+    public DateTime Value
+    {
+      get
+      {
+        return _age != 0 ? DateTime.Today.AddDays(-_age) : _absoluteDate;
+      }
+    }
+
     #endregion
 
     #region  Public Methods 

@@ -10,6 +10,11 @@ namespace Cyotek.CopyTools
     EndAnalyze,
     StartCopy,
     EndCopy,
-    ProcessAction
+    ProcessAction,
+    Cleanup,
+    Copy,
+    FileCopy,
+    Status,
+    Category
   }
 }

@@ -156,21 +156,21 @@ namespace Cyotek.CopyTools.EndPoint.Ftp
       this.GetClient();
       // GetClient is called for its side effect of connecting and changing to the remote
       // directory; the command then goes to _ftp, which GetClient has set.
-      _ftp.SendCommand(FtpCommand.MakeDirectory, path);
+      _ftp.SendCommand(FtpCommand.MKD, path);
     }
 
     /// <inheritdoc />
     public override void DeleteDirectory(string path, FileSystemOptions options, CancellationToken cancellationToken)
     {
       this.GetClient();
-      _ftp.SendCommand(FtpCommand.RemoveDirectory, path);
+      _ftp.SendCommand(FtpCommand.RMD, path);
     }
 
     /// <inheritdoc />
     public override void DeleteFile(string path, FileSystemOptions options, CancellationToken cancellationToken)
     {
       this.GetClient();
-      _ftp.SendCommand(FtpCommand.DeleteFile, path);
+      _ftp.SendCommand(FtpCommand.DELE, path);
     }
 
     /// <inheritdoc />
@@ -634,16 +634,16 @@ namespace Cyotek.CopyTools.EndPoint.Ftp
 
       // The final false argument lets a failure response come back to be inspected here, so a
       // missing folder can be told apart from other errors.
-      response = _ftp.SendCommand(FtpCommand.ChangeWorkingDirectory, path, false);
+      response = _ftp.SendCommand(FtpCommand.CWD, path, false);
 
       // Only the one folder is created; a missing parent makes MakeDirectory fail.
-      if (response.ResponseCode == FtpResponseCode.FileActionNotTaken)
+      if (response.ResponseCode == FtpResponseCode.FileActionNotTaken || response.ResponseCode == FtpResponseCode.FileUnavailable)
       {
         // doesn't exist? try and create it
-        _ftp.SendCommand(FtpCommand.MakeDirectory, path);
-        _ftp.SendCommand(FtpCommand.ChangeWorkingDirectory, path);
+        _ftp.SendCommand(FtpCommand.MKD, path);
+        _ftp.SendCommand(FtpCommand.CWD, path);
       }
-      else if (response.ResponseType != FtpResponseType.PositiveCompletion)
+      else if (response.ResponseType != FtpResponseType.Success)
       {
         throw new FtpInvalidResponseException(response);
       }
@@ -696,7 +696,7 @@ namespace Cyotek.CopyTools.EndPoint.Ftp
         // Relies on _ftp having been set up by GetClient; callers call GetClient first.
         return _ftp.List(path);
       }
-      catch (FtpInvalidResponseException ex) when (ex.ResponseCode == FtpResponseCode.FileActionNotTaken)
+      catch (FtpInvalidResponseException ex) when (ex.ResponseCode == FtpResponseCode.FileActionNotTaken || ex.ResponseCode == FtpResponseCode.FileUnavailable)
       {
         // A folder the server reports as not found is listed as empty rather than throwing.
         return new FtpFolder(path, new FtpDirectoryInfoCollection(), new FtpFileInfoCollection());

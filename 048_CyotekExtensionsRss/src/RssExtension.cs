@@ -95,7 +95,7 @@ namespace Cyotek.Extensions.Rss
 
       this.SetupFeedCategories();
 
-      this._latestNewsCommandBarItem = this._rssCommandBar.Items.Add(CommandBarItemType.Command, RssExtension.ExtensionId, string.Empty, RssIcons.ReadLatestNewsIcon);
+      this._latestNewsCommandBarItem = this._rssCommandBar.Items.Add(CommandBarItemType.DropDownButton, RssExtension.ExtensionId, string.Empty, RssIcons.ReadLatestNewsIcon);
 
       // Inserting at 0 twice puts the news item first, followed by the separator.
       help.Items.InsertSeparator(0);

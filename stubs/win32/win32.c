@@ -516,6 +516,26 @@ void *GetConsoleWindow(void)
   return isatty(STDOUT_FILENO) ? (void *)1 : NULL;
 }
 
+/* Free and total space of the volume holding the folder. Declared with CharSet.Auto, which Mono passes
+ * as UTF-8. */
+int GetDiskFreeSpaceEx(const char *folder, int64_t *available, int64_t *total, int64_t *free_bytes)
+{
+  struct statvfs volume;
+  if (statvfs(folder, &volume) != 0)
+  {
+    errno = win_error(errno);
+    return 0;
+  }
+  if (available)
+    *available = (int64_t)volume.f_bavail * volume.f_frsize;
+  if (total)
+    *total = (int64_t)volume.f_blocks * volume.f_frsize;
+  if (free_bytes)
+    *free_bytes = (int64_t)volume.f_bfree * volume.f_frsize;
+  errno = 0;
+  return 1;
+}
+
 /* ---- shell file operations ---- */
 
 typedef struct
@@ -615,3 +635,9 @@ uint32_t GetTickCount(void)
   clock_gettime(CLOCK_MONOTONIC, &now);
   return (uint32_t)(now.tv_sec * 1000 + now.tv_nsec / 1000000);
 }
+
+/* Window class names: Mono's windows have no Windows class name. */
+CANT_HELP(GetClassName) CANT_HELP(GetClassNameW)
+
+/* Keeping the system awake: there is no Windows power manager to ask. */
+CANT_HELP(SetThreadExecutionState)

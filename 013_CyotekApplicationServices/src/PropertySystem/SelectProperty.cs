@@ -83,7 +83,7 @@ namespace Cyotek.ApplicationServices.PropertySystem
       // Any editor type other than RadioGroup falls back to the plain select editor.
       switch (this.EditorType)
       {
-        case SelectPropertyEditorType.RadioGroup:
+        case SelectPropertyEditorType.RadioButtonList:
           result = typeof(RadioButtonSelectPropertyEditor<T>);
           break;
         default:

@@ -131,7 +131,7 @@ namespace Cyotek.ApplicationServices.Windows.Forms
     /// </summary>
     private void AssignImageLists(Control control)
     {
-      if (control is ListView listView)
+      if (control is System.Windows.Forms.ListView listView)
       {
         if (listView.SmallImageList == null)
         {

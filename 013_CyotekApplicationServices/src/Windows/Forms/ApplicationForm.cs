@@ -1244,7 +1244,7 @@ namespace Cyotek.ApplicationServices.Windows.Forms
       return DialogResult.None;
     }
 
-    protected override void ShowUpdateBanner(UpdateCheck result)
+    protected override void ShowUpdateBanner(Cyotek.ApplicationServices.UpdateCheck result)
     {
       base.ShowUpdateBanner(result);
 

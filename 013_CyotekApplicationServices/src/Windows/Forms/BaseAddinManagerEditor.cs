@@ -8,6 +8,8 @@ namespace Cyotek.ApplicationServices.Windows.Forms
   using Cyotek.Windows.Forms;
   using Cyotek.Windows.Forms.IndirectUi;
   using LinkLabel = Cyotek.Windows.Forms.LinkLabel;
+  using SplitContainer = System.Windows.Forms.SplitContainer;
+  using TextBox = System.Windows.Forms.TextBox;
 
   [SuppressMessage("Microsoft.Maintainability", "CA1506:AvoidExcessiveClassCoupling")]
   public class BaseAddinManagerEditor : OptionPanel

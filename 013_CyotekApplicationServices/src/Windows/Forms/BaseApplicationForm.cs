@@ -113,11 +113,11 @@ namespace Cyotek.ApplicationServices.Windows.Forms
       try
       {
         AppSettings settings;
-        UpdateCheck check;
+        Cyotek.ApplicationServices.UpdateCheck check;
 
         settings = this.Settings;
 
-        check = new UpdateCheck();
+        check = new Cyotek.ApplicationServices.UpdateCheck();
         check.CheckForPreReleaseVersions = settings.CheckForPreReleaseVersions;
         check.CheckForUpdates();
 
@@ -142,10 +142,10 @@ namespace Cyotek.ApplicationServices.Windows.Forms
       }
       else
       {
-        UpdateCheck updateCheck;
+        Cyotek.ApplicationServices.UpdateCheck updateCheck;
 
         // Reads the saved result of the last check instead of checking again.
-        updateCheck = new UpdateCheck();
+        updateCheck = new Cyotek.ApplicationServices.UpdateCheck();
         updateCheck.Load();
 
         // The banner only appears when the stored version is newer than the running product, so an
@@ -159,7 +159,7 @@ namespace Cyotek.ApplicationServices.Windows.Forms
 
     /// <summary>Shows the update banner.</summary>
     /// <param name="result">The result.</param>
-    protected virtual void ShowUpdateBanner(UpdateCheck result)
+    protected virtual void ShowUpdateBanner(Cyotek.ApplicationServices.UpdateCheck result)
     {
     }
     

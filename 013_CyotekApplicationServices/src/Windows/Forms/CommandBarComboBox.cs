@@ -479,7 +479,6 @@ namespace Cyotek.ApplicationServices.Windows.Forms
     bool Cyotek.Windows.Forms.IListControl.WordWrap
     {
       get { return false; }
-      set { throw new NotSupportedException(); }
     }
 
     #endregion

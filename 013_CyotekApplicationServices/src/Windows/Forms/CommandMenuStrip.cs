@@ -8,7 +8,7 @@ namespace Cyotek.ApplicationServices.Windows.Forms
   /// Hidden from the toolbox; it adds nothing to the base menu strip.
   /// </summary>
   [ToolboxItem(false)]
-  public class CommandMenuStrip : Cyotek.Windows.Forms.MenuStrip
+  public partial class CommandMenuStrip : Cyotek.Windows.Forms.MenuStrip
   {
     #region Constructors
 

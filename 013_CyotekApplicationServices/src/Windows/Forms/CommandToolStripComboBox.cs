@@ -393,10 +393,6 @@ namespace Cyotek.ApplicationServices.Windows.Forms
       {
         return false;
       }
-      set
-      {
-        throw new NotSupportedException();
-      }
     }
 
     #endregion

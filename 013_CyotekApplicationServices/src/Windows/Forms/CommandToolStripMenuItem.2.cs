@@ -11,7 +11,7 @@ using Cyotek.Collections;
 
 namespace Cyotek.ApplicationServices.Windows.Forms
 {
-  public class CommandToolStripMenuItem : ToolStripMenuItem, IMenu
+  public class CommandToolStripMenuItem : ToolStripMenuItem, IMenu, IMenuCollection, IMenuItem
   {
     #region Constants
 

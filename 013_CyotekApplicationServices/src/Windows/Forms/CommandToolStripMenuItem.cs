@@ -329,7 +329,7 @@ namespace Cyotek.ApplicationServices.Windows.Forms
         protected override void OnClick(System.EventArgs e)
         {
             base.OnClick(e);
-            CommandExecutor.Execute(this, this.ActiveCommand, CommandSource.Menu);
+            CommandItemExecutor.ExecuteIfEnabled(this, this.ActiveCommand, CommandSource.Menu);
         }
 
         /// <summary>

@@ -7,6 +7,15 @@ namespace Cyotek.ApplicationServices.Windows.Forms
     /// </summary>
     public class CommandToolStripStatusItems : CommandToolStripItems
     {
+        #region Constants
+
+        /// <summary>
+        /// The context menu of the status bar and tool strip panels (the menu manager's toolbars menu).
+        /// </summary>
+        public const string ContextMenuName = "toolbars";
+
+        #endregion
+
         #region Constructors
 
         /// <summary>

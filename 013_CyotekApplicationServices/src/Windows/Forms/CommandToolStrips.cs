@@ -93,7 +93,7 @@ namespace Cyotek.ApplicationServices.Windows.Forms
 
       // Only an Add that carries an item is placed. The cast below throws if the bar is not a
       // ToolStrip.
-      if ((e.Action == CollectionActionType.Add) && (e.Item != null))
+      if ((e.ChangeType == ChangeType.Insert) && (e.Item != null))
       {
         ToolStripPanel panel;
         ToolStrip toolStrip;
@@ -113,7 +113,7 @@ namespace Cyotek.ApplicationServices.Windows.Forms
       base.OnItemRemoved(e);
 
       // A removed strip is detached from whatever control holds it, so it needs a non-null Parent.
-      if ((e.Action == CollectionActionType.Remove) && (e.Item is ToolStrip))
+      if ((e.ChangeType == ChangeType.Remove) && (e.Item is ToolStrip))
       {
         Control parent;
 

@@ -52,7 +52,7 @@ namespace Cyotek.ApplicationServices.Windows.Forms
 
           if (!hasContextMenu)
           {
-            commandBar = applicationInstance.IApplicationWindow.InitializeToolbarsContextMenu();
+            commandBar = applicationInstance.MenuManager.InitializeToolbarsContextMenu();
           }
 
           if (commandBar != null)

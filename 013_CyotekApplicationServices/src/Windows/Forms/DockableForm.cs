@@ -280,6 +280,20 @@ namespace Cyotek.ApplicationServices.Windows.Forms
       this.OnShowTabPageContextMenu(e);
     }
 
+    WeifenLuo.WinFormsUI.Docking.DockContentHandler WeifenLuo.WinFormsUI.Docking.IDockContent.DockHandler => _dockingHandler;
+
+    void WeifenLuo.WinFormsUI.Docking.IDockContent.OnActivated(EventArgs e) => this.OnActivated(e);
+
+    void WeifenLuo.WinFormsUI.Docking.IDockContent.OnDeactivate(EventArgs e) => this.OnDeactivate(e);
+
+    void WeifenLuo.WinFormsUI.Docking.IContextMenuStripHost.ApplyTheme()
+    {
+      if (this.TabPageContextMenuStrip != null)
+      {
+        this.DockPanel?.Theme?.ApplyTo(this.TabPageContextMenuStrip);
+      }
+    }
+
     #endregion IDockableForm
 
     #region Protected Methods

@@ -34,7 +34,7 @@ namespace Cyotek.ApplicationServices.Windows.Forms
 
     private CommandToolStrip _toolStrip;
 
-    private Cyotek.Windows.Forms.RichTextBox _outputRichTextBox;
+    private System.Windows.Forms.RichTextBox _outputRichTextBox;
 
     #endregion
 
@@ -144,7 +144,7 @@ namespace Cyotek.ApplicationServices.Windows.Forms
       }
       else if (String.Equals(logName, _activeListener.Name))
       {
-        Cyotek.Windows.Forms.RichTextBox textBox;
+        System.Windows.Forms.RichTextBox textBox;
         string text;
 
         textBox = _outputRichTextBox;
@@ -357,7 +357,7 @@ namespace Cyotek.ApplicationServices.Windows.Forms
 
     private void InitializeComponent()
     {
-      this._outputRichTextBox = new Cyotek.Windows.Forms.RichTextBox();
+      this._outputRichTextBox = new System.Windows.Forms.RichTextBox();
       this._toolStrip = new CommandToolStrip();
       this.SuspendLayout();
       // 

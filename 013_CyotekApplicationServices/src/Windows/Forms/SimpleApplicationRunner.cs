@@ -13,12 +13,12 @@ namespace Cyotek.ApplicationServices.Windows.Forms
     public SimpleApplicationRunner()
     {
       // Visual styles and text rendering must be set before any window is created.
-      Application.EnableVisualStyles();
-      Application.SetCompatibleTextRenderingDefault(false);
+      System.Windows.Forms.Application.EnableVisualStyles();
+      System.Windows.Forms.Application.SetCompatibleTextRenderingDefault(false);
 
       ExceptionManager.Attach();
 
-      this.ResolvePaths = new Collection<string>();
+      this.ResolvePaths = new Cyotek.Collections.Collection<string>();
       // Paths added to ResolvePaths later are still searched, since the handler reads the live
       // collection.
       AppDomain.CurrentDomain.AssemblyResolve += this.Resolver;
@@ -32,7 +32,7 @@ namespace Cyotek.ApplicationServices.Windows.Forms
 
     #region Properties
 
-    public Collection<string> ResolvePaths { get; private set; }
+    public Cyotek.Collections.Collection<string> ResolvePaths { get; private set; }
 
     #endregion
 
@@ -52,7 +52,7 @@ namespace Cyotek.ApplicationServices.Windows.Forms
 
     public void Run(Form form)
     {
-      Application.Run(form);
+      System.Windows.Forms.Application.Run(form);
 
       // Runs only after the main window closes.
       Session.Save();

@@ -240,7 +240,7 @@ namespace Cyotek.ApplicationServices.Windows.Forms
     {
       base.OnButtonClick(e);
 
-      CommandExecutor.Execute(this, this.BoundCommand, CommandSource.CommandBar);
+      CommandItemExecutor.ExecuteIfEnabled(this, this.BoundCommand, CommandSource.CommandBar);
     }
 
     /// <summary>

@@ -136,15 +136,15 @@ namespace Cyotek.ApplicationServices.Windows.Forms
       {
         // State is a set of flags, and each item property follows its own bit. For example,
         // Checked|Visible gives a checked, disabled, visible item.
-        menuItem.Checked = (this._command.State & CommandState.Checked) != 0;
+        menuItem.Checked = (this._command.State & VisualComponentState.Checked) != 0;
       }
       else if (this._item is ToolStripButton toolStripButton)
       {
-        toolStripButton.Checked = (this._command.State & CommandState.Checked) != 0;
+        toolStripButton.Checked = (this._command.State & VisualComponentState.Checked) != 0;
       }
 
-      this._item.Enabled = (this._command.State & CommandState.Enabled) != 0;
-      this._item.Visible = (this._command.State & CommandState.Visible) != 0;
+      this._item.Enabled = (this._command.State & VisualComponentState.Enabled) != 0;
+      this._item.Visible = (this._command.State & VisualComponentState.Visible) != 0;
     }
 
     private void CommandCommandChanged(object sender, EventArgs e)

@@ -4,6 +4,7 @@ namespace Cyotek.ApplicationServices.Windows.Forms
   using System.ComponentModel;
   using System.Windows.Forms;
   using Cyotek.ApplicationServices.Windows.Forms.Commands;
+  using Cyotek.ApplicationServices.Windows.Forms.Properties;
   using Cyotek.Windows.Forms;
 
   /// <summary>
@@ -171,7 +172,7 @@ namespace Cyotek.ApplicationServices.Windows.Forms
 
     #region Event handlers
 
-    private void AddressComboKeyPressHandler(object sender, KeyPressEventArgs e)
+    private void AddressComboKeyPressHandler(object sender, Cyotek.ApplicationServices.KeyPressEventArgs e)
     {
       if (e.KeyChar == '\r')
       {

@@ -404,9 +404,9 @@ namespace Cyotek.ApplicationServices.Windows.Forms
 
       // Compared first so that setting the component's state does not start a needless change
       // cycle back through WindowChanged.
-      if (_window != null && _window.WindowState != base.WindowState)
+      if (_window != null && _window.WindowState != (WindowState)base.WindowState)
       {
-        _window.WindowState = base.WindowState;
+        _window.WindowState = (WindowState)base.WindowState;
       }
     }
 
@@ -554,7 +554,7 @@ namespace Cyotek.ApplicationServices.Windows.Forms
 
     private void WindowChanged(object sender, EventArgs e)
     {
-      this.WindowState = _window.WindowState;
+      this.WindowState = (FormWindowState)_window.WindowState;
 
       this.CloseButton = _window.CloseButton;
 

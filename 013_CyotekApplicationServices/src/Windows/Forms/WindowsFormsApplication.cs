@@ -96,7 +96,7 @@ namespace Cyotek.ApplicationServices.Windows.Forms
       // strip.
       if (!SplashScreen.IsVisible)
       {
-        ToolStrip owner;
+        System.Windows.Forms.ToolStrip owner;
 
         owner = ((ToolStripItem)this.StatusMessageItem).Owner;
         owner.Refresh();
@@ -473,7 +473,7 @@ namespace Cyotek.ApplicationServices.Windows.Forms
       }
     }
 
-    private void HandleGlobalFormLoaded(object sender, FormEventArgs e)
+    private void HandleGlobalFormLoaded(object sender, Cyotek.Windows.Forms.FormEventArgs e)
     {
       Session.IncrementCounter("FormOpened", e.Form.Name);
 

@@ -51,7 +51,7 @@ namespace Cyotek.ApplicationServices.Windows.Forms.Commands
     /// Sealed so that derived commands implement Execute(T) instead; the document passed may be
     /// null.
     /// </summary>
-    public sealed override void Execute(Cyotek.ApplicationServices.Commands.CommandSource source, params object[] arguments)
+    public sealed override void Execute(CommandSource source, params object[] arguments)
     {
       base.Execute(source, arguments);
 

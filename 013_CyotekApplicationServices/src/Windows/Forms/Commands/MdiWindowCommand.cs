@@ -58,7 +58,7 @@ namespace Cyotek.ApplicationServices.Windows.Forms.Commands
         /// <param name="arguments">The arguments.</param>
         public override void Execute(CommandSource source, params object[] arguments)
         {
-            IApplicationWindow window;
+            Form window;
 
             base.Execute(source, arguments);
 

@@ -7,8 +7,8 @@ namespace Cyotek.ApplicationServices.Windows.Forms.Commands
   {
     #region  Constructors 
 
-    public PageSetupCommand()
-      : base("pageSetup", ApplicationAction.PageSetup)
+    public PageSetupCommand(IApplication application)
+      : base(application, "pageSetup", ApplicationAction.PageSetup)
     {
       this.SmallImageName = "CyotekPagesSetup";
       this.Accelerator = 'u';

@@ -9,8 +9,8 @@ namespace Cyotek.ApplicationServices.Windows.Forms.Commands
   {
     #region  Constructors 
 
-    public PrintCommand()
-      : base("print", ApplicationAction.Print)
+    public PrintCommand(IApplication application)
+      : base(application, "print", ApplicationAction.Print)
     {
       this.SmallImageName = "CyotekPrint";
       this.Accelerator = 'p';

@@ -7,8 +7,8 @@ namespace Cyotek.ApplicationServices.Windows.Forms.Commands
   {
     #region  Constructors 
 
-    public PrintPreviewCommand()
-      : base("printPreview", ApplicationAction.ShowPrintPreview)
+    public PrintPreviewCommand(IApplication application)
+      : base(application, "printPreview", ApplicationAction.ShowPrintPreview)
     {
       this.SmallImageName = "CyotekPrintPreview";
       this.Accelerator = 'v';

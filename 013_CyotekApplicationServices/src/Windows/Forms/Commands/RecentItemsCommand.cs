@@ -4,7 +4,6 @@ using System.Globalization;
 using System.IO;
 using System.Windows.Forms;
 using Cyotek.ApplicationServices.Commands;
-using Cyotek.ApplicationServices.IO;
 using Cyotek.Windows.Forms;
 namespace Cyotek.ApplicationServices.Windows.Forms.Commands
 {

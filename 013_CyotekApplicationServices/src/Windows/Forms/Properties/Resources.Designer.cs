@@ -8,7 +8,7 @@ namespace Cyotek.ApplicationServices.Windows.Forms.Properties
 	// To add or remove a member, edit your .ResX file then rerun ResGen
 	// with the /str option, or rebuild your VS project.
 	[global::System.CodeDom.Compiler.GeneratedCodeAttribute("System.Resources.Tools.StronglyTypedResourceBuilder", "16.0.0.0")]
-	internal class Resources {
+	internal partial class Resources {
 		
 		private static global::System.Resources.ResourceManager resourceMan;
 		

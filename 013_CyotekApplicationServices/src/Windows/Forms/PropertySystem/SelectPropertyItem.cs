@@ -41,7 +41,7 @@ namespace Cyotek.ApplicationServices.Windows.Forms.PropertySystem
   /// <summary>
   /// Items keep the order they are added in; duplicate text or values are not rejected.
   /// </summary>
-  public class SelectPropertyItemCollection<T> : Collection<SelectPropertyItem<T>>
+  public class SelectPropertyItemCollection<T> : Cyotek.Collections.Collection<SelectPropertyItem<T>>
   {
     #region Constructors
 

@@ -22,12 +22,12 @@ namespace Cyotek.ApplicationServices.Windows.Forms.Settings
 
       AppSettings settings;
       LanguageDefinitionCollection languages;
-      Collection<StringItemEntry> entries;
+      Cyotek.Collections.Collection<StringItemEntry> entries;
 
       settings = ServiceManager.Current.Settings;
       languages = LanguageDefinitionCollection.LoadDefault();
 
-      entries = new Collection<StringItemEntry>();
+      entries = new Cyotek.Collections.Collection<StringItemEntry>();
       // The system default entry is always first and carries a null value, so a null language
       // setting selects it.
       entries.Add(new StringItemEntry(TranslationProvider.Translate(TranslationIds.SystemDefault), null));

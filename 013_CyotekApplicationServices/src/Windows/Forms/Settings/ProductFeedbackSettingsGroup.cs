@@ -13,7 +13,7 @@ namespace Cyotek.ApplicationServices.Windows.Forms.Settings
 
     public ProductFeedbackSettingsGroup()
     {
-      Collection<UiSetting> list;
+      System.Collections.ObjectModel.Collection<UiSetting> list;
       AppSettings settings;
 
       list = this.Settings;

@@ -2,6 +2,7 @@ using System.Collections.Generic;
 using System.Drawing;
 using System.Windows.Forms;
 using Cyotek.Drawing;
+using Cyotek.Windows.Forms;
 
 namespace Cyotek.ApplicationServices.Windows.Forms.Themes
 {
@@ -13,6 +14,8 @@ namespace Cyotek.ApplicationServices.Windows.Forms.Themes
   {
     #region Protected Properties
 
+    protected abstract string Name { get; }
+
     protected abstract ProfessionalColorTable ThemeColorTable { get; }
 
     #endregion
@@ -23,7 +26,7 @@ namespace Cyotek.ApplicationServices.Windows.Forms.Themes
 
     Color ITheme.ButtonColor => Color.FromArgb(235, 235, 235);
 
-    IDictionary<string, Color> ITheme.ColorTable => null;
+    IListControlRenderer ITheme.ListControlRenderer => null;
 
     Color ITheme.ForeColor => SystemColors.ControlText;
 
@@ -35,7 +38,7 @@ namespace Cyotek.ApplicationServices.Windows.Forms.Themes
 
     ToolStripRenderMode ITheme.StatusStripRenderMode => ToolStripRenderMode.ManagerRenderMode;
 
-    ProfessionalColorTable ITheme.ToolStripColorTable => this.ThemeColorTable;
+    string ITheme.Name => this.Name;
 
     /// <summary>
     /// A new renderer is built on every read, so each read reflects the current ThemeColorTable.

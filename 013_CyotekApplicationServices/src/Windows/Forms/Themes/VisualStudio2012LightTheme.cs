@@ -10,7 +10,7 @@ namespace Cyotek.ApplicationServices.Windows.Forms.Themes
     /// <summary>
     /// A new colour table is created on every read.
     /// </summary>
-    protected override System.Windows.Forms.ProfessionalColorTable ColorTable => new Vs2012LightColorTable();
+    protected override System.Windows.Forms.ProfessionalColorTable ThemeColorTable => new Vs2012LightColorTable();
 
     protected override string Name => "Visual Studio 2012 Light";
 

@@ -33,8 +33,8 @@ namespace Cyotek.ApplicationServices.Windows.Forms.UiSettings.Editors
       uiSetting = (DocumentShellModeUiSetting)setting;
 
       this.shellLabel.Text = setting.Text;
-      this.useCurrentRadioButton.Checked = uiSetting.Value.Item1 == DocumentShellMode.UseEntryPoint;
-      this.customShellRadioButton.Checked = uiSetting.Value.Item1 == DocumentShellMode.UseCustomCommand;
+      this.useCurrentRadioButton.Checked = uiSetting.Value.Item1 == DocumentShellMode.RegisteredApplication;
+      this.customShellRadioButton.Checked = uiSetting.Value.Item1 == DocumentShellMode.Custom;
       this.commandTextBox.Text = uiSetting.Value.Item2;
 
       base.Attach(setting);
@@ -51,7 +51,7 @@ namespace Cyotek.ApplicationServices.Windows.Forms.UiSettings.Editors
         uiSetting = (DocumentShellModeUiSetting)this.Setting;
         // Any state other than the default radio being checked is saved as a custom command, even
         // if neither radio is checked.
-        shellMode = this.useCurrentRadioButton.Checked ? DocumentShellMode.UseEntryPoint : DocumentShellMode.UseCustomCommand;
+        shellMode = this.useCurrentRadioButton.Checked ? DocumentShellMode.RegisteredApplication : DocumentShellMode.Custom;
         command = this.commandTextBox.Text;
 
         uiSetting.Value = new Pair<DocumentShellMode, string>(shellMode, command);

@@ -1,0 +1,16 @@
+namespace Cyotek.Win32
+{
+  /// <summary>
+  /// Windows constants used by this library.
+  /// </summary>
+  internal static class NativeConstants
+  {
+    #region Constants
+
+    public const uint ES_CONTINUOUS = 0x80000000;
+
+    public const uint ES_SYSTEM_REQUIRED = 0x00000001;
+
+    #endregion
+  }
+}
