@@ -54,7 +54,7 @@ namespace Cyotek.Web.Crawler.Validators
           {
             // The list file is checked only when the Local flag is set; other sources are not
             // examined here.
-            if ((project.AdditionalUriSource & UriSource.Local) == UriSource.Local)
+            if ((project.AdditionalUriSource & UriListSource.File) == UriListSource.File)
             {
               if (string.IsNullOrEmpty(project.AdditionalUriSourceFile))
               {

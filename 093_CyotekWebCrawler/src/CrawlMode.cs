@@ -53,6 +53,8 @@ namespace Cyotek.Web.Crawler
     /// All also leaves out ParentDomain; its value is 31, so a bit test for ParentDomain (32)
     /// against All fails.
     /// </summary>
-    All = Domain | SubDomains | SiblingDomains | External | LinkedResources
+    All = Domain | SubDomains | SiblingDomains | External | LinkedResources,
+    EntireWebsite = Website,
+    SinglePage = None
   }
 }

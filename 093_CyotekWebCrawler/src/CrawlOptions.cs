@@ -11,6 +11,8 @@ namespace Cyotek.Web.Crawler
 
         None = 0,
         Enabled = 1,
+        AvoidCollisions = 2,
+        Unique = AvoidCollisions,
 
         #endregion
     }

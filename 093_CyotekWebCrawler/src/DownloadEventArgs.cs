@@ -1,3 +1,4 @@
+using System.Net;
 using Cyotek.Net.Http;
 using System;
 

@@ -15,6 +15,8 @@ namespace Cyotek.Web.Crawler
     InternetExplorer = 2,
 
     [Description("Microsoft Edge WebView2")]
-    WebView2 = 3
+    WebView2 = 3,
+    HonorRobots = Default,
+    Ignore = None
   }
 }

@@ -1,3 +1,4 @@
+using System.Collections.ObjectModel;
 using Cyotek.Collections;
 
 namespace Cyotek.Web.Crawler

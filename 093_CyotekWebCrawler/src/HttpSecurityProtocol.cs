@@ -33,6 +33,7 @@ namespace Cyotek.Web.Crawler
     /// Specifies the TLS 1.3 security protocol.
     /// </summary>
     Tls13 = 1 << 4,
+    Default = None,
 
   }
 }

@@ -24,5 +24,6 @@ namespace Cyotek.Web.Crawler
     /// All Items Non Excluding
     /// </summary>
     AllExcluding,
+    ExcludingOnly = AllExcluding,
   }
 }

@@ -7,6 +7,7 @@ namespace Cyotek.Web.Crawler
   using System.ComponentModel;
   using System.IO;
   using System.Text;
+  using System.Net;
   using Cyotek.Net.Http;
 
   #endregion

@@ -7,6 +7,7 @@ namespace Cyotek.Web.Crawler
   using System.Collections.Generic;
   using System.ComponentModel;
   using Cyotek.Collections;
+  using System.Net;
   using Cyotek.Net.Http;
 
   #endregion

@@ -203,7 +203,7 @@ namespace Cyotek.Web.Crawler
 
       if (settings != null)
       {
-        settings.RaisePropertyChanged(new PropertyChangedEventArgs(nameof(WebCrawlerProject.LinkInfo)));
+        settings.RaisePropertyChanged(new PropertyChangedEventArgs(nameof(WebCrawlerProject.LinkMap)));
       }
     }
 

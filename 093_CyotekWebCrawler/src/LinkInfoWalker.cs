@@ -123,7 +123,7 @@ namespace Cyotek.Web.Crawler
             LinkInfo current = enumerator.Current;
             string uriValue;
 
-            if (UriHelpers.RelationshipTo(current.Uri, root, ignoreScheme: false) != HostRelationship.Same)
+            if (UriHelpers.RelationshipTo(current.Uri, root, normalise: false) != HostRelationship.Same)
             {
               continue; // different host
             }

@@ -9,6 +9,10 @@ namespace Cyotek.Web.Crawler
 
     Match = 1,
 
-    NotMatched = 2
+    NotMatched = 2,
+
+    Mismatch = NotMatched,
+
+    Error = Invalid
   }
 }

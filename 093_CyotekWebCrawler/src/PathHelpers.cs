@@ -9,7 +9,7 @@ namespace Cyotek.Web.Crawler
       return StringExtensions.NormalizeDirectorySeparators(Cyotek.IO.Path.GetRelativeFileName(from, to),
                                                            useUnixStyle
                                                              ? LinebreakStyle.Unix
-                                                             : LinebreakStyle.CarriageReturnLineFeed);
+                                                             : LinebreakStyle.Windows);
     }
 
     /// <summary>

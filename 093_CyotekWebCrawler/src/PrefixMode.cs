@@ -24,6 +24,7 @@ namespace Cyotek.Web.Crawler
     /// <summary>
     /// Removes any prefixes from folder paths. Makes use of the value declared in <see cref="WebCrawlerProject.StripPrefix"/>
     /// </summary>
-    Remove = 3
+    Remove = 3,
+    Both = 4
   }
 }

@@ -13,6 +13,7 @@ namespace Cyotek.Web.Crawler
 
     OnlyIfNotArbitrary = 3,
 
-    OnlyHtml = 4
+    OnlyHtml = 4,
+    Arbitrary = 5
   }
 }

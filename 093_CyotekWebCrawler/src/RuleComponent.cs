@@ -28,6 +28,10 @@ namespace Cyotek.Web.Crawler
     /// <summary>
     /// ContentType (32) lies outside Uri, so it must be set on its own.
     /// </summary>
-    ContentType = 1 << 5
+    ContentType = 1 << 5,
+    UriScheme = Scheme,
+    UriHost = Authority,
+    UriPath = Path,
+    ByteArray = Query
   }
 }

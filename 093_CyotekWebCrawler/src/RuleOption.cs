@@ -24,5 +24,9 @@ namespace Cyotek.Web.Crawler
     StopProcessing = 1 << 9,
     HighPriority = 1 << 10,
     LowPriority = 1 << 11,
+    IncludeAllowMatching = 1 << 12,
+    EnableMatching = 1 << 13,
+    HonorTransformationTextReplacementSettings = 1 << 14,
+    MatchTextToUriPath = 1 << 15,
   }
 }

@@ -1,4 +1,5 @@
 using System;
+using System.Net;
 using Cyotek.Net.Http;
 
 namespace Cyotek.Web.Crawler

@@ -17,6 +17,8 @@ namespace Cyotek.Web.Crawler
     [Description("Script")]
     Script,
     [Description("User")]
-    User
+    User,
+
+    None = Unknown
   }
 }

@@ -318,7 +318,7 @@ namespace Cyotek.Web.Crawler
       // A missing cache path or folder is not an error; nothing is deleted.
       if (!string.IsNullOrEmpty(path))
       {
-        if (Directory.Exists(path))
+        if (System.IO.Directory.Exists(path))
         {
           ShellOperationFlags options;
 
@@ -328,7 +328,7 @@ namespace Cyotek.Web.Crawler
           // outright.
           if (this.project.UseRecycleBin)
           {
-            options |= ShellOperationFlags.AllowUndo | ShellOperationFlags.WantNukeWarning;
+            options |= ShellOperationFlags.UseRecycleBin | ShellOperationFlags.ShowNukeWarning;
           }
 
           Shell.EmptyFolder(path, options);

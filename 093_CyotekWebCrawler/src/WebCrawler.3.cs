@@ -3,6 +3,7 @@ using System.Collections.Generic;
 using System.ComponentModel;
 using System.IO;
 using Cyotek.Collections;
+using System.Net;
 using Cyotek.Net.Http;
 
 namespace Cyotek.Web.Crawler;
@@ -108,7 +109,7 @@ public partial class WebCrawler : IDisposable
                             {
                                 ForceDownload = true // this will force a crawl check
                             },
-                            Priority.Medium);
+                            Priority.Normal);
                     }
                 }
             }
@@ -118,7 +119,7 @@ public partial class WebCrawler : IDisposable
                 // stack trace when the exception is not handled.
                 Cancel();
 
-                ReportUriException(ex, entry);
+                ConfigureProjectTransientProperties(ex, entry);
 
                 if (!HandleRequestException(ex, uri))
                 {
@@ -277,7 +278,7 @@ public partial class WebCrawler : IDisposable
 
                     if (response != null)
                     {
-                        skipReason = CheckHttpStatusForRedirect(response, uriInfo, entry, true);
+                        skipReason = AnalyzeResult(response, uriInfo, entry, true);
                         entry.CopyFrom(response);
                     }
                     else
@@ -332,7 +333,7 @@ public partial class WebCrawler : IDisposable
 
             if (skipReason != SkipReason.None)
             {
-                RaiseUriSkipped(sourceUri, skipReason, entry.HttpStatus);
+                CreateSkipLog(sourceUri, skipReason, entry.HttpStatus);
             }
         }
 

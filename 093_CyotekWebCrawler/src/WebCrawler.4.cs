@@ -121,7 +121,7 @@ public partial class WebCrawler : IDisposable
 
         if (info.ForceDownload || info.Source == UriSource.Redirect)
         {
-          priority = Priority.AboveNormal;
+          priority = Priority.High;
         }
         else if (!isRecursive)
         {
@@ -332,7 +332,7 @@ public partial class WebCrawler : IDisposable
           {
             redirectLink.SkipReason = SkipReason.External;
 
-            this.SkipUri(target, redirectLink.SkipReason, response.StatusCode);
+            this.CreateSkipLog(target, redirectLink.SkipReason, response.StatusCode);
           }
         }
       }

@@ -6,7 +6,6 @@ using System.Security.Cryptography;
 using System.Text;
 using Cyotek.IO;
 using Cyotek.Net.Http;
-using Cyotek.Web.Crawler.Resources;
 using IOException = System.IO.IOException;
 
 namespace Cyotek.Web.Crawler
@@ -42,7 +41,7 @@ namespace Cyotek.Web.Crawler
                 // 1000 needed throws.
                 if (contentLength > 0 && DiskSpaceNative.GetDiskFreeSpaceEx(this.CachePath, out long freeSpace, out _, out long totalFreeSpace) && freeSpace - contentLength < 1)
                 {
-                    throw new IOException(string.Format(Strings.Miscellaneous_InsufficientSpaceForDownload, UriHelpers.ToRawString(resource), new FileSize(contentLength).ToString(), new FileSize(totalFreeSpace).ToString()));
+                    throw new IOException(string.Format(Resources.Strings.Miscellaneous_InsufficientSpaceForDownload, UriHelpers.ToRawString(resource), new FileSize(contentLength).ToString(), new FileSize(totalFreeSpace).ToString()));
                 }
             }
 
@@ -57,7 +56,7 @@ namespace Cyotek.Web.Crawler
                     tempFile = this.tempFiles.Add();
                     item.TempFileName = tempFile.FileName;
 
-                    using (Stream stream = File.Create(tempFile.FileName))
+                    using (Stream stream = System.IO.File.Create(tempFile.FileName))
                     {
                         this.DownloadToStream(response, stream);
                     }
@@ -144,7 +143,7 @@ namespace Cyotek.Web.Crawler
             IEnumerable<LinkData> rawLinks;
 
             foundLinks = crawler.FindLinks(stream, baseUri, out rawLinks);
-            this.SetAttribute(uri, rawLinks);
+            this.AnalyzeResults(uri, rawLinks);
             results.AddRange(foundLinks);
         }
 
@@ -366,7 +365,7 @@ namespace Cyotek.Web.Crawler
 
                     if (directory.Length != 0)
                     {
-                        directory.Append('\\');
+                        directory.Append(System.IO.Path.DirectorySeparatorChar);
                     }
 
                     // Each segment is URL-decoded and stripped of '/' before GetSafeName, so an
@@ -407,9 +406,9 @@ namespace Cyotek.Web.Crawler
 
                 filename = this.GetFileName(link);
 
-                if (!string.IsNullOrEmpty(filename) && File.Exists(filename))
+                if (!string.IsNullOrEmpty(filename) && System.IO.File.Exists(filename))
                 {
-                    result = File.Open(filename, FileMode.Open, FileAccess.Read, FileShare.Read);
+                    result = System.IO.File.Open(filename, FileMode.Open, FileAccess.Read, FileShare.Read);
                 }
                 else
                 {
@@ -457,7 +456,7 @@ namespace Cyotek.Web.Crawler
                 {
                     response = null;
 
-                    this.OnErrorHandler(ex, item);
+                    this.ConfigureProjectTransientProperties(ex, item);
 
                     // Rethrows unless the exception was marked handled.
                     if (!this.HandleRequestException(ex, uri))
@@ -489,9 +488,9 @@ namespace Cyotek.Web.Crawler
         {
             StringBuilder sb = StringBuilderCache.Acquire(16);
 
-            sb.AppendFormat(Strings.Miscellaneous_Project_Uri, item.Uri).AppendLine()
-                .AppendFormat(Strings.Miscellaneous_Project_Filename, item.LocalFileName).AppendLine()
-                .AppendFormat(Strings.Miscellaneous_Project_Type, item.ContentType)
+            sb.AppendFormat(Resources.Strings.Miscellaneous_Project_Uri, item.Uri).AppendLine()
+                .AppendFormat(Resources.Strings.Miscellaneous_Project_Filename, item.LocalFileName).AppendLine()
+                .AppendFormat(Resources.Strings.Miscellaneous_Project_Type, item.ContentType)
                 ;
 
             return StringBuilderCache.GetStringAndRelease(sb);

@@ -104,7 +104,7 @@ namespace Cyotek.Web.Crawler
 
     private void ConfigureHttpClient()
     {
-      this.InitializeHttpClient(httpClient, project, filters);
+      InitializeHttpClient(httpClient, project, filters);
 
       // The project's own buffer size wins. The fallback applies only when the project's size is
       // zero or less and the fallback is positive.
@@ -213,7 +213,7 @@ namespace Cyotek.Web.Crawler
         // A start address listed more than once is queued only once.
         if (!uriQueue.Contains(info => info.Uri == uri))
         {
-          uriQueue.Enqueue(new UriInfo(uri), Priority.Medium);
+          uriQueue.Enqueue(new UriInfo(uri), Priority.Normal);
         }
       }
     }
@@ -474,7 +474,7 @@ namespace Cyotek.Web.Crawler
         }
         catch (Exception ex)
         {
-          this.RecordException(ex, linkInfo);
+          this.ConfigureProjectTransientProperties(ex, linkInfo);
 
           UriExceptionEventArgs e = new UriExceptionEventArgs(ex, linkInfo.Uri);
           OnUriException(e);

@@ -2,6 +2,7 @@ using System;
 using System.Collections.Generic;
 using System.IO;
 using System.Linq;
+using System.Net;
 using Cyotek.Net.Http;
 
 namespace Cyotek.Web.Crawler
@@ -113,7 +114,7 @@ namespace Cyotek.Web.Crawler
 
       if (response != null)
       {
-        skipReason = GetResponseSkipReason(response, uriInfo, linkInfo, forceCheck);
+        skipReason = AnalyzeResult(response, uriInfo, linkInfo, forceCheck);
 
         if (skipReason != SkipReason.None)
         {
@@ -287,7 +288,7 @@ namespace Cyotek.Web.Crawler
       }
       else
       {
-        CacheEntry node;
+        PendingRequest node;
 
         linkInfo.ClearOutgoingLinks();
         PopulateLink(linkInfo);
@@ -313,7 +314,7 @@ namespace Cyotek.Web.Crawler
               target.Source = link.Source;
             }
 
-            AddIncomingLink(target, linkInfo);
+            LinkParentAndChild(target, linkInfo);
 
             links.Add(link);
           }
@@ -383,7 +384,7 @@ namespace Cyotek.Web.Crawler
       {
         result = Array.Empty<UriInfo>();
 
-        MarkLinkFailed(ex, linkInfo);
+        ConfigureProjectTransientProperties(ex, linkInfo);
 
         if (!HandleRequestException(ex, uri))
         {

@@ -6,7 +6,7 @@ using System.Net;
 using Cyotek.Collections;
 using Cyotek.Net.Http;
 using Cyotek.Web.Crawler.DocumentCrawlers;
-using HttpStatusCode = Cyotek.Net.Http.HttpStatusCode;
+using HttpStatusCode = System.Net.HttpStatusCode;
 
 namespace Cyotek.Web.Crawler
 {
@@ -22,23 +22,23 @@ namespace Cyotek.Web.Crawler
 
       // The checks run in priority order and the first match wins, so a resource that is both
       // excluded and too large is reported as excluded.
-      if (this.rn && this.so.IsContentTypeExcluded(parentUri.Uri, mimeType))
+      if (this.allowRedirects && this.project.IsContentTypeExcluded(parentUri.Uri, mimeType))
       {
         reason = SkipReason.Excluded;
       }
-      else if (length > 0 && this.sb > 0 && length > this.sb && !MimeHelpers.IsHtmlOrCss(mimeType))
+      else if (length > 0 && this.maxBytes > 0 && length > this.maxBytes && !MimeHelpers.IsHtmlOrCss(mimeType))
       {
         reason = SkipReason.FileTooLarge;
       }
-      else if (length > 0 && this.sg > 0 && length < this.sg && !MimeHelpers.IsHtmlOrCss(mimeType))
+      else if (length > 0 && this.minBytes > 0 && length < this.minBytes && !MimeHelpers.IsHtmlOrCss(mimeType))
       {
         reason = SkipReason.FileTooSmall;
       }
-      else if (this.IsTooDistant(mimeType, uriInfo.Distance))
+      else if (this.IsHtmlWithinDistance(mimeType, uriInfo.Distance))
       {
         reason = SkipReason.DistanceTooLarge;
       }
-      else if (!this.so.IsDownloadableHost(uriInfo, false) && MimeHelpers.IsHtml(mimeType))
+      else if (!this.project.IsDownloadableHost(uriInfo, false) && MimeHelpers.IsHtml(mimeType))
       {
         reason = SkipReason.External;
       }
@@ -86,7 +86,7 @@ namespace Cyotek.Web.Crawler
     {
       if (links != null)
       {
-        LinkInfoCollection parentLinks = this.so.LinkMap;
+        LinkInfoCollection parentLinks = this.project.LinkMap;
 
         foreach (LinkData item in links)
         {
@@ -98,11 +98,11 @@ namespace Cyotek.Web.Crawler
 
             // The seen set stops the same resolved address from being recorded or logged twice in
             // one crawl.
-            if (!this.sn.Contains(key))
+            if (!this.visitedUris.Contains(key))
             {
               LinkInfo doc;
 
-              this.sn.Add(key);
+              this.visitedUris.Add(key);
 
               doc = parentLinks[resolvedUri];
 
@@ -148,7 +148,7 @@ namespace Cyotek.Web.Crawler
     {
       FormParser parser = new FormParser();
 
-      parser.Parse(this.qm, uri, html);
+      parser.Parse(this.httpClient, uri, html);
 
       if (parser.FindMatchingForm(uri) != null)
       {
@@ -160,16 +160,16 @@ namespace Cyotek.Web.Crawler
     {
       // The progress total is widened by the link map size so remapping continues the request
       // count.
-      this.TotalRequests = this.ss + this.so.LinkMap.Count;
+      this.TotalRequests = this.currentRequestIndex + this.project.LinkMap.Count;
 
-      foreach (LinkInfo uriInfo in this.so.LinkMap)
+      foreach (LinkInfo uriInfo in this.project.LinkMap)
       {
         if (this.CanUriBeRemapped(uriInfo, out IDocumentCrawler crawler))
         {
           this.FinalizeUri(uriInfo, crawler);
         }
 
-        this.CurrentRequest = this.rd + 1;
+        this.CurrentRequest = this.currentRequestIndex + 1;
       }
     }
 
@@ -193,24 +193,24 @@ namespace Cyotek.Web.Crawler
     {
       // The save folder is emptied only when the project asks for it and neither the qw nor the rt
       // flag is set.
-      if (!this.qw && !this.rt && this.so.EmptySaveFolderBeforeCrawl)
+      if (!this.useTempFiles && !this.allowExternal && this.project.EmptySaveFolderBeforeCrawl)
       {
         this.ClearCache();
       }
 
       // The seen set is replaced rather than cleared, so each crawl starts with no remembered
       // addresses.
-      this.sn = new HashSet<string>();
-      this.qo.Clear();
-      this.qq.Clear();
+      this.visitedUris = new HashSet<string>();
+      this.directoryNames.Clear();
+      this.cacheEntries.Clear();
     }
 
     private void InjectCookieJar(bool originalResource)
     {
-      LinkInfoCollection links = this.so.LinkMap;
+      LinkInfoCollection links = this.project.LinkMap;
       // When the link map is kept, clearing local file names for the original resource forces
       // every file to be saved again.
-      if (!this.so.ClearLinkMapBeforeAnalyze)
+      if (!this.project.ClearLinkMapBeforeAnalyze)
       {
         if (originalResource)
         {
@@ -230,9 +230,9 @@ namespace Cyotek.Web.Crawler
     {
       // The process-wide protocol setting is written only when it differs, because it affects
       // every connection in the application domain.
-      if (ServicePointManager.SecurityProtocol != this.si)
+      if (ServicePointManager.SecurityProtocol != this.securityProtocol)
       {
-        ServicePointManager.SecurityProtocol = this.si;
+        ServicePointManager.SecurityProtocol = this.securityProtocol;
       }
     }
 
@@ -258,10 +258,10 @@ namespace Cyotek.Web.Crawler
       }
       else
       {
-        switch (this.so.ForceHttps)
+        switch (this.project.ForceHttps)
         {
           case ForceHttpsOption.Custom:
-            result = this.so.ForceHttpsDomains.Contains(uriInfo.Uri.Host);
+            result = this.project.ForceHttpsDomains.Contains(uriInfo.Uri.Host);
             break;
 
           case ForceHttpsOption.Always:
@@ -311,34 +311,34 @@ namespace Cyotek.Web.Crawler
       RuleCollection rules;
       string cachePath = this.CachePath;
 
-      this.sq = new TempFileCollection(cachePath);
+      this.tempFiles = new TempFileCollection(cachePath);
       // The sw flag is false when the cache path is a UNC path.
-      this.sw = !Cyotek.IO.Path.IsUncPath(cachePath);
-      this.qx = this.so.GetUri();
-      this.rb = this.so.CrawlMode;
-      this.sj = this.so.OriginReport;
+      this.isLocalCachePath = !Cyotek.IO.Path.IsUncPath(cachePath);
+      this.rootUri = this.project.GetUri();
+      this.crawlMode = this.project.CrawlMode;
+      this.originReportOption = this.project.OriginReport;
       // A depth override in ry takes precedence over the project's scan depth; zero means no
       // override.
-      this.rh = (this.rb & CrawlMode.LinkedResources) == CrawlMode.LinkedResources;
-      this.rx = this.ry != 0 ? this.ry : this.ConvertToInt32(this.so.ScanDepth);
-      this.su = new Dictionary<string, int>(StringComparer.OrdinalIgnoreCase);
-      this.qv = this.rf.CreateRegistry();
-      this.rz = this.ConvertToInt32(this.so.MaximumDistance);
-      this.sa = this.ConvertToInt32(this.so.MaximumFiles);
-      this.sg = this.ConvertToInt32(this.so.MinimumFileSize);
-      this.sb = this.ConvertToInt32(this.so.MaximumFileSize);
-      rules = this.so.Rules;
-      this.ro = this.so.AuthenticationCredentials.Count > 0;
-      this.rp = rules.ContainsOption(RuleOption.Include);
-      this.rn = rules.ContainsComponent(RuleComponent.ContentType) ||
-                this.so.InclusionMode == InclusionMode.OnlyIncluding &&
-                this.so.IncludedContentTypes.Count > 0 ||
-                this.so.InclusionMode == InclusionMode.AllExcluding &&
-                this.so.ExcludedContentTypes.Count > 0;
-      this.rq = rules.ContainsOption(RuleOption.HighPriority) || rules.ContainsOption(RuleOption.LowPriority);
+      this.crawlLinkedResources = (this.crawlMode & CrawlMode.LinkedResources) == CrawlMode.LinkedResources;
+      this.maximumDepth = this.maxDepthValue != 0 ? this.maxDepthValue : this.ConvertToInt32(this.project.ScanDepth);
+      this.hostCounts = new Dictionary<string, int>(StringComparer.OrdinalIgnoreCase);
+      this.registry = this.documentCrawlerRegistry.CreateRegistry();
+      this.maxRetries = this.ConvertToInt32(this.project.MaximumDistance);
+      this.maxRedirects = this.ConvertToInt32(this.project.MaximumFiles);
+      this.minBytes = this.ConvertToInt32(this.project.MinimumFileSize);
+      this.maxBytes = this.ConvertToInt32(this.project.MaximumFileSize);
+      rules = this.project.Rules;
+      this.skipCache = this.project.AuthenticationCredentials.Count > 0;
+      this.hasIncludeRules = rules.ContainsOption(RuleOption.Include);
+      this.allowRedirects = rules.ContainsComponent(RuleComponent.ContentType) ||
+                this.project.InclusionMode == InclusionMode.OnlyIncluding &&
+                this.project.IncludedContentTypes.Count > 0 ||
+                this.project.InclusionMode == InclusionMode.AllExcluding &&
+                this.project.ExcludedContentTypes.Count > 0;
+      this.isRecursive = rules.ContainsOption(RuleOption.HighPriority) || rules.ContainsOption(RuleOption.LowPriority);
       // Any of these filters requires a response to be analysed before it is kept, so this flag is
       // on whenever one of them is active.
-      this.sh = this.rh || this.rn || this.rz > 0 || this.sg > 0 || this.sb > 0;
+      this.useCache = this.crawlLinkedResources || this.allowRedirects || this.maxRetries > 0 || this.minBytes > 0 || this.maxBytes > 0;
     }
 
     private void LinkParentAndChild(LinkInfo childUri, LinkInfo parentUri)
@@ -351,14 +351,14 @@ namespace Cyotek.Web.Crawler
     private void OptimizeRequirements()
     {
       // Remapping and timestamp copying are skipped when the ru or rt flag is set.
-      if (!this.ru && !this.rt)
+      if (!this.cancelRequested && !this.allowExternal)
       {
-        if (!this.so.DisableUriRemapping)
+        if (!this.project.DisableUriRemapping)
         {
           this.FinalizeRemapping();
         }
 
-        if (this.so.UpdateLocalTimestamps)
+        if (this.project.UpdateLocalTimestamps)
         {
           this.CopyTimestamps();
         }
@@ -369,8 +369,8 @@ namespace Cyotek.Web.Crawler
     {
       // The temporary download file is deleted along with the pending entry so it is not left in
       // the cache.
-      this.qq.Remove(uri);
-      this.SafeDelete(uriInfo.TempFileName);
+      this.cacheEntries.Remove(uri);
+      DeleteFileIfExists(uriInfo.TempFileName);
     }
 
     private void CopyTimestamp(LinkInfo uriInfo)

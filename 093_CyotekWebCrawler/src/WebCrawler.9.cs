@@ -4,8 +4,8 @@ using System.ComponentModel;
 using System.IO;
 using System.Security.Cryptography.X509Certificates;
 using Cyotek.Analytics.Client;
+using System.Net;
 using Cyotek.Net.Http;
-using Cyotek.Web.Crawler.Properties;
 
 namespace Cyotek.Web.Crawler
 {
@@ -31,7 +31,7 @@ namespace Cyotek.Web.Crawler
 
       if (result == SkipReason.None)
       {
-        if (this.ShouldForceHttps(uriInfo))
+        if (this.ShouldEnforceHttps(uriInfo))
         {
           result = SkipReason.Redirect;
           // The https form of the same address is looked up through the owner, and this link is

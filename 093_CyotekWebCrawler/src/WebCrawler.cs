@@ -831,9 +831,9 @@ namespace Cyotek.Web.Crawler
 
           // The stored path always ends with a backslash, so file names can be appended directly.
           // For example, C:\Temp becomes C:\Temp\.
-          if (!cachePathValue.EndsWith('\\'))
+          if (!cachePathValue.EndsWith(Path.DirectorySeparatorChar))
           {
-            cachePathValue += "\\";
+            cachePathValue += Path.DirectorySeparatorChar;
           }
 
           useTempFiles = true;
@@ -846,9 +846,9 @@ namespace Cyotek.Web.Crawler
         // The value must not be null, because EndsWith is called on it straight away.
         cachePathValue = value;
 
-        if (!cachePathValue.EndsWith('\\'))
+        if (!cachePathValue.EndsWith(Path.DirectorySeparatorChar))
         {
-          cachePathValue += "\\";
+          cachePathValue += Path.DirectorySeparatorChar;
         }
 
         // An explicitly assigned path, even the temp folder itself, turns temp-file mode off. Only

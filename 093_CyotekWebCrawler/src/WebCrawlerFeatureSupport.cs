@@ -41,6 +41,8 @@ namespace Cyotek.Web.Crawler
     /// The web crawler supports the use of data URI (src="data:image/gif;base64,...)
     /// </summary>
     DataUris = 1 << 5,
+    VaryByUrl = 1 << 6,
+    VaryByHeaders = 1 << 7,
 
   }
 }

@@ -5,6 +5,7 @@ using System.IO;
 using System.Linq;
 using System.Xml.Serialization;
 using Cyotek.Collections;
+using Cyotek.Net.Http;
 
 namespace Cyotek.Web.Crawler
 {
@@ -266,7 +267,7 @@ namespace Cyotek.Web.Crawler
       // The defaults are written to the fields directly, so building a project raises no change
       // events and does not set IsDirty.
       this._updateLocalTimestamps = true;
-      this._contentEncoding = ContentEncoding.Gzip | ContentEncoding.Brotli;
+      this._contentEncoding = ContentEncoding.GZip | ContentEncoding.Brotli;
       this._useDefaultUserAgent = true;
       this._keepAlive = true;
       this._keepOriginalExtension = true;

@@ -89,7 +89,7 @@ namespace Cyotek
         {
           contains = false;
         }
-        else if (context.TryGetCounter(Counters.Requests, ref requests))
+        else if (context.TryGetCounter(Counters.Requests, out requests))
         {
           // A single request item is not enough, so a session with one logged request is not
           // saved.

@@ -28,15 +28,17 @@ namespace Cyotek.Web.Crawler.DocumentCrawlers
       // them in their given order.
       rules = new List<HtmlElementExpression>(16)
       {
+        new HtmlElementExpression("//a|//area|//link[@rel = 'stylesheet']", "href"), // links, image maps and style sheets
+        new HtmlElementExpression("//script|//frame|//iframe|//embed", "src"), // scripts, frames and embedded objects
         new HtmlElementExpression("//meta[@http-equiv = 'refresh']", new HtmlAttributeExpression("content", "url\\s*=\\s*(.*)$")), // Meta refresh
-        new HtmlElementExpression("//form", "@action"){AlternateCrawlType = CrawlType.Page }, // form urls
+        new HtmlElementExpression("//form", "action"){AlternateCrawlType = CrawlType.Page }, // form urls
         new HtmlElementExpression("//object"){AlternateCrawlType = CrawlType.Page }, // object urls
-        new HtmlElementExpression("//img[@srcset]", "@srcset"), // image source progressive
-        new HtmlElementExpression("//img|//input", "@src"), // anything that has a src
-        new HtmlElementExpression("//source", "@src"),  //  media sources, such as audio, video, track.
-        new HtmlElementExpression("//link[@rel = 'preload']", "@href"), // preload
-        new HtmlElementExpression("//link[contains(@type, 'rss')] | //link[contains(@type, 'atom')] | //link[contains(@type, 'apple-touch')] | //link[contains(@type, 'pinned-tab')] | //link[@rel = 'shortcut icon']", "@href"), // feeds and touch icons
-        new HtmlElementExpression("//amp-img", "@src"), // AMP
+        new HtmlElementExpression("//img[@srcset]", "srcset"), // image source progressive
+        new HtmlElementExpression("//img|//input", "src"), // anything that has a src
+        new HtmlElementExpression("//source", "src"),  //  media sources, such as audio, video, track.
+        new HtmlElementExpression("//link[@rel = 'preload']", "href"), // preload
+        new HtmlElementExpression("//link[contains(@type, 'rss')] | //link[contains(@type, 'atom')] | //link[contains(@type, 'apple-touch')] | //link[contains(@type, 'pinned-tab')] | //link[@rel = 'shortcut icon']", "href"), // feeds and touch icons
+        new HtmlElementExpression("//amp-img", "src"), // AMP
         new HtmlElementExpression("//@style", new HtmlAttributeExpression { Name = "style", Pattern = @"url\(['""]([^\)]*?)['""]\)", Multiline = true, ValueSeparators = this._delimiters })
       };
 

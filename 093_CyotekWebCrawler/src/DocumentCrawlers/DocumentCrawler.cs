@@ -3,7 +3,7 @@ using System.Collections.Generic;
 using System.ComponentModel;
 using System.IO;
 using System.Text;
-using Cyotek.Web.Crawler.CrawlerRegistry;
+using static Cyotek.Web.Crawler.CrawlerRegistry;
 
 namespace Cyotek.Web.Crawler.DocumentCrawlers
 {

@@ -8,7 +8,6 @@ using System.Text;
 using System.Text.RegularExpressions;
 using Cyotek.Web.Crawler.Dom;
 using Cyotek.Web.Crawler.HtmlParsers;
-using Cyotek.Web.Crawler.Properties;
 
 namespace Cyotek.Web.Crawler.DocumentCrawlers
 {

@@ -7,6 +7,7 @@ namespace Cyotek.Web.Crawler.Dom
   {
     Outer,
     Inner,
-    Text
+    Text,
+    All
   }
 }

@@ -6,7 +6,7 @@ using System.Text;
 using System.Text.RegularExpressions;
 using Cyotek.IO;
 using HtmlAgilityPack;
-using Cyotek.Web.Crawler.CrawlerRegistry;
+using static Cyotek.Web.Crawler.CrawlerRegistry;
 using Cyotek.Web.Crawler.DocumentCrawlers;
 
 namespace Cyotek.Web.Crawler.HtmlParsers
@@ -305,7 +305,7 @@ namespace Cyotek.Web.Crawler.HtmlParsers
           // redirect itself.
           if (map.IsRedirect)
           {
-            LinkInfoWalkerItem redirect;
+            LinkInfo redirect;
 
             redirect = map.GetLastLink();
             newValue = redirect.LocalFileName;
@@ -572,10 +572,10 @@ namespace Cyotek.Web.Crawler.HtmlParsers
       // remapped text is read back from it.
       using (TempFile temp = new TempFile())
       {
-        File.WriteAllText(temp.FileName, content);
+        System.IO.File.WriteAllText(temp.FileName, content);
 
         crawler.RemapLinks(temp.FileName, uri);
-        result = File.ReadAllText(temp.FileName);
+        result = System.IO.File.ReadAllText(temp.FileName);
       }
 
       return result;

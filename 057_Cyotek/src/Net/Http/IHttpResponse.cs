@@ -5,7 +5,7 @@ using System.Text;
 
 namespace Cyotek.Net.Http
 {
-  public interface IHttpResponse
+  public interface IHttpResponse : IDisposable
   {
     #region Properties
 

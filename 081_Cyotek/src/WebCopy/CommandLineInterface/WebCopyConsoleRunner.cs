@@ -151,7 +151,16 @@ namespace Cyotek.WebCopy.CommandLineInterface
       canRead = true;
       hasAccessRights = false;
 
-      sec = Directory.GetAccessControl(path);
+      try
+      {
+        sec = Directory.GetAccessControl(path);
+      }
+      catch (PlatformNotSupportedException)
+      {
+        // no ACLs on this platform (Mono on Linux): a folder that can't be written fails the copy itself
+        sec = null;
+        hasAccessRights = true;
+      }
 
       if (sec != null)
       {

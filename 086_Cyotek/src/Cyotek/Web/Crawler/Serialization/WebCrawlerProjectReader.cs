@@ -501,7 +501,7 @@ namespace Cyotek.Web.Crawler.Serialization
         // the base itself with its document part removed. Without a base URI (no owner settings),
         // the stored value is taken as an absolute URI.
         link.Uri = temp != null ? !string.IsNullOrEmpty(uri) ? UriHelpers.CombineUri(temp, uri) : UriHelpers.RemoveDocument(temp) : UriHelpers.CreateUri(uri);
-        link.HttpStatus = (HttpStatusCode)container.GetIntValue(NbtWebCrawlerProject.HttpStatusCodeTag);
+        link.HttpStatus = (System.Net.HttpStatusCode)container.GetIntValue(NbtWebCrawlerProject.HttpStatusCodeTag);
         link.Source = (UriSource)container.GetIntValue(NbtWebCrawlerProject.TypeTag);
         link.Excluded = container.GetBooleanValue(NbtWebCrawlerProject.ExcludedTag);
         link.ContentLength = container.GetLongValue(NbtWebCrawlerProject.ContentLengthTag);

@@ -35,7 +35,7 @@ namespace Cyotek.Web.Crawler.Serialization
         fileName,
         tempFile =>
         {
-          using (var stream = File.Create(tempFile))
+          using (var stream = System.IO.File.Create(tempFile))
           using (var compressedStream = new GZipStream(stream, CompressionMode.Compress))
           {
             this.Write(project, compressedStream);
