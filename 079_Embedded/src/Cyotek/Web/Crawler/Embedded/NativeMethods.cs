@@ -54,7 +54,7 @@ namespace Cyotek.Web.Crawler.Embedded
 
       Flag11 = 0x00001000,
 
-      Flag12 = 0x00002000
+      HttpOnly = 0x00002000
     }
   }
 }

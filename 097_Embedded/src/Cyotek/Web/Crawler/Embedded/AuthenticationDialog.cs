@@ -6,7 +6,7 @@ namespace Cyotek.Web.Crawler.Embedded
   /// <summary>
   /// Defines a dialog that can be used to get authentication credentials
   /// </summary>
-  internal partial class AuthenticationDialog : Form
+  internal partial class AuthenticationDialog : System.Windows.Forms.Form // Cyotek.Web.Crawler.Form would be found first
   {
     #region Fields
 

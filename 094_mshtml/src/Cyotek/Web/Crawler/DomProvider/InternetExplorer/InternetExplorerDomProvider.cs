@@ -3,6 +3,8 @@ using System.Windows.Forms;
 
 namespace Cyotek.Web.Crawler.DomProvider.InternetExplorer
 {
+  using Form = System.Windows.Forms.Form; // Cyotek.Web.Crawler.Form would be found first
+
   /// <summary>
   /// Loads pages in a hidden WebBrowser and reports busy until its ReadyState is Complete.
   /// </summary>
