@@ -14,6 +14,8 @@ using Cyotek.SitemapCreator.ApplicationServices;
 using Cyotek.SitemapCreator.Options;
 using Cyotek.SitemapCreator.Providers.AspNet.Properties;
 using Cyotek.Web.Crawler;
+using File = System.IO.File;
+using Path = System.IO.Path;
 
 namespace Cyotek.SitemapCreator.Providers.AspNet
 {
@@ -27,7 +29,7 @@ namespace Cyotek.SitemapCreator.Providers.AspNet
 
     public override string Description => "Exports a predefined GIS sitemap format which can be used to integrate a sitemap into an ASP.Net website using SiteMapPath.";
 
-    public override Image SmallIcon => Resources.SmallIconBitmap;
+    public override Image SmallIcon => Properties.Resources.SmallIconBitmap;
 
     public override string Title => "ASP.Net";
 
@@ -57,7 +59,7 @@ namespace Cyotek.SitemapCreator.Providers.AspNet
 
         BuildHelpers.PromptForPath(Path.GetDirectoryName(filename));
 
-        if (!project.ForceReadOnlyOverwrite)
+        if (project.ForceReadOnlyOverwrite)
         {
           BuildHelpers.RemoveReadOnlyAttribute(filename);
         }

@@ -181,7 +181,7 @@ namespace Cyotek.SitemapCreator.Providers.Xml
       this.groupBox1.Controls.Add(this.rootFolderComboBox);
       this.groupBox1.Controls.Add(this.rootFolderLabel);
       this.groupBox1.Dock = DockStyle.Top;
-      this.groupBox1.Image = Resources.XProvider;
+      this.groupBox1.Image = Properties.Resources.XProvider;
       this.groupBox1.Location = new Point(0, 0);
       this.groupBox1.Name = "groupBox1";
       this.groupBox1.Size = new Size(320, 100);

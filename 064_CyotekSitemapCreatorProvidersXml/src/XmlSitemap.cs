@@ -11,6 +11,8 @@ using Cyotek.IO;
 using Cyotek.SitemapCreator.ApplicationServices;
 using Cyotek.SitemapCreator.Providers.Xml.Properties;
 using Cyotek.Web.Crawler;
+using File = System.IO.File;
+using Path = System.IO.Path;
 
 namespace Cyotek.SitemapCreator.Providers.Xml
 {
@@ -46,7 +48,7 @@ namespace Cyotek.SitemapCreator.Providers.Xml
     {
       get
       {
-        return Resources.SmallIcon;
+        return Properties.Resources.SmallIcon;
       }
     }
 

@@ -28,5 +28,6 @@ namespace Cyotek.Web.Crawler
     EnableMatching = 1 << 13,
     HonorTransformationTextReplacementSettings = 1 << 14,
     MatchTextToUriPath = 1 << 15,
+    LinkedFiles = 1 << 16,
   }
 }

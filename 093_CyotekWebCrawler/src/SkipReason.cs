@@ -36,6 +36,7 @@ namespace Cyotek.Web.Crawler
     /// Display text for this member differs from its name.
     /// </summary>
     [Description("Ignored during scan")]
-    NotPermanent
+    NotPermanent,
+    MatchesRulePattern
   }
 }

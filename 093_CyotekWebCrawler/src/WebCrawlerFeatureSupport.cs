@@ -43,6 +43,9 @@ namespace Cyotek.Web.Crawler
     DataUris = 1 << 5,
     VaryByUrl = 1 << 6,
     VaryByHeaders = 1 << 7,
+    ExternalRedirectNotSupported = 1 << 8,
+    PageRetrievalNotSupported = 1 << 9,
+    UseCanonicalUrisNotSupported = 1 << 10,
 
   }
 }

@@ -1374,7 +1374,7 @@ namespace Cyotek.Web.Crawler
 
     public bool IsContentTypeExcluded(string contentType)
     {
-      return this._inclusionMode == InclusionMode.All || (this._inclusionMode == InclusionMode.ExcludingOnly && this._excludedContentTypes.IsMatch(contentType)) || (this._inclusionMode == InclusionMode.OnlyIncluding && !this._includedContentTypes.IsMatch(contentType));
+      return (this._inclusionMode == InclusionMode.ExcludingOnly && this._excludedContentTypes.IsMatch(contentType)) || (this._inclusionMode == InclusionMode.OnlyIncluding && !this._includedContentTypes.IsMatch(contentType));
     }
 
     public bool IsDownloadableHost(Uri uri)

@@ -24,6 +24,8 @@ namespace Cyotek.Web.Crawler
 
     public FolderCollection Folders { get; set; }
 
+    public bool IsExcluded { get; set; }
+
     public Folder Owner { get; set; }
 
     public PageCollection Pages { get; set; }

@@ -124,11 +124,11 @@ namespace Cyotek.SitemapCreator
       sb.Append(scheme);
       sb.Append(Uri.SchemeDelimiter);
 
-      // When a replacement is set, it is written followed by "//" before the remaining path.
+      // When a replacement is set, it is written followed by "/" before the remaining path.
       if (!String.IsNullOrEmpty(replacementUri))
       {
         sb.Append(replacementUri);
-        sb.Append("//");
+        sb.Append("/");
       }
 
       // An empty originalUri adds nothing, so the result ends at the scheme delimiter or the

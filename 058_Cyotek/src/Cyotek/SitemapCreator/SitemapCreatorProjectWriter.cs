@@ -26,9 +26,9 @@ namespace Cyotek.SitemapCreator
     {
       base.Write(project, container);
 
-      // The "Versions" compound is expected to exist already once the base write has run. The
-      // loader compares this number to decide whether title rules need upgrading.
-      container.GetCompound("Versions").Value.Add("SitemapCreator", SitemapCreatorProjectWriter.Version);
+      // The "Versions" compound is added when the base write has not made one. The loader
+      // compares this number to decide whether title rules need upgrading.
+      (container.GetCompound("Versions") ?? (TagCompound)container.Value.Add("Versions", TagType.Compound)).Value.Add("SitemapCreator", SitemapCreatorProjectWriter.Version);
 
       NbtCompoundExtensions.AddBoolean(container, "ForceReadOnlyOverwrite", project.ForceReadOnlyOverwrite);
       NbtCompoundExtensions.AddNonEmptyString(container, "UriReplacement", project.UriReplacement);
@@ -115,7 +115,7 @@ namespace Cyotek.SitemapCreator
     {
       TagString providerNameTag;
 
-      providerNameTag = container.Value.Add("ProviderName", buildResult.ProviderName);
+      providerNameTag = (TagString)container.Value.Add("ProviderName", buildResult.ProviderName);
 
       Exception exception = buildResult.Exception;
 
@@ -124,7 +124,7 @@ namespace Cyotek.SitemapCreator
         TagString taggedTag;
 
         // Only the innermost exception's message survives a save-and-load round trip.
-        taggedTag = container.Value.Add("Exception", buildResult.Exception.GetBaseException().Message);
+        taggedTag = (TagString)container.Value.Add("Exception", buildResult.Exception.GetBaseException().Message);
       }
 
       // Success is stored only when true. A missing tag reads back as false, which keeps

@@ -4,7 +4,6 @@ using System.Collections.Specialized;
 using Cyotek.ApplicationServices;
 using Cyotek.Collections.Generic;
 using Cyotek.Web.Crawler;
-using Cyotek.Web.Crawler.Reporting;
 
 namespace Cyotek.SitemapCreator
 {

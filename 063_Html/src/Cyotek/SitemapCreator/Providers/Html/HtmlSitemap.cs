@@ -8,6 +8,9 @@ using Cyotek.IO;
 using Cyotek.SitemapCreator.ApplicationServices;
 using Cyotek.SitemapCreator.Providers.Html.Properties;
 using Cyotek.Web.Crawler;
+using File = System.IO.File;
+using Page = Cyotek.Web.Crawler.Page;
+using Path = System.IO.Path;
 
 namespace Cyotek.SitemapCreator.Providers.Html
 {
@@ -21,7 +24,7 @@ namespace Cyotek.SitemapCreator.Providers.Html
 
     public override string Description => "Creates an HTML sitemap.";
 
-    public override Image SmallIcon => Resources.HtmlSmallIcon;
+    public override Image SmallIcon => Properties.Resources.HtmlSmallIcon;
 
     public override string Title => "HTML Sitemap";
 
