@@ -70,8 +70,8 @@ namespace Cyotek.ApplicationServices
 
     public string Language
     {
-      // The default culture name is "en-EN".
-      get { return this.GetString("Language", "en-EN"); }
+      // The default culture name is "en" (Mono has no "en-EN" culture).
+      get { return this.GetString("Language", "en"); }
       set { this.SaveSetting("Language", value); }
     }
 

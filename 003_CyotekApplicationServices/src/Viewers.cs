@@ -445,7 +445,10 @@ namespace Cyotek.ApplicationServices
     Properties = 2,
     View = 4,
     Report = 8,
-    Tool = 16
+    Tool = 16,
+    List = 32,
+    Bottom = 64,
+    Standard = 128
   }
 
   public delegate string ExternalToolProcessCommandLineCallback(string data);

@@ -18,7 +18,7 @@ namespace Cyotek.ApplicationServices.Commands
 
     #region  Constructors
 
-    protected AppSettingsCommand(string settingName, string name)
+    protected AppSettingsCommand(string name, string settingName)
       : base(name)
     {
       _settingName = settingName;

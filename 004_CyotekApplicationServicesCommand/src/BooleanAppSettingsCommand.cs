@@ -7,8 +7,8 @@ namespace Cyotek.ApplicationServices.Commands
   /// </summary>
   public abstract class BooleanAppSettingsCommand : AppSettingsCommand
   {
-    protected BooleanAppSettingsCommand(string settingName, string name)
-    : base(settingName, name)
+    protected BooleanAppSettingsCommand(string name, string settingName)
+    : base(name, settingName)
     { }
 
     public override void Execute(CommandSource commandSource, params object[] arguments)

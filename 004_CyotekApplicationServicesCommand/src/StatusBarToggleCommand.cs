@@ -15,7 +15,7 @@ namespace Cyotek.ApplicationServices.Commands
     /// Initializes a new instance of the <see cref="StatusBarToggleCommand"/> class.
     /// </summary>
     public StatusBarToggleCommand()
-      : base("&Status Bar", "StatusBar")
+      : base("&Status Bar", "ShowStatusBar")
     {
       this.Accelerator = 'b';
     }

@@ -140,7 +140,7 @@ namespace Cyotek.ApplicationServices.Scripting
       }
     }
 
-    private void textBox_KeyDown(object sender, KeyEventArgs e)
+    private void textBox_KeyDown(object sender, System.Windows.Forms.KeyEventArgs e)
     {
       if (e.KeyCode == Keys.Up)
       {
@@ -162,12 +162,12 @@ namespace Cyotek.ApplicationServices.Scripting
       }
     }
 
-    private void textEditor_KeyPress(object sender, KeyPressEventArgs e)
+    private void textEditor_KeyPress(object sender, System.Windows.Forms.KeyPressEventArgs e)
     {
       if (e.KeyChar == '\r')
       {
         // Enter is marked handled so the single-line box does not beep or insert anything.
-        KeyPressEventArgs se = e;
+        System.Windows.Forms.KeyPressEventArgs se = e;
         se.Handled = true;
 
         string input;

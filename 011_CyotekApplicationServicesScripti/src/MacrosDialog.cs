@@ -263,7 +263,7 @@ namespace Cyotek.ApplicationServices.Scripting
           // dialog above it.
           this.Close();
 
-          ScriptingEnvironment env;
+          ScriptEnvironment env;
 
           env = ScriptingEnvironment.CreateEnvironment(WindowsFormsScriptingHost.Default);
 

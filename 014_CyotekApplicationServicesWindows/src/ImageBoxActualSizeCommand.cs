@@ -20,7 +20,7 @@ namespace Cyotek.ApplicationServices.Windows.Forms.Commands
 
     #region Methods
 
-    public override void Execute(Cyotek.UI.CommandSource commandSource, params object[] arguments)
+    public override void Execute(CommandSource commandSource, params object[] arguments)
     {
       base.Execute(commandSource, arguments);
       // Runs after the base call, so whatever the base does on execution happens before the zoom
