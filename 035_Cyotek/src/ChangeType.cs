@@ -17,6 +17,10 @@ namespace Cyotek
     Replace = 4,
     Clear = 8,
     Added = Insert,
-    Removed = Remove
+    Removed = Remove,
+    ItemAdded = Insert,
+    ItemRemoved = Remove,
+    ItemChanged = Replace,
+    Reset = Clear
   }
 }

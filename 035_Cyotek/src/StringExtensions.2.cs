@@ -30,6 +30,14 @@ namespace Cyotek
       return !string.IsNullOrEmpty(value) && value[value.Length - 1] == character;
     }
 
+    /// <summary>
+    /// Gives <paramref name="singular"/> for a count of one, else <paramref name="plural"/>.
+    /// </summary>
+    public static string Pluralize(string singular, string plural, int count)
+    {
+      return count == 1 ? singular : plural;
+    }
+
     public static int CountOf(this StringBuilder value, char character)
     {
       int result;

@@ -10,10 +10,24 @@ namespace Cyotek.Drawing
   {
     #region Static Methods
 
+    public static Point BottomLeft(this Rectangle rectangle) => new Point(rectangle.Left, rectangle.Bottom);
+
+    public static Point BottomRight(this Rectangle rectangle) => new Point(rectangle.Right, rectangle.Bottom);
+
     public static Point Center(this Rectangle rectangle)
     {
       return new Point(rectangle.X + rectangle.Width / 2, rectangle.Y + rectangle.Height / 2);
     }
+
+    public static int GetArea(this Rectangle rectangle) => rectangle.Width * rectangle.Height;
+
+    public static float GetArea(this RectangleF rectangle) => rectangle.Width * rectangle.Height;
+
+    public static Rectangle ToRectangle(this RectangleF rectangle) => Rectangle.Round(rectangle);
+
+    public static Point TopLeft(this Rectangle rectangle) => rectangle.Location;
+
+    public static Point TopRight(this Rectangle rectangle) => new Point(rectangle.Right, rectangle.Top);
 
     /// <summary>
     /// Returns the smallest rectangle holding the rectangle's corners transformed by the matrix.

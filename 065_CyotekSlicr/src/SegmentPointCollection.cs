@@ -11,6 +11,13 @@ namespace Cyotek.Slicr
   {
     #region Methods
 
+    public bool TryGetValue(Point location, out SegmentPoint point)
+    {
+      point = this.Contains(location) ? this[location] : null;
+
+      return point != null;
+    }
+
     protected override Point GetKeyForItem(SegmentPoint item)
     {
       return item.Location;

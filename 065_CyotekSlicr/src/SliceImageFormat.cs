@@ -15,6 +15,13 @@ namespace Cyotek.Slicr
     [Description("(Default)")]
     Default = 0,
 
+    // the project format (on a slice) or no format known (from a file name)
+    [Browsable(false)]
+    None = Default,
+
+    [Browsable(false)]
+    Unknown = Default,
+
     /// <summary>
     /// Member values are not in order and have gaps, so a value stored in a project must stay
     /// fixed; renumbering would change what saved projects mean.

@@ -21,7 +21,7 @@ namespace Cyotek.Slicr
     /// <summary>
     /// With 12 slices and the Auto leading-zero style, SliceIndex for the third slice is "03".
     /// </summary>
-    public const string DefaultFileNameFormat = "$(ImageName)-$(SliceIndex).$(SliceExt)";
+    public const string DefaultFileNameFormat = "$(ImageFileNameWithoutExtension)-$(SliceIndex).$(SliceExt)";
 
     #endregion
 
@@ -127,7 +127,7 @@ namespace Cyotek.Slicr
       this.Segments = new SegmentCollection();
       this.OutputOptions = new ProjectOutputOptions
                            {
-                             FileName = "$(ImageName)-$(SliceIndex).$(SliceExt)",
+                             FileName = "$(ImageFileNameWithoutExtension)-$(SliceIndex).$(SliceExt)",
                              ImageFormat = SliceImageFormat.Png,
                              LeadingZeroStyle = LeadingZeroStyle.Auto
                            };
@@ -833,7 +833,7 @@ namespace Cyotek.Slicr
 
     public string GetFormattedFileName(string fileName)
     {
-      return Environment.ExpandEnvironmentVariables(fileName.MailMerge(this.GetBaseFormattingFields()));
+      return Environment.ExpandEnvironmentVariables(fileName.MailMerge(this.GetBaseFormattingFields(), "$(", ")"));
     }
 
     /// <summary>
@@ -891,7 +891,7 @@ namespace Cyotek.Slicr
         fields.Add(TokenConstants.SliceExt, extension);
         fields.Add(TokenConstants.SliceName, sliceName);
 
-        result = result.MailMerge(fields);
+        result = result.MailMerge(fields, "$(", ")");
       }
 
       if (result.Contains('%'))
@@ -1041,7 +1041,7 @@ namespace Cyotek.Slicr
 
       // The extension test is a case-sensitive string comparison. A match selects XML output;
       // anything else is saved as binary.
-      bool debug = Path.GetExtension(fileName) == "." + SlicrStrings.UncompressedExtension;
+      bool debug = Path.GetExtension(fileName) == SlicrStrings.UncompressedExtension;
       NbtFormat format = debug ? NbtFormat.Xml : NbtFormat.Binary;
 
       if (string.IsNullOrEmpty(fileName))
@@ -1157,11 +1157,11 @@ namespace Cyotek.Slicr
         // iterate each segment that is currently on the stack, to locate any intersects
         IEnumerable<Segment> intersects;
 
-        // The start of a horizontal segment is flagged Top and its end Bottom; the start of a
-        // vertical segment is flagged Left and its end Right. CalculateSlices matches corners
-        // against these flags.
-        points.UpdatePoint(segment.Location, segment.Orientation == SegmentOrientation.Horizontal ? SegmentPointConnectionFlags.Top : SegmentPointConnectionFlags.Left);
-        points.UpdatePoint(segment.EndLocation, segment.Orientation == SegmentOrientation.Horizontal ? SegmentPointConnectionFlags.Bottom : SegmentPointConnectionFlags.Right);
+        // The start of a horizontal segment is flagged Left and its end Right; the start of a
+        // vertical segment is flagged Top and its end Bottom, as a crossing inside a segment is
+        // below. CalculateSlices matches corners against these flags.
+        points.UpdatePoint(segment.Location, segment.Orientation == SegmentOrientation.Horizontal ? SegmentPointConnectionFlags.Left : SegmentPointConnectionFlags.Top);
+        points.UpdatePoint(segment.EndLocation, segment.Orientation == SegmentOrientation.Horizontal ? SegmentPointConnectionFlags.Right : SegmentPointConnectionFlags.Bottom);
 
         // Every other segment is tested, so each pair is visited twice, once from each side. Flags
         // are OR-ed in, so the second visit changes nothing. The cost grows with the square of the

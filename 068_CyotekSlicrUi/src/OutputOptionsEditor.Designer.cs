@@ -18,7 +18,7 @@ namespace Cyotek.Slicr.Ui
     private void InitializeComponent()
     {
       this.linkFormatSettings = new Cyotek.Windows.Forms.LinkLabel();
-      this.txtFileName = new System.Windows.Forms.ComboBox();
+      this.txtFileName = new Cyotek.Windows.Forms.ComboBox();
       this.lblFileName = new System.Windows.Forms.Label();
       this.cmbFormat = new ImageFormatComboBox();
       this.lblFormat = new System.Windows.Forms.Label();
@@ -131,7 +131,7 @@ namespace Cyotek.Slicr.Ui
     #endregion
 
     private Cyotek.Windows.Forms.LinkLabel linkFormatSettings;
-    private System.Windows.Forms.ComboBox txtFileName;
+    private Cyotek.Windows.Forms.ComboBox txtFileName;
     private System.Windows.Forms.Label lblFileName;
     private ImageFormatComboBox cmbFormat;
     private System.Windows.Forms.Label lblFormat;

@@ -98,7 +98,7 @@ namespace Cyotek.Slicr.Ui
         // hidden and its value is ignored.
         if (_outputOptions is ProjectOutputOptions options)
         {
-          options.LeadingZeroStyle = cmbLeadingZeros.GetValue(LeadingZeroStyle.None);
+          options.LeadingZeroStyle = cmbLeadingZeros.GetValue(LeadingZeroStyle.Off);
         }
       }
     }

@@ -1,10 +1,16 @@
+using System.Drawing;
 using System.Windows.Forms;
 
 namespace Cyotek.Windows.Forms
 {
-  internal static class ClipboardHelpers
+  public static class ClipboardHelpers
   {
     #region Methods
+
+    public static void CopyImage(Image image)
+    {
+      Clipboard.SetImage(image);
+    }
 
     /// <summary>
     /// Places the text on the clipboard; returns false when there is no text to copy.
@@ -21,6 +27,16 @@ namespace Cyotek.Windows.Forms
       }
 
       return result;
+    }
+
+    public static string GetText()
+    {
+      return Clipboard.GetText();
+    }
+
+    public static bool HasText()
+    {
+      return Clipboard.ContainsText();
     }
 
     #endregion Methods

@@ -447,11 +447,7 @@ namespace Cyotek.Windows.Forms
 
       viewport = this.GetImageViewPort();
 
-      if (_virtualMode)
-      {
-        this.OnVirtualDraw(new PaintEventArgs(g, viewport));
-      }
-      else if (_image != null)
+      if (_image != null)
       {
         g.InterpolationMode = this.InterpolationMode;
         g.PixelOffsetMode = PixelOffsetMode.Half;
@@ -592,7 +588,15 @@ namespace Cyotek.Windows.Forms
         }
       }
 
-      this.DrawImage(e.Graphics);
+      // a virtual surface draws itself (and may call DrawImage for its image)
+      if (_virtualMode)
+      {
+        this.OnVirtualDraw(new PaintEventArgs(e.Graphics, viewport));
+      }
+      else
+      {
+        this.DrawImage(e.Graphics);
+      }
 
       if (this.ShowPixelGrid && _zoom / 100 >= this.PixelGridThreshold)
       {

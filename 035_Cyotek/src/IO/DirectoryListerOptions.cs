@@ -41,6 +41,14 @@ namespace Cyotek.IO
     /// <summary>
     /// Errors should be raised to the caller.
     /// </summary>
-    PreserveErrors = 1 << 5
+    PreserveErrors = 1 << 5,
+
+    /// <summary>
+    /// Hidden and system entries are listed too (the lister always lists them).
+    /// </summary>
+    ReturnSpecialDirectories = 1 << 6,
+
+    // name used by the CopyTools local end point (031)
+    NoReparsePoints = ExcludeReparsePoints
   }
 }

@@ -13,6 +13,11 @@ namespace Cyotek.IO
     /// <summary>
     /// Indicates a custom application should be used to open the document.
     /// </summary>
-    Custom
+    Custom,
+
+    /// <summary>
+    /// Indicates the program's own editor command should be used to open the document.
+    /// </summary>
+    Internal
   }
 }

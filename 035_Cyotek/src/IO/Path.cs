@@ -19,6 +19,10 @@ namespace Cyotek.IO
 
     #region Static Fields
 
+    public static readonly char AltDirectorySeparatorChar = System.IO.Path.AltDirectorySeparatorChar;
+
+    public static readonly char DirectorySeparatorChar = System.IO.Path.DirectorySeparatorChar;
+
     public static readonly char[] DirectorySeparators = { '\\', '/' };
 
     public static readonly char[] PathSeparators = { ';', System.IO.Path.PathSeparator };
@@ -67,6 +71,23 @@ namespace Cyotek.IO
       root = string.IsNullOrEmpty(path) ? null : System.IO.Path.GetPathRoot(path);
 
       return !string.IsNullOrEmpty(root) && (IsUncPath(root) ? IsUncDeviceReady(root) : new System.IO.DriveInfo(root).IsReady);
+    }
+
+    /// <summary>
+    /// The file name itself when no such file exists, else the first free "name (n).ext" beside it.
+    /// </summary>
+    public static string NextAvailableFileName(string fileName)
+    {
+      string result;
+
+      result = fileName;
+
+      for (int i = 1; System.IO.File.Exists(result) || System.IO.Directory.Exists(result); i++)
+      {
+        result = System.IO.Path.Combine(System.IO.Path.GetDirectoryName(fileName) ?? string.Empty, System.IO.Path.GetFileNameWithoutExtension(fileName) + " (" + i + ")" + System.IO.Path.GetExtension(fileName));
+      }
+
+      return result;
     }
 
     public static bool IsUncDeviceReady(string path)
@@ -280,6 +301,14 @@ namespace Cyotek.IO
     public static bool IsValidFullPath(string path)
     {
       return !string.IsNullOrWhiteSpace(path) && path.IndexOfAny(System.IO.Path.GetInvalidPathChars()) == -1 && System.IO.Path.IsPathRooted(path);
+    }
+
+    /// <summary>
+    /// A relative path rooted at the folder of the given file; a rooted path, or one without that file, is returned as it is.
+    /// </summary>
+    public static string TryRootPath(string path, string relativeToFileName)
+    {
+      return string.IsNullOrEmpty(relativeToFileName) ? path : GetAbsolutePath(System.IO.Path.GetDirectoryName(relativeToFileName), path);
     }
 
     #endregion

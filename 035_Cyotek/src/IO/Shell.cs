@@ -41,6 +41,26 @@ namespace Cyotek.IO
     /// <summary>
     /// Deletes everything inside the folder, keeping the folder itself.
     /// </summary>
+    public static void Copy(string from, string to)
+    {
+      Copy(from, to, ShellOperationFlags.Silent | ShellOperationFlags.NoConfirmation | ShellOperationFlags.NoConfirmMkDir | ShellOperationFlags.NoErrorUI);
+    }
+
+    public static void Copy(string from, string to, ShellOperationFlags flags)
+    {
+      Run(NativeConstants.FO_COPY, from, to, flags);
+    }
+
+    public static void Delete(string path, ShellOperationFlags flags)
+    {
+      Run(NativeConstants.FO_DELETE, path, null, flags);
+    }
+
+    public static void Move(string from, string to, ShellOperationFlags flags)
+    {
+      Run(NativeConstants.FO_MOVE, from, to, flags);
+    }
+
     public static void EmptyFolder(string path, ShellOperationFlags flags)
     {
       foreach (string entry in System.IO.Directory.EnumerateFileSystemEntries(path))
@@ -57,6 +77,27 @@ namespace Cyotek.IO
         {
           System.IO.File.Delete(entry);
         }
+      }
+    }
+
+    private static void Run(uint function, string from, string to, ShellOperationFlags flags)
+    {
+      NativeStructs.SHFILEOPSTRUCT operation;
+      int result;
+
+      operation = new NativeStructs.SHFILEOPSTRUCT
+                  {
+                    wFunc = function,
+                    pFrom = from + "\0\0",
+                    pTo = to == null ? null : to + "\0\0",
+                    fFlags = (ushort)flags
+                  };
+
+      result = NativeMethods.SHFileOperation(ref operation);
+
+      if (result != 0)
+      {
+        throw new Win32Exception(result);
       }
     }
 

@@ -58,6 +58,15 @@ namespace Cyotek.IO
     /// <summary>
     /// Display a warning if an attempt is made to delete or overwrite a file. This behavior does not replace the use of the FOF_NOCONFIRMATION flag; instead it works in conjunction with that flag. 
     /// </summary>
-    ShowNukeWarning = 0x4000
+    ShowNukeWarning = 0x4000,
+
+    // names used by the CopyTools local end point (031)
+    AllowUndo = UseRecycleBin,
+
+    NoConfirmMkDir = NoCreateDirectoryConfirmation,
+
+    NoErrorUI = NoErrorUi,
+
+    NoCopySecurityAttributes = DoNotCopySecurityAttributes
   }
 }

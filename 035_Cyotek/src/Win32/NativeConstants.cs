@@ -11,7 +11,11 @@ namespace Cyotek.Win32
 
     public const int ERROR_PATH_NOT_FOUND = 3;
 
+    public const uint FO_COPY = 2;
+
     public const uint FO_DELETE = 3;
+
+    public const uint FO_MOVE = 1;
 
     #endregion
 

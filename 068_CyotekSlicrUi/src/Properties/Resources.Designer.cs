@@ -36,5 +36,29 @@ namespace Cyotek.Slicr.Ui.Properties
         resourceCulture = value;
       }
     }
+
+    internal static string SegmentEditor_DeleteSegment_Caption {
+      get {
+        return ResourceStore.GetString("SegmentEditor_DeleteSegment_Caption", resourceCulture);
+      }
+    }
+
+    internal static string SegmentEditor_DeleteSegment_Message {
+      get {
+        return ResourceStore.GetString("SegmentEditor_DeleteSegment_Message", resourceCulture);
+      }
+    }
+
+    internal static string SegmentEditor_LoadImage_ErrorMessage {
+      get {
+        return ResourceStore.GetString("SegmentEditor_LoadImage_ErrorMessage", resourceCulture);
+      }
+    }
+
+    internal static string SegmentEditor_LoadImage_ErrorTitle {
+      get {
+        return ResourceStore.GetString("SegmentEditor_LoadImage_ErrorTitle", resourceCulture);
+      }
+    }
   }
 }

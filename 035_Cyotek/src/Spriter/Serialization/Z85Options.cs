@@ -13,6 +13,11 @@ namespace Cyotek.Spriter.Serialization
     /// <summary>
     /// Automatically pads the value to be encoded; the option is ignored when padding is not required.
     /// </summary>
-    AutoPad = 1 << 0
+    AutoPad = 1 << 0,
+
+    /// <summary>
+    /// Decodes text without padding decoration, rejecting text whose length is not a multiple of five.
+    /// </summary>
+    UndecoratedStrict = 1 << 1
   }
 }
