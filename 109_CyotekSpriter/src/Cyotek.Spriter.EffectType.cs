@@ -7,6 +7,9 @@ namespace Cyotek.Spriter
     PreProcess = 1,
     PostProcess = 2,
     Image = 4,
-    Dynamic = 8
+    Dynamic = 8,
+    Other = 16,
+    Generator = 32,
+    Transform = Image | Other
   }
 }

@@ -205,7 +205,7 @@ namespace Cyotek.Spriter
           }
           else
           {
-            builder.AppendFormat("Applied to {0} {1}. ", this.Images.Count, "image".Pluralize(this.Images.Count));
+            builder.AppendFormat("Applied to {0} {1}. ", this.Images.Count, Formatting.Pluralize(this.Images.Count, "image"));
           }
 
           builder.Append(this.ApplyToCopies ? "Includes images with duplicate file names. " : "Excludes images with duplicate file names. ");

@@ -45,7 +45,7 @@ namespace Cyotek.Spriter
     {
       _pixelData = Array.Empty<ArgbColor>();
       _indexedPixelData = Array.Empty<byte>();
-      _colorDepth = ColorDepth.Depth32Bpp;
+      _colorDepth = ColorDepth.Depth32Bit;
     }
 
     /// <summary>
@@ -73,7 +73,7 @@ namespace Cyotek.Spriter
     #region Properties
 
     [Category("Data")]
-    [DefaultValue(ColorDepth.Depth32Bpp)]
+    [DefaultValue(ColorDepth.Depth32Bit)]
     public ColorDepth ColorDepth
     {
       get { return _colorDepth; }
@@ -99,7 +99,7 @@ namespace Cyotek.Spriter
 
         // Assigning indexes switches the depth to 8 bpp and drops the colour pixels, so GetImage
         // and GetImageData read the indexed form.
-        _colorDepth = ColorDepth.Depth8Bpp;
+        _colorDepth = ColorDepth.Depth8Bit;
         _pixelData = null;
       }
     }
@@ -123,7 +123,7 @@ namespace Cyotek.Spriter
 
         // Assigning colour pixels switches to 32 bpp and drops the indexes and palette, which only
         // describe indexed data.
-        _colorDepth = ColorDepth.Depth32Bpp;
+        _colorDepth = ColorDepth.Depth32Bit;
         _indexedPixelData = null;
         _palette = null;
       }
@@ -163,7 +163,7 @@ namespace Cyotek.Spriter
       {
         result = null;
       }
-      else if (_colorDepth <= ColorDepth.Depth8Bpp && !_indexedPixelData.IsEmpty())
+      else if (_colorDepth <= ColorDepth.Depth8Bit && !_indexedPixelData.IsEmpty())
       {
         result = IndexedBitmap.ToBitmap(_indexedPixelData, _palette, _size, NoTransparentIndex);
       }
@@ -278,7 +278,7 @@ namespace Cyotek.Spriter
         IndexedBitmap indexedBitmap;
 
         indexedBitmap = new IndexedBitmap((Bitmap)image);
-        _colorDepth = ColorDepth.Depth8Bpp;
+        _colorDepth = ColorDepth.Depth8Bit;
         _palette = new ArgbColorPalette(indexedBitmap.Palette);
         _indexedPixelData = indexedBitmap.PixelData;
       }
@@ -301,7 +301,7 @@ namespace Cyotek.Spriter
           }
         }
 
-        _colorDepth = ColorDepth.Depth32Bpp;
+        _colorDepth = ColorDepth.Depth32Bit;
       }
 
       // The size is set last, only after the pixels loaded without throwing.

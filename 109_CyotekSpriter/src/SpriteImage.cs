@@ -8,6 +8,8 @@ using Cyotek.Collections;
 using Cyotek.Data.Serialization;
 using Cyotek.Drawing;
 using Cyotek.IO;
+using File = System.IO.File;
+using Path = System.IO.Path;
 
 namespace Cyotek.Spriter
 {
@@ -15,7 +17,7 @@ namespace Cyotek.Spriter
   /// Sprite built from one image file; its size is read from the file, or from the work file once
   /// one is set.
   /// </summary>
-  public class SpriteImage : PropertyNotificationObject, ICloneable
+  public partial class SpriteImage : PropertyNotificationObject, ICloneable
   {
     #region Fields
 
@@ -282,7 +284,7 @@ namespace Cyotek.Spriter
     /// <summary>
     /// Sets the file name without raising a change notice or re-reading the size.
     /// </summary>
-    internal void SetFileNameInternal(string value)
+    internal void SetFileName(string value)
     {
       _fileName = value;
     }

@@ -4,7 +4,7 @@ using System.Drawing;
 
 namespace Cyotek.Spriter
 {
-  public class SpriteOptions : PropertyNotificationObject, ICloneable
+  public partial class SpriteOptions : PropertyNotificationObject, ICloneable
   {
     #region Fields
 

@@ -20,7 +20,7 @@ namespace Cyotek.Spriter
     /// <summary>
     /// Contains information about the current Spriter project.
     /// </summary>
-    public class SpriterProject : PropertyNotificationObject, IDirty, IDisposable
+    public partial class SpriterProject : PropertyNotificationObject, IDirty, IDisposable
     {
         #region Constants
 
@@ -1146,6 +1146,7 @@ namespace Cyotek.Spriter
                              WorkFile = this.CreateWorkFile(),
                              IsTemporary = true,
                              FileName = fileName,
+                             ClassName = sprite?.ClassName,
                              Effect = effect,
                              Source = sprite,
                              Size = image.Size
@@ -1692,7 +1693,7 @@ namespace Cyotek.Spriter
         {
             // The change type is a set of flags, so one event can carry several changes. Deletes
             // are handled first, then renames, then creates and changes.
-            if ((e.ChangeType & FileChangeType.Delete) != 0 && this.Images.ContainsKey(e.FullPath))
+            if ((e.ChangeType & FileWatcherChangeType.Deleted) != 0 && this.Images.ContainsKey(e.FullPath))
             {
                 SpriteImageCollection images;
                 string fileName;
@@ -1703,7 +1704,7 @@ namespace Cyotek.Spriter
                 images.Remove(fileName);
             }
 
-            if ((e.ChangeType & FileChangeType.Rename) != 0 && this.Images.ContainsKey(e.OldFullPath))
+            if ((e.ChangeType & FileWatcherChangeType.Renamed) != 0 && this.Images.ContainsKey(e.OldFullPath))
             {
                 // A rename keeps the existing sprite and changes its FileName. That change raises
                 // a rebuild through ChangeHandler, which treats FileName as a rebuild property.
@@ -1712,7 +1713,7 @@ namespace Cyotek.Spriter
 
             // A file is added on create or change only if it is a valid image and is not already
             // in the project, so repeated change events for the same file add it once.
-            if (((e.ChangeType & FileChangeType.Create) != 0 || (e.ChangeType & FileChangeType.Change) != 0) && Drawing.FreeImage.IsValidImage(e.FullPath) && !this.Images.ContainsKey(e.FullPath))
+            if (((e.ChangeType & FileWatcherChangeType.Created) != 0 || (e.ChangeType & FileWatcherChangeType.Changed) != 0) && Drawing.FreeImage.IsValidImage(e.FullPath) && !this.Images.ContainsKey(e.FullPath))
             {
                 this.Images.Add(e.FullPath);
             }
@@ -1756,16 +1757,16 @@ namespace Cyotek.Spriter
             switch (resource)
             {
                 case ResourceType.All:
-                    this.OnRebuildRequested(ResourceTypeEventArgs.Both);
+                    this.OnRebuildRequested(ResourceTypeEventArgs.ForAll);
                     break;
-                case ResourceType.Css:
-                    this.OnRebuildRequested(ResourceTypeEventArgs.Css);
+                case ResourceType.Template:
+                    this.OnRebuildRequested(ResourceTypeEventArgs.ForTemplate);
                     break;
                 case ResourceType.SpriteSheet:
-                    this.OnRebuildRequested(ResourceTypeEventArgs.SpriteSheet);
+                    this.OnRebuildRequested(ResourceTypeEventArgs.ForSpriteSheet);
                     break;
                 case ResourceType.Effect:
-                    this.OnRebuildRequested(ResourceTypeEventArgs.Effect);
+                    this.OnRebuildRequested(ResourceTypeEventArgs.ForEffect);
                     break;
                 default:
                     this.OnRebuildRequested(new ResourceTypeEventArgs(resource));

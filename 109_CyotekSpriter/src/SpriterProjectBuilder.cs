@@ -500,7 +500,9 @@ namespace Cyotek.Spriter
 
     public string GetSpriteCss()
     {
-      return this.GetSpriteCss(this._project.ExportOptions.CssFileName, this._project.ExportOptions.ImageFileName);
+      ExportOptions options = this._exportOptions ?? this._project.ExportOptions;
+
+      return this.GetSpriteCss(options.CssFileName, options.ImageFileName);
     }
 
     public string GetSpriteCss(IEnumerable<Template> templates)

@@ -2,7 +2,6 @@ using System;
 using System.ComponentModel;
 using System.Diagnostics.CodeAnalysis;
 using Cyotek.Core;
-using Cyotek.Spriter.Resources;
 
 namespace Cyotek.Spriter
 {

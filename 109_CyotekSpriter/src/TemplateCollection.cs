@@ -1,7 +1,6 @@
 using System;
 using System.Diagnostics.CodeAnalysis;
 using Cyotek.Collections;
-using Cyotek.Spriter.Resources;
 
 namespace Cyotek.Spriter
 {

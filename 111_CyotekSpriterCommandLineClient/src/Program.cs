@@ -51,7 +51,7 @@ namespace Cyotek.Spriter.CommandLineClient
       // The plugin path and effects must be loaded before initialization and argument parsing, so
       // that arguments referring to effects can resolve.
       Cyotek.PluginManager.AddAssemblyPath(AssemblyFileName);
-      EffectsManager.All.Load(AssemblyFileName);
+      EffectsManager.All.Load(System.IO.Path.GetDirectoryName(AssemblyFileName));
 
       ServicesApplication.Initialize(mode, new SpriterAppSettings());
 

@@ -1,4 +1,4 @@
-namespace Cyotek.Spriter.Resources
+namespace Cyotek.Spriter
 {
   /// <summary>
   ///   A strongly-typed resource class, for looking up localized strings, etc.

@@ -31,10 +31,10 @@ namespace Cyotek.Spriter.Serialization
 
       switch (colorDepth)
       {
-        case ColorDepth.Bpp8:
+        case ColorDepth.Depth8Bit:
           ApplyIndexedImageData(compound, imageData);
           break;
-        case ColorDepth.Bpp32:
+        case ColorDepth.Depth32Bit:
           ApplyArgbImageData(compound, imageData);
           break;
         default:

@@ -140,7 +140,7 @@ namespace Cyotek.Spriter.Serialization
       // The stored byte is the negation of IsIncluded, so any reader must invert it the same way.
       writer.WriteTag("Include", (byte)(!image.IsIncluded ? 1 : 0));
       writer.WriteTag("Locked", (byte)(image.IsLocked ? 1 : 0));
-      writer.WriteTag("IncludeDerivedImages", (byte)(image.IncludeDerivedImages ? 1 : 0));
+      writer.WriteTag("IncludeDerivedImages", (byte)(!image.IncludeDerivedImages ? 1 : 0));
       Write(writer, image.Bounds);
 
       // Source pixels are embedded only when the project's embedding flags include Source and the
@@ -304,7 +304,7 @@ namespace Cyotek.Spriter.Serialization
 
     private static void Write(BinaryTagWriter writer, HtmlTemplateCollection value, SpriterProject project, string fileName)
     {
-      writer.WriteStartTag("Templates", TagType.List, TagType.Compound, value.Count);
+      writer.WriteStartTag("HtmlTemplates", TagType.List, TagType.Compound, value.Count);
       {
         foreach (Template template in value)
         {
@@ -406,13 +406,11 @@ namespace Cyotek.Spriter.Serialization
       // An empty folder collection is left out entirely rather than written as a zero-length list.
       if (count > 0)
       {
-        writer.WriteStartTag("Folders", TagType.List, TagType.Compound, folders.Count);
+        writer.WriteStartTag("Folders", TagType.List, TagType.String, folders.Count);
 
         foreach (string value in folders)
         {
-          writer.WriteStartTag(TagType.Compound);
-          writer.WriteTag("PathRelative", IOPath.GetRelativeDirectoryName(Path.GetDirectoryName(fileName), value) ?? string.Empty);
-          writer.WriteEndTag();
+          writer.WriteTag(IOPath.GetRelativeDirectoryName(Path.GetDirectoryName(fileName), value) ?? string.Empty);
         }
 
         writer.WriteEndTag();
@@ -496,7 +494,7 @@ namespace Cyotek.Spriter.Serialization
     private static void WriteHeader(BinaryTagWriter writer)
     {
       // file format version
-      writer.WriteTag("Version", 2);
+      writer.WriteTag(nameof(SpriterProject.FileVersion), 2);
     }
 
     private static void WritePadding(BinaryTagWriter writer, string name, BoxPadding padding)

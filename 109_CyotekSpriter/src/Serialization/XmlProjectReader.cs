@@ -15,7 +15,7 @@ using Cyotek.Xml;
 namespace Cyotek.Spriter.Serialization
 {
   [ContractVerification(true)]
-  public sealed class XmlProjectReader : IProjectReader
+  public sealed partial class XmlProjectReader : IProjectReader
   {
     #region Public Methods
 
@@ -62,16 +62,16 @@ namespace Cyotek.Spriter.Serialization
       imageData.IndexedPixelData = null;
       imageData.RawPixelData = null;
       imageData.Palette = null;
-      imageData.ColorDepth = node.AttributeAsEnum("format", ColorDepth.Argb32Bit);
+      imageData.ColorDepth = node.AttributeAsEnum("colorDepth", ColorDepth.Depth32Bit);
       imageData.Size = new Size(node.AttributeAsInteger("width"), node.AttributeAsInteger("height"));
 
       colorDepth = imageData.ColorDepth;
 
-      if (colorDepth == ColorDepth.Index8Bit)
+      if (colorDepth == ColorDepth.Depth8Bit)
       {
         ReadIndexedDataFromXmlNode(node, imageData);
       }
-      else if (colorDepth == ColorDepth.Argb32Bit)
+      else if (colorDepth == ColorDepth.Depth32Bit)
       {
         ReadRgbaDataFromXmlNode(node, imageData);
       }
@@ -136,9 +136,9 @@ namespace Cyotek.Spriter.Serialization
 
       // Only 32-bit ARGB nodes count here, and only when their first child is a CDATA section;
       // every other depth must go through the palette-and-data check instead.
-      colorDepth = node.AttributeAsEnum("colorDepth", ColorDepth.Automatic);
+      colorDepth = node.AttributeAsEnum("colorDepth", ColorDepth.None);
 
-      if (colorDepth == ColorDepth.Argb32Bit)
+      if (colorDepth == ColorDepth.Depth32Bit)
       {
         result = node.HasChildNodes && node.FirstChild.NodeType == XmlNodeType.CDATA;
       }
@@ -175,11 +175,11 @@ namespace Cyotek.Spriter.Serialization
 
     private static void ReadCssDataFromXmlNode(XmlNode node, CssOptions item, SpriterProject project, string fileName)
     {
-      XmlNode element = node.SelectSingleNode("css");
+      XmlNode element = node.SelectSingleNode("cssSettings");
 
       if (element != null)
       {
-        item.OverwriteMode = (OverwriteMode)element.AttributeAsInteger("overwrite");
+        item.OverwriteMode = (OverwriteMode)element.AttributeAsInteger("overwriteMode");
         item.Prefix = element.AttributeAsString("prefix");
         item.Suffix = element.AttributeAsString("suffix");
         item.ClassPrefix = element.AttributeAsString("classPrefix");
@@ -191,7 +191,7 @@ namespace Cyotek.Spriter.Serialization
 
     private static void ReadExportOptionsFromXmlNode(XmlNode node, ExportOptions item, SpriterProject project, string fileName)
     {
-      XmlNode element = node.SelectSingleNode("exportOptions");
+      XmlNode element = node.SelectSingleNode("exportSettings");
 
       if (element != null)
       {
@@ -199,22 +199,22 @@ namespace Cyotek.Spriter.Serialization
 
         dir = System.IO.Path.GetDirectoryName(fileName);
 
-        item.ExportCss = element.AttributeAsBoolean("value");
-        item.CssFileName = Cyotek.IO.Path.GetAbsoluteFileName(dir, element.AttributeAsString("path"));
-        item.ExportSpriteSheet = element.AttributeAsBoolean("value");
-        item.ExportSprites = element.AttributeAsBoolean("value");
-        item.ImageFileName = Cyotek.IO.Path.GetAbsoluteFileName(dir, element.AttributeAsString("path"));
-        item.ImageFormat = (SpriteImageFormat)Enum.Parse(typeof(SpriteImageFormat), element.AttributeAsString("value", "Png32"), true);
-        item.ExportHtml = element.AttributeAsBoolean("value");
-        item.HtmlFileName = Cyotek.IO.Path.GetAbsoluteFileName(dir, element.AttributeAsString("path"));
-        item.CreateBackups = element.AttributeAsBoolean("value", true);
-        item.BackupHistorySize = element.AttributeAsInteger("value", 3);
-        item.OptimizationProfileName = element.AttributeAsString("name");
+        item.ExportCss = element.AttributeAsBoolean("css");
+        item.CssFileName = Cyotek.IO.Path.GetAbsoluteFileName(dir, element.AttributeAsString("cssFileName"));
+        item.ExportSpriteSheet = element.AttributeAsBoolean("spriteSheet");
+        item.ExportSprites = element.AttributeAsBoolean("spriteSheets");
+        item.ImageFileName = Cyotek.IO.Path.GetAbsoluteFileName(dir, element.AttributeAsString("imageFileName"));
+        item.ImageFormat = (SpriteImageFormat)Enum.Parse(typeof(SpriteImageFormat), element.AttributeAsString("imageFormat", "Png"), true);
+        item.ExportHtml = element.AttributeAsBoolean("html");
+        item.HtmlFileName = Cyotek.IO.Path.GetAbsoluteFileName(dir, element.AttributeAsString("htmlFileName"));
+        item.CreateBackups = element.AttributeAsBoolean("backups", true);
+        item.BackupHistorySize = element.AttributeAsInteger("backupHistory", 3);
+        item.OptimizationProfileName = element.AttributeAsString("optimization");
       }
 
       // This line runs even when the exportOptions element is absent, so it relies on
       // AttributeAsEnum accepting a null node and returning the default.
-      project.EmbeddedImageMode = element.AttributeAsEnum("embeddedMode", EmbeddedImageMode.None);
+      project.EmbeddedImageMode = element.AttributeAsEnum("includeMode", EmbeddedImageMode.None);
     }
 
     private static void ReadFolderWatchDataFromXmlNode(XmlNode node, FolderCollection item, SpriterProject project, string fileName)
@@ -245,13 +245,13 @@ namespace Cyotek.Spriter.Serialization
 
     private static void ReadItemDataFromXmlNode(XmlNode node, SpriteImage item, SpriterProject project, string fileName)
     {
-      item.Id = node.AttributeAsGuid("value");
+      item.Id = node.AttributeAsGuid("id");
       // The stored flags are negated on read: a true attribute means excluded, and the same
       // applies to IncludeDerivedImages below.
-      item.IsIncluded = !node.AttributeAsBoolean("value");
-      item.IsLocked = node.AttributeAsBoolean("value");
-      item.IncludeDerivedImages = !node.AttributeAsBoolean("value");
-      item.ClassName = node.AttributeAsString("value");
+      item.IsIncluded = !node.AttributeAsBoolean("included");
+      item.IsLocked = node.AttributeAsBoolean("locked");
+      item.IncludeDerivedImages = !node.AttributeAsBoolean("includeDerived");
+      item.ClassName = node.AttributeAsString("className");
       // Relative paths in the file are resolved against the folder holding the project file, so a
       // project can be moved together with its images.
       item.SetFileName(Cyotek.IO.Path.GetAbsolutePath(System.IO.Path.GetDirectoryName(fileName), node.AttributeAsString("path")));
@@ -501,11 +501,11 @@ namespace Cyotek.Spriter.Serialization
       // leaving the result unset.
       item.Timestamp = node.AttributeAsDate("timestamp") ?? default;
       item.Success = node.AttributeAsBoolean("success");
-      ReadOperationResultFromXmlNode(node, "exportSprites", item.Sprite, project, fileName);
-      ReadOperationResultFromXmlNode(node, "exportHtml", item.Html, project, fileName);
-      ReadOperationResultFromXmlNode(node, "exportCss", item.Css, project, fileName);
+      ReadOperationResultFromXmlNode(node, "sprite", item.Sprite, project, fileName);
+      ReadOperationResultFromXmlNode(node, "html", item.Html, project, fileName);
+      ReadOperationResultFromXmlNode(node, "css", item.Css, project, fileName);
 
-      filenameNodes = node.SelectNodes("filenames/filename");
+      filenameNodes = node.SelectNodes("classes/class");
 
       // When there are no filename entries, Classes is set to an empty array rather than null, so
       // callers can enumerate it without a null check.
@@ -517,7 +517,7 @@ namespace Cyotek.Spriter.Serialization
 
         for (int i = 0; i < filenameNodes.Count; i++)
         {
-          files[i] = filenameNodes[i].AttributeAsString("path");
+          files[i] = filenameNodes[i].AttributeAsString("name");
         }
 
         item.Classes = files;
@@ -710,18 +710,18 @@ namespace Cyotek.Spriter.Serialization
     {
       XmlNode element;
 
-      element = node.SelectSingleNode("spriteOptions");
+      element = node.SelectSingleNode("spriteSettings");
 
       if (element != null)
       {
         item.MinimumSize = element.SelectSingleNode("minimumSize").AsSize();
-        item.PackingMethod = (SpritePackingMethod)element.AttributeAsInteger("method");
+        item.PackingMethod = (SpritePackingMethod)element.AttributeAsInteger("algorithm");
         item.Orientation = (Orientation)element.AttributeAsInteger("orientation");
-        item.MaximumSize = element.AttributeAsInteger("value");
+        item.MaximumSize = element.AttributeAsInteger("maximumSize");
         item.Padding = element.SelectSingleNode("padding").AsPadding();
-        item.BackgroundColor = ColorHelpers.FromString(element.AttributeAsString("backgroundColor"));
+        item.BackgroundColor = ColorHelpers.FromString(element.AttributeAsString("background"));
         item.ForcePowerOfTwo = element.AttributeAsBoolean("forcePowerOfTwo");
-        item.SortImages = element.AttributeAsBoolean("value", true);
+        item.SortImages = element.AttributeAsBoolean("sortImages", true);
       }
     }
 
