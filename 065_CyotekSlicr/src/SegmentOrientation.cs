@@ -12,6 +12,9 @@ namespace Cyotek.Slicr
     Vertical,
 
     /// <summary>Both</summary>
-    Both
+    Both,
+
+    /// <summary>No orientation (commands: any orientation)</summary>
+    None
   }
 }

@@ -6,6 +6,7 @@ namespace Cyotek.Slicr
   public enum TemplateType
   {
     Basic,
-    Advanced
+    Advanced,
+    Css
   }
 }

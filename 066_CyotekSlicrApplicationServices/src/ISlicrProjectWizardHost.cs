@@ -1,7 +1,6 @@
 using System.Windows.Forms;
 using Cyotek.Slicr.ApplicationServices;
 using Cyotek.Slicr.Ui;
-using Cyotek.Windows.Forms.Wizard;
 
 namespace Cyotek.Slicr.ApplicationServices
 {

@@ -5,6 +5,7 @@ using Cyotek.ApplicationServices;
 using Cyotek.Drawing;
 using Cyotek.Slicr.Ui;
 using System.Windows.Forms;
+using KeyEventArgs = System.Windows.Forms.KeyEventArgs;
 
 namespace Cyotek.Slicr.ApplicationServices
 {
@@ -306,7 +307,7 @@ namespace Cyotek.Slicr.ApplicationServices
 
         if (this.BindToApplicationEvents)
         {
-          ((Settings)ServiceManager.Current.Settings).PropertyChanged += this.OnSettingsPropertyChanged;
+          ((Cyotek.ApplicationServices.Settings)ServiceManager.Current.Settings).PropertyChanged += this.OnSettingsPropertyChanged;
 
           this.Application.SelectedSliceChanged += this.OnWindowSelectedSliceChanged;
           this.Application.SettingsChanged += this.OnSettingsChanged;

@@ -5,7 +5,7 @@ using Cyotek.Slicr.ApplicationServices.Properties;
 namespace Cyotek.Slicr.ApplicationServices.Commands
 {
   /// <summary>
-  /// Toggles the saved ProjectEditor_ShowConnections setting, keyed by nameof so the key follows
+  /// Toggles the saved ShowConnections setting, keyed by nameof so the key follows
   /// the property name.
   /// </summary>
   [AutoLoad]
@@ -14,7 +14,7 @@ namespace Cyotek.Slicr.ApplicationServices.Commands
     #region Instance Members
 
     public ShowConnectionsCommand()
-      : base(SlicrCommands.ShowConnections, nameof(SlicrSettings.Default.ProjectEditor_ShowConnections))
+      : base(SlicrCommands.ShowConnections, nameof(SlicrAppSettings.ShowConnections))
     {
       // No small image is assigned, unlike the image and slice index toggles.
       this.Text = SlicrCommands.ShowConnectionsName;

@@ -1,12 +1,13 @@
 using Cyotek.ApplicationServices;
 using Cyotek.ApplicationServices.Commands;
 using Cyotek.Slicr.ApplicationServices.Properties;
+using Cyotek.Slicr.Resources;
 using Cyotek.Slicr.Ui;
 
 namespace Cyotek.Slicr.ApplicationServices.Commands
 {
   /// <summary>
-  /// Toggles the saved ProjectEditor_ShowImage setting; nameof keeps the key tied to the settings
+  /// Toggles the saved ShowImage setting; nameof keeps the key tied to the settings
   /// property so a rename cannot silently break it.
   /// </summary>
   [AutoLoad]
@@ -18,7 +19,7 @@ namespace Cyotek.Slicr.ApplicationServices.Commands
     /// Text, tooltip and icon come from shared resources rather than literals.
     /// </summary>
     public ShowImageCommand()
-      : base(SlicrCommands.ShowImage, nameof(SlicrSettings.Default.ProjectEditor_ShowImage))
+      : base(SlicrCommands.ShowImage, nameof(SlicrAppSettings.ShowImage))
     {
       this.Text = SlicrCommands.ShowImageName;
       this.ToolTipText = SlicrCommands.ShowImageTip;

@@ -5,7 +5,7 @@ using Cyotek.Slicr.ApplicationServices.Properties;
 namespace Cyotek.Slicr.ApplicationServices.Commands
 {
   /// <summary>
-  /// Toggles the saved ProjectEditor_ShowIntersections setting, keyed by nameof so renaming the
+  /// Toggles the saved ShowIntersections setting, keyed by nameof so renaming the
   /// property updates the key.
   /// </summary>
   [AutoLoad]
@@ -14,7 +14,7 @@ namespace Cyotek.Slicr.ApplicationServices.Commands
     #region Instance Members
 
     public ShowIntersectionsCommand()
-      : base(SlicrCommands.ShowIntersections, nameof(SlicrSettings.Default.ProjectEditor_ShowIntersections))
+      : base(SlicrCommands.ShowIntersections, nameof(SlicrAppSettings.ShowIntersections))
     {
       // This command sets no small image, so it shows as text only.
       this.Text = SlicrCommands.ShowIntersectionsName;

@@ -1,12 +1,13 @@
 using Cyotek.ApplicationServices;
 using Cyotek.ApplicationServices.Commands;
 using Cyotek.Slicr.ApplicationServices.Properties;
+using Cyotek.Slicr.Resources;
 using Cyotek.Slicr.Ui;
 
 namespace Cyotek.Slicr.ApplicationServices.Commands
 {
   /// <summary>
-  /// Toggles the saved ProjectEditor_ShowSliceIndexes setting; nameof ties the key to the settings
+  /// Toggles the saved ShowSliceIndexes setting; nameof ties the key to the settings
   /// property.
   /// </summary>
   [AutoLoad]
@@ -15,7 +16,7 @@ namespace Cyotek.Slicr.ApplicationServices.Commands
     #region Instance Members
 
     public ShowSliceIndexesCommand()
-      : base(SlicrCommands.ShowSliceIndexes, nameof(SlicrSettings.Default.ProjectEditor_ShowSliceIndexes))
+      : base(SlicrCommands.ShowSliceIndexes, nameof(SlicrAppSettings.ShowSliceIndexes))
     {
       this.Text = SlicrCommands.ShowSliceIndexesName;
       this.ToolTipText = SlicrCommands.ShowSliceIndexesTip;

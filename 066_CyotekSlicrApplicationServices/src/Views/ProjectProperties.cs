@@ -6,6 +6,12 @@ namespace Cyotek.Slicr.ApplicationServices.Views
   [AutoLoad]
   public class ProjectProperties : ViewerBase
   {
+    #region Constants
+
+    private const string DocumentKey = ProjectPropertiesView.ViewName;
+
+    #endregion
+
     #region Constructors
 
     public ProjectProperties()
@@ -14,7 +20,7 @@ namespace Cyotek.Slicr.ApplicationServices.Views
       this.Text = Resources.ProjectProperties_Name;
       // Panels are ordered by OrderIndex, so 10 places this one tenth.
       this.OrderIndex = 10;
-      this.Type = ViewerType.Left;
+      this.Type = ViewerType.Properties;
       this.SmallImageName = ResourceKeys.ProjectPropertiesSmallImage;
     }
 

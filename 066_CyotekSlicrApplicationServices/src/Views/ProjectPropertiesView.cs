@@ -19,6 +19,12 @@ namespace Cyotek.Slicr.ApplicationServices.Views
   /// </summary>
   public partial class ProjectPropertiesView : SlicrViewInterfaceBase
   {
+    #region Constants
+
+    public const string ViewName = "Project Properties";
+
+    #endregion
+
     #region Private Fields
 
     /// <summary>
