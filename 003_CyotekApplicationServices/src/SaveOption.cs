@@ -17,6 +17,6 @@ namespace Cyotek.ApplicationServices {
     Export = 0x0010,
     CopyIfAlreadyExists = 0x0020,
     SkipRecentFiles = 0x0040,
-    AllCommands = 0x0080
+    AllCommands = Normal | Copy | SaveAs
   }
 }

@@ -14,6 +14,6 @@ namespace Cyotek.ApplicationServices {
     Tool = ToolWindow,
     Window = ToolWindow,
     All = Any,
-    AnimationEditor = 0x4
+    AnimationEditor = Document
   }
 }

@@ -1,5 +1,7 @@
 using Cyotek.Drawing;
 using Cyotek.Windows.Forms;
+using ColorCollection = Cyotek.Drawing.ColorCollection;
+using HslColor = Cyotek.Windows.Forms.HslColor;
 
 namespace Cyotek.ColorPaletteEditor.ApplicationServices
 {

@@ -6,6 +6,7 @@ using System.Windows.Forms;
 using Cyotek.ApplicationServices;
 using Cyotek.ColorPaletteEditor.Windows.Forms;
 using Cyotek.Windows.Forms;
+using GroupBox = Cyotek.Windows.Forms.GroupBox;
 
 namespace Cyotek.ColorPaletteEditor.ApplicationServices
 {

@@ -243,7 +243,7 @@ namespace Cyotek.ColorPaletteEditor.ApplicationServices
     {
       // Only the selected row is repainted, so this assumes the change is to the selected colour.
       if (!this.Updating)
-        this.Invalidate(this._application.SelectedColorIndex);
+        this.InvalidateItem(this._application.SelectedColorIndex);
     }
 
     private void PaletteItemInsertedHandler(object sender, CollectionChangedEventArgs<ColorEntry> e)

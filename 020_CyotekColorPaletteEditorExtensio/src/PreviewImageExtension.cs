@@ -50,7 +50,7 @@ namespace Cyotek.ColorPaletteEditor.Extensions.PreviewImage
 
           paletteMenu = mainMenu.MenuItems["Images"];
           paletteMenu.AddSeparator();
-          paletteMenu.AddMenuItem(commandManager[nameof(CreatePreviewImageCommand)]);
+          paletteMenu.AddMenuItem(commandManager[typeof(CreatePreviewImageCommand)]);
         }
 
         // Edit menu
@@ -60,7 +60,7 @@ namespace Cyotek.ColorPaletteEditor.Extensions.PreviewImage
           editMenu = mainMenu.MenuItems["Edit"];
           // Inserted directly after the existing copy image command, so the two copy commands sit
           // next to each other.
-          editMenu.InsertMenuItem(editMenu.GetIndexOf(commandManager["EditorCopyImageCommand"]) + 1, commandManager[nameof(CopyPreviewImageCommand)]);
+          editMenu.InsertMenuItem(editMenu.GetIndexOf(commandManager["EditorCopyImageCommand"]) + 1, commandManager[typeof(CopyPreviewImageCommand)]);
         }
 
         // palette
@@ -69,7 +69,7 @@ namespace Cyotek.ColorPaletteEditor.Extensions.PreviewImage
 
           paletteToolbar = toolbars["palette"];
           paletteToolbar.AddSeparator();
-          paletteToolbar.AddButton(commandManager[nameof(CreatePreviewImageCommand)]);
+          paletteToolbar.AddButton(commandManager[typeof(CreatePreviewImageCommand)]);
         }
 
         // editor
@@ -79,7 +79,7 @@ namespace Cyotek.ColorPaletteEditor.Extensions.PreviewImage
           editorToolbar = toolbars["editor"];
           // Same placement rule as the Edit menu: one position after the editor's copy image
           // button.
-          editorToolbar.InsertButton(editorToolbar.GetIndexOf(commandManager["EditorCopyImageCommand"]) + 1, commandManager[nameof(CopyPreviewImageCommand)]);
+          editorToolbar.InsertButton(editorToolbar.GetIndexOf(commandManager["EditorCopyImageCommand"]) + 1, commandManager[typeof(CopyPreviewImageCommand)]);
         }
       }
     }

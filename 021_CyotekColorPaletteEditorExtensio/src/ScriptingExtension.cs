@@ -5,7 +5,7 @@ namespace Cyotek.ColorPaletteEditor.Extensions.Scripting
   /// <summary>
   /// Binds the shared generic scripting extension to this editor's ScriptEnvironment.
   /// </summary>
-  public class ScriptingExtension : ApplicationServices.Scripting.ScriptingExtension<ScriptEnvironment>
+  public class ScriptingExtension : global::Cyotek.ApplicationServices.Scripting.ScriptingExtension<ScriptEnvironment>
   {
     #region Constructors
 

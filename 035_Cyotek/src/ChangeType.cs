@@ -21,6 +21,10 @@ namespace Cyotek
     ItemAdded = Insert,
     ItemRemoved = Remove,
     ItemChanged = Replace,
-    Reset = Clear
+    Reset = Clear,
+    Cleared = Clear,
+
+    // names the crawler UI (077) uses for these values
+    Add = Insert
   }
 }

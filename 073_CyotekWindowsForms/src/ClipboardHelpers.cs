@@ -34,6 +34,20 @@ namespace Cyotek.Windows.Forms
       return Clipboard.GetText();
     }
 
+    public static void SetFileDropList(System.Collections.Generic.IEnumerable<string> files)
+    {
+      System.Collections.Specialized.StringCollection list;
+
+      list = new System.Collections.Specialized.StringCollection();
+
+      foreach (string file in files)
+      {
+        list.Add(file);
+      }
+
+      Clipboard.SetFileDropList(list);
+    }
+
     public static bool HasText()
     {
       return Clipboard.ContainsText();

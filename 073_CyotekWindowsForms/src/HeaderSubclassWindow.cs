@@ -196,7 +196,8 @@ namespace Cyotek.Windows.Forms
           flags ^= HeaderStyles.HDS_FILTERBAR;
         }
 
-        if (NativeMethods.SetWindowLong(this.Handle, GWL.GWL_STYLE, flags) == 0)
+        // SetWindowLong returns the previous style, so 0 is a failure only when that style was not 0
+        if (NativeMethods.SetWindowLong(this.Handle, GWL.GWL_STYLE, flags) == 0 && flagsPointer != IntPtr.Zero)
         {
           throw new Win32Exception();
         }

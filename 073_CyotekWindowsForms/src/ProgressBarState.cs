@@ -25,6 +25,9 @@ namespace Cyotek.Windows.Forms
     /// The display is similar to TBPF_ERROR, but the bar is yellow, to indicate the pause state.
     /// This state is sticky; it remains until it is changed or cleared.
     /// </summary>
-    Paused = 0x00000008
+    Paused = 0x00000008,
+
+    // names the crawler UI (077) uses for these values
+    Marquee = Indeterminate
   }
 }

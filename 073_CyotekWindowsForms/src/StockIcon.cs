@@ -192,6 +192,10 @@ namespace Cyotek.Windows.Forms
     /// <summary>A rewritable BluRay</summary>
     MediaBluRayRe = 139,
     /// <summary>Clustered disk array</summary>
-    ClusteredDiskArray = 140
+    ClusteredDiskArray = 140,
+
+    // names the crawler UI (077) uses
+    Information16 = Info,
+    Information16x16 = Info
   }
 }

@@ -35,6 +35,9 @@ namespace Cyotek.Windows.Forms
     /// <summary>
     /// Show the Close button.
     /// </summary>
-    Close = 0x0020
+    Close = 0x0020,
+
+    // names the crawler UI (077) uses for these values
+    Ok = OK
   }
 }

@@ -5,6 +5,7 @@ using Cyotek.ApplicationServices;
 using Cyotek.Web.Crawler.Ui.Properties;
 using Cyotek.Web.Crawler.Ui.Resources;
 using Cyotek.Windows.Forms;
+using ListView = System.Windows.Forms.ListView;
 
 namespace Cyotek.Web.Crawler.Ui;
 

@@ -91,7 +91,7 @@ namespace Cyotek.Web.Crawler.Ui
 
       // Adds a toolbar command that rescans the currently loaded page for forms.
       this.Toolbar.Items.Add(new ToolStripSeparator());
-      this.Toolbar.Items.Add(new ToolStripButton("&Add Remote Site", Resources.ResourceBitmap25, this.AddHtml_Click));
+      this.Toolbar.Items.Add(new ToolStripButton("&Add Remote Site", Properties.Resources.ResourceBitmap25, this.AddHtml_Click));
     }
 
     /// <summary>
@@ -232,7 +232,7 @@ namespace Cyotek.Web.Crawler.Ui
     private List<Tuple<string, string, bool>> CreateParameterList(HtmlDocument document)
     {
       List<Tuple<string, string, bool>> result;
-      HtmlNodeList inputs;
+      IEnumerable<HtmlNode> inputs;
 
       result = new List<Tuple<string, string, bool>>();
       inputs = new FormParser().FindFormInputs(document.DocumentElement);

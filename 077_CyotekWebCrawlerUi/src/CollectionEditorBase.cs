@@ -15,6 +15,14 @@ namespace Cyotek.Web.Crawler.Ui
     where TCollection : class, IList<TItem>
     where TItem : class, new()
   {
+    #region Constants
+
+    protected const string ImageKeyDisabled = "Disabled";
+
+    protected const string ImageKeyValid = "Valid";
+
+    #endregion
+
     #region Fields
 
     /// <summary>
@@ -913,7 +921,7 @@ namespace Cyotek.Web.Crawler.Ui
       _addButton.Name = "_addButton";
       _addButton.Size = new Size(75, 23);
       _addButton.TabIndex = 2;
-      _addButton.Text = Resources.Localized_Button_Add;
+      _addButton.Text = Properties.Resources.Localized_Button_Add;
       _addButton.UseVisualStyleBackColor = true;
       _addButton.Click += this.AddButton_Click;
 
@@ -922,7 +930,7 @@ namespace Cyotek.Web.Crawler.Ui
       _deleteButton.Name = "_deleteButton";
       _deleteButton.Size = new Size(75, 23);
       _deleteButton.TabIndex = 3;
-      _deleteButton.Text = Resources.Localized_Button_Delete;
+      _deleteButton.Text = Properties.Resources.Localized_Button_Delete;
       _deleteButton.UseVisualStyleBackColor = true;
       _deleteButton.Click += this.DeleteButton_Click;
 
@@ -950,7 +958,7 @@ namespace Cyotek.Web.Crawler.Ui
       _moveDownButton.Name = "_moveDownButton";
       _moveDownButton.Size = new Size(75, 23);
       _moveDownButton.TabIndex = 5;
-      _moveDownButton.Text = Resources.Localized_Button_MoveDown;
+      _moveDownButton.Text = Properties.Resources.Localized_Button_MoveDown;
       _moveDownButton.UseVisualStyleBackColor = true;
       _moveDownButton.Click += this.MoveDownButton_Click;
 
@@ -961,7 +969,7 @@ namespace Cyotek.Web.Crawler.Ui
       _moveUpButton.Name = "_moveUpButton";
       _moveUpButton.Size = new Size(75, 23);
       _moveUpButton.TabIndex = 4;
-      _moveUpButton.Text = Resources.Localized_Button_MoveUp;
+      _moveUpButton.Text = Properties.Resources.Localized_Button_MoveUp;
       _moveUpButton.UseVisualStyleBackColor = true;
       _moveUpButton.Click += this.MoveUpButton_Click;
 

@@ -8,6 +8,7 @@ using Cyotek.ApplicationServices;
 using Cyotek.Collections;
 using Cyotek.Web.Crawler.Ui.Properties;
 using Cyotek.Windows.Forms;
+using KeyEventArgs = System.Windows.Forms.KeyEventArgs;
 
 namespace Cyotek.Web.Crawler.Ui
 {
@@ -128,16 +129,16 @@ namespace Cyotek.Web.Crawler.Ui
     protected virtual void CreateContextMenu()
     {
       _contextMenu = new ContextMenuStrip();
-      _contextMenu.Items.Add(_addToolStripMenuItem = new ToolStripMenuItem(EmbeddedStringTable.LookupString(15590), Resources.ResourceBitmap23, this.AddToolStripMenuItem_Click));
-      _contextMenu.Items.Add(_deleteToolStripMenuItem = new ToolStripMenuItem(EmbeddedStringTable.LookupString(15468), Resources.ResourceBitmap07, this.DeleteToolStripMenuItem_Click));
+      _contextMenu.Items.Add(_addToolStripMenuItem = new ToolStripMenuItem(EmbeddedStringTable.LookupString(15590), Properties.Resources.ResourceBitmap23, this.AddToolStripMenuItem_Click));
+      _contextMenu.Items.Add(_deleteToolStripMenuItem = new ToolStripMenuItem(EmbeddedStringTable.LookupString(15468), Properties.Resources.ResourceBitmap07, this.DeleteToolStripMenuItem_Click));
       _contextMenu.Items.Add(new ToolStripSeparator());
-      _contextMenu.Items.Add(_copyToolStripMenuItem = new ToolStripMenuItem(EmbeddedStringTable.LookupString(15460), Resources.ResourceBitmap05, this.CopyToolStripMenuItem_Click));
+      _contextMenu.Items.Add(_copyToolStripMenuItem = new ToolStripMenuItem(EmbeddedStringTable.LookupString(15460), Properties.Resources.ResourceBitmap05, this.CopyToolStripMenuItem_Click));
       _contextMenu.Items.Add(new ToolStripSeparator());
-      _contextMenu.Items.Add(_exportToolStripMenuItem = new ToolStripMenuItem(EmbeddedStringTable.LookupString(15458), Resources.ResourceBitmap10, this.ExportToolStripMenuItem_Click));
+      _contextMenu.Items.Add(_exportToolStripMenuItem = new ToolStripMenuItem(EmbeddedStringTable.LookupString(15458), Properties.Resources.ResourceBitmap10, this.ExportToolStripMenuItem_Click));
       _contextMenu.Items.Add(new ToolStripSeparator());
       _contextMenu.Items.Add(_filterToolStripMenuItem = new ToolStripMenuItem(EmbeddedStringTable.LookupString(15477), null, this.FilterToolStripMenuItem_Click));
       _contextMenu.Items.Add(new ToolStripSeparator());
-      _contextMenu.Items.Add(_editToolStripMenuItem = new ToolStripMenuItem(EmbeddedStringTable.LookupString(15453), Resources.ResourceBitmap24, this.EditToolStripMenuItem_Click){Font = FontFactory.Create(_contextMenu.Font, FontStyle.Bold)});
+      _contextMenu.Items.Add(_editToolStripMenuItem = new ToolStripMenuItem(EmbeddedStringTable.LookupString(15453), Properties.Resources.ResourceBitmap24, this.EditToolStripMenuItem_Click){Font = FontFactory.Create(_contextMenu.Font, FontStyle.Bold)});
       _contextMenu.Opening += this.ContextMenuStrip_Opening;
     }
 

@@ -3,6 +3,7 @@ using System.ComponentModel;
 using System.Drawing;
 using System.Windows.Forms;
 using Cyotek.Windows.Forms;
+using RadioButton = System.Windows.Forms.RadioButton;
 
 namespace Cyotek.Web.Crawler.Ui
 {

@@ -88,8 +88,8 @@ namespace Cyotek.Web.Crawler.Ui
 
       // Tooltips are set here rather than in the constructor, each time the control gets a new
       // parent.
-      _buttonHeaderUrlPicker.SetToolTipText(Resources.HINT_HEADER_VALUE);
-      _buttonAddUrl.SetToolTipText(Resources.HINT_ADD_URI);
+      _buttonHeaderUrlPicker.SetToolTipText(Properties.Resources.HINT_HEADER_VALUE);
+      _buttonAddUrl.SetToolTipText(Properties.Resources.HINT_ADD_URI);
     }
 
     protected virtual void OnProjectChanged(EventArgs e)

@@ -7,11 +7,13 @@ using System.Linq;
 using System.Windows.Forms;
 using Cyotek.ApplicationServices;
 using Cyotek.ApplicationServices.Commands;
-using Cyotek.SettingsKey;
+using static Cyotek.SettingsKey;
 using Cyotek.Web.Crawler.Ui.Properties;
 using Cyotek.Windows.Forms;
 
 namespace Cyotek.Web.Crawler.Ui;
+
+using Resources = Cyotek.Web.Crawler.Ui.Properties.Resources;
 
 /// <summary>
 /// Browser window where the user signs in manually; the cookies read afterwards for the project
@@ -92,7 +94,7 @@ public class ExternalLoginDialog : WebBrowserDialog
     toolbarItems.Insert(0, new ToolStripSeparator());
     // Both inserts use index 0, so the button ends up first with the separator after it.
     toolbarItems.Insert(0, new ToolStripButton(Strings.ExternalLoginDialog_ExtractCookies,
-      Resources.ResourceBitmap06, Toolbar_ExtractCookies_Click)
+      Properties.Resources.ResourceBitmap06, Toolbar_ExtractCookies_Click)
     {
       DisplayStyle = ToolStripItemDisplayStyle.ImageAndText
     });
@@ -106,7 +108,7 @@ public class ExternalLoginDialog : WebBrowserDialog
     var toolsMenu = (ToolStripMenuItem)this.MainMenuStrip.Items[ApplicationStrings.Menu_ToolsName];
     toolsMenu.DropDownItems.Insert(0, new ToolStripSeparator());
     toolsMenu.DropDownItems.Insert(0, new ToolStripMenuItem(Strings.ExternalLoginDialog_ExtractCookies,
-      Resources.ResourceBitmap06, Toolbar_ExtractCookies_Click));
+      Properties.Resources.ResourceBitmap06, Toolbar_ExtractCookies_Click));
   }
 
   protected override void Dispose(bool disposing)

@@ -5,11 +5,12 @@ using System.IO;
 using System.Net;
 using System.Text;
 using System.Windows.Forms;
-using CrawlerRegistry;
+using Registry = Cyotek.Web.Crawler.CrawlerRegistry.Registry;
 using Cyotek.ExceptionHandler;
 using Cyotek.IO;
 using Cyotek.Net.Http;
 using Cyotek.Windows.Forms;
+using File = System.IO.File;
 
 namespace Cyotek.Web.Crawler.Ui
 {

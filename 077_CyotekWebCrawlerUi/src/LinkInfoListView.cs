@@ -466,21 +466,21 @@ namespace Cyotek.Web.Crawler.Ui
 
       items = contextMenu.Items;
 
-      _openUrlMenuItem = new ToolStripMenuItem("Open URL", Resources.ResourceBitmap22, this.OpenUrlHandler);
-      _showPropertiesMenuItem = new ToolStripMenuItem("Properties", Resources.ResourceBitmap24, this.ShowPropertiesHandler)
+      _openUrlMenuItem = new ToolStripMenuItem("Open URL", Properties.Resources.ResourceBitmap22, this.OpenUrlHandler);
+      _showPropertiesMenuItem = new ToolStripMenuItem("Properties", Properties.Resources.ResourceBitmap24, this.ShowPropertiesHandler)
       {
         Font = FontFactory.Create(contextMenu.Font, FontStyle.Bold)
       };
-      _viewLinkJoinsMenuItem = new ToolStripMenuItem(CommandText.ViewLinkJoinsCaption, Resources.ResourceBitmap15, this.FindJoinsHandler);
-      _addRuleMenuItem = new ToolStripMenuItem(CommandText.AddRuleCaption, Resources.ResourceBitmap01, this.AddRuleHandler);
+      _viewLinkJoinsMenuItem = new ToolStripMenuItem(CommandText.ViewLinkJoinsCaption, Properties.Resources.ResourceBitmap15, this.FindJoinsHandler);
+      _addRuleMenuItem = new ToolStripMenuItem(CommandText.AddRuleCaption, Properties.Resources.ResourceBitmap01, this.AddRuleHandler);
 
       // The local file items are created only if ShowLocalFileCommands is true when the menu is
       // filled. Any code touching them must test the same flag, as OnContextMenuOpening does.
       if (this.ShowLocalFileCommands)
       {
-        _openFileMenuItem = new ToolStripMenuItem("Open File", Resources.ResourceBitmap22, this.OpenFileHandler);
-        _locateFileMenuItem = new ToolStripMenuItem(CommandText.ListView_ShowInFileExplorer, Resources.ResourceBitmap22, this.LocateFileHandler);
-        _editContentMenuItem = new ToolStripMenuItem("Edit File", Resources.ResourceBitmap08, this.EditFileHandler);
+        _openFileMenuItem = new ToolStripMenuItem("Open File", Properties.Resources.ResourceBitmap22, this.OpenFileHandler);
+        _locateFileMenuItem = new ToolStripMenuItem(CommandText.ListView_ShowInFileExplorer, Properties.Resources.ResourceBitmap22, this.LocateFileHandler);
+        _editContentMenuItem = new ToolStripMenuItem("Edit File", Properties.Resources.ResourceBitmap08, this.EditFileHandler);
       }
 
       items.Insert(0, _openUrlMenuItem);
@@ -526,7 +526,7 @@ namespace Cyotek.Web.Crawler.Ui
         result = string.Empty;
       }
 
-      return result.NormalizeLinebreaks();
+      return result.NormalizeLinebreaks(LinebreakStyle.Windows);
     }
 
     protected override IComparer<int> GetComparer(int column, Cyotek.Collections.SortOrder order)

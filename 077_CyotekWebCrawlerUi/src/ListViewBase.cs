@@ -332,8 +332,8 @@ namespace Cyotek.Web.Crawler.Ui
     [DesignerSerializationVisibility(DesignerSerializationVisibility.Hidden)]
     public SortOrder SortOrder
     {
-      get => this.ListView.SortOrder;
-      set => this.ListView.SortOrder = value;
+      get => (SortOrder)this.ListView.SortOrder;
+      set => this.ListView.SortOrder = (System.Windows.Forms.SortOrder)value;
     }
 
     /// <summary>
@@ -817,7 +817,7 @@ namespace Cyotek.Web.Crawler.Ui
       {
         SortOrder order;
 
-        order = this._listView.SortOrder;
+        order = (SortOrder)this._listView.SortOrder;
 
         if (order != SortOrder.None)
         {

@@ -4,6 +4,7 @@ using System.Threading;
 using System.Windows.Forms;
 using Cyotek.ExceptionHandler;
 using Cyotek.Windows.Forms;
+using TextBox = System.Windows.Forms.TextBox;
 
 namespace Cyotek.Web.Crawler.Ui
 {

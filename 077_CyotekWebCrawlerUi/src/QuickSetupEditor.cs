@@ -4,6 +4,7 @@ using System.ComponentModel;
 using System.Windows.Forms;
 using Cyotek.Web.Crawler.Ui.Properties;
 using Cyotek.Windows.Forms.TreeDiagram;
+using LinkKey = Cyotek.Web.Crawler.Sid;
 
 namespace Cyotek.Web.Crawler.Ui
 {
@@ -286,6 +287,15 @@ namespace Cyotek.Web.Crawler.Ui
       }
     }
 
+    private bool IsExternalNode(TreeDiagramNode node)
+    {
+      Uri baseUri;
+
+      baseUri = _project.GetBaseUri();
+
+      return node.Tag != null && !string.Equals(_project.LinkMap[(LinkKey)node.Tag].Uri.Host, baseUri?.Host, StringComparison.OrdinalIgnoreCase);
+    }
+
     private void RegisterHosts(bool invert)
     {
       LinkInfo linkInfo;
@@ -361,7 +371,7 @@ namespace Cyotek.Web.Crawler.Ui
       // 
       this.toggleNodeHostToolStripMenuItem.Name = "toggleNodeHostToolStripMenuItem";
       this.toggleNodeHostToolStripMenuItem.Size = new System.Drawing.Size(180, 22);
-      this.toggleNodeHostToolStripMenuItem.Text = Resources.QuickSetupEditor_ContextMenu_IncludeHostMenuItemText;
+      this.toggleNodeHostToolStripMenuItem.Text = Properties.Resources.QuickSetupEditor_ContextMenu_IncludeHostMenuItemText;
       this.toggleNodeHostToolStripMenuItem.Click += this.ToggleNodeHostToolStripMenuItem_Click;
       // 
       // toolStripSeparator
@@ -374,7 +384,7 @@ namespace Cyotek.Web.Crawler.Ui
       this.viewDetailsToolStripMenuItem.Image = global::Cyotek.Web.Crawler.Ui.Properties.Resources.ResourceBitmap24;
       this.viewDetailsToolStripMenuItem.Name = "viewDetailsToolStripMenuItem";
       this.viewDetailsToolStripMenuItem.Size = new System.Drawing.Size(180, 22);
-      this.viewDetailsToolStripMenuItem.Text = Resources.CommonMenu_ViewDetails_Text;
+      this.viewDetailsToolStripMenuItem.Text = Properties.Resources.CommonMenu_ViewDetails_Text;
       this.viewDetailsToolStripMenuItem.Click += this.ViewDetailsToolStripMenuItem_Click;
       // 
       // QuickSetupEditor

@@ -105,7 +105,7 @@ namespace Cyotek.Web.Crawler.Ui
       else
       {
         // With nothing selected the project is left untouched and only a warning is shown.
-        MessageWindow.Warn(Resources.RemoveMissingLinksDialog_no_selection, this.Text);
+        MessageWindow.Warn(Properties.Resources.RemoveMissingLinksDialog_no_selection, this.Text);
       }
     }
 
@@ -136,7 +136,7 @@ namespace Cyotek.Web.Crawler.Ui
       _description.Name = "_description";
       _description.Size = new System.Drawing.Size(73, 13);
       _description.TabIndex = 0;
-      _description.Text = Resources.RemoveMissingLinksDialog__description;
+      _description.Text = Properties.Resources.RemoveMissingLinksDialog__description;
       //
       // _removeButton
       //
@@ -145,7 +145,7 @@ namespace Cyotek.Web.Crawler.Ui
       _removeButton.Name = "_removeButton";
       _removeButton.Size = new System.Drawing.Size(75, 23);
       _removeButton.TabIndex = 2;
-      _removeButton.Text = Resources.RemoveMissingLinksDialog_remove;
+      _removeButton.Text = Properties.Resources.RemoveMissingLinksDialog_remove;
       _removeButton.UseVisualStyleBackColor = true;
       _removeButton.Click += this.RemoveButton_Click;
       //
@@ -157,7 +157,7 @@ namespace Cyotek.Web.Crawler.Ui
       _cancelButton.Name = "_cancelButton";
       _cancelButton.Size = new System.Drawing.Size(75, 23);
       _cancelButton.TabIndex = 3;
-      _cancelButton.Text = Resources.RemoveMissingLinksDialog_cancel;
+      _cancelButton.Text = Properties.Resources.RemoveMissingLinksDialog_cancel;
       _cancelButton.UseVisualStyleBackColor = true;
       _cancelButton.Click += this.CancelButton_Click;
       //
@@ -183,7 +183,7 @@ namespace Cyotek.Web.Crawler.Ui
       this.Controls.Add(_description);
       this.FormBorderStyle = FormBorderStyle.Sizable;
       this.Name = "RemoveMissingLinksDialog";
-      this.Text = Resources.RemoveMissingLinksDialog__caption;
+      this.Text = Properties.Resources.RemoveMissingLinksDialog__caption;
       this.ResumeLayout(false);
       this.PerformLayout();
     }

@@ -108,7 +108,7 @@ namespace Cyotek.Web.Crawler.Ui
     {
       // Runs through ExceptionManager so a failure loading the MIME database is handled there
       // rather than escaping the click handler.
-      ExceptionManager.PerformAction(this.SetDefaultItems);
+      ExceptionManager.PerformAction(this.SetDefaultItems, "Failed to load MIME types", "Unable to load the default MIME types.");
     }
 
     private void CreateList(List<string> items)

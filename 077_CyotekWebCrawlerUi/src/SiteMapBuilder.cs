@@ -347,6 +347,28 @@ namespace Cyotek.Web.Crawler.Ui
       return hit;
     }
 
+    /// <summary>
+    /// Colours each node by the state of its link: failed links red, links not scanned yellow.
+    /// </summary>
+    private static void Refresh(WebCrawlerProject project, TreeDiagramNode node)
+    {
+      LinkInfo linkInfo;
+
+      linkInfo = node.Tag is Sid id ? project.LinkMap[id] : null;
+
+      if (linkInfo != null)
+      {
+        node.StyleName = linkInfo.Exception != null || (int)linkInfo.HttpStatus >= 400
+          ? "error"
+          : SiteMapBuilder.ShouldScanLink(project, linkInfo) || SiteMapBuilder.HasParents(project, linkInfo) ? "warning" : "default";
+      }
+
+      foreach (TreeDiagramNode child in node.ChildNodes)
+      {
+        SiteMapBuilder.Refresh(project, child);
+      }
+    }
+
     private static bool IsSkipped(SkipReason skipReason)
     {
       // Unknown and DoNotFollow don't count as skips, so those links show their document title

@@ -2,6 +2,7 @@ using System;
 using System.ComponentModel;
 using System.Windows.Forms;
 using Cyotek.Windows.Forms;
+using TextBox = System.Windows.Forms.TextBox;
 
 namespace Cyotek.Web.Crawler.Ui
 {

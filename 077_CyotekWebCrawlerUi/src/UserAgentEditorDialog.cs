@@ -4,6 +4,7 @@ using Cyotek.ApplicationServices;
 using Cyotek.Collections;
 using Cyotek.Data;
 using Cyotek.Windows.Forms;
+using TextBox = System.Windows.Forms.TextBox;
 
 namespace Cyotek.Web.Crawler.Ui
 {
@@ -76,7 +77,7 @@ namespace Cyotek.Web.Crawler.Ui
         // The store is cleared and its schema rebuilt before rows are added, so the saved list
         // holds only the lines currently in the text box, in their order.
         userAgentsStore.Clear();
-        userAgentsStore.Schema = new StoreSchema(new StoreColumn(WebCrawlerUiHelpers.UserAgentStoreUserAgentColumn, typeof(string)));
+        userAgentsStore.Schema = new StoreSchema(new[] { new StoreColumn(WebCrawlerUiHelpers.UserAgentStoreUserAgentColumn, typeof(string)) });
 
         foreach (string userAgent in list)
         {

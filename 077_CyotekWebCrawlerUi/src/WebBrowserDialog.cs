@@ -480,7 +480,7 @@ namespace Cyotek.Web.Crawler.Ui
       //
       this.backwardsButton.DisplayStyle = System.Windows.Forms.ToolStripItemDisplayStyle.Image;
       this.backwardsButton.Enabled = false;
-      this.backwardsButton.Image = Resources.ResourceBitmap16;
+      this.backwardsButton.Image = Properties.Resources.ResourceBitmap16;
       this.backwardsButton.ImageTransparentColor = System.Drawing.Color.Magenta;
       this.backwardsButton.Name = EmbeddedStringTable.LookupString(3525);
       this.backwardsButton.Size = new System.Drawing.Size(23, 24);
@@ -491,7 +491,7 @@ namespace Cyotek.Web.Crawler.Ui
       //
       this.forwardsButton.DisplayStyle = System.Windows.Forms.ToolStripItemDisplayStyle.Image;
       this.forwardsButton.Enabled = false;
-      this.forwardsButton.Image = Resources.ResourceBitmap17;
+      this.forwardsButton.Image = Properties.Resources.ResourceBitmap17;
       this.forwardsButton.ImageTransparentColor = System.Drawing.Color.Magenta;
       this.forwardsButton.Name = EmbeddedStringTable.LookupString(3558);
       this.forwardsButton.Size = new System.Drawing.Size(23, 24);
@@ -512,7 +512,7 @@ namespace Cyotek.Web.Crawler.Ui
       //
       this.reloadButton.DisplayStyle = System.Windows.Forms.ToolStripItemDisplayStyle.Image;
       this.reloadButton.Enabled = false;
-      this.reloadButton.Image = Resources.ResourceBitmap18;
+      this.reloadButton.Image = Properties.Resources.ResourceBitmap18;
       this.reloadButton.ImageTransparentColor = System.Drawing.Color.Magenta;
       this.reloadButton.Name = EmbeddedStringTable.LookupString(3367);
       this.reloadButton.Size = new System.Drawing.Size(23, 24);
@@ -523,7 +523,7 @@ namespace Cyotek.Web.Crawler.Ui
       //
       this.stopButton.DisplayStyle = System.Windows.Forms.ToolStripItemDisplayStyle.Image;
       this.stopButton.Enabled = false;
-      this.stopButton.Image = Resources.ResourceBitmap19;
+      this.stopButton.Image = Properties.Resources.ResourceBitmap19;
       this.stopButton.ImageTransparentColor = System.Drawing.Color.Magenta;
       this.stopButton.Name = EmbeddedStringTable.LookupString(3394);
       this.stopButton.Size = new System.Drawing.Size(23, 24);
@@ -596,7 +596,7 @@ namespace Cyotek.Web.Crawler.Ui
       // backwardsToolStripMenuItem
       //
       this.backwardsToolStripMenuItem.Enabled = false;
-      this.backwardsToolStripMenuItem.Image = Resources.ResourceBitmap16;
+      this.backwardsToolStripMenuItem.Image = Properties.Resources.ResourceBitmap16;
       this.backwardsToolStripMenuItem.Name = EmbeddedStringTable.LookupString(3584);
       this.backwardsToolStripMenuItem.ShortcutKeys = System.Windows.Forms.Keys.Alt | System.Windows.Forms.Keys.Left;
       this.backwardsToolStripMenuItem.Size = new System.Drawing.Size(175, 22);
@@ -606,7 +606,7 @@ namespace Cyotek.Web.Crawler.Ui
       // forwardsToolStripMenuItem
       //
       this.forwardsToolStripMenuItem.Enabled = false;
-      this.forwardsToolStripMenuItem.Image = Resources.ResourceBitmap17;
+      this.forwardsToolStripMenuItem.Image = Properties.Resources.ResourceBitmap17;
       this.forwardsToolStripMenuItem.Name = EmbeddedStringTable.LookupString(3632);
       this.forwardsToolStripMenuItem.ShortcutKeys = System.Windows.Forms.Keys.Alt | System.Windows.Forms.Keys.Right;
       this.forwardsToolStripMenuItem.Size = new System.Drawing.Size(175, 22);
@@ -615,7 +615,7 @@ namespace Cyotek.Web.Crawler.Ui
       //
       // stopToolStripMenuItem
       //
-      this.stopToolStripMenuItem.Image = Resources.ResourceBitmap19;
+      this.stopToolStripMenuItem.Image = Properties.Resources.ResourceBitmap19;
       this.stopToolStripMenuItem.Name = EmbeddedStringTable.LookupString(3680);
       this.stopToolStripMenuItem.Size = new System.Drawing.Size(132, 22);
       this.stopToolStripMenuItem.Text = EmbeddedStringTable.LookupString(3999);
@@ -623,7 +623,7 @@ namespace Cyotek.Web.Crawler.Ui
       //
       // reloadToolStripMenuItem
       //
-      this.reloadToolStripMenuItem.Image = Resources.ResourceBitmap18;
+      this.reloadToolStripMenuItem.Image = Properties.Resources.ResourceBitmap18;
       this.reloadToolStripMenuItem.Name = EmbeddedStringTable.LookupString(4022);
       this.reloadToolStripMenuItem.ShortcutKeys = System.Windows.Forms.Keys.F5;
       this.reloadToolStripMenuItem.Size = new System.Drawing.Size(132, 22);

@@ -19,11 +19,23 @@ using Cyotek.Windows.Forms.Editors;
 using Cyotek.Net.Http;
 using ComboBox = Cyotek.Windows.Forms.ComboBox;
 using LinkLabel = Cyotek.Windows.Forms.LinkLabel;
+using File = System.IO.File;
+using Directory = System.IO.Directory;
 
 namespace Cyotek.Web.Crawler.Ui
 {
+  using Form = System.Windows.Forms.Form;
+
+  using Resources = Cyotek.Web.Crawler.Ui.Properties.Resources;
+
   public static class WebCrawlerUiHelpers
   {
+    #region Constants
+
+    public const string UserAgentStoreUserAgentColumn = "ua";
+
+    #endregion
+
     #region Methods
 
     public static void EditFile(LinkInfo link)
@@ -122,7 +134,7 @@ namespace Cyotek.Web.Crawler.Ui
           flags |= ShellOperationFlags.AllowUndo | ShellOperationFlags.WantNukeWarning;
         }
 
-        Shell.EmptyFolder(hWnd, path, flags);
+        Shell.EmptyFolder(path, flags);
       }
     }
 
@@ -598,7 +610,7 @@ namespace Cyotek.Web.Crawler.Ui
 
     private static StoreSchema GetUserAgentSchemaImplementation()
     {
-      return new StoreSchema(new StoreColumn("ua", typeof(string)));
+      return new StoreSchema(new[] { new StoreColumn(UserAgentStoreUserAgentColumn, typeof(string)) });
     }
 
     #endregion

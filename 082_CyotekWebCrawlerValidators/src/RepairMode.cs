@@ -24,6 +24,11 @@ namespace Cyotek.Web.Crawler.Validators
     /// <summary>
     /// The crawler does not perform any repairs
     /// </summary>
-    NotAvailable = 3
+    NotAvailable = 3,
+
+    // names the crawler UI (077) uses for these values
+    AllowClose = Optional,
+    NoClose = Required,
+    ForceClose = NotAvailable
   }
 }

@@ -55,6 +55,12 @@ namespace Cyotek.Web.Crawler
     /// </summary>
     All = Domain | SubDomains | SiblingDomains | External | LinkedResources,
     EntireWebsite = Website,
-    SinglePage = None
+    SinglePage = None,
+
+    // names the crawler UI (077) uses for these values
+    ImagesOnly = 1 << 6,
+    MediaOnly = 1 << 7,
+    PageOnly = 1 << 8,
+    SameHostOnly = Domain
   }
 }

@@ -17,6 +17,10 @@ namespace Cyotek.Web.Crawler
     [Description("Microsoft Edge WebView2")]
     WebView2 = 3,
     HonorRobots = Default,
-    Ignore = None
+    Ignore = None,
+    Automatic = Default,
+    Integrated = Default,
+    InternetExplorerEngine = InternetExplorer,
+    Disabled = None
   }
 }

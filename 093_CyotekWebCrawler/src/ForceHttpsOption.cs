@@ -18,6 +18,11 @@ namespace Cyotek.Web.Crawler
     /// <summary>
     /// Https links found on an http page will be forced to http.
     /// </summary>
-    Custom
+    Custom,
+
+    // names the crawler UI (077) uses for these values
+    None = Never,
+    ForceHttps = Always,
+    ForceHttp = 3
   }
 }

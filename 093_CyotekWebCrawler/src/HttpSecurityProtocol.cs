@@ -35,5 +35,7 @@ namespace Cyotek.Web.Crawler
     Tls13 = 1 << 4,
     Default = None,
 
+    // names the crawler UI (077) uses for these values
+    Tls = Tls10
   }
 }

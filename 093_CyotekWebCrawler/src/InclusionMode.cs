@@ -25,5 +25,10 @@ namespace Cyotek.Web.Crawler
     /// </summary>
     AllExcluding,
     ExcludingOnly = AllExcluding,
+
+    // names the crawler UI (077) uses for these values
+    Accept = All,
+    Include = OnlyIncluding,
+    Exclude = AllExcluding
   }
 }

@@ -12,6 +12,10 @@ namespace Cyotek.Web.Crawler
 
     RequestsPerSecond,
 
-    RequestsPerMinute
+    RequestsPerMinute,
+
+    // names the crawler UI (077) uses for these values
+    SecondsBetweenRequests = 3,
+    SecondsBetweenPageRequests = 4
   }
 }

@@ -14,6 +14,9 @@ namespace Cyotek.Web.Crawler
     /// <summary>
     /// Sort the nodes
     /// </summary>
-    Sort = 1 << 0
+    Sort = 1 << 0,
+
+    // names the crawler UI (077) uses for these values
+    FirstLevelOnly = 1 << 1
   }
 }

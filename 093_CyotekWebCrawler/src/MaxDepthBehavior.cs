@@ -13,7 +13,9 @@ namespace Cyotek.Web.Crawler
     /// <summary>
     /// Skip all items outside of maximum depth
     /// </summary>
-    Skip = 1
+    Skip = 1,
 
+    // names the crawler UI (077) uses for these values
+    Override = 2
   }
 }

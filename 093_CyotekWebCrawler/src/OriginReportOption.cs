@@ -16,7 +16,9 @@ namespace Cyotek.Web.Crawler
     /// <summary>
     /// Origin reports are stored within the project, rather than attached as separate files.
     /// </summary>
-    Embedded = 1 << 2
+    Embedded = 1 << 2,
 
+    // names the crawler UI (077) uses for these values
+    IncludeSource = 1 << 3
   }
 }

@@ -25,6 +25,9 @@ namespace Cyotek.Web.Crawler
     /// Removes any prefixes from folder paths. Makes use of the value declared in <see cref="WebCrawlerProject.StripPrefix"/>
     /// </summary>
     Remove = 3,
-    Both = 4
+    Both = 4,
+
+    // names the crawler UI (077) uses for these values
+    Match = Auto
   }
 }

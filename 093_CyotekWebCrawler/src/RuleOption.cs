@@ -29,5 +29,14 @@ namespace Cyotek.Web.Crawler
     HonorTransformationTextReplacementSettings = 1 << 14,
     MatchTextToUriPath = 1 << 15,
     LinkedFiles = 1 << 16,
+
+    // names the crawler UI (077) uses for these values
+    Skip = Exclude,
+    Embed = IncludeImages,
+    Preload = HighPriority,
+    Download = 1 << 17,
+    Follow = 1 << 18,
+    AssumeResponseTypeMatchesRequest = 1 << 19,
+    ExcludeFromProcessRules = 1 << 20
   }
 }

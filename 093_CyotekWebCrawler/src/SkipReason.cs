@@ -37,6 +37,12 @@ namespace Cyotek.Web.Crawler
     /// </summary>
     [Description("Ignored during scan")]
     NotPermanent,
-    MatchesRulePattern
+    MatchesRulePattern,
+
+    // names the crawler UI (077) uses for these values
+    Blacklist = MatchesRulePattern,
+    DoNotFollow,
+    Ignored,
+    VersionNotFound
   }
 }

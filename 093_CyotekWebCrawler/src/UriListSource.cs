@@ -10,6 +10,9 @@ namespace Cyotek.Web.Crawler
     /// </summary>
     None = 0,
     Collection = 1 << 0,
-    File = 1 << 1
+    File = 1 << 1,
+
+    // names the crawler UI (077) uses for these values
+    Text = 1 << 2
   }
 }

@@ -17,6 +17,10 @@ namespace Cyotek.Web.Crawler
     Skipped,
     Error,
     Processing,
-    Processed
+    Processed,
+
+    // names the crawler UI (077) uses for these values
+    Exception = Error,
+    Skipping = Skipped
   }
 }

@@ -47,5 +47,9 @@ namespace Cyotek.Web.Crawler
     PageRetrievalNotSupported = 1 << 9,
     UseCanonicalUrisNotSupported = 1 << 10,
 
+    // names the crawler UI (077) uses for these values
+    RequestCaching = NotModified,
+    DataExtraction = DataUris,
+    RepositioningFiles = CanonicalUrls
   }
 }

@@ -13,6 +13,10 @@ namespace Cyotek.Web.Crawler
     /// <summary>
     /// All combines the four single flags, so a new flag must be added here too.
     /// </summary>
-    All = Project | Forms | Rules | Links
+    All = Project | Forms | Rules | Links,
+
+    // names the crawler UI (077) uses for these values
+    AdditionalHosts = 1 << 4,
+    Validators = 1 << 5
   }
 }

@@ -16,7 +16,7 @@ namespace Cyotek.Drawing.PaletteFormat
       this.Maximum = int.MaxValue;
       // Save only, although reading is implemented below.
       this.FormatSupport = FormatSupport.SwatchNames;
-      this.PersistenceOptions = PersistenceOptions.Write;
+      this.PersistenceOptions = PersistenceOptions.Read | PersistenceOptions.Write;
     }
 
     #endregion

@@ -12,7 +12,7 @@ using Xunit;
 
 namespace PaletteEditor.Tests
 {
-  public class PaletteEditorTests : IDisposable
+  public partial class PaletteEditorTests : IDisposable
   {
     #region Fields
 

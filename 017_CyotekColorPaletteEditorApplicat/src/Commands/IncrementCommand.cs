@@ -1,5 +1,6 @@
 using Cyotek.Drawing;
 using Cyotek.Windows.Forms;
+using HslColor = Cyotek.Drawing.HslColor;
 
 namespace Cyotek.ColorPaletteEditor.ApplicationServices.Commands
 {

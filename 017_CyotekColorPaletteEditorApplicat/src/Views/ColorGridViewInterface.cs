@@ -7,6 +7,7 @@ using Cyotek.ColorPaletteEditor.ApplicationServices.Commands;
 using Cyotek.ColorPaletteEditor.Windows.Forms;
 using Cyotek.Drawing;
 using Cyotek.Windows.Forms;
+using KeyEventArgs = System.Windows.Forms.KeyEventArgs;
 
 namespace Cyotek.ColorPaletteEditor.ApplicationServices.Views {
     #region  Classes
@@ -92,13 +93,15 @@ namespace Cyotek.ColorPaletteEditor.ApplicationServices.Views {
         protected override void OnResize(EventArgs e) {
             base.OnResize(e);
             // In manual mode the grid layout is reapplied on every resize.
-            if (_colorGrid != null && Settings.GridMode == GridMode.Manual) {
+            if (_colorGrid != null && Settings?.GridMode == GridMode.Manual) {
                 this.SetColumns();
             }
 
             // The column slider is hidden once the panel is too narrow for it to sit left of the
             // index box.
-            _inspector.Visible = _columnValueDisplay.Left > _inspector.Right;
+            if (_inspector != null) {
+                _inspector.Visible = _columnValueDisplay.Left > _inspector.Right;
+            }
         }
         protected override void OnSettingsChanged() {
             base.OnSettingsChanged();

@@ -5,6 +5,7 @@ using System.Windows.Forms;
 using Cyotek.ApplicationServices;
 using Cyotek.ColorPaletteEditor.ApplicationServices.Commands;
 using Cyotek.Windows.Forms;
+using KeyEventArgs = System.Windows.Forms.KeyEventArgs;
 
 namespace Cyotek.ColorPaletteEditor.ApplicationServices.Views
 {

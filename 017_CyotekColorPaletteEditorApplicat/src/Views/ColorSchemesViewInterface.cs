@@ -10,6 +10,7 @@ using Cyotek.ColorPaletteEditor.Windows.Forms;
 using Cyotek.Drawing;
 using Cyotek.Windows.Forms;
 using HslColor = Cyotek.Windows.Forms.HslColor;
+using GroupBox = Cyotek.Windows.Forms.GroupBox;
 
 #endregion Usings
 

@@ -8,6 +8,8 @@ using Cyotek.ColorPaletteEditor.ApplicationServices.Commands;
 using Cyotek.Drawing;
 using Cyotek.Windows.Forms;
 using Cyotek.ColorPaletteEditor.Windows.Forms;
+using GroupBox = Cyotek.Windows.Forms.GroupBox;
+using TextBox = System.Windows.Forms.TextBox;
 
 namespace Cyotek.ColorPaletteEditor.ApplicationServices.Views
 {
@@ -467,6 +469,32 @@ namespace Cyotek.ColorPaletteEditor.ApplicationServices.Views
     #endregion
 
     #region Update
+
+    /// <summary>
+    /// Shows the selected swatch in the fields without writing it back to the palette.
+    /// </summary>
+    private void ResetValue()
+    {
+      ColorEntry color;
+      int index;
+      bool updating;
+
+      index = this.Application?.SelectedColorIndex ?? -1;
+      color = this.Palette != null && index.Between(0, this.Palette.Count - 1) ? this.Palette[index] : null;
+      updating = this.IsUpdating;
+
+      try
+      {
+        this.IsUpdating = true;
+        this._tName.Text = color?.Name ?? string.Empty;
+        this._tColor.Text = color != null ? color.ToString("#{hexrgb}") : string.Empty;
+        this._colorEditorManager.Update(color);
+      }
+      finally
+      {
+        this.IsUpdating = updating;
+      }
+    }
 
     private void FlushColor(int index)
     {

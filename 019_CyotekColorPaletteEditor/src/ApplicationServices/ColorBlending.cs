@@ -56,7 +56,7 @@ namespace Cyotek.ColorPaletteEditor.ApplicationServices
       l = (otherColor.L - color.L) * by + color.L;
 
       // The constructor takes lightness before saturation, which is why l is passed ahead of s.
-      return new HslColor(color.A, h, l, s);
+      return new HslColor(color.A, h, s, l);
     }
 
     #endregion

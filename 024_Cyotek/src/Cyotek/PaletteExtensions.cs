@@ -1,7 +1,6 @@
 using System.Collections.Generic;
 using Cyotek.ColorPaletteEditor.Windows.Forms;
 using Cyotek.Drawing;
-using Cyotek.Drawing.Color.Abstractions;
 using Cyotek.Windows.Forms;
 using ColorCollection = Cyotek.Drawing.ColorCollection;
 

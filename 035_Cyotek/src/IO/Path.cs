@@ -246,6 +246,14 @@ namespace Cyotek.IO
     }
 
     /// <summary>
+    /// Whether the path names an existing folder.
+    /// </summary>
+    public static bool IsFolder(string path)
+    {
+      return System.IO.Directory.Exists(path);
+    }
+
+    /// <summary>
     /// Whether path lies inside the folder basePath (or is that folder).
     /// </summary>
     public static bool IsSubFolder(string basePath, string path)

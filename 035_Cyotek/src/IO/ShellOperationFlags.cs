@@ -67,6 +67,9 @@ namespace Cyotek.IO
 
     NoErrorUI = NoErrorUi,
 
-    NoCopySecurityAttributes = DoNotCopySecurityAttributes
+    NoCopySecurityAttributes = DoNotCopySecurityAttributes,
+
+    // names the crawler UI (077) uses for these values
+    WantNukeWarning = ShowNukeWarning
   }
 }

@@ -29,7 +29,7 @@ namespace Cyotek.Web.Crawler.Ui.Commands
     {
       base.Execute(commandSource, arguments);
 
-      if (MessageWindow.Show("This operation will clear all previously crawled links. Are you sure you wish to continue?", "Are you sure?", MessageWindow.DefaultTitleOrCurrentProduct, MessageBoxButtons.YesNo, MessageBoxIcon.Question) == DialogResult.Yes)
+      if (MessageWindow.Show("This operation will clear all previously crawled links. Are you sure you wish to continue?", "Are you sure?", AssemblyHelpers.GetProductName(), MessageBoxButtons.YesNo, MessageBoxIcon.Question) == DialogResult.Yes)
       {
         // The scan index is reset together with the map so the next crawl starts from the
         // beginning instead of an index into an emptied map.

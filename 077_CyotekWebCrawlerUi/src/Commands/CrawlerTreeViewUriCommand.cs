@@ -2,6 +2,7 @@ using System;
 using System.Windows.Forms;
 using Cyotek.ApplicationServices;
 using Cyotek.Windows.Forms;
+using TreeView = System.Windows.Forms.TreeView;
 
 namespace Cyotek.Web.Crawler.Ui.Commands
 {

@@ -10,6 +10,13 @@ namespace Cyotek.Web.Crawler.Ui.Commands
   /// <seealso cref="Cyotek.ApplicationServices.Windows.Forms.Commands.OptionsCommandBase" />
   public abstract class ProjectOptionsCommand : OptionsCommandBase
   {
+    #region Properties
+
+    /// <summary>Longer text of the command (a status bar hint).</summary>
+    public string Description { get; set; }
+
+    #endregion
+
     #region  Constructors
 
     /// <summary>

@@ -4,6 +4,12 @@ namespace Cyotek.Web.Crawler.Ui.Commands
 {
   public class SettingsUriCommand : CrawlerTextCommand
   {
+    #region Constants
+
+    private const string ResourceFieldUri = "The address of the website to crawl";
+
+    #endregion
+
     #region Fields
 
     private bool _isUpdating;

@@ -1,6 +1,7 @@
 using System;
 using System.Windows.Forms;
 using Cyotek.Windows.Forms;
+using ListView = System.Windows.Forms.ListView;
 
 namespace Cyotek.Web.Crawler.Ui.Commands
 {

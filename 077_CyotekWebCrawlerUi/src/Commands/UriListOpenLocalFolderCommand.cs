@@ -3,6 +3,7 @@ using System.Windows.Forms;
 using Cyotek.ApplicationServices;
 using Cyotek.Web.Crawler.Resources;
 using Cyotek.Windows.Forms;
+using ListView = System.Windows.Forms.ListView;
 
 namespace Cyotek.Web.Crawler.Ui.Commands
 {

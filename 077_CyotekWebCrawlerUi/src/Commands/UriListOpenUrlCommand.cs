@@ -1,5 +1,6 @@
 using System.Windows.Forms;
 using Cyotek.Windows.Forms;
+using ListView = System.Windows.Forms.ListView;
 
 namespace Cyotek.Web.Crawler.Ui.Commands
 {

@@ -1,6 +1,7 @@
 using System;
 using System.Windows.Forms;
 using Cyotek.Windows.Forms;
+using TreeView = System.Windows.Forms.TreeView;
 
 namespace Cyotek.Web.Crawler.Ui.Commands
 {

@@ -99,7 +99,7 @@ namespace Cyotek.Web.Crawler.Ui.Design
       this._description.Name = "_description";
       this._description.Size = new Size(430, 26);
       this._description.TabIndex = 0;
-      this._description.Text = resources.AdditionalHostsEditor_Description;
+      this._description.Text = Properties.Resources.AdditionalHostsEditor_Description;
 
       this._fileHosts.Anchor = AnchorStyles.Top | AnchorStyles.Bottom | AnchorStyles.Left | AnchorStyles.Right;
       this._fileHosts.CueText = null;
@@ -115,7 +115,7 @@ namespace Cyotek.Web.Crawler.Ui.Design
       this._host.RegularColor = Color.Empty;
       this._host.Size = new Size(59, 14);
       this._host.TabIndex = 3;
-      this._host.Text = resources.AdditionalHostsEditor_Host;
+      this._host.Text = Properties.Resources.AdditionalHostsEditor_Host;
       this._host.Click += Host_Click;
 
       this.AutoScaleDimensions = new SizeF(6F, 13F);

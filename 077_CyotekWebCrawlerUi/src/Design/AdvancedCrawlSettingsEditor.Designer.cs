@@ -2,6 +2,9 @@ using System;
 using System.Linq;
 using System.Windows.Forms;
 using Cyotek.Windows.Forms;
+using ComboBox = System.Windows.Forms.ComboBox;
+using TextBox = System.Windows.Forms.TextBox;
+using FeatureSupport = Cyotek.Web.Crawler.WebCrawlerFeatureSupport;
 
 namespace Cyotek.Web.Crawler.Ui.Design
 {

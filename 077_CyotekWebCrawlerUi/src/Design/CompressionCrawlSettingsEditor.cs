@@ -40,17 +40,17 @@ namespace Cyotek.Web.Crawler.Ui.Design
 
     public override void ReadSettings()
     {
-      Abstractions.Net.ContentEncoding encoding;
+      Cyotek.Net.Http.ContentEncoding encoding;
 
       encoding = this.Settings.ContentEncoding;
 
       // Each box reflects one flag; bits without a box here are not shown and are dropped on the
       // next write.
-      this._checkBoxIdentity.Checked = (encoding & Abstractions.Net.ContentEncoding.Identity) != 0;
-      this._checkBoxZstd.Checked = (encoding & Abstractions.Net.ContentEncoding.Zstd) != 0;
-      this._checkBoxDeflate.Checked = (encoding & Abstractions.Net.ContentEncoding.Deflate) != 0;
-      this._checkBoxGzip.Checked = (encoding & Abstractions.Net.ContentEncoding.Gzip) != 0;
-      this._checkBoxSdch.Checked = (encoding & Abstractions.Net.ContentEncoding.Sdch) != 0;
+      this._checkBoxIdentity.Checked = (encoding & Cyotek.Net.Http.ContentEncoding.Identity) != 0;
+      this._checkBoxZstd.Checked = (encoding & Cyotek.Net.Http.ContentEncoding.Zstd) != 0;
+      this._checkBoxDeflate.Checked = (encoding & Cyotek.Net.Http.ContentEncoding.Deflate) != 0;
+      this._checkBoxGzip.Checked = (encoding & Cyotek.Net.Http.ContentEncoding.Gzip) != 0;
+      this._checkBoxSdch.Checked = (encoding & Cyotek.Net.Http.ContentEncoding.Sdch) != 0;
 
       base.ReadSettings();
     }
@@ -58,39 +58,39 @@ namespace Cyotek.Web.Crawler.Ui.Design
     public override void WriteSettings()
     {
       WebCrawlerProject settings;
-      Abstractions.Net.ContentEncoding encoding;
+      Cyotek.Net.Http.ContentEncoding encoding;
 
       settings = this.Settings;
       // Starts from None so unchecked encodings are cleared rather than kept from the previous
       // value.
-      encoding = Abstractions.Net.ContentEncoding.None;
+      encoding = Cyotek.Net.Http.ContentEncoding.None;
 
       if (this._checkBoxSdch.Checked)
       {
-        encoding |= Abstractions.Net.ContentEncoding.Sdch;
+        encoding |= Cyotek.Net.Http.ContentEncoding.Sdch;
       }
 
       if (this._checkBoxIdentity.Checked)
       {
-        encoding |= Abstractions.Net.ContentEncoding.Identity;
+        encoding |= Cyotek.Net.Http.ContentEncoding.Identity;
       }
 
       if (this._checkBoxZstd.Checked)
       {
-        encoding |= Abstractions.Net.ContentEncoding.Zstd;
+        encoding |= Cyotek.Net.Http.ContentEncoding.Zstd;
       }
 
       if (this._checkBoxGzip.Checked)
       {
-        encoding |= Abstractions.Net.ContentEncoding.Gzip;
+        encoding |= Cyotek.Net.Http.ContentEncoding.Gzip;
       }
 
       if (this._checkBoxDeflate.Checked)
       {
-        encoding |= Abstractions.Net.ContentEncoding.Deflate;
+        encoding |= Cyotek.Net.Http.ContentEncoding.Deflate;
       }
 
-      // With every box unchecked the project is saved with ContentEncoding.None.
+      // With every box unchecked the project is saved with Cyotek.Net.Http.ContentEncoding.None.
       settings.ContentEncoding = encoding;
 
       base.WriteSettings();

@@ -1,5 +1,7 @@
 namespace Cyotek.Web.Crawler.Ui.Design
 {
+  using Resources = Cyotek.Web.Crawler.Ui.Properties.Resources;
+
   public class CookieEditor : BaseSettingsEditor
   {
     #region Fields

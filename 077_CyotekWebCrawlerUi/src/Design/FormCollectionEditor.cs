@@ -4,6 +4,8 @@ using Cyotek.Windows.Forms;
 
 namespace Cyotek.Web.Crawler.Ui.Design
 {
+  using Resources = Cyotek.Web.Crawler.Ui.Properties.Resources;
+
   public class FormCollectionEditor : CollectionEditorBase<FormCollection, Form>
   {
     #region Fields

@@ -5,6 +5,8 @@ using System.Windows.Forms;
 using Cyotek.Windows.Forms;
 using GroupBox = Cyotek.Windows.Forms.GroupBox;
 using LinkLabel = Cyotek.Windows.Forms.LinkLabel;
+using RadioButton = System.Windows.Forms.RadioButton;
+using TextBox = System.Windows.Forms.TextBox;
 
 namespace Cyotek.Web.Crawler.Ui.Design
 {

@@ -1,3 +1,4 @@
+using FeatureSupport = Cyotek.Web.Crawler.WebCrawlerFeatureSupport;
 namespace Cyotek.Web.Crawler.Ui.Design
 {
   public partial class UrlNormalizationOptionsPage : BaseSettingsEditor

@@ -2,6 +2,8 @@ using System;
 using System.Windows.Forms;
 using Cyotek.Net.Http;
 using Cyotek.Windows.Forms;
+using ComboBox = Cyotek.Windows.Forms.ComboBox;
+using FeatureSupport = Cyotek.Web.Crawler.WebCrawlerFeatureSupport;
 
 namespace Cyotek.Web.Crawler.Ui.Design;
 
@@ -52,7 +54,7 @@ public class WebsiteSettingsEditor : BaseSettingsEditor
     // box works without history.
     if (SettingsKey.DefaultSettings != null)
     {
-      _comboBoxMruUri = new ComboBoxMru(nameof(SettingsKey.DefaultSettings.UriHistory), _uriTextBox);
+      _comboBoxMruUri = new ComboBoxMru("UriHistory", _uriTextBox);
     }
 
     _uriTextBox.Text = settings.Uri;

@@ -8,7 +8,7 @@ using System.Resources;
 namespace Cyotek.Web.Crawler.Ui.Properties;
 
 [GeneratedCode("System.Resources.Tools.StronglyTypedResourceBuilder", "17.0.0.0")]
-internal class Resources
+internal partial class Resources
 {
 
   private static ResourceManager resourceMan;

@@ -3,6 +3,8 @@ using Cyotek.Windows.Forms.IndirectUi;
 
 namespace Cyotek.Web.Crawler.Ui.Settings;
 
+using Resources = Cyotek.Web.Crawler.Ui.Properties.Resources;
+
 public class EmbeddedWebBrowserPage : UiSettingGroupPage
 {
 

@@ -24,6 +24,11 @@ namespace Cyotek.Net.Http
 
     Unknown = 64,
 
-    All = Deflate | GZip | Compress | BZip2 | Brotli
+    All = Deflate | GZip | Compress | BZip2 | Brotli,
+
+    // names the crawler UI (077) uses
+    Gzip = GZip,
+    Zstd = 128,
+    Sdch = 256
   }
 }

@@ -20,7 +20,8 @@ namespace Cyotek.Win32
     {
       get
       {
-        if (_taskbar == null)
+        // the taskbar list (ITaskbarList3) exists from Windows 7 on; elsewhere there is no taskbar progress
+        if (_taskbar == null && OS.IsWindows7OrGreater)
         {
           _taskbar = (ITaskbarList3)Activator.CreateInstance(Type.GetTypeFromCLSID(new Guid("56FDF344-FD6D-11d0-958A-006097C9A090")));
           _taskbar.HrInit();
@@ -36,17 +37,17 @@ namespace Cyotek.Win32
 
     public static void SetOverlayIcon(IntPtr hwnd, IntPtr hIcon, string description)
     {
-      Taskbar.SetOverlayIcon(hwnd, hIcon, description);
+      Taskbar?.SetOverlayIcon(hwnd, hIcon, description);
     }
 
     public static void SetProgressState(IntPtr hwnd, int state)
     {
-      Taskbar.SetProgressState(hwnd, state);
+      Taskbar?.SetProgressState(hwnd, state);
     }
 
     public static void SetProgressValue(IntPtr hwnd, long current, long maximum)
     {
-      Taskbar.SetProgressValue(hwnd, (ulong)current, (ulong)maximum);
+      Taskbar?.SetProgressValue(hwnd, (ulong)current, (ulong)maximum);
     }
 
     #endregion Methods

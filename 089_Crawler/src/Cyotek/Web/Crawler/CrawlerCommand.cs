@@ -16,6 +16,9 @@ namespace Cyotek.Web.Crawler
     #endregion
     #region Properties
 
+    /// <summary>Longer text of the command (a status bar hint), set by the crawler UI commands.</summary>
+    public string Description { get; set; }
+
     public WebCrawlerProject Settings
     {
       get

@@ -5,6 +5,7 @@ using System.Windows.Forms;
 using Cyotek.ColorPaletteEditor.Serialization;
 using Cyotek.Drawing;
 using Cyotek.Windows.Forms;
+using ColorCollection = Cyotek.Drawing.ColorCollection;
 
 namespace Cyotek.ColorPaletteEditor.Windows.Forms
 {

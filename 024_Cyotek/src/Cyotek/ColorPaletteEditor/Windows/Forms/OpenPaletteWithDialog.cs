@@ -6,6 +6,7 @@ using System.Windows.Forms;
 using System.Windows.Forms.VisualStyles;
 using Cyotek.Drawing;
 using Cyotek.Windows.Forms;
+using ColorCollection = Cyotek.Drawing.ColorCollection;
 
 namespace Cyotek.ColorPaletteEditor.Windows.Forms
 {
@@ -198,7 +199,7 @@ namespace Cyotek.ColorPaletteEditor.Windows.Forms
 
         try
         {
-          ColorCollection colors;
+          ColorContainer colors;
 
           // The file is read again on every change of selection.
           colors = this._serializers[index].Deserialize(_fileName);

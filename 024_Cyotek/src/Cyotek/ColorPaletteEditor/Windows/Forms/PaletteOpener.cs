@@ -58,7 +58,7 @@ namespace Cyotek.ColorPaletteEditor.Windows.Forms
         {
           // The dialog may hand back a serializer without load support, so this is checked before
           // loading.
-          if ((serializer.PersistenceOptions & PersistenceOptions.Load) != PersistenceOptions.Load)
+          if ((serializer.PersistenceOptions & PersistenceOptions.Read) != PersistenceOptions.Read)
           {
             throw new InvalidOperationException("Selected serializer does not support load operations.");
           }

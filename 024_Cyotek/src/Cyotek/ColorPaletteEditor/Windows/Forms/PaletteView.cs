@@ -7,6 +7,9 @@ namespace Cyotek.ColorPaletteEditor.Windows.Forms
     {
         Standard = 0,
         Compact = 1,
-        Detailed = 2
+        Detailed = 2,
+        AreDifferent = 3,
+        AreIdentical = 4,
+        AreEqual = 5
     }
 }

@@ -7,6 +7,7 @@ namespace Cyotek.ColorPaletteEditor.Windows.Forms
   using Cyotek.Caching;
   using Cyotek.Drawing;
   using Cyotek.Windows.Forms;
+  using ColorCollection = Cyotek.Drawing.ColorCollection;
 
   public class PeColorGrid : ScrollControlBase
   {
@@ -780,7 +781,7 @@ namespace Cyotek.ColorPaletteEditor.Windows.Forms
         format = _toolTipFormat
                  ?? SR.PaletteEditor_ToolTip_DefaultFormatSpecifier;
 
-        _toolTip.SetToolTip(this, ColorExtensions.ToString(_colors[this.HotIndex], format));
+        _toolTip.SetToolTip(this, Cyotek.ColorPaletteEditor.ColorExtensions.ToString(_colors[this.HotIndex], format));
       }
     }
 

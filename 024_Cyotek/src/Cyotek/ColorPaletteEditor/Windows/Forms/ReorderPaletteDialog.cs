@@ -5,6 +5,7 @@ using Cyotek.Collections;
 using Cyotek.Drawing;
 using Cyotek.Windows.Forms;
 using SortOrder = Cyotek.Collections.SortOrder;
+using GroupBox = Cyotek.Windows.Forms.GroupBox;
 
 namespace Cyotek.ColorPaletteEditor.Windows.Forms
 {

@@ -1,7 +1,6 @@
 using System;
 using System.Drawing;
 using System.Windows.Forms;
-using Cyotek.ColorPaletteEditor.Resources;
 using Cyotek.Windows.Forms;
 
 namespace Cyotek.ColorPaletteEditor.Windows.Forms

@@ -7,6 +7,7 @@ using System.Windows.Forms;
 using Cyotek.Text;
 using Cyotek.Web;
 using Cyotek.Windows.Forms;
+using TextBox = System.Windows.Forms.TextBox;
 
 namespace Cyotek.ColorPaletteEditor.Windows.Forms
 {
@@ -184,8 +185,8 @@ namespace Cyotek.ColorPaletteEditor.Windows.Forms
           {
             Comments = comments,
             EmailAddress = emailAddress,
-            ProductName = entryAssembly.GetProductCode(),
-            ProductVersion = entryAssembly.GetProductVersion().ToString(),
+            ProductName = AssemblyHelpers.GetProductCode(entryAssembly),
+            ProductVersion = AssemblyHelpers.GetProductVersion(entryAssembly).ToString(),
             FileData = File.ReadAllBytes(fileName),
             FileName = Path.GetFileName(fileName),
           });

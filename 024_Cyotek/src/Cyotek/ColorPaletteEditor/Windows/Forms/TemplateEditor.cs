@@ -5,6 +5,7 @@ using System.Linq;
 using System.Windows.Forms;
 using Cyotek.ApplicationServices.ResourceManager;
 using Cyotek.Windows.Forms;
+using TextBox = System.Windows.Forms.TextBox;
 using Cyotek.Windows.Forms.TextEditor;
 using Cyotek.Windows.Forms.TextEditor.Completion;
 using Cyotek.Windows.Forms.TextEditor.Document;

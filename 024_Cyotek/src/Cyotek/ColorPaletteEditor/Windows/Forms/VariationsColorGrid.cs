@@ -4,6 +4,8 @@ using System.Drawing;
 using System.Windows.Forms;
 using Cyotek.Drawing;
 using Cyotek.Windows.Forms;
+using ColorCollection = Cyotek.Drawing.ColorCollection;
+using HslColor = Cyotek.Windows.Forms.HslColor;
 
 namespace Cyotek.ColorPaletteEditor.Windows.Forms
 {

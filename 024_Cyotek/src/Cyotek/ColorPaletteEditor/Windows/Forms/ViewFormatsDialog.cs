@@ -79,8 +79,8 @@ namespace Cyotek.ColorPaletteEditor.Windows.Forms
 
         // Import and Export are separate flags, so a format can be readable, writable, both or
         // neither.
-        isReadable = (serializer.PersistenceOptions & PersistenceOptions.Import) != 0;
-        isWritable = (serializer.PersistenceOptions & PersistenceOptions.Export) != 0;
+        isReadable = (serializer.PersistenceOptions & PersistenceOptions.Read) != 0;
+        isWritable = (serializer.PersistenceOptions & PersistenceOptions.Write) != 0;
 
         // A wrapped serializer is reported by the assembly of the type it wraps, so the file name
         // and version shown belong to that library rather than to the wrapper.

@@ -1,3 +1,4 @@
+using System.Drawing;
 using System.Windows.Forms;
 using Cyotek.Drawing;
 using Cyotek.Windows.Forms;
@@ -10,6 +11,14 @@ namespace Cyotek.ColorPaletteEditor.Windows.Forms
   public static class Extensions
   {
     #region Static Methods
+
+    /// <summary>
+    /// The rectangle with its width and height changed by the amount (-1 gives the outline drawn by DrawRectangle).
+    /// </summary>
+    public static Rectangle Resize(this Rectangle rectangle, int amount)
+    {
+      return new Rectangle(rectangle.X, rectangle.Y, rectangle.Width + amount, rectangle.Height + amount);
+    }
 
     /// <summary>
     /// Updates the color editor to display the specified color.

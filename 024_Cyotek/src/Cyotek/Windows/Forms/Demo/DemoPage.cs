@@ -13,6 +13,15 @@ namespace Cyotek.Windows.Forms.Demo
         Export = 5,
         Settings = 6,
         About = 7,
-        Help = 8
+        Help = 8,
+        None = 9,
+        Custom = 10,
+        Recent = 11,
+        Standard = 12,
+        NamedColors = 13,
+        Palette = 14,
+        GreyscaleColors = 15,
+        Paintbrush = 16,
+        HtmlColors = 17
     }
 }
