@@ -20,6 +20,9 @@ using Cyotek.IO;
 using Cyotek.Win32;
 using Cyotek.Windows.Forms;
 using Cyotek.Windows.Forms.IndirectUi;
+using Directory = System.IO.Directory;
+using File = System.IO.File;
+using Path = System.IO.Path;
 
 namespace Cyotek.CopyTools.Client
 {
@@ -289,6 +292,8 @@ namespace Cyotek.CopyTools.Client
 
     bool ICopyToolsApplication.IsBusy => this.IsBusy;
 
+    CopyToolsAppSettings ICopyToolsApplication.Settings => _appSettings;
+
     /// <summary>
     /// Handlers are detached from the old runner before the new one is attached, so a swap never
     /// leaves double handlers.
@@ -322,6 +327,15 @@ namespace Cyotek.CopyTools.Client
           _profilerRunner.ProfileAvailabilityStateChanged += this.ProfilerRunner_ProfileAvailabilityStateChanged;
         }
       }
+    }
+
+    /// <summary>
+    /// Stops the running copy and empties the queue; the scheduler keeps running, so shutdown profiles can
+    /// still run before the program exits.
+    /// </summary>
+    private void StopJobs()
+    {
+      _profilerRunner?.CancelAll();
     }
 
     private void ProfilerRunner_ProfileAvailabilityStateChanged(object sender, ProfileAvailabilityStateChange e)
@@ -382,15 +396,19 @@ namespace Cyotek.CopyTools.Client
       get => _profileSet;
       set
       {
+        bool restart;
+
         _selectedProfiles.Clear();
 
         _selectedProfileGroup = null;
+        restart = false;
 
         if (_profileSet != null)
         {
           if (_profilerRunner.IsRunning)
           {
             _profilerRunner.Stop();
+            restart = true;
           }
 
           _profileSet.GroupsCleared -= this.ProfileSet_GroupsCleared;
@@ -410,6 +428,12 @@ namespace Cyotek.CopyTools.Client
         _profileSet.AutoSave = true;
 
         _profilerRunner.ProfileSet = _profileSet;
+
+        // the scheduler stopped above goes on with the new set
+        if (restart)
+        {
+          _profilerRunner.Start();
+        }
 
         this.Document = _profileSet;
 
@@ -604,7 +628,7 @@ namespace Cyotek.CopyTools.Client
       }
     }
 
-    protected override OpenFileResult OpenFileCore(string fileName)
+    protected override Task<OpenFileResult> OpenFileCoreAsync(string fileName)
     {
       bool isProject;
 
@@ -623,14 +647,14 @@ namespace Cyotek.CopyTools.Client
 
       this.ProfileSet = profileSet;
 
-      return OpenFileResult.Success;
+      return Task.FromResult(OpenFileResult.Open);
     }
 
-    protected override bool SaveFileCore(string fileName)
+    protected override Task<bool> SaveFileCoreAsync(string fileName)
     {
       _profileSet.Save(fileName);
 
-      return true;
+      return Task.FromResult(true);
     }
 
     /// <summary>
@@ -818,7 +842,7 @@ namespace Cyotek.CopyTools.Client
             }
             break;
 
-          case ChangeType.CollectionReset:
+          case ChangeType.Reset:
             _selectedProfiles.Clear();
             break;
         }
@@ -1005,7 +1029,7 @@ namespace Cyotek.CopyTools.Client
 
             this.UpdateTrayText(e);
 
-            status = string.Format(status, e.Profile.Name);
+            status = string.Format(status, e.Profile.Name, e.Operation.Destination, e.Operation.Source);
 
             // The shutdown-block reason is refreshed only when the percent changes, which limits
             // repeated native calls during a copy.
@@ -1150,7 +1174,7 @@ namespace Cyotek.CopyTools.Client
 
         Task.Factory
           .StartNew(this.ApplyStartupDelay)
-          .ContinueWith(this.StartProfilesAfterDelay, TaskScheduler.FromCurrentSynchronizationContext());
+          .ContinueWith(this.StartProfilesAfterDelay, System.Threading.Tasks.TaskScheduler.FromCurrentSynchronizationContext());
       }
 
       this.EnableOrDisableScheduler();
@@ -1197,7 +1221,7 @@ namespace Cyotek.CopyTools.Client
         {
           if (_profileSet.CanAutomaticallyRun(job))
           {
-            if ((job.Source.Definition.Options & AccessFallbackOptions.LargeDriveSupport) != 0)
+            if ((job.Source.Definition.Options & EndPointDefinitionOptions.LargeDriveSupport) != 0)
             {
               if (job.Destination != null)
               {
@@ -1227,7 +1251,7 @@ namespace Cyotek.CopyTools.Client
 
       if (File.Exists(fileName))
       {
-        this.OpenFile(fileName);
+        ((IApplication) this).OpenFile(fileName);
 
         if (_profileSet == null)
         {
@@ -1502,7 +1526,7 @@ namespace Cyotek.CopyTools.Client
       this._jobsListView.ShowFilterBar = true;
       this._jobsListView.Size = new System.Drawing.Size(520, 182);
       this._jobsListView.SmallImageList = this._jobImageList;
-      this._jobsListView.Sorting = SortOrder.Ascending;
+      this._jobsListView.Sorting = System.Windows.Forms.SortOrder.Ascending;
       this._jobsListView.StateImageList = this._imageListSmall;
       this._jobsListView.TabIndex = 0;
       this._jobsListView.TileSize = new System.Drawing.Size(400, 100);

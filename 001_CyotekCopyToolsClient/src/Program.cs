@@ -30,7 +30,9 @@ namespace Cyotek.CopyTools.Client
       // Set before Initialize so that settings loaded during startup come from the registry.
       SettingsKey.DefaultSettings = new RegistrySettingsKey();
 
-      startupMode = StartupMode.Standard;
+      // Command: the commands are registered before the main form has its scheduler and profile set; they
+      // hook those when the form initializes them (StartupMode.Form)
+      startupMode = StartupMode.Standard | StartupMode.Command;
       ServicesApplication.Initialize(typeof(MainForm), startupMode, new CopyToolsAppSettings(), () =>
       {
         ICommandManager commandManager;

@@ -97,12 +97,17 @@ namespace Cyotek.CopyTools
 		LowResolutionTimestamps = 0x8,
 		NestedDelete = 0x10,
 		// options used by the end points (030-032) and editors (029)
-		SupportsContent = 0x20,
+		// (the local end point's folders are Locations on the local machine)
+		SupportsContent = Locations,
 		SupportsMetaData = 0x40,
-		SupportsFilter = 0x80,
+		SupportsFilter = Local,
 		Configuration = 0x100,
 		Initializable = 0x200,
-		RelativePaths = 0x400
+		RelativePaths = 0x400,
+		Exits = 0x800,
+		CanBrowse = Local,
+		Storage = Local,
+		LargeDriveSupport = Local
 	}
 
 	[Flags]

@@ -12,6 +12,6 @@ namespace Cyotek.CopyTools
 		// names used by the log viewer (029)
 		Normal = Info,
 		Heading = Summary,
-		Warning
+		Warning = 4
 	}
 }

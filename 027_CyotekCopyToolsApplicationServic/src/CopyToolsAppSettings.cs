@@ -16,6 +16,12 @@ namespace Cyotek.CopyTools.ApplicationServices
       set { SaveSetting(nameof(ClearLogAtStartup), value); }
     }
 
+    public string CommonLogFileName
+    {
+      // the shared log of the jobs without a log of their own; MainForm.ViewLog opens this name
+      get { return "Copy Tools.log"; }
+    }
+
     public string CompareToolCommandLine
     {
       get { return GetString(nameof(CompareToolCommandLine), string.Empty); }

@@ -24,7 +24,7 @@ namespace Cyotek.CopyTools.Commands
     /// Selected profiles are passed through Sort, so they are run in that order rather than in
     /// selection order.
     /// </summary>
-    public override Profile[] GetProfiles() => Application.SelectedProfiles.Sort();
+    public override Profile[] GetProfiles() => ProfileExtensions.Sort(Application.SelectedProfiles);
 
     #endregion
   }

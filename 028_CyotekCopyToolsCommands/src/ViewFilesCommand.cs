@@ -52,7 +52,7 @@ namespace Cyotek.CopyTools.Commands
 
         // End points without the Storage option have no folder to open, so a warning is shown and
         // the profile is skipped.
-        if ((configuration.Definition.Options & EndPointOptions.Storage) == 0)
+        if ((configuration.Definition.Options & EndPointDefinitionOptions.Storage) == 0)
         {
           MessageWindow.Warn(string.Format(e.ay(38552), profile.Name), e.ay(38731));
           continue;

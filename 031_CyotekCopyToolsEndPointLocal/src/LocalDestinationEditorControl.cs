@@ -6,6 +6,7 @@ using System.Linq;
 using System.Windows.Forms;
 using Cyotek.CopyTools.Editors;
 using Cyotek.Windows.Forms;
+using ListBox = System.Windows.Forms.ListBox;
 
 namespace Cyotek.CopyTools.EndPoint.Local
 {

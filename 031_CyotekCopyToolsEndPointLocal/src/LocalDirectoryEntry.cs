@@ -38,7 +38,7 @@ namespace Cyotek.CopyTools.EndPoint.Local
 
     protected override char DirectorySeparator
     {
-      get { return '\\'; }
+      get { return System.IO.Path.DirectorySeparatorChar; }
     }
     #endregion
 

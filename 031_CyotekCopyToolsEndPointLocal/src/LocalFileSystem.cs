@@ -6,6 +6,8 @@ using System.Threading;
 using Cyotek.Collections;
 using Cyotek.IO;
 using Cyotek.Win32;
+using Directory = System.IO.Directory;
+using File = System.IO.File;
 
 namespace Cyotek.CopyTools.EndPoint.Local
 {
@@ -147,7 +149,7 @@ namespace Cyotek.CopyTools.EndPoint.Local
 
       // Lister options are built from the caller's options and then one extra flag is added; the
       // file listing adds the other flag.
-      innerOptions = this.CreateDirectoryListerOptions(options) | DirectoryListerOptions.Files;
+      innerOptions = this.CreateDirectoryListerOptions(options) | DirectoryListerOptions.Directories;
 
       lister = new DirectoryLister { Path = parent.FullPath, Options = innerOptions };
 
@@ -249,7 +251,7 @@ namespace Cyotek.CopyTools.EndPoint.Local
       DirectoryLister lister;
       bool hasFilter;
 
-      innerOptions = this.CreateDirectoryListerOptions(options) | DirectoryListerOptions.Directories;
+      innerOptions = this.CreateDirectoryListerOptions(options) | DirectoryListerOptions.Files;
 
       lister = new DirectoryLister { Path = parent.FullPath, Options = innerOptions };
 

@@ -2,6 +2,7 @@ using System.Drawing;
 using System.Windows.Forms;
 using Cyotek.CopyTools.Editors;
 using Cyotek.Windows.Forms;
+using ListBox = System.Windows.Forms.ListBox;
 
 namespace Cyotek.CopyTools.EndPoint.Local
 {

@@ -11,7 +11,7 @@ namespace Cyotek.CopyTools.EndPoint.Local
     /// A path is available only when it has a drive letter or is a UNC path and the device reports
     /// ready; anything shorter than two characters is unavailable.
     /// </summary>
-    public static bool IsAvailable(string path)
+    public static bool IsLocationOnline(string path)
     {
       bool result;
 
@@ -25,6 +25,11 @@ namespace Cyotek.CopyTools.EndPoint.Local
         else if (Cyotek.IO.Path.IsUncPath(path))
         {
           result = Cyotek.IO.Path.IsUncDeviceReady(path);
+        }
+        else if (path[0] == System.IO.Path.DirectorySeparatorChar)
+        {
+          // an absolute path of a system without drive letters
+          result = Cyotek.IO.Path.IsDeviceReady(path);
         }
         else
         {

@@ -36,11 +36,11 @@ namespace Cyotek.CopyTools.EndPoint.Zip
     #region Methods
 
     /// <summary>
-    /// This checks the path it is given, not this archive's file name.
+    /// The path given is inside the archive, so the archive's own file name is checked.
     /// </summary>
     public override bool IsOnline(string path)
     {
-      return LocalPathChecker.IsLocationReady(path);
+      return LocalPathChecker.IsLocationReady(this.fileName);
     }
 
     #endregion

@@ -70,7 +70,7 @@ namespace Cyotek.CopyTools.EventViewer
 
         IMenu item;
 
-        item = ServiceManager.Current.Application.MainMenu.MenuItems["helpMenu"];
+        item = ServiceManager.Current.Application.MainMenu.MenuItems["Help"];
 
         int index;
 

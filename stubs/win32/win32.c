@@ -554,25 +554,124 @@ static int remove_entry(const char *path, const struct stat *st, int type, struc
   return remove(path);
 }
 
-/* FO_DELETE (3) only: removes each file or folder (with its contents) of the double-null-terminated list.
+/* Creates the folders of a path that are missing (mkdir -p). */
+static void make_folders(char *path)
+{
+  char *slash;
+  for (slash = strchr(path + 1, '/'); slash; slash = strchr(slash + 1, '/'))
+  {
+    *slash = 0;
+    mkdir(path, 0777);
+    *slash = '/';
+  }
+}
+
+/* Copies a file, or a folder with its contents, to the destination path, creating missing folders. */
+static int copy_entry(const char *source, const char *destination)
+{
+  struct stat st;
+  DIR *dir;
+  struct dirent *entry;
+  char *parent = strdup(destination);
+  make_folders(parent);
+  free(parent);
+  if (stat(source, &st) != 0)
+    return win_error(errno);
+  if (!S_ISDIR(st.st_mode))
+    return copy_file(source, destination, NULL, NULL, NULL, 0) ? 0 : errno;
+  if (mkdir(destination, st.st_mode & 0777) != 0 && errno != EEXIST)
+    return win_error(errno);
+  if (!(dir = opendir(source)))
+    return win_error(errno);
+  while ((entry = readdir(dir)))
+  {
+    char from[PATH_MAX], to[PATH_MAX];
+    int e;
+    if (!strcmp(entry->d_name, ".") || !strcmp(entry->d_name, ".."))
+      continue;
+    snprintf(from, sizeof(from), "%s/%s", source, entry->d_name);
+    snprintf(to, sizeof(to), "%s/%s", destination, entry->d_name);
+    if ((e = copy_entry(from, to)))
+    {
+      closedir(dir);
+      return e;
+    }
+  }
+  closedir(dir);
+  return 0;
+}
+
+/* FO_MOVE (1), FO_COPY (2) and FO_DELETE (3) of each file or folder (with its contents) of the
+ * double-null-terminated list; copies and moves go to the one destination path, creating missing folders.
  * There is no recycle bin here, so FOF_ALLOWUNDO deletes too. */
 int SHFileOperationW(shell_file_operation *operation)
 {
   const wchar *item;
-  if (operation->function != 3)
+  if (operation->function < 1 || operation->function > 3)
     return ERROR_CALL_NOT_IMPLEMENTED;
   for (item = operation->from; item && *item; item += 1)
   {
-    char *path = to_utf8(item);
-    int failed = nftw(path, remove_entry, 16, FTW_DEPTH | FTW_PHYS);
-    int e = win_error(errno);
+    char *path = to_utf8(item), *to = operation->to ? to_utf8(operation->to) : NULL;
+    int e = 0;
+    if (operation->function == 3)
+      e = nftw(path, remove_entry, 16, FTW_DEPTH | FTW_PHYS) ? win_error(errno) : 0;
+    else if (!to)
+      e = ERROR_PATH_NOT_FOUND;
+    else if (operation->function == 2)
+      e = copy_entry(path, to);
+    else
+    {
+      char *parent = strdup(to);
+      make_folders(parent);
+      free(parent);
+      if (rename(path, to) != 0)
+        e = errno == EXDEV ? copy_entry(path, to) : win_error(errno);
+    }
+    if (operation->function == 1 && !e && access(path, F_OK) == 0)
+      e = nftw(path, remove_entry, 16, FTW_DEPTH | FTW_PHYS) ? win_error(errno) : 0;
     free(path);
-    if (failed)
+    free(to);
+    if (e)
       return e;
     while (*item)
       item++;
   }
   return 0;
+}
+
+/* kernel32 DeleteFileW: removes a file (not a folder). */
+int DeleteFileW(const wchar *name)
+{
+  char *path = to_utf8(name);
+  struct stat st;
+  int r = stat(path, &st) == 0 && S_ISDIR(st.st_mode) ? (errno = EISDIR, -1) : unlink(path);
+  int e = win_error(errno);
+  free(path);
+  errno = r == 0 ? 0 : e;
+  return r == 0;
+}
+
+/* kernel32 GetFileAttributesExW (GetFileExInfoStandard): attributes, times and size of a file or folder. */
+int GetFileAttributesExW(const wchar *name, int level, uint32_t *data)
+{
+  char *path = to_utf8(name), *slash;
+  find_data found;
+  struct stat st;
+  int r = stat(path, &st) == 0;
+  if (r)
+  {
+    slash = strrchr(path, '/');
+    if (slash && slash != path)
+      *slash = 0, fill_find_data(path, slash + 1, &found);
+    else
+      fill_find_data(".", path, &found);
+    memcpy(data, &found, 36);
+    errno = 0;
+  }
+  else
+    errno = win_error(errno);
+  free(path);
+  return r;
 }
 
 /* ---- what only Windows itself can answer ---- */
@@ -618,6 +717,7 @@ CANT_HELP(ReleaseCapture) CANT_HELP(ReleaseDC) CANT_HELP(SelectObject) CANT_HELP
 CANT_HELP(SetBkColor) CANT_HELP(SetBkMode) CANT_HELP(SetCapture) CANT_HELP(SetForegroundWindow) CANT_HELP(SetPixel)
 CANT_HELP(SetTextColor) CANT_HELP(SetWindowLong) CANT_HELP(SetWindowLongW) CANT_HELP(SetWindowPos) CANT_HELP(SetWindowTheme)
 CANT_HELP(SHAddToRecentDocs) CANT_HELP(SHGetFileInfoW) CANT_HELP(ShellExecuteExW) CANT_HELP(StretchBlt) CANT_HELP(SystemParametersInfo)
+CANT_HELP(ShutdownBlockReasonCreate) CANT_HELP(ShutdownBlockReasonDestroy)
 CANT_HELP(SystemParametersInfoW) CANT_HELP(WindowFromPoint)
 
 FAILED_HRESULT(GetThemeColor) FAILED_HRESULT(GetThemeFont) FAILED_HRESULT(SHCreateItemFromParsingName)

@@ -5,7 +5,6 @@ using System.Linq;
 using System.Windows.Forms;
 using Cyotek.ApplicationServices;
 using Cyotek.CopyTools.ApplicationServices;
-using Cyotek.CopyTools.Editors.Properties;
 using Cyotek.Windows.Forms;
 
 namespace Cyotek.CopyTools.Editors

@@ -5,6 +5,7 @@ namespace Cyotek.CopyTools.Editors
   using System.Drawing;
   using System.Windows.Forms;
   using Cyotek.Windows.Forms;
+  using TextBox = System.Windows.Forms.TextBox;
 
   /// <summary>
   /// Read-only properties window for a single file or folder entry; every text box is ReadOnly and

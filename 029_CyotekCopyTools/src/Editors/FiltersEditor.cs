@@ -4,6 +4,7 @@ using System.Drawing;
 using System.Windows.Forms;
 using Cyotek.ApplicationServices;
 using Cyotek.CopyTools.ApplicationServices;
+using KeyEventArgs = System.Windows.Forms.KeyEventArgs;
 
 namespace Cyotek.CopyTools.Editors
 {

@@ -346,5 +346,41 @@ namespace Cyotek.CopyTools.Editors {
                 return ((System.Drawing.Icon)(obj));
             }
         }
+        
+        /// <summary>
+        ///   Looks up a localized string similar to SettingsAppearanceGroup.
+        /// </summary>
+        public static string SettingsAppearanceGroup {
+            get {
+                return ResourceManager.GetString("SettingsAppearanceGroup", resourceCulture);
+            }
+        }
+        
+        /// <summary>
+        ///   Looks up a localized string similar to SettingsBehaviorGroup.
+        /// </summary>
+        public static string SettingsBehaviorGroup {
+            get {
+                return ResourceManager.GetString("SettingsBehaviorGroup", resourceCulture);
+            }
+        }
+        
+        /// <summary>
+        ///   Looks up a localized string similar to SettingsIcons.
+        /// </summary>
+        public static string SettingsIcons {
+            get {
+                return ResourceManager.GetString("SettingsIcons", resourceCulture);
+            }
+        }
+        
+        /// <summary>
+        ///   Looks up a localized string similar to SettingsInformationGroup.
+        /// </summary>
+        public static string SettingsInformationGroup {
+            get {
+                return ResourceManager.GetString("SettingsInformationGroup", resourceCulture);
+            }
+        }
     }
 }

@@ -4,7 +4,6 @@ using System.Drawing;
 using System.IO;
 using System.Windows.Forms;
 using Cyotek.CopyTools.ApplicationServices;
-using Cyotek.CopyTools.Editors.Properties;
 using Cyotek.CopyTools.LogProviders;
 using Cyotek.ExceptionHandler;
 using Cyotek.Windows.Forms;

@@ -256,7 +256,7 @@ namespace Cyotek.CopyTools.Editors
 
         // Size is shown only when above zero, so create (always FileSize.Empty) and empty totals
         // show just the count.
-        text = length > 0 ? string.Concat(count.ToString(), " / ", size.ToString(ByteUnit.None)) : count.ToString();
+        text = length > 0 ? string.Concat(count.ToString(), " / ", size.ToString(ByteUnit.Auto)) : count.ToString();
       }
       else
       {

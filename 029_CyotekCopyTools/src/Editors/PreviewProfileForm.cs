@@ -6,7 +6,6 @@ using System.Linq;
 using System.Threading;
 using System.Windows.Forms;
 using Cyotek.ApplicationServices;
-using Cyotek.CopyTools.Editors.Properties;
 using Cyotek.ExceptionHandler;
 using Cyotek.Windows.Forms;
 
@@ -201,7 +200,7 @@ namespace Cyotek.CopyTools.Editors
     {
       // Explorer is opened only when the definition allows browsing, as the paths may not be local
       // folders otherwise.
-      if ((_profile.Destination.Definition.Options & DefinitionOptions.CanBrowse) != 0)
+      if ((_profile.Destination.Definition.Options & EndPointDefinitionOptions.CanBrowse) != 0)
       {
         foreach (var file in _listView.SelectedDestinationFiles)
         {
@@ -242,7 +241,7 @@ namespace Cyotek.CopyTools.Editors
 
     private void _openSourceFolderToolStripMenuItem_Click(Object sender, EventArgs e)
     {
-      if ((_profile.Source.Definition.Options & DefinitionOptions.CanBrowse) != 0)
+      if ((_profile.Source.Definition.Options & EndPointDefinitionOptions.CanBrowse) != 0)
       {
         foreach (var file in _listView.SelectedSourceFiles)
         {

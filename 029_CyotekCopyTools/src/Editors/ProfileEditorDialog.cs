@@ -333,12 +333,13 @@ namespace Cyotek.CopyTools.Editors
       // being left applies its values whenever the switch is not cancelled.
       int indexFrom = this.tabControl.PreviousTabPageIndex;
 
-      if (indexTo > indexFrom)
+      // -1: no page is being left (the first page is being added)
+      if (indexFrom != -1 && indexTo > indexFrom)
       {
         e.Cancel = !this.Validate(this.tabControl.PreviousTabPageIndex);
       }
 
-      if (!e.Cancel)
+      if (!e.Cancel && indexFrom != -1)
       {
         ((IProfileEditorControl)this.tabControl.PreviousTabPage.Controls[0]).OnApply(_profile);
       }

@@ -27,11 +27,11 @@ namespace Cyotek.CopyTools.Editors
     public void AddDefaultColumns()
     {
       this.Columns.Add(Resources.ProfileListView_AddDefaultColumns_Name, Resources.ProfileListView_AddDefaultColumns_Name, 160);
-      this.Columns.Add(Resources.ProfileListView_AddDefaultColumns_Schedule, Resources.ProfileListView_AddDefaultColumns_Schedule, 120);
-      this.Columns.Add(Resources.ProfileListView_AddDefaultColumns_Destination, Resources.ProfileListView_AddDefaultColumns_Destination, 120);
       this.Columns.Add(Resources.ProfileListView_AddDefaultColumns_LastRun, Resources.ProfileListView_AddDefaultColumns_LastRun, 90);
-      this.Columns.Add(Resources.ProfileListView_AddDefaultColumns_Source, Resources.ProfileListView_AddDefaultColumns_Source, 180);
+      this.Columns.Add(Resources.ProfileListView_AddDefaultColumns_Schedule, Resources.ProfileListView_AddDefaultColumns_Schedule, 120);
       this.Columns.Add(Resources.ProfileListView_AddDefaultColumns_Mode, Resources.ProfileListView_AddDefaultColumns_Mode, 180);
+      this.Columns.Add(Resources.ProfileListView_AddDefaultColumns_Source, Resources.ProfileListView_AddDefaultColumns_Source, 180);
+      this.Columns.Add(Resources.ProfileListView_AddDefaultColumns_Destination, Resources.ProfileListView_AddDefaultColumns_Destination, 120);
 
       this.ColumnSorter.SortOrder = SortOrder.Ascending;
       this.ColumnSorter.SortColumn = 0;

@@ -4,6 +4,7 @@ using System.Drawing;
 using System.Windows.Forms;
 using System.Windows.Forms.Layout;
 using Cyotek.Windows.Forms;
+using RadioButton = System.Windows.Forms.RadioButton;
 
 namespace Cyotek.CopyTools.Editors
 {

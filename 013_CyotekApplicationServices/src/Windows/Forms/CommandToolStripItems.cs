@@ -151,8 +151,8 @@ namespace Cyotek.ApplicationServices.Windows.Forms
       else
       {
         // With no command, the item gets the flags for being hidden and disabled while it has no
-        // command.
-        commandBarItem.State = VisualComponentState.HideWhenNoCommand | VisualComponentState.DisableWhenNoCommand;
+        // command; it starts shown and enabled, as a menu that only holds other items must be.
+        commandBarItem.State = VisualComponentState.Enabled | VisualComponentState.Visible | VisualComponentState.HideWhenNoCommand | VisualComponentState.DisableWhenNoCommand;
       }
 
       // A missing tooltip is derived from the text through StripEllipsis and RemoveMnemonic. It

@@ -6,7 +6,6 @@ using System.Windows.Forms;
 using Cyotek.ApplicationServices;
 using Cyotek.Collections;
 using Cyotek.CopyTools.ApplicationServices;
-using Cyotek.CopyTools.Windows.Forms;
 using Cyotek.Windows.Forms;
 
 namespace Cyotek.CopyTools.Editors.Design

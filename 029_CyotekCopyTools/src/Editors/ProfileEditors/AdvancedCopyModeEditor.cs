@@ -92,7 +92,7 @@ namespace Cyotek.CopyTools.Editors.ProfileEditors
       {
         // Auto-close can only be toggled when the destination's definition has the Exits option.
         // With no destination, the checkbox keeps its current enabled state.
-        _autoClose.Enabled = profile.Destination.Definition.Options.HasFlag(EndPointOptions.Exits);
+        _autoClose.Enabled = profile.Destination.Definition.Options.HasFlag(EndPointDefinitionOptions.Exits);
       }
 
       _comboAppendSource.SetValue(profile.AppendSourcePath);

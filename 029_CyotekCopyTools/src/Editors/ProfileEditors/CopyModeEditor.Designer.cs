@@ -56,7 +56,7 @@ namespace Cyotek.CopyTools.Editors.ProfileEditors
       // _copyModeCopyCommandLink
       //
       this._copyModeCopyCommandLink.AccessibleRole = System.Windows.Forms.AccessibleRole.PushButton;
-      this._copyModeCopyCommandLink.Image = global::Cyotek.CopyTools.Editors.ProfileEditors.Icons.CopyModeCopy;
+      this._copyModeCopyCommandLink.Image = global::Cyotek.CopyTools.Editors.Icons.CopyModeCopy;
       this._copyModeCopyCommandLink.Location = new System.Drawing.Point(12, 52);
       this._copyModeCopyCommandLink.Margin = new System.Windows.Forms.Padding(12, 0, 12, 0);
       this._copyModeCopyCommandLink.Name = "_copyModeCopyCommandLink";
@@ -78,7 +78,7 @@ namespace Cyotek.CopyTools.Editors.ProfileEditors
       // _copyModeMirrorCommandLink
       //
       this._copyModeMirrorCommandLink.AccessibleRole = System.Windows.Forms.AccessibleRole.PushButton;
-      this._copyModeMirrorCommandLink.Image = global::Cyotek.CopyTools.Editors.ProfileEditors.Icons.CopyModeMirror;
+      this._copyModeMirrorCommandLink.Image = global::Cyotek.CopyTools.Editors.Icons.CopyModeMirror;
       this._copyModeMirrorCommandLink.Location = new System.Drawing.Point(12, 124);
       this._copyModeMirrorCommandLink.Margin = new System.Windows.Forms.Padding(12, 0, 12, 0);
       this._copyModeMirrorCommandLink.Name = "_copyModeMirrorCommandLink";
@@ -91,7 +91,7 @@ namespace Cyotek.CopyTools.Editors.ProfileEditors
       // _copyModeMoveCommandLink
       //
       this._copyModeMoveCommandLink.AccessibleRole = System.Windows.Forms.AccessibleRole.PushButton;
-      this._copyModeMoveCommandLink.Image = global::Cyotek.CopyTools.Editors.ProfileEditors.Icons.CopyModeMove;
+      this._copyModeMoveCommandLink.Image = global::Cyotek.CopyTools.Editors.Icons.CopyModeMove;
       this._copyModeMoveCommandLink.Location = new System.Drawing.Point(12, 196);
       this._copyModeMoveCommandLink.Margin = new System.Windows.Forms.Padding(12, 0, 12, 0);
       this._copyModeMoveCommandLink.Name = "_copyModeMoveCommandLink";
@@ -104,7 +104,7 @@ namespace Cyotek.CopyTools.Editors.ProfileEditors
       // _copyModeDeleteCommandLink
       //
       this._copyModeDeleteCommandLink.AccessibleRole = System.Windows.Forms.AccessibleRole.PushButton;
-      this._copyModeDeleteCommandLink.Image = global::Cyotek.CopyTools.Editors.ProfileEditors.Icons.CopyModeDelete;
+      this._copyModeDeleteCommandLink.Image = global::Cyotek.CopyTools.Editors.Icons.CopyModeDelete;
       this._copyModeDeleteCommandLink.Location = new System.Drawing.Point(12, 268);
       this._copyModeDeleteCommandLink.Margin = new System.Windows.Forms.Padding(12, 0, 12, 0);
       this._copyModeDeleteCommandLink.Name = "_copyModeDeleteCommandLink";

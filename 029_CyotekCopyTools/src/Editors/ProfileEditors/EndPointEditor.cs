@@ -7,7 +7,6 @@ namespace Cyotek.CopyTools.Editors.ProfileEditors
   using System.Windows.Forms;
   using Cyotek.Windows.Forms;
   using Cyotek.Windows.Forms.Editors;
-  using Cyotek.Windows.Forms.TabList;
 
   public class EndPointEditor : ProfileEditor
   {
@@ -258,7 +257,7 @@ namespace Cyotek.CopyTools.Editors.ProfileEditors
     private void InitializeComponent()
     {
       this._headerLabel = new System.Windows.Forms.Label();
-      this._endPointSelector = new Cyotek.CopyTools.Editors.ProfileEditors.EndPointComboBox();
+      this._endPointSelector = new Cyotek.CopyTools.Editors.EndPointComboBox();
       this.SuspendLayout();
       //
       // _headerLabel
@@ -271,7 +270,7 @@ namespace Cyotek.CopyTools.Editors.ProfileEditors
       //
       // _endPointSelector
       //
-      this._endPointSelector.AllowedEndPoints = Cyotek.CopyTools.Editors.ProfileEditors.EndPoints.Source;
+      this._endPointSelector.AllowedEndPoints = Cyotek.CopyTools.EndPoints.Source;
       this._endPointSelector.Anchor = ((System.Windows.Forms.AnchorStyles)(((System.Windows.Forms.AnchorStyles.Top | System.Windows.Forms.AnchorStyles.Left)
                   | System.Windows.Forms.AnchorStyles.Right)));
       this._endPointSelector.FormattingEnabled = true;

@@ -61,7 +61,7 @@ namespace Cyotek.CopyTools.Editors.ProfileEditors
       // 
       this.AutoScaleDimensions = new System.Drawing.SizeF(6F, 13F);
       this.AutoScaleMode = System.Windows.Forms.AutoScaleMode.Font;
-      this.AllowedEndPoint = Cyotek.CopyTools.Editors.ProfileEditors.EndPoints.Source;
+      this.AllowedEndPoint = Cyotek.CopyTools.EndPoints.Source;
       this.Name = "SourceEditor";
       this.HeaderText = Strings.SourceEditorHeaderText;
       this.ResumeLayout(false);

@@ -138,10 +138,10 @@ private void InitializeComponent()
   this.radioButtonFilterSpecificFilter = new System.Windows.Forms.RadioButton();
   this.tabListOptions = new Cyotek.Windows.Forms.TabList();
   this.tabListPageSpecificFilters = new Cyotek.Windows.Forms.TabListPage();
-  this.synchronousProfileEditor = new Cyotek.CopyTools.Editors.ProfileEditors.FiltersEditor();
+  this.synchronousProfileEditor = new Cyotek.CopyTools.Editors.FiltersEditor();
   this.tabListPageDateFilters = new Cyotek.Windows.Forms.TabListPage();
-  this.slidingDateEditorFileCreated = new Cyotek.CopyTools.Editors.ProfileEditors.SlidingDateEditor();
-  this.slidingDateEditorFileModified = new Cyotek.CopyTools.Editors.ProfileEditors.SlidingDateEditor();
+  this.slidingDateEditorFileCreated = new Cyotek.CopyTools.Editors.SlidingDateEditor();
+  this.slidingDateEditorFileModified = new Cyotek.CopyTools.Editors.SlidingDateEditor();
   this.tabListOptions.SuspendLayout();
   this.tabListPageSpecificFilters.SuspendLayout();
   this.tabListPageDateFilters.SuspendLayout();

@@ -102,7 +102,7 @@ namespace Cyotek.CopyTools.Editors.Schedule
       this.profileComboBox.SelectedItem = null;
       this.profileComboBox.Size = new System.Drawing.Size(545, 23);
       this.profileComboBox.TabIndex = 1;
-      this.profileComboBox.AddingItem += new System.EventHandler<Cyotek.CopyTools.Editors.ProfileCancelEventArgs>(this.OnAddingProfile);
+      this.profileComboBox.AddingItem += new System.EventHandler<ProfileCancelEventArgs>(this.OnAddingProfile);
       
       // 
       // noErrorsCheckBox

@@ -10,7 +10,7 @@ namespace Cyotek.ApplicationServices.Windows.Forms.Commands
     #region  Constructors 
 
     public ListViewViewListCommand(Cyotek.Windows.Forms.ListView viewControl)
-      : this("viewList", viewControl)
+      : this("viewListMode", viewControl)
     {
     }
 

@@ -26,7 +26,7 @@ namespace Cyotek.Windows.Forms
       this._processMessageCallback = processMessageCallback;
       // Default create parameters give a window that is never shown, but its handle still receives
       // broadcast messages such as device changes.
-      this.CreateHandle(new System.Windows.Forms.CreateParams());
+      this.CreateHandle(new System.Windows.Forms.CreateParams { Caption = string.Empty });
     }
 
     #endregion

@@ -30,6 +30,11 @@ namespace Cyotek.CopyTools.EndPoint.Local
         {
           result = Cyotek.IO.Path.IsUncDeviceReady(path);
         }
+        else if (path[0] == Path.DirectorySeparatorChar)
+        {
+          // an absolute path of a system without drive letters
+          result = Cyotek.IO.Path.IsDeviceReady(path);
+        }
         else
         {
           // Relative paths and other forms are always reported as not ready.

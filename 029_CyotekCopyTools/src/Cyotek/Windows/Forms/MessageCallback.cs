@@ -1,0 +1,6 @@
+using System.Windows.Forms;
+
+namespace Cyotek.Windows.Forms
+{
+  internal delegate void MessageCallback(ref Message m);
+}

@@ -1,0 +1,13 @@
+namespace Cyotek.CopyTools.Editors
+{
+  public enum FileSystemTreeViewNodeType
+  {
+    Unknown,
+
+    Drive,
+
+    Directory,
+
+    File
+  }
+}
