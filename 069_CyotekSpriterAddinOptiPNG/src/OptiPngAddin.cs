@@ -7,6 +7,7 @@ using System.Text;
 using System.Windows.Forms;
 using Cyotek.ApplicationServices;
 using Cyotek.ApplicationServices.Windows.Forms;
+using Cyotek.Spriter.ApplicationServices;
 
 
 namespace Cyotek.Spriter.Addin.OptiPNG
@@ -14,6 +15,8 @@ namespace Cyotek.Spriter.Addin.OptiPNG
   public class OptiPngAddin : SpriterAddin
   {
     #region Fields
+
+    private SpriterProjectBuilder _builder;
 
     private SpriterProject _project;
 
@@ -91,9 +94,9 @@ namespace Cyotek.Spriter.Addin.OptiPNG
       {
         // Reads the setting name "Optimize" directly; the view writes Strings.OptimizeSettingName,
         // so the two must stay the same string for the checkbox to take effect.
-        if (_project.AddinSettings[Strings.SettingsName].GetBoolean("Optimize") && !string.IsNullOrEmpty(this.OptiPngPath))
+        if (new AddinSettingsKey(_project.AddinSettings, Strings.SettingsName).GetBoolean("Optimize") && !string.IsNullOrEmpty(this.OptiPngPath))
         {
-          SettingsKey settings;
+          AddinSettingsKey settings;
           Process process;
           StringBuilder argBuilder;
           string extraArgs;
@@ -104,7 +107,7 @@ namespace Cyotek.Spriter.Addin.OptiPNG
           // the output dialog as well.
           exitCode = 0;
           output = string.Empty;
-          settings = _project.AddinSettings[Strings.SettingsName];
+          settings = new AddinSettingsKey(_project.AddinSettings, Strings.SettingsName);
           process = new Process();
           argBuilder = new StringBuilder();
 
@@ -177,14 +180,16 @@ namespace Cyotek.Spriter.Addin.OptiPNG
       // fires this handler again.
       if (_project != null)
       {
-        _project.Exported -= this.ProjectExportedHandler;
+        _builder.Exported -= this.ProjectExportedHandler;
         _project = null;
       }
 
       if (this.Application.Project != null)
       {
+        // the project's builder raises Exported (one builder per project)
         _project = this.Application.Project;
-        _project.Exported += this.ProjectExportedHandler;
+        _builder = this.Application.ProjectBuilder;
+        _builder.Exported += this.ProjectExportedHandler;
       }
     }
 

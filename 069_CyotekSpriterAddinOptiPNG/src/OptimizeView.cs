@@ -15,10 +15,11 @@ namespace Cyotek.Spriter.Addin.OptiPNG
       : base("View.OptimizeOutput")
     {
       this.Text = "Optimize";
-      this.SmallImage = this.GetImage("OptiPng.png");
+      // loaded on first use: GetImage needs the service container, which the viewer manager supplies later
+      this.SmallImageName = "OptiPng.png";
       // Sort position among viewers; a lower value places it earlier.
       this.OrderIndex = 90;
-      this.Type = ViewerType.Secondary;
+      this.Type = ViewerType.Tool;
     }
 
     #endregion

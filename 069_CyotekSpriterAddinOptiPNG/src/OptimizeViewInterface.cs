@@ -7,7 +7,7 @@ namespace Cyotek.Spriter.Addin.OptiPNG
   {
     #region Fields
 
-    private SettingsKey _projectSettings;
+    private AddinSettingsKey _projectSettings;
 
     #endregion
 
@@ -28,7 +28,7 @@ namespace Cyotek.Spriter.Addin.OptiPNG
       {
         // Caches the project's add-in settings for the change handlers, which assume a project has
         // been loaded first.
-        _projectSettings = this.Project.AddinSettings[Strings.SettingsName];
+        _projectSettings = new AddinSettingsKey(this.Project.AddinSettings, Strings.SettingsName);
         this.optimizeCheckBox.Checked = _projectSettings.GetBoolean(Strings.OptimizeSettingName);
         // The list index is the level itself, so items must stay in order Level 0 to Level 7; the
         // default 2 matches the one used at export.
@@ -45,17 +45,21 @@ namespace Cyotek.Spriter.Addin.OptiPNG
 
       // Keeps the left margin of the general group on both sides, so both group boxes share one
       // width.
-      width = this.ClientSize.Width - (this.generalGroupBox.Left * 2);
+      // (Mono scales the base control before this view's own controls exist)
+      if (this.generalGroupBox != null)
+      {
+        width = this.ClientSize.Width - (this.generalGroupBox.Left * 2);
 
-      this.generalGroupBox.Width = width;
-      this.advancedGroupBox.Width = width;
+        this.generalGroupBox.Width = width;
+        this.advancedGroupBox.Width = width;
+      }
     }
 
     private void argumentsTextBox_TextChanged(object sender, EventArgs e)
     {
       // The Updating check and the equality test skip writes during a reload and when nothing
       // changed, so loading never marks the settings modified.
-      if (!this.Updating && _projectSettings.GetString(Strings.AdditionalArgumentsSettingName) != this.argumentsTextBox.Text)
+      if (!this.IsUpdating && _projectSettings.GetString(Strings.AdditionalArgumentsSettingName) != this.argumentsTextBox.Text)
       {
         _projectSettings.SaveSetting(Strings.AdditionalArgumentsSettingName, this.argumentsTextBox.Text);
       }
@@ -63,7 +67,7 @@ namespace Cyotek.Spriter.Addin.OptiPNG
 
     private void levelComboBox_SelectedIndexChanged(object sender, EventArgs e)
     {
-      if (!this.Updating && _projectSettings.GetInt(Strings.OptimizationLevelSettingName, 2) != this.levelComboBox.SelectedIndex)
+      if (!this.IsUpdating && _projectSettings.GetInt(Strings.OptimizationLevelSettingName, 2) != this.levelComboBox.SelectedIndex)
       {
         _projectSettings.SaveSetting(Strings.OptimizationLevelSettingName, this.levelComboBox.SelectedIndex);
       }
@@ -71,7 +75,7 @@ namespace Cyotek.Spriter.Addin.OptiPNG
 
     private void optimizeCheckBox_CheckedChanged(object sender, EventArgs e)
     {
-      if (!this.Updating && _projectSettings.GetBoolean(Strings.OptimizeSettingName) != this.optimizeCheckBox.Checked)
+      if (!this.IsUpdating && _projectSettings.GetBoolean(Strings.OptimizeSettingName) != this.optimizeCheckBox.Checked)
       {
         _projectSettings.SaveSetting(Strings.OptimizeSettingName, this.optimizeCheckBox.Checked);
       }

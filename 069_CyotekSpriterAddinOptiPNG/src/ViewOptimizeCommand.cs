@@ -1,6 +1,5 @@
 using Cyotek.ApplicationServices;
 using Cyotek.Spriter.ApplicationServices;
-using Cyotek.Spriter.ApplicationServices.Commands;
 using Cyotek.Spriter.Ui;
 
 namespace Cyotek.Spriter.Addin.OptiPNG
@@ -28,7 +27,7 @@ namespace Cyotek.Spriter.Addin.OptiPNG
 
             // The view is looked up by the name "OptimizationView", so it must match the name the
             // view is registered under with the viewer manager.
-            this.Application.ActivateView(ServiceManager.Current.ViewerManager["OptimizationView"]);
+            this.Application.ActivateView(ServiceManager.Current.ViewerManager["View.OptimizeOutput"]);
         }
 
         #endregion

@@ -79,7 +79,7 @@ namespace Cyotek.Spriter.Ui
     {
       CustomField field;
 
-      field = new CustomField {Type = CustomFieldType.Int};
+      field = new CustomField {Type = CustomFieldType.Text};
 
       using (CustomFieldPropertiesDialog dialog = new CustomFieldPropertiesDialog(_customFields, field))
       {
@@ -127,7 +127,7 @@ namespace Cyotek.Spriter.Ui
     {
       if (MessageBox.Show(Strings.RemoveCustomFieldMessage, Strings.RemoveCustomFieldCaption, MessageBoxButtons.YesNo, MessageBoxIcon.Question) == DialogResult.Yes)
       {
-        _customFields.Remove(_customFields[Sid.Parse(_listView.SelectedItem.Name)]);
+        _customFields.Remove(System.Linq.Enumerable.First(_customFields, f => f.Id == Sid.Parse(_listView.SelectedItem.Name)));
       }
     }
 
@@ -135,7 +135,7 @@ namespace Cyotek.Spriter.Ui
     {
       CustomField field;
 
-      field = _customFields[Sid.Parse(_listView.SelectedItem.Name)];
+      field = System.Linq.Enumerable.First(_customFields, f => f.Id == Sid.Parse(_listView.SelectedItem.Name));
 
       using (CustomFieldPropertiesDialog dialog = new CustomFieldPropertiesDialog(_customFields, field))
       {

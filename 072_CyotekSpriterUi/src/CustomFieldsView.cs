@@ -3,6 +3,8 @@ using System.ComponentModel;
 using System.Drawing;
 using System.Windows.Forms;
 using Cyotek.Windows.Forms;
+using FlowLayoutPanel = System.Windows.Forms.FlowLayoutPanel;
+using LinkLabel = System.Windows.Forms.LinkLabel;
 
 namespace Cyotek.Spriter.Ui
 {

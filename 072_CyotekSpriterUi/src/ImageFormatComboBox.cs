@@ -37,7 +37,7 @@ namespace Cyotek.Spriter.Ui
       {
         // With nothing selected this reports FreeImagePng, even when that format is not in the
         // list.
-        return this.SelectedItem == null ? SpriteImageFormat.FreeImagePng : (SpriteImageFormat) ((ImageComboItem) this.SelectedItem).Tag;
+        return this.SelectedItem == null ? SpriteImageFormat.Png : (SpriteImageFormat) ((ImageComboItem) this.SelectedItem).Tag;
       }
       set
       {

@@ -14,7 +14,7 @@ namespace Cyotek.Spriter.ApplicationServices
 
     ObservableCollection<Effect> SelectedEffects { get; }
 
-    ObservableCollection<SpriteImage> SelectedImages { get; }
+    SpriteImageCollection SelectedImages { get; }
 
     TempFileCollection TemporaryFiles { get; }
 

@@ -43,7 +43,7 @@ namespace Cyotek.Spriter.Ui.Commands
       if (!string.IsNullOrEmpty(fileName))
       {
         // The format comes from the chosen extension, with PNG used when it is not recognised.
-        builder.ExportSpriteSheet(fileName, FileFormat.GetFormatFromFileName(fileName, SpriteImageFormat.PortableNetworkGraphic), true);
+        builder.ExportSpriteSheet(fileName, FileFormat.GetFormatFromFileName(fileName, SpriteImageFormat.Png), true);
         // The saved file is then revealed in Explorer.
         WindowsExplorer.OpenFileInExplorer(fileName);
       }

@@ -27,7 +27,7 @@ namespace Cyotek.Spriter.Ui.Commands
 
       // Looked up by a type name string; renaming ProjectEffects breaks this at run time, not at
       // compile time.
-      this.Application.ActivateView(ServiceManager.Current.ViewerManager["Cyotek.Spriter.Ui.Views.ProjectEffects"]);
+      this.Application.ActivateView(ServiceManager.Current.ViewerManager["Cyotek.Spriter.ViewFile.EffectsList"]);
     }
 
     #endregion

@@ -28,7 +28,7 @@ namespace Cyotek.Spriter.Ui.Commands
 
       // The file list is the view registered as StartPage, looked up by full type name, so
       // renaming that class breaks this lookup.
-      this.Application.ActivateView(ServiceManager.Current.ViewerManager["Cyotek.Spriter.Ui.Views.StartPage"]);
+      this.Application.ActivateView(ServiceManager.Current.ViewerManager["FilesListProperties"]);
     }
 
     #endregion

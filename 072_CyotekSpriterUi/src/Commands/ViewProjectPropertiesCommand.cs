@@ -27,7 +27,7 @@ namespace Cyotek.Spriter.Ui.Commands
 
       // The view is found by full type name as a string, so renaming the ProjectProperties view
       // breaks this lookup.
-      this.Application.ActivateView(ServiceManager.Current.ViewerManager["Cyotek.Spriter.Ui.Views.ProjectProperties"]);
+      this.Application.ActivateView(ServiceManager.Current.ViewerManager[Constants.ViewNames.ProjectProperties]);
     }
 
     #endregion

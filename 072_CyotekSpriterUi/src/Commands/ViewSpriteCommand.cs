@@ -27,7 +27,7 @@ namespace Cyotek.Spriter.Ui.Commands
 
       // The view is found by full type name as a string, so renaming ProjectSprite breaks this at
       // run time.
-      this.Application.ActivateView(ServiceManager.Current.ViewerManager["Cyotek.Spriter.Ui.Views.ProjectSprite"]);
+      this.Application.ActivateView(ServiceManager.Current.ViewerManager["Cyotek.Spriter.ViewFile.Image"]);
     }
 
     #endregion

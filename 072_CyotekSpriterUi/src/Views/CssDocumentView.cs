@@ -47,6 +47,17 @@ namespace Cyotek.Spriter.Ui.Views
       base.OnReloadRequested();
     }
 
+    /// <summary>
+    /// Shows the style sheet the project's builder makes now (what an export would write).
+    /// </summary>
+    protected override void OnRefreshRequest()
+    {
+      this.textEditor.Text = this.Application.ProjectBuilder.GetSpriteCss();
+      this.textEditor.Visible = true;
+
+      base.OnRefreshRequest();
+    }
+
     protected override void OnSettingsChanged()
     {
       this.textEditor.Font = this.Application.Settings.FixedFont;

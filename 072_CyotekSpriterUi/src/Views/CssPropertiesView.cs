@@ -33,9 +33,9 @@ namespace Cyotek.Spriter.Ui.Views
         this._textSuffix.Text = options.ClassSuffix;
         // Each radio is set from an exact match, so a mode outside these three leaves all of them
         // unchecked.
-        this._radioOverwriteSkip.Checked = options.OverwriteMode == OverwriteMode.Skip;
+        this._radioOverwriteSkip.Checked = options.OverwriteMode == OverwriteMode.Append;
         this._radioOverwriteReplace.Checked = options.OverwriteMode == OverwriteMode.Replace;
-        this._radioOverwritePrompt.Checked = options.OverwriteMode == OverwriteMode.Prompt;
+        this._radioOverwritePrompt.Checked = options.OverwriteMode == OverwriteMode.Overwrite;
         this.UpdateLabels();
       }
     }
@@ -114,7 +114,7 @@ namespace Cyotek.Spriter.Ui.Views
       {
         if(this._radioOverwriteSkip.Checked)
         {
-          this.Project.CssOptions.OverwriteMode = OverwriteMode.Skip;
+          this.Project.CssOptions.OverwriteMode = OverwriteMode.Append;
         }
         else if(this._radioOverwriteReplace.Checked)
         {
@@ -122,7 +122,7 @@ namespace Cyotek.Spriter.Ui.Views
         }
         else if(this._radioOverwritePrompt.Checked)
         {
-          this.Project.CssOptions.OverwriteMode = OverwriteMode.Prompt;
+          this.Project.CssOptions.OverwriteMode = OverwriteMode.Overwrite;
         }
       }
     }

@@ -46,7 +46,7 @@ namespace Cyotek.Spriter.Ui.Views
       if (this.Project.Effects.ContainsKey(id))
       {
         Effect item;
-        EffectCollection selectedEffects;
+        Cyotek.Collections.ObservableCollection<Effect> selectedEffects;
 
         item = this.Project.Effects[id];
         selectedEffects = this.Application.SelectedEffects;
@@ -95,7 +95,7 @@ namespace Cyotek.Spriter.Ui.Views
       this.effectsView.Size = new System.Drawing.Size(333, 402);
       this.effectsView.TabIndex = 0;
       this.effectsView.UseCompatibleStateImageBehavior = false;
-      this.effectsView.View = View.Details;
+      this.effectsView.View = System.Windows.Forms.View.Details;
       this.effectsView.ItemSelectionChanged += this.effectsView_ItemSelectionChanged;
       // 
       // EffectsListPropertiesView

@@ -12,7 +12,7 @@ namespace Cyotek.Spriter.Ui.Views
     {
       this.Text = "File List Properties";
       // Floating, so the panel opens in its own window rather than docked.
-      this.Type = ViewerType.Floating;
+      this.Type = ViewerType.List;
       this.SmallImageName = "INSPECT16";
       this.OrderIndex = 20;
     }

@@ -172,13 +172,13 @@ namespace Cyotek.Spriter.Ui.Views
       this._imagesListView.Size = new Size(391, 251);
       this._imagesListView.TabIndex = 0;
       this._imagesListView.UseCompatibleStateImageBehavior = false;
-      this._imagesListView.View = View.Details;
+      this._imagesListView.View = System.Windows.Forms.View.Details;
       this._imagesListView.ItemSelectionChanged += new ListViewItemSelectionChangedEventHandler(this._imagesListView_ItemSelectionChanged);
       this._splitContainer1.Anchor = AnchorStyles.Top | AnchorStyles.Bottom | AnchorStyles.Left | AnchorStyles.Right;
       this._splitContainer1.FixedPanel = FixedPanel.Panel2;
       this._splitContainer1.Location = new Point(3, 3);
       this._splitContainer1.Name = q.ui(22958);
-      this._splitContainer1.Orientation = Orientation.Horizontal;
+      this._splitContainer1.Orientation = System.Windows.Forms.Orientation.Horizontal;
       this._splitContainer1.Panel1.Controls.Add((Control) this._imagesListView);
       this._splitContainer1.Panel2.Controls.Add((Control) this._previewImage);
       this._splitContainer1.Size = new Size(391, 425);

@@ -175,7 +175,11 @@ namespace Cyotek.Spriter.Ui.Views
 
       // Centres the label in the view. For example, a 300x300 view and a 217x14 label give a
       // location of (41, 143), the designer value.
-      _infoLabel.Location = new Point((base.Width - _infoLabel.Width) / 2, (base.Height - _infoLabel.Height) / 2);
+      // (Mono scales the base control before this view's own controls exist)
+      if (_infoLabel != null)
+      {
+        _infoLabel.Location = new Point((base.Width - _infoLabel.Width) / 2, (base.Height - _infoLabel.Height) / 2);
+      }
     }
 
     private void InfoLabel_Click(Object sender, EventArgs e)

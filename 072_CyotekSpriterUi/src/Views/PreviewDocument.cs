@@ -23,7 +23,7 @@ namespace Cyotek.Spriter.Ui.Views
       this.SmallImageName = "preview";
       // Position among the registered viewers, relative to the other viewers' OrderIndex values.
       this.OrderIndex = 20;
-      this.Type = ViewerType.Default;
+      this.Type = ViewerType.Document;
     }
 
     #endregion Constructors

@@ -98,7 +98,7 @@ namespace Cyotek.Spriter.Ui.Views
           {
             // The HTML refers to the image by bare file name. This relies on the temporary files
             // sharing a folder, as they both come from TemporaryFiles.
-            builder.ExportSpriteSheet(_tempPreviewImageFile.FileName, SpriteImageFormat.Png24, false);
+            builder.ExportSpriteSheet(_tempPreviewImageFile.FileName, SpriteImageFormat.Png, false);
             previewText = builder.GetPreviewHtml(Path.GetFileName(_tempPreviewImageFile.FileName));
           }
           else

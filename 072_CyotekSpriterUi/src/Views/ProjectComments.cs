@@ -17,7 +17,7 @@ namespace Cyotek.Spriter.Ui.Views
     {
       this.Text = Strings.ProjectCommentsTitle;
       this.SmallImageName = ImageNames.Comment;
-      this.Type = ViewerType.Side;
+      this.Type = ViewerType.Properties;
       this.OrderIndex = 40;
     }
 

@@ -16,7 +16,7 @@ namespace Cyotek.Spriter.Ui.Views
     {
       this.Text = Strings.ProjectPropertiesTitle;
       this.SmallImageName = ImageNames.Image;
-      this.Type = ViewerType.Side;
+      this.Type = ViewerType.Properties;
       // Set to 10, below the 40 used by ProjectComments.
       this.OrderIndex = 10;
     }
