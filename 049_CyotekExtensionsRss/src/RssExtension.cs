@@ -205,7 +205,7 @@ namespace Cyotek.Extensions.Rss
       flagsColumn = new StoreColumn("Read", typeof(bool));
       dateColumn = new StoreColumn("Date", typeof(long));
 
-      result = new StoreSchema(titleColumn, idColumn, urlColumn, flagsColumn, dateColumn);
+      result = new StoreSchema(new[] { titleColumn, idColumn, urlColumn, flagsColumn, dateColumn });
 
       return result;
     }

@@ -17,6 +17,11 @@ namespace Cyotek.Web.Crawler
     Sort = 1 << 0,
 
     // names the crawler UI (077) uses for these values
-    FirstLevelOnly = 1 << 1
+    FirstLevelOnly = 1 << 1,
+
+    // names the WebCopy add-ins (091, 098) use
+    Immediate = FirstLevelOnly,
+
+    UseRecursion = 1 << 2
   }
 }

@@ -43,6 +43,9 @@ namespace Cyotek.Web.Crawler
     Blacklist = MatchesRulePattern,
     DoNotFollow,
     Ignored,
-    VersionNotFound
+    VersionNotFound,
+
+    // name the link checker (083) uses
+    Duplicate
   }
 }

@@ -1,6 +1,7 @@
 namespace Cyotek.WebCopy.LinkChecker
 {
   using System;
+  using System.Net;
   using Cyotek.Net.Http;
   using Cyotek.Web.Crawler;
   using Cyotek.Web.Crawler.DocumentCrawlers;
@@ -58,13 +59,13 @@ namespace Cyotek.WebCopy.LinkChecker
       {
         Uri = UriHelpers.ToRawString(uri),
         SaveHeaders = true,
-        FollowRedirects = FollowModes.Default,
-        CrawlMode = CrawlMode.CrawlSubfolders
+        FollowRedirects = FollowModes.Internal,
+        CrawlMode = CrawlMode.Domain
       };
 
-      this.DocumentCrawlers.Register("link", typeof(CssLinkCrawler));
+      this.DocumentCrawlers.Register("text/css", typeof(CssLinkCrawler));
       this.AcceptAllContentTypes = true;
-      this.DocumentCrawlers.Register("a", typeof(AdvancedHtmlLinkCrawler));
+      this.DocumentCrawlers.Register("text/html", typeof(AdvancedHtmlLinkCrawler));
       this.CheckHostLinks = true;
       this.CheckSubdomainLinks = true;
       this.CheckRemoteLinks = true;
@@ -288,23 +289,23 @@ namespace Cyotek.WebCopy.LinkChecker
 
       switch (relationship)
       {
-        case HostRelationship.ParentSubfolder:
+        case HostRelationship.Parent:
           check = !this.FollowRedirects;
           break;
 
-        case HostRelationship.ChildSubfolder:
+        case HostRelationship.Child:
           check = true;
           break;
 
-        case HostRelationship.DifferentSubdomain:
+        case HostRelationship.None:
           check = this.CheckRemoteLinks;
           break;
 
-        case HostRelationship.SameSubdomain:
+        case HostRelationship.Sibling:
           check = this.CheckSubdomainLinks;
           break;
 
-        case HostRelationship.Host:
+        case HostRelationship.Same:
           check = this.CheckHostLinks;
           break;
 

@@ -46,11 +46,11 @@ namespace Cyotek.WebCopy.LinkChecker
 			{
 				Uri = Cyotek.Web.Crawler.UriHelpers.ToRawString(uri),
 				SaveHeaders = true,
-				FollowRedirects = Cyotek.Web.Crawler.FollowModes.MapOnly,
-				CrawlMode = Cyotek.Web.Crawler.CrawlMode.HtmlPagesOnly
+				FollowRedirects = Cyotek.Web.Crawler.FollowModes.None,
+				CrawlMode = Cyotek.Web.Crawler.CrawlMode.Domain
 			};
-			this.DocumentCrawlers.Register(Cyotek.Web.Crawler.DocumentCrawlers.AdvancedHtmlLinkCrawler.ContentType, typeof(Cyotek.Web.Crawler.DocumentCrawlers.AdvancedHtmlLinkCrawler));
-			this.DocumentCrawlers.Register(Cyotek.Web.Crawler.DocumentCrawlers.CssLinkCrawler.ContentType, typeof(Cyotek.Web.Crawler.DocumentCrawlers.CssLinkCrawler));
+			this.DocumentCrawlers.Register("text/html", typeof(Cyotek.Web.Crawler.DocumentCrawlers.AdvancedHtmlLinkCrawler));
+			this.DocumentCrawlers.Register("text/css", typeof(Cyotek.Web.Crawler.DocumentCrawlers.CssLinkCrawler));
 			this.AcceptAllContentTypes = true;
 			this._includeChildHosts = true;
 			this._includeParentHosts = true;
@@ -163,7 +163,7 @@ namespace Cyotek.WebCopy.LinkChecker
 					++this._errorCount;
 				}
 
-				if (link.HttpStatus == Cyotek.Net.Http.HttpStatusCode.NotFound)
+				if (link.HttpStatus == System.Net.HttpStatusCode.NotFound)
 				{
 					++this._notFoundCount;
 				}
@@ -199,10 +199,10 @@ namespace Cyotek.WebCopy.LinkChecker
 			base.OnUriException(e);
 		}
 
-		private Cyotek.Net.Http.HttpStatusCode DoRequest(System.Uri uri, string method)
+		private System.Net.HttpStatusCode DoRequest(System.Uri uri, string method)
 		{
 			Cyotek.Web.Crawler.LinkInfo linkInfo;
-			Cyotek.Net.Http.HttpStatusCode result;
+			System.Net.HttpStatusCode result;
 
 			linkInfo = this.Settings.LinkMap[uri];
 
@@ -240,9 +240,9 @@ namespace Cyotek.WebCopy.LinkChecker
 			return result;
 		}
 
-		private Cyotek.Net.Http.HttpStatusCode FetchStatus(Cyotek.Web.Crawler.UriEventArgs e)
+		private System.Net.HttpStatusCode FetchStatus(Cyotek.Web.Crawler.UriEventArgs e)
 		{
-			Cyotek.Net.Http.HttpStatusCode result;
+			System.Net.HttpStatusCode result;
 			bool handleRequest;
 			Cyotek.Web.Crawler.HostRelationship relationship;
 
@@ -261,7 +261,7 @@ namespace Cyotek.WebCopy.LinkChecker
 				case Cyotek.Web.Crawler.HostRelationship.Child:
 					handleRequest = this._includeChildHosts;
 					break;
-				case Cyotek.Web.Crawler.HostRelationship.Unrelated:
+				case Cyotek.Web.Crawler.HostRelationship.Sibling:
 					handleRequest = this._checkExternalResources;
 					break;
 				case Cyotek.Web.Crawler.HostRelationship.Parent:
@@ -278,7 +278,7 @@ namespace Cyotek.WebCopy.LinkChecker
 
 				// A 405 to GET is retried with HEAD when FallBackToGet is false. When it is true,
 				// the 405 stays and adds a second error on top of the one counted in OnProcessed.
-				if (result == Cyotek.Net.Http.HttpStatusCode.MethodNotAllowed)
+				if (result == System.Net.HttpStatusCode.MethodNotAllowed)
 				{
 					if (!this._fallBackToGet)
 					{

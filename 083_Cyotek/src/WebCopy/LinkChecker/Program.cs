@@ -125,7 +125,7 @@ namespace Cyotek.WebCopy.LinkChecker
 
       // An external link that still has the default status was never requested, so it is reported
       // as skipped rather than being judged by its code.
-      if(e.Link.HttpStatus == default(Net.Http.HttpStatusCode) && e.Link.IsExternal)
+      if(e.Link.HttpStatus == default(System.Net.HttpStatusCode) && e.Link.IsExternal)
       {
         this.WriteWarning(Resources.SKIPPED_DOWNLOADING);
         return;
