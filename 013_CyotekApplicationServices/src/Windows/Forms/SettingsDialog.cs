@@ -61,6 +61,27 @@ namespace Cyotek.ApplicationServices.Windows.Forms
       return result;
     }
 
+    /// <summary>
+    /// Shows every settings category the application offers; OK tells the application that its
+    /// settings changed.
+    /// </summary>
+    public static DialogResult ShowDialog(IApplication application)
+    {
+      OptionDialogInitializationEventArgs args;
+      DialogResult result;
+
+      args = new OptionDialogInitializationEventArgs(null);
+      application.NotifyOptionDialogInitializing(args);
+
+      result = ShowDialog(args.Categories);
+      if (result == DialogResult.OK)
+      {
+        application.NotifySettingsChanged();
+      }
+
+      return result;
+    }
+
     public static DialogResult ShowDialog(SettingsCategoryCollection categories)
     {
       return ShowDialog(categories, SettingsDialogType.Outline);

@@ -77,7 +77,7 @@ namespace Cyotek.SitemapCreator.Addins.Preview
       // _button2
       // 
       this._copyTextButton.Enabled = false;
-      this._copyTextButton.Image = (System.Drawing.Image)(Resources.EditIcon);
+      this._copyTextButton.Image = (System.Drawing.Image)(Properties.Resources.EditIcon);
       this._copyTextButton.Location = new System.Drawing.Point(330, 0);
       this._copyTextButton.Margin = new System.Windows.Forms.Padding(3, 0, 3, 3);
       this._copyTextButton.Name = "_button2";
