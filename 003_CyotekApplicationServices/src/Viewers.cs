@@ -448,7 +448,9 @@ namespace Cyotek.ApplicationServices
     Tool = 16,
     List = 32,
     Bottom = 64,
-    Standard = 128
+    Standard = 128,
+    // used by the WebCopy cookie viewer add-in (085)
+    UserInterface = 256
   }
 
   public delegate string ExternalToolProcessCommandLineCallback(string data);

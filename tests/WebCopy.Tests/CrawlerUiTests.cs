@@ -75,7 +75,7 @@ namespace WebCopy.Tests
 
     #region Static Methods
 
-    private static int GetFreePort()
+    internal static int GetFreePort()
     {
       TcpListener probe;
 
@@ -92,7 +92,7 @@ namespace WebCopy.Tests
       }
     }
 
-    private static void Serve(IAsyncResult result)
+    internal static void Serve(IAsyncResult result)
     {
       HttpListener listener;
       HttpListenerContext context;

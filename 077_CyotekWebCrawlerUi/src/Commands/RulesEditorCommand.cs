@@ -19,7 +19,7 @@ namespace Cyotek.Web.Crawler.Ui.Commands
       this.ToolTipText = CyotekToolStripStatusLabel.DefaultStatusText;
       // The icon is loaded from an embedded resource by its full manifest name, so renaming or
       // moving the file breaks this lookup.
-      this.SmallImage = this.GetImage("Cyotek.Web.Crawler.Ui.Resources.CommandIcons.text_blockquote.png");
+      this.SmallImageName = "Cyotek.Web.Crawler.Ui.Resources.CommandIcons.text_blockquote.png";
     }
 
     #endregion Constructors

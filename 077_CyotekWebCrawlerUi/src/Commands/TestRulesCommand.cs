@@ -11,7 +11,7 @@ namespace Cyotek.Web.Crawler.Ui.Commands
     {
       this.Text = "&Test Rules...";
       this.ToolTipText = "Test to see which rules are applied to a URL";
-      this.SmallImage = this.GetImage("TestRuleIcon16");
+      this.SmallImageName = "TestRuleIcon16";
     }
 
     #endregion

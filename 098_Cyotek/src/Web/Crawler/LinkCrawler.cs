@@ -102,6 +102,14 @@ namespace Cyotek.Web.Crawler
     #region Properties
 
     /// <summary>
+    /// Gets the path, the name the visual link map shows a node by.
+    /// </summary>
+    public string FileName
+    {
+      get { return _path; }
+    }
+
+    /// <summary>
     /// Gets or sets the fragment.
     /// </summary>
     public string Fragment
@@ -209,6 +217,14 @@ namespace Cyotek.Web.Crawler
         // above has already cleared it.
         _path = StringBuilderCache.ToStringAndRelease(builder);
       }
+    }
+
+    /// <summary>
+    /// Parses the specified URI (the name the visual link map calls).
+    /// </summary>
+    public void SetUri(string uri)
+    {
+      this.Parse(uri);
     }
 
     /// <summary>

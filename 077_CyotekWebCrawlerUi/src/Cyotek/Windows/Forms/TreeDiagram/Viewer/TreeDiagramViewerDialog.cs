@@ -3,7 +3,7 @@ using System.Windows.Forms;
 namespace Cyotek.Windows.Forms.TreeDiagram.Viewer
 {
   /// <summary>A sizeable window showing one diagram in a <see cref="TreeDiagramViewer"/>.</summary>
-  public class TreeDiagramViewerDialog : System.Windows.Forms.Form
+  public class TreeDiagramViewerDialog : Dialog
   {
     #region Constructors
 
