@@ -80,7 +80,18 @@ namespace Cyotek.GifAnimator.ApplicationServices
       }
       set
       {
+        // the document follows its animation: any change marks it dirty and updates the status
+        if (_animation != null)
+        {
+          _animation.PropertyChanged -= this.OnAnimationPropertyChanged;
+        }
+
         _animation = value;
+
+        if (_animation != null)
+        {
+          _animation.PropertyChanged += this.OnAnimationPropertyChanged;
+        }
       }
     }
 
@@ -291,7 +302,7 @@ namespace Cyotek.GifAnimator.ApplicationServices
         // Frame and animation actions from PreviousFrame through AnimationProperties are handled
         // by the editor host; the range depends on the enum order.
         case >= ApplicationAction.PreviousFrame and <= ApplicationAction.AnimationProperties:
-          result = this.Host.PerformAction(action);
+          result = ((IActionProcessor)this.Host).PerformAction(action);
           break;
         default:
           result = base.PerformAction(action);
@@ -303,7 +314,7 @@ namespace Cyotek.GifAnimator.ApplicationServices
 
     protected override bool SupportsAction(ApplicationAction action)
     {
-      return this.Host.SupportsAction(action) || base.SupportsAction(action);
+      return ((IActionProcessor)this.Host).SupportsAction(action) || base.SupportsAction(action);
     }
 
     private void Initialize(IAnimation initializeWith)
@@ -342,7 +353,7 @@ namespace Cyotek.GifAnimator.ApplicationServices
       // Durations are summed in milliseconds, for example frames of 100, 100 and 50 give 250 ms;
       // an animation with no frames gives 0.
       totalDuration = _animation.Frames.Sum(f => f.Duration);
-      valueText = string.Format(TranslationProvider.TranslateFormat("total duration {0} ({1})", new TimeSpan(0, 0, 0, 0, totalDuration).ToUnitString(TimeSpanStringOptions.Large), StringExtensions.Pluralize("ms", "milliseconds", totalDuration)));
+      valueText = string.Format(TranslationProvider.TranslateFormat("total duration {0} ({1})", new TimeSpan(0, 0, 0, 0, totalDuration).ToUnitString(TimeSpanStringOptions.IncludeMilliseconds), StringExtensions.Pluralize("ms", "milliseconds", totalDuration)));
       
       // The focused frame's duration is appended only when a frame is focused, and it follows the
       // total after a semicolon.
@@ -351,7 +362,7 @@ namespace Cyotek.GifAnimator.ApplicationServices
         int duration;
         
         duration = this.SelectedFrame.Duration;
-        valueText += string.Format(TranslationProvider.TranslateFormat("; frame duration {0} ({1})", new TimeSpan(0, 0, 0, 0, duration).ToUnitString(TimeSpanStringOptions.Large), StringExtensions.Pluralize("ms", "milliseconds", duration)));
+        valueText += string.Format(TranslationProvider.TranslateFormat("; frame duration {0} ({1})", new TimeSpan(0, 0, 0, 0, duration).ToUnitString(TimeSpanStringOptions.IncludeMilliseconds), StringExtensions.Pluralize("ms", "milliseconds", duration)));
       }
 
       statusFrameDuration.Text = valueText;

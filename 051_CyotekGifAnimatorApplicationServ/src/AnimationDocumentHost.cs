@@ -184,7 +184,7 @@ namespace Cyotek.GifAnimator.ApplicationServices
 
       // Clicking a frame shows the frame menu, and clicking empty reel space shows the blank menu.
       // The point from the event is converted to screen coordinates using this host's origin.
-      this.Window.Application.ContextMenus[frame != null ? "ReelSelectedFrames" : "ReelBlank"].Show(this.PointToScreen(e.Location));
+      this.Window.Application.ContextMenus[frame != null ? AnimatorMenuManager.FrameContextMenuName : AnimatorMenuManager.ReelContextMenuName].Show(this.PointToScreen(e.Location));
     }
 
     private void ImageReelItemSizeChanged(object sender, EventArgs e)

@@ -157,7 +157,7 @@ namespace Cyotek.GifAnimator.ApplicationServices
       // 
       this._imageBox.Dock = DockStyle.Fill;
       this._imageBox.Location = new Point(0, 0);
-      this._imageBox.Name = AnimatorApplication.Namespace + ".AnimationPreview";
+      this._imageBox.Name = ApplicationServices.AnimatorApplication.Namespace + ".AnimationPreview";
       this._imageBox.Size = new Size(284, 241);
       this._imageBox.TabIndex = 0;
       this._imageBox.AnimationChanged += this.AnimationPreviewControl_AnimationChanged;
@@ -170,7 +170,7 @@ namespace Cyotek.GifAnimator.ApplicationServices
       this._label.Dock = DockStyle.Bottom;
       this._label.Location = new Point(0, 241);
       this._label.Padding = new System.Windows.Forms.Padding(3);
-      this._label.Name = AnimatorApplication.Namespace + ".AnimationPreview";
+      this._label.Name = ApplicationServices.AnimatorApplication.Namespace + ".AnimationPreview";
       this._label.Size = new Size(284, 20);
       this._label.TabIndex = 1;
       // 
@@ -181,7 +181,7 @@ namespace Cyotek.GifAnimator.ApplicationServices
       this.ClientSize = new Size(284, 261);
       this.Controls.Add(this._imageBox);
       this.Controls.Add(this._label);
-      this.Name = AnimatorApplication.Namespace + ".AnimationPreview";
+      this.Name = ApplicationServices.AnimatorApplication.Namespace + ".AnimationPreview";
       this.ResumeLayout(false);
     }
 

@@ -112,7 +112,7 @@ namespace Cyotek.GifAnimator.ApplicationServices
         // Loop count 0 still shows as 1 in the spinner (for example, LoopCount 0 displays 1), so
         // the spinner never starts below one loop.
         this.LoopCountSpinner.Value = Math.Max(1, animation.LoopCount);
-        this.InfiniteLoopCheckBox.Checked = animation.RepeatMode == AnimationRepeatMode.Repeat;
+        this.InfiniteLoopCheckBox.Checked = animation.RepeatMode == AnimationRepeatMode.Infinite;
         this.CommentTextBox.Text = animation.Comment;
         this.UpdateColors();
         this.IsUpdating = wasUpdating;
@@ -469,11 +469,11 @@ namespace Cyotek.GifAnimator.ApplicationServices
         // gives None.
         if (this.RepeatAnimationCheckBox.Checked && this.InfiniteLoopCheckBox.Checked)
         {
-          animation.RepeatMode = AnimationRepeatMode.Repeat;
+          animation.RepeatMode = AnimationRepeatMode.Infinite;
         }
         else if (this.RepeatAnimationCheckBox.Checked && !this.InfiniteLoopCheckBox.Checked)
         {
-          animation.RepeatMode = AnimationRepeatMode.Loop;
+          animation.RepeatMode = AnimationRepeatMode.Counter;
           // LoopCount is written only in Loop mode, so Repeat and None leave the stored count
           // untouched.
           animation.LoopCount = this.LoopCountSpinner.Value;

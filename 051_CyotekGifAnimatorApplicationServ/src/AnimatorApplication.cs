@@ -13,6 +13,8 @@ using Cyotek.Drawing.Imaging.Effects;
 using Cyotek.Drawing.PaletteFormat;
 using Cyotek.IO;
 using Cyotek.Windows.Forms;
+using Directory = System.IO.Directory;
+using File = System.IO.File;
 
 namespace Cyotek.GifAnimator.ApplicationServices
 {
@@ -24,6 +26,12 @@ namespace Cyotek.GifAnimator.ApplicationServices
   /// </summary>
   public class AnimatorApplication : WindowsFormsApplication, IAnimatorApplication
   {
+    #region Constants
+
+    public const string Namespace = "Cyotek.GifAnimator";
+
+    #endregion
+
     #region Private Fields
 
     /// <summary>
@@ -62,6 +70,9 @@ namespace Cyotek.GifAnimator.ApplicationServices
     {
       PresetManager.PresetPath = System.IO.Path.Combine(this.Configuration.UserDataPath, Constant.Folders.UserPresets);
       PresetManager.ApplicationPresetPath = System.IO.Path.Combine(this.StartupPath, Constant.Folders.UserPresets);
+      // Tools > External Tools lists these; the framework leaves creating them to the application
+      this.ExternalTools = new ExternalToolCollection(this) { FileName = this.Configuration.GetUserDataFileName("tools.xml"), ExpandStringCallback = this.ExpandString };
+      this.ExternalTools.Load();
     }
 
     #endregion
@@ -381,11 +392,33 @@ namespace Cyotek.GifAnimator.ApplicationServices
       // palette is edited, otherwise the frame's palette.
       if (animation != null)
       {
-        this.EditFrameImpl(animation, _animationData, (a, s) => { using (Stream stream = File.Create(s)) { serializer.Serialize(stream, a.Palette.ToColorCollection()); } }, (DocumentShellMode)editMode, commandLine, defaultExtension, formatDescription);
+        this.EditFrameImpl(animation, _animationData, (a, s) => { using (Stream stream = File.Create(s)) { serializer.Serialize(stream, a.Palette.ToColorCollection()); } }, AnimatorApplication.GetDocumentShellMode(editMode), commandLine, defaultExtension, formatDescription);
       }
       else
       {
-        this.EditFrameImpl(frame, _frameData, (f, s) => { using (Stream stream = File.Create(s)) { serializer.Serialize(stream, f.Palette.ToColorCollection()); } }, (DocumentShellMode)editMode, commandLine, defaultExtension, formatDescription);
+        this.EditFrameImpl(frame, _frameData, (f, s) => { using (Stream stream = File.Create(s)) { serializer.Serialize(stream, f.Palette.ToColorCollection()); } }, AnimatorApplication.GetDocumentShellMode(editMode), commandLine, defaultExtension, formatDescription);
+      }
+    }
+
+    /// <summary>
+    /// The palette editor modes do not line up with the document shell modes: an outside program is
+    /// the custom command line, the internal editor the program's own, anything else the file's
+    /// registered program.
+    /// </summary>
+    private static DocumentShellMode GetDocumentShellMode(PaletteEditorShellMode mode)
+    {
+      switch (mode)
+      {
+        case PaletteEditorShellMode.External:
+        case PaletteEditorShellMode.Custom:
+        case PaletteEditorShellMode.RunOnly:
+          return DocumentShellMode.Custom;
+
+        case PaletteEditorShellMode.Internal:
+          return DocumentShellMode.Internal;
+
+        default:
+          return DocumentShellMode.RegisteredApplication;
       }
     }
 

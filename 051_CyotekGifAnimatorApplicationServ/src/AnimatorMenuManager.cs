@@ -140,7 +140,7 @@ namespace Cyotek.GifAnimator.ApplicationServices
 
       // Inserted right after Tools. Project is later inserted at the same spot, which pushes this
       // menu to the right of it.
-      menuItem = this.Application.MenuItems.Insert(this.Application.MenuItems.IndexOf("Menu.Tools") + 1, "A&djustments", 'a');
+      menuItem = this.Application.MenuItems.Insert(this.Application.MenuItems.IndexOf("&Tools") + 1, AnimatorMenuManager.AdjustmentsMenuName, this.Application.GetLocalizedString("A&djustments", 'a'));
 
       this.FillAdjustmentsMenu(menuItem.Items);
       // Fixed adjustment entries are filled first, so the loaded color adjustment effects come
@@ -156,11 +156,15 @@ namespace Cyotek.GifAnimator.ApplicationServices
 
       // Depends on the Image menu already existing. CreateImageMenu runs before this in
       // Initialize.
-      effectsMenuItem = this.Application.MenuItems.Insert(this.Application.MenuItems.IndexOf("Menu.Image") + 1, "&Effects", 'c');
+      effectsMenuItem = this.Application.MenuItems.Insert(this.Application.MenuItems.IndexOf(AnimatorMenuManager.ImageMenuName) + 1, AnimatorMenuManager.EffectsMenuName, this.Application.GetLocalizedString("&Effects", 'c'));
 
       // RepeatLastEffect is put at index 0, before the effects are loaded, so it stays first.
       this.FillEffectsMenu(effectsMenuItem.Items);
-      this.LoadEffects(((IAnimatorApplication)this.Application).ImageEffectsManager, EffectCategory.Standard, effectsMenuItem);
+      // the effect plug-ins name their own categories (text: Image, watermark: Stylize); this menu
+      // lists every category but the colour adjustments
+      this.LoadEffects(((IAnimatorApplication)this.Application).ImageEffectsManager, EffectCategory.Effect, effectsMenuItem);
+      this.LoadEffects(((IAnimatorApplication)this.Application).ImageEffectsManager, EffectCategory.Image, effectsMenuItem);
+      this.LoadEffects(((IAnimatorApplication)this.Application).ImageEffectsManager, EffectCategory.Stylize, effectsMenuItem);
 
       return effectsMenuItem;
     }
@@ -179,7 +183,7 @@ namespace Cyotek.GifAnimator.ApplicationServices
     {
       ICommandBarItem menuItem;
 
-      menuItem = this.Application.MenuItems.Insert(this.Application.MenuItems.IndexOf("Menu.Project") + 1, "&Image", 'i');
+      menuItem = this.Application.MenuItems.Insert(this.Application.MenuItems.IndexOf(AnimatorMenuManager.ProjectMenuName) + 1, AnimatorMenuManager.ImageMenuName, this.Application.GetLocalizedString("&Image", 'i'));
       this.FillImageMenu(menuItem.Items);
 
       return menuItem;
@@ -189,7 +193,7 @@ namespace Cyotek.GifAnimator.ApplicationServices
     {
       ICommandBarItem menuItem;
 
-      menuItem = this.Application.MenuItems.Insert(this.Application.MenuItems.IndexOf("Menu.Tools") + 1, "P&roject", 'p');
+      menuItem = this.Application.MenuItems.Insert(this.Application.MenuItems.IndexOf("&Tools") + 1, AnimatorMenuManager.ProjectMenuName, this.Application.GetLocalizedString("P&roject", 'p'));
       this.FillProjectMenu(menuItem.Items);
 
       return menuItem;

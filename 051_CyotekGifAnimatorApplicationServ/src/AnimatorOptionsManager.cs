@@ -113,7 +113,7 @@ namespace Cyotek.GifAnimator.ApplicationServices
       imageEditor = category.AddLocalizedGroup("Options.ImageEditor.Title");
 
       // external editor
-      imageEditor.AddProperty<DocumentShellMode>("EditFrameMode", "Options.ImageEditor.EditFrameMode", DocumentShellMode.Internal, value => true).SetEditorType(SelectPropertyEditorType.EnumDropDownList);
+      imageEditor.AddProperty<DocumentShellMode>("EditFrameMode", "Options.ImageEditor.EditFrameMode", DocumentShellMode.Internal, value => true).SetEditorType(SelectPropertyEditorType.DropDownList);
       // The property is created lazily through a factory, and the file picker is limited to
       // program files.
       imageEditor.AddProperty("EditFrameCommandLine", () =>new FileNameProperty

@@ -4,8 +4,8 @@ using Cyotek.ApplicationServices.Windows.Forms;
 namespace Cyotek.GifAnimator.ApplicationServices
 {
   /// <summary>
-  /// Adds the frame selection and frame size fields to the status bar, directly after the image
-  /// frame item.
+  /// Adds the file information and frame duration fields that the animation documents write to
+  /// the status bar, directly after the image frame item.
   /// </summary>
   public class AnimatorStatusbarManager : StatusbarManager
   {
@@ -33,9 +33,10 @@ namespace Cyotek.GifAnimator.ApplicationServices
       index = items.IndexOf(AppCommandKeys.CommandImageFrame);
 
       // The pre-increment puts each field immediately after the one before, so the order is frame
-      // item, selection, size.
-      items.Insert(++index, "commandBarFrameSelection", string.Empty);
-      items.Insert(++index, "commandBarFrameSize", string.Empty);
+      // item, file information, total duration, frame duration.
+      items.Insert(++index, "FileInformation", string.Empty);
+      items.Insert(++index, "TotalFrameDuration", string.Empty);
+      items.Insert(++index, "StatusItemFrameDuration", string.Empty);
     }
 
     #endregion Methods

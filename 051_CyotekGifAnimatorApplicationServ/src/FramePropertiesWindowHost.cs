@@ -12,6 +12,7 @@ using Cyotek.GifAnimator.Windows.Forms;
 using Cyotek.Windows.Forms;
 using FlowLayoutPanel = Cyotek.Windows.Forms.FlowLayoutPanel;
 using GroupBox = Cyotek.Windows.Forms.GroupBox;
+using TextBox = System.Windows.Forms.TextBox;
 
 #endregion
 

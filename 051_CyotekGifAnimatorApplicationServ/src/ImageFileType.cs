@@ -18,10 +18,10 @@ namespace Cyotek.GifAnimator.ApplicationServices
       this.Features = FileTypeFeatures.Save | FileTypeFeatures.Read;
       // The first filter lists every supported extension; .dib is accepted only through the
       // Windows image filter.
-      this.Filters = new[] { new FileTypeFilterOption(Strings.AllSupportedFiles, "*.png", "*.gif", "*.bmp"),
+      this.Filters = new[] { new FileTypeFilterOption(Strings.AllSupportedFiles, new[] { "*.png", "*.gif", "*.bmp" }),
                              new FileTypeFilterOption(Strings.PortableNetworkGraphicsFiles, "*.png"),
                              new FileTypeFilterOption(Strings.GraphicsInterchangeFormatFiles, "*.gif"),
-                             new FileTypeFilterOption(Strings.WindowsImageFiles, "*.bmp", "*.dib")
+                             new FileTypeFilterOption(Strings.WindowsImageFiles, new[] { "*.bmp", "*.dib" })
       };
       this.DefaultDocumentType = new Guid(GifAnimatorApplication.DocumentTypes.Image);
     }

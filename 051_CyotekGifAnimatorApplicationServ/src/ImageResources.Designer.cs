@@ -12,7 +12,7 @@ namespace Cyotek.GifAnimator.ApplicationServices {
 	[global::System.CodeDom.Compiler.GeneratedCodeAttribute("System.Resources.Tools.StronglyTypedResourceBuilder", "16.0.0.0")]
 	[global::System.Diagnostics.DebuggerNonUserCodeAttribute()]
 	[global::System.Runtime.CompilerServices.CompilerGeneratedAttribute()]
-	internal class ImageResources {
+	internal partial class ImageResources {
 		
 		private static global::System.Resources.ResourceManager resourceMan;
 		

@@ -95,7 +95,7 @@ namespace Cyotek.GifAnimator.ApplicationServices
         {
           // With no frame given, the first frame of 8 bpp or less that uses the global palette is
           // chosen to preview the change.
-          frame = animation.Frames.FirstOrDefault(f => f.ColorDepth <= ColorDepth.Depth8Bpp && f.UseGlobalPalette);
+          frame = animation.Frames.FirstOrDefault(f => f.ColorDepth <= ColorDepth.Depth8Bit && f.UseGlobalPalette);
         }
 
         using (ExternalPaletteFileChangeDialog dialog = new ExternalPaletteFileChangeDialog(frame, this.FileName, palette, (IGifAnimatorSettings)app.Settings))

@@ -59,7 +59,7 @@ namespace Cyotek.GifAnimator.Extensions.SpriteSheet
               // FrameIndices holds positions into Animation.Frames, which lets the sheet reorder
               // or pick a subset of the frames.
               frame = this.Animation.Frames[this.FrameIndices[i]];
-              image = frame.GetImage(AnimationFrameImageType.Transparency);
+              image = frame.GetImage(AnimationFrameImageFlags.Transparent);
               g.DrawImageUnscaled(image, x, y);
 
               x += width;

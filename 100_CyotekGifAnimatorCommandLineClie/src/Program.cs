@@ -92,22 +92,22 @@ namespace Cyotek.GifAnimator.CommandLineClient
     #region Private Methods
 
     /// <summary>
-    /// Returns true only when the file already exists, ConfirmOverwrite is set and the user answers
-    /// the prompt yes; a missing file, confirmation turned off or a no all give false.
+    /// Returns true when the file may be written: it does not exist yet, confirmation is turned off
+    /// or the user answers the prompt yes; only a no gives false.
     /// </summary>
     private bool CanOverwrite(string fileName)
     {
       bool result;
 
-      result = false;
+      result = true;
 
       if (File.Exists(fileName))
       {
         if (_processor.ConfirmOverwrite)
         {
-          if (this.Confirm(string.Format(Help.OverwritePrompt, Path.GetFileName(fileName))))
+          if (!this.Confirm(string.Format(Help.OverwritePrompt, Path.GetFileName(fileName))))
           {
-            result = true;
+            result = false;
           }
         }
       }
@@ -131,14 +131,13 @@ namespace Cyotek.GifAnimator.CommandLineClient
     private void Processor_ExportingAnimation(object sender, ExportAnimationCancelEventArgs e)
     {
       this.WriteLine(string.Format(Help.Export, Path.GetFileName(e.FileName)));
-      // The cancel flag takes CanOverwrite's result directly, so it is true only after an existing
-      // file was confirmed at the prompt.
-      e.Cancel = this.CanOverwrite(e.FileName);
+      // The write is cancelled only when an existing file may not be overwritten.
+      e.Cancel = !this.CanOverwrite(e.FileName);
     }
 
     private void Processor_ExportingFrame(object sender, ExportFrameCancelEventArgs e)
     {
-      e.Cancel = this.CanOverwrite(e.FileName);
+      e.Cancel = !this.CanOverwrite(e.FileName);
     }
 
     private void Processor_StatusUpdated(object sender, StatusEventArgs e)

@@ -20,10 +20,12 @@ namespace Cyotek.GifAnimator.Extensions.EffectBuilder.Client
             SimpleApplicationRunner runner;
             string args;
 
-            args = "--create-project";
+            // The builder window of the effect builder package (087), found in Extensions.
+            args = "Cyotek.GifAnimator.Extensions.EffectBuilder.EffectBuilderDialog, Cyotek.GifAnimator.Extensions.EffectBuilder";
 
             runner = new SimpleApplicationRunner();
             runner.ResolvePaths.Add("IFXBUILD");
+            runner.ResolvePaths.Add("Extensions");
             runner.Run(args);
         }
     }

@@ -32,7 +32,7 @@ namespace Cyotek.ApplicationServices.Windows.Forms
       _dockPanel = new DockPanel
       {
         Dock = DockStyle.Fill,
-        DocumentStyle = DocumentStyle.DockingMdi,
+        DocumentStyle = DocumentStyle.DockingWindow,
         Name = "dockPanel"
       };
 
@@ -41,6 +41,9 @@ namespace Cyotek.ApplicationServices.Windows.Forms
       // The fill control must be first in the z-order so the tool strip panels keep their edges.
       _dockPanel.BringToFront();
       _dockPanel.ActiveContentChanged += this.DockPanelActiveContentChangedHandler;
+      // A shown or selected document tab makes its document active even when the docking library
+      // sees no focus change (no window manager focus under Mono/X11).
+      _dockPanel.ActiveDocumentChanged += this.DockPanelActiveDocumentChangedHandler;
     }
 
     #endregion
@@ -165,6 +168,14 @@ namespace Cyotek.ApplicationServices.Windows.Forms
     {
       // Activation of a hosted document or tool window makes its component the active one.
       if (_dockPanel.ActiveContent is IWindowHost host && host.Window != null)
+      {
+        this.Application.ActiveWindow = host.Window;
+      }
+    }
+
+    private void DockPanelActiveDocumentChangedHandler(object sender, EventArgs e)
+    {
+      if (_dockPanel.ActiveDocument is IWindowHost host && host.Window != null)
       {
         this.Application.ActiveWindow = host.Window;
       }

@@ -7,7 +7,7 @@ namespace Cyotek.GifAnimator.ApplicationServices.Commands
   public class ActivateAnimationPreviewWindowCommand : ActivateWindowCommand
   {
     public ActivateAnimationPreviewWindowCommand(IApplication application)
-      : base(application, "MenuItemAnimationPreview", "PropertyWindowPreview")
+      : base(application, AnimatorApplication.Namespace + ".AnimationPreview", AnimatorWindowNames.AnimationPreviewWindow)
     {
       // Ctrl+3 and the accelerator key open the animation preview window from its menu item.
       this.Accelerator = 'v';

@@ -7,7 +7,7 @@ namespace Cyotek.GifAnimator.ApplicationServices.Commands
   public class ActivateAnimationPropertiesWindowCommand : ActivateWindowCommand
   {
     public ActivateAnimationPropertiesWindowCommand(IApplication application)
-      : base(application, "MenuItemViewAnimation", "PropertyWindowProperties")
+      : base(application, "AnimationProperties", "c907389c-ece3-425f-a409-8445e9036d25")
     {
       // Ctrl+1 and the accelerator key open the animation properties window from its menu item.
       this.Accelerator = 'a';

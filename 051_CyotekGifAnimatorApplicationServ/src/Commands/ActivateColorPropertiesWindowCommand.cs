@@ -7,7 +7,7 @@ namespace Cyotek.GifAnimator.ApplicationServices.Commands
   public class ActivateColorPropertiesWindowCommand : ActivateWindowCommand
   {
     public ActivateColorPropertiesWindowCommand(IApplication application)
-      : base(application, "MenuItemViewColor", "PropertyWindowColorProperties")
+      : base(application, "AnimationProperties", "c907389c-ece3-425f-a409-8445e9036d25")
     {
       // Ctrl+4 and the accelerator key open the colour properties window, which uses the same
       // orange flag image as animation properties.

@@ -7,7 +7,7 @@ namespace Cyotek.GifAnimator.ApplicationServices.Commands
   public class ActivateFramePropertiesWindowCommand : ActivateWindowCommand
   {
     public ActivateFramePropertiesWindowCommand(IApplication application)
-      : base(application, "MenuItemViewFrame", "PropertyWindowFrameProperties")
+      : base(application, Constant.Names.Window.FrameProperties, AnimatorWindowNames.FramePropertiesWindow)
     {
       // Ctrl+2 and the accelerator key open the frame properties window from its menu item.
       this.Accelerator = 'f';

@@ -22,7 +22,7 @@ namespace Cyotek.GifAnimator.ApplicationServices.Commands
     #region  Constructors
 
     protected AnimatorCommand(IApplication application, string name)
-      : base(application, name, WindowType.AnimationEditor, WindowComponentCommandFlags.Standards)
+      : base(application, name, WindowType.AnimationEditor, WindowComponentCommandFlags.Default)
     {
     }
 

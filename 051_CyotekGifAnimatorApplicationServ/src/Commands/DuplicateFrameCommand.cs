@@ -9,7 +9,7 @@ namespace Cyotek.GifAnimator.ApplicationServices.Commands
     {
       this.Accelerator = 'd';
       this.SmallImageName = "Actions-view-duplicate-icon";
-      this.ShortcutKeys = Cyotek.ApplicationServices.Keys.Control | Cyotek.ApplicationServices.Keys.D;
+      this.ShortcutKeys = Keys.Control | Keys.D;
     }
 
     #endregion Constructors

@@ -13,7 +13,7 @@ namespace Cyotek.GifAnimator.ApplicationServices.Commands
     {
       this.Accelerator = 'l';
       this.SmallImageName = "Paintcan-icon";
-      this.ShortcutKeys = Cyotek.ApplicationServices.Keys.Control | Cyotek.ApplicationServices.Keys.Shift | Cyotek.ApplicationServices.Keys.G;
+      this.ShortcutKeys = Keys.Control | Keys.Shift | Keys.G;
     }
 
     #endregion Constructors

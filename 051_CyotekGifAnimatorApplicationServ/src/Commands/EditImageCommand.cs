@@ -11,7 +11,7 @@ namespace Cyotek.GifAnimator.ApplicationServices.Commands
     {
       this.Accelerator = 'e';
       this.SmallImageName = "Apps-preferences-desktop-theme-icon";
-      this.ShortcutKeys = Cyotek.ApplicationServices.Keys.Control | Cyotek.ApplicationServices.Keys.Shift | Cyotek.ApplicationServices.Keys.E;
+      this.ShortcutKeys = Keys.Control | Keys.Shift | Keys.E;
     }
 
     #endregion Constructors

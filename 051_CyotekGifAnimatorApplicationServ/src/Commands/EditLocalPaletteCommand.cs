@@ -14,7 +14,7 @@ namespace Cyotek.GifAnimator.ApplicationServices.Commands
     {
       this.Accelerator = 'p';
       this.SmallImageName = "Paintcan-blue-icon";
-      this.ShortcutKeys = Cyotek.ApplicationServices.Keys.Control | Cyotek.ApplicationServices.Keys.Shift | Cyotek.ApplicationServices.Keys.P;
+      this.ShortcutKeys = Keys.Control | Keys.Shift | Keys.P;
     }
 
     #endregion Constructors

@@ -11,7 +11,7 @@ namespace Cyotek.GifAnimator.ApplicationServices.Commands
     {
       this.Accelerator = 'e';
       this.SmallImageName = "Image-export-icon";
-      this.ShortcutKeys = Cyotek.ApplicationServices.Keys.Control | Cyotek.ApplicationServices.Keys.Shift | Cyotek.ApplicationServices.Keys.S;
+      this.ShortcutKeys = Keys.Control | Keys.Shift | Keys.S;
     }
 
     #endregion Constructors
@@ -60,7 +60,7 @@ namespace Cyotek.GifAnimator.ApplicationServices.Commands
             try
             {
               // The bitmap is disposed once it is saved.
-              using (System.Drawing.Bitmap image = frame.GetImage(Drawing.AnimationFrameImageType.Normal))
+              using (System.Drawing.Bitmap image = frame.GetImage(Drawing.AnimationFrameImageType.Base))
               {
                 ImageFile.Save(image, fileName);
               }

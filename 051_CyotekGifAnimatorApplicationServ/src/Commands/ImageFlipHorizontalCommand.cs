@@ -30,7 +30,7 @@ namespace Cyotek.GifAnimator.ApplicationServices.Commands
       {
         // Indexed frames store one palette byte per pixel, so the bytes are swapped directly
         // instead of going through a PixelMap.
-        if (frame.ColorDepth <= ColorDepth.Depth8)
+        if (frame.ColorDepth <= ColorDepth.Depth8Bit)
         {
           byte[] pixels;
           int width;

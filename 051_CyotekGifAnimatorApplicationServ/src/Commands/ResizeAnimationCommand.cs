@@ -1,6 +1,5 @@
 using Cyotek.ApplicationServices;
 using Cyotek.Drawing;
-using Cyotek.GifAnimator.ApplicationServices.Properties;
 using Cyotek.GifAnimator.Windows.Forms;
 
 namespace Cyotek.GifAnimator.ApplicationServices.Commands

@@ -44,7 +44,7 @@ namespace Cyotek.GifAnimator.ApplicationServices.Commands
           {
             // The original image is disposed after the resized copy has been loaded into the
             // frame.
-            using (Image image = frame.GetImage(AnimationFrameImageFlags.Original))
+            using (Image image = frame.GetImage(AnimationFrameImageFlags.None))
             {
               Size size;
 

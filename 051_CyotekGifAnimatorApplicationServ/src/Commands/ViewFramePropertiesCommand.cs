@@ -3,7 +3,6 @@ using Cyotek.ApplicationServices;
 using Cyotek.ApplicationServices.Windows.Forms;
 using Cyotek.Drawing;
 using Cyotek.Windows.Forms;
-using Keys = Cyotek.ApplicationServices.Keys;
 
 namespace Cyotek.GifAnimator.ApplicationServices.Commands
 {

@@ -5,7 +5,6 @@ using Cyotek.ApplicationServices.Commands;
 using Cyotek.Drawing;
 using Cyotek.GifAnimator.Windows.Forms;
 using Cyotek.Windows.Forms;
-using Keys = Cyotek.ApplicationServices.Keys;
 
 namespace Cyotek.GifAnimator.ApplicationServices.Commands
 {

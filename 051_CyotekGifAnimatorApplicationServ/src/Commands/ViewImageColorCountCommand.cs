@@ -31,7 +31,7 @@ namespace Cyotek.GifAnimator.ApplicationServices.Commands
 
         // Above 8 bits per pixel the raw pixels are counted; indexed frames count distinct palette
         // indices used, not palette size.
-        count = frame.ColorDepth > ColorDepth.Depth8BitPerPixel ? frame.RawPixelData.ColorCount()
+        count = frame.ColorDepth > Drawing.ColorDepth.Depth8Bit ? frame.RawPixelData.ColorCount()
                   : frame.IndexedPixelData.Distinct().Count();
 
         MessageWindow.Show(string.Format("The color count is {0:n0}.", count), "Calculate Frame Color Count", MessageBoxButtons.OK, MessageBoxIcon.Asterisk);

@@ -57,6 +57,14 @@ namespace Cyotek.Drawing.Imaging.Effects
 
     public string Name { get; }
 
+    /// <summary>
+    /// The submenu the effect is listed under, or <c>null</c> for none.
+    /// </summary>
+    public virtual string SubCategoryName
+    {
+      get { return null; }
+    }
+
     public virtual Uri WebsiteUri
     {
       get { return null; }

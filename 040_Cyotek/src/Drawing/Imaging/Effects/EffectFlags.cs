@@ -28,6 +28,11 @@ namespace Cyotek.Drawing.Imaging.Effects
     /// <summary>
     /// Configurable, and its settings refer to a bitmap of their own (such as a watermark image).
     /// </summary>
-    ConfigurationBitmap = 0x0004 | Configurable
+    ConfigurationBitmap = 0x0004 | Configurable,
+
+    /// <summary>
+    /// The effect is also offered as a Cyotek plug-in; menus mark it.
+    /// </summary>
+    SupportsCyotekPlugin = 0x0008
   }
 }

@@ -500,6 +500,7 @@ namespace Cyotek.GifAnimator.Windows.Forms
     {
       if (this.Animation != null)
       {
+        this.Image = null;
         this._imageCache.Clear();
         this.ShowCurrentFrame();
       }
@@ -560,6 +561,7 @@ namespace Cyotek.GifAnimator.Windows.Forms
     {
       if (this.Animation != null)
       {
+        this.Image = null;
         this._imageCache.Clear();
         this.ShowCurrentFrame();
       }
@@ -602,6 +604,7 @@ namespace Cyotek.GifAnimator.Windows.Forms
         }
         else
         {
+          this.Image = null;
           this._imageCache.Clear();
         }
       }
@@ -627,6 +630,8 @@ namespace Cyotek.GifAnimator.Windows.Forms
     /// </summary>
     private void HandleAnimationPropertyChanged(object sender, PropertyChangedEventArgs e)
     {
+      // the shown image belongs to the cache, so the box lets go of it before the cache disposes it
+      this.Image = null;
       this._imageCache.Clear();
       this.PerformReset();
     }

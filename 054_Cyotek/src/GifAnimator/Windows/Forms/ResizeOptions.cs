@@ -32,7 +32,7 @@ namespace Cyotek.GifAnimator.Windows.Forms
       this.KeepAspectRatio = true;
       this.Percentage = 100;
       this.MaximumSize = Cyotek.Drawing.Animation.MaximumSize;
-      this.Anchor = AnchorEdge.Left | AnchorEdge.Top;
+      this.Anchor = AnchorEdge.TopLeft;
       this.ResampleMode = ResampleMode.NearestNeighbor;
     }
 
@@ -229,6 +229,9 @@ namespace Cyotek.GifAnimator.Windows.Forms
               break;
             case SizeMode.Relative:
               this.PerformResize(this.Percentage);
+              break;
+            case SizeMode.Percentage:
+              // each frame is sized from its own size (GetPercentageSize)
               break;
             default:
               throw new ArgumentOutOfRangeException();
