@@ -115,25 +115,7 @@ namespace WebCopy.Tests
 
     private static int RunLinkChecker(string arguments, out string output)
     {
-      string dir;
-      Process process;
-
-      dir = AppDomain.CurrentDomain.BaseDirectory;
-
-      while (!File.Exists(Path.Combine(dir, "out", "WebCopy", "Cyotek.WebCopy.LinkChecker.exe")))
-      {
-        dir = Path.GetDirectoryName(dir.TrimEnd(Path.DirectorySeparatorChar));
-      }
-
-      process = Process.Start(new ProcessStartInfo("mono", "\"" + Path.Combine(dir, "out", "WebCopy", "Cyotek.WebCopy.LinkChecker.exe") + "\" " + arguments)
-      {
-        UseShellExecute = false,
-        RedirectStandardOutput = true
-      });
-      output = process.StandardOutput.ReadToEnd();
-      process.WaitForExit();
-
-      return process.ExitCode;
+      return WebCopyTests.RunProgram("Cyotek.WebCopy.LinkChecker.exe", arguments, out output);
     }
 
     private void Serve(IAsyncResult result)

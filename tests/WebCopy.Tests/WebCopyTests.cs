@@ -161,17 +161,22 @@ namespace WebCopy.Tests
 
     private static int RunCli(string arguments, out string output)
     {
+      return RunProgram("Cyotek.WebCopy.CommandLineInterface.exe", arguments, out output);
+    }
+
+    internal static int RunProgram(string exeName, string arguments, out string output)
+    {
       string dir;
       Process process;
 
       dir = AppDomain.CurrentDomain.BaseDirectory;
 
-      while (!File.Exists(Path.Combine(dir, "out", "WebCopy", "Cyotek.WebCopy.CommandLineInterface.exe")))
+      while (!File.Exists(Path.Combine(dir, "out", "WebCopy", exeName)))
       {
         dir = Path.GetDirectoryName(dir.TrimEnd(Path.DirectorySeparatorChar));
       }
 
-      process = Process.Start(new ProcessStartInfo("mono", "\"" + Path.Combine(dir, "out", "WebCopy", "Cyotek.WebCopy.CommandLineInterface.exe") + "\" " + arguments)
+      process = Process.Start(new ProcessStartInfo("mono", "\"" + Path.Combine(dir, "out", "WebCopy", exeName) + "\" " + arguments)
       {
         UseShellExecute = false,
         RedirectStandardOutput = true
