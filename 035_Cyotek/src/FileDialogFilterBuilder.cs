@@ -298,9 +298,7 @@ namespace Cyotek
     /// </summary>
     public void AddAllFiles()
     {
-      // This goes through ParseFilter. The string has no '|', so the loop there reads a missing
-      // mask part.
-      this.Add(@"*.*");
+      this.Add(@"All Files (*.*)|*.*");
     }
 
     /// <summary>

@@ -71,9 +71,9 @@ namespace Cyotek
 
     public const string Paths_SettingsFolder = "Settings";
 
-    public const string Paths_SettingsPathFragment = "{0}\\{1}";
+    public static readonly string Paths_SettingsPathFragment = System.IO.Path.Combine("{0}", "{1}");
 
-    public const string Paths_SettingsPathFragment_Versioned = "{0}\\{1}\\{2}.{3}";
+    public static readonly string Paths_SettingsPathFragment_Versioned = System.IO.Path.Combine("{0}", "{1}", "{2}.{3}");
 
     public const string Paths_X64RelativePath = "x64";
 
