@@ -32,7 +32,7 @@ namespace CopyTools.Tests
       settings = Path.Combine(home, ".mono", "registry", "CurrentUser", "18029cyotek", "copytools", "1.0", "values.xml");
       Directory.CreateDirectory(Path.GetDirectoryName(settings));
       File.WriteAllText(settings, "<values><value name=\"HasCeipAgreementBeenShown\" type=\"string\">True</value><value name=\"FirstRun\" type=\"string\">False</value></values>");
-      profiles = Path.Combine(home, ".config", @"Cyotek\CopyTools\1.0", "Profiles.cpx");
+      profiles = Path.Combine(home, ".config", "Cyotek", "CopyTools", "1.0", "Profiles.cpx");
       Directory.CreateDirectory(Path.GetDirectoryName(profiles));
       new ProfileSet().Save(profiles, false, 0);
       process = Process.Start(new ProcessStartInfo("mono", "Cyotek.CopyTools.Client.exe")
