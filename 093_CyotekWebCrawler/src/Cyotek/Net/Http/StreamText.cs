@@ -41,7 +41,7 @@ namespace Cyotek.Net.Http
 
         if (state == ScanState.Start)
         {
-          index = line.IndexOf("/*", System.StringComparison.OrdinalIgnoreCase);
+          index = line.IndexOf("<head", System.StringComparison.OrdinalIgnoreCase);
           if (index != -1)
           {
             state = ScanState.InSection;
@@ -50,7 +50,7 @@ namespace Cyotek.Net.Http
 
         if (state == ScanState.InSection)
         {
-          index = line.IndexOf("*/", System.StringComparison.OrdinalIgnoreCase);
+          index = line.IndexOf("</head>", System.StringComparison.OrdinalIgnoreCase);
           if (index != -1)
           {
             result.Append(line, 0, index).AppendLine();
