@@ -13,7 +13,7 @@ namespace Cyotek.SitemapCreator
 
     public const string ArgumentOutput = "Output";
 
-    public const string GeneratedBy = "<!-- {0} -->";
+    public const string GeneratedBy = "Sitemap";
 
     public const string MimeTypeHtml = "text/html";
 

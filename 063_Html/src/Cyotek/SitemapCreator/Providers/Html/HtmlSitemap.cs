@@ -165,7 +165,8 @@ namespace Cyotek.SitemapCreator.Providers.Html
       writer.RenderEndTag(); // head
       writer.WriteLine();
       writer.RenderBeginTag(HtmlTextWriterTag.Body);
-      // GeneratedBy is used here as a format string, with the version string filled in.
+      // GeneratedBy is used here as a format string with the version string as its argument; as it
+      // is also the page title it has no placeholder, so it is written as the page's heading.
       writer.WriteLine(SitemapCreatorConstants.GeneratedBy, GetVersionString());
       this.GenerateHtml_Folder(writer, Sitemap);
       writer.RenderEndTag(); // body
