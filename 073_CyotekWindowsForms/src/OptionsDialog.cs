@@ -269,6 +269,7 @@ namespace Cyotek.Windows.Forms
           control = (Control)Activator.CreateInstance(page.EditorType);
 
           ((IOptionPage)control).Initialize(_container, page.Tag);
+          control.CreateControl();
         }
         else
         {
@@ -388,7 +389,10 @@ namespace Cyotek.Windows.Forms
       // bounds.
       if (host != control.Parent)
       {
-        // size first because some of the controls use control anchoring
+        // size first because some of the controls use control anchoring; the handles (AddPage) and
+        // the host's font come before that, as Mono resets the height of a multi-line text box when
+        // its handle is made or its font changes
+        control.Font = host.Font;
         control.Bounds = host.ClientRectangle;
 
         host.Controls.Add(control);
