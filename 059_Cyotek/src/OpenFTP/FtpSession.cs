@@ -1665,7 +1665,7 @@ namespace OpenFTP
                         FtpConnection.FileStream.Seek(this[filename].Size, System.IO.SeekOrigin.Begin);
                 }
 
-                FtpConnection.SendCommand("RETR " + filename);
+                FtpConnection.SendCommand("STOR " + filename);
                 code = FtpConnection.LastResponseCode;
                 switch (code)
                 {
