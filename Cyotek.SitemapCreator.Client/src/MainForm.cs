@@ -6,8 +6,13 @@ using System.Windows.Forms;
 using Cyotek.ApplicationServices;
 using Cyotek.ApplicationServices.Commands;
 using Cyotek.ApplicationServices.Windows.Forms;
+using Cyotek.ApplicationServices.Windows.Forms.Commands;
+using Cyotek.ApplicationServices.Windows.Forms.Settings;
 using Cyotek.Web.Crawler;
+using Cyotek.Web.Crawler.Ui;
+using Cyotek.Web.Crawler.Ui.Commands;
 using Cyotek.Windows.Forms;
+using Cyotek.Windows.Forms.IndirectUi;
 
 namespace Cyotek.SitemapCreator.Client
 {
@@ -17,6 +22,16 @@ namespace Cyotek.SitemapCreator.Client
   /// </summary>
   public sealed class MainForm : ApplicationForm, ISitemapCreatorApplication
   {
+    #region Constants
+
+    // the group of Tools > Options (ToolsOptionsCommand)
+    private const string ApplicationOptionsGroupName = "Settings";
+
+    // the group of 077's project option commands (ProjectOptionsCommand)
+    private const string ProjectOptionsGroupName = "ProjectOptionsCommand.CategoryOverride";
+
+    #endregion
+
     #region Fields
 
     private readonly ReportDefinitionCollection _reports;
@@ -70,6 +85,8 @@ namespace Cyotek.SitemapCreator.Client
       {
         _project = value;
         _sitemapCreator.Settings = value;
+        // the crawl of the previous project is not this one's
+        _sitemapCreator.IsAnalyzed = false;
         ServiceManager.Current.AddService<WebCrawlerProject>(value);
         this.Document = value;
       }
@@ -108,8 +125,17 @@ namespace Cyotek.SitemapCreator.Client
       menu = application.MainMenu.AddMenu("View", "&View");
       // ApplicationForm adds a toggle per tool bar here
       menu.AddMenu("Toolbars", "&Toolbars");
+      menu.AddToggleMenu(commands[typeof(StatusBarToggleCommand)]);
+      menu.AddMenuItem(commands[typeof(ThemeCommand)], Keys.None, new ThemeCommandToolStripMenuItem());
+      menu.AddToggleMenu(commands[typeof(AlwaysOnTopToggleCommand)]);
       menu = application.MainMenu.AddMenu("Project", "&Project");
-      AddItems(menu, commands, typeof(CreateSitemapsCommand));
+      AddItems(menu, commands, typeof(CreateSitemapsCommand), null, typeof(ProjectPropertiesCommand));
+      // add-ins put their tools first
+      menu = application.MainMenu.AddMenu("Tools", "&Tools");
+      AddItems(menu, commands, typeof(AddinManagerCommand));
+      menu.AddMenuItem(null, Keys.None, new ExternalToolCommandToolStripMenuItem());
+      AddItems(menu, commands, typeof(ExternalToolsConfigurationCommand), null, typeof(ToolsOptionsCommand));
+      CommandBars.CreateHelpMenu();
 
       toolbar = application.Toolbars.Add("Standard");
       toolbar.AddButton(commands[typeof(NewFileCommand)]);
@@ -134,6 +160,31 @@ namespace Cyotek.SitemapCreator.Client
       this.Project = new SitemapCreatorProject();
 
       return true;
+    }
+
+    protected override void OnOptionDialogInitializing(OptionDialogInitializationEventArgs e)
+    {
+      if (e.Name == ApplicationOptionsGroupName)
+      {
+        // ApplicationForm embeds these pages, read from the settings as they are now
+        ServiceManager.Current.AddService(new UiSettingGroupPageCollection { SettingsPages.CreateGeneralPage() });
+      }
+      else if (e.Name == ProjectOptionsGroupName)
+      {
+        SettingsCategory providers;
+
+        providers = new SettingsCategory { EditorType = typeof(ProvidersSettingsEditor), Text = "Sitemap Providers" };
+
+        foreach (SettingsCategory category in SitemapProviderBase.RegisteredSettings)
+        {
+          providers.Children.Add(category);
+        }
+
+        e.Categories = WebCrawlerOptionPages.CreatePropertiesTree();
+        e.Categories.Add(providers);
+      }
+
+      base.OnOptionDialogInitializing(e);
     }
 
     protected override Task<OpenFileResult> OpenFileCoreAsync(string fileName)

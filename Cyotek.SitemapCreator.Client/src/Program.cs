@@ -5,6 +5,7 @@ using Cyotek.ApplicationServices.Windows.Forms;
 using Cyotek.ApplicationServices.Windows.Forms.Commands;
 using Cyotek.SitemapCreator.ApplicationServices;
 using Cyotek.SitemapCreator.Resources;
+using Cyotek.Web.Crawler.Ui.Commands;
 
 namespace Cyotek.SitemapCreator.Client
 {
@@ -30,6 +31,7 @@ namespace Cyotek.SitemapCreator.Client
         commandManager.Add(new OpenFileCommand("Open Project", SitemapCreatorStrings.Filter, SitemapCreatorStrings.Extension));
         commandManager.Add(new SaveFileCommand("Save Project", SitemapCreatorStrings.Filter, SitemapCreatorStrings.Extension));
         commandManager.Add(new SaveFileAsCommand("Save Project As", SitemapCreatorStrings.Filter, SitemapCreatorStrings.Extension));
+        commandManager.Add(new ProjectPropertiesCommand());
         commandManager.RegisterAssembly(typeof(ExitCommand).Assembly);
         commandManager.RegisterAssembly(typeof(ListViewEditCommand).Assembly);
         commandManager.RegisterAssembly(typeof(SitemapCreatorCommand).Assembly);

@@ -7,9 +7,13 @@ using System.Text;
 using System.Linq;
 using Cyotek.ApplicationServices;
 using Cyotek.SitemapCreator;
+using Cyotek.SitemapCreator.Addins.Ftp;
+using Cyotek.SitemapCreator.Client;
 using Cyotek.SitemapCreator.Providers.AspNet;
 using Cyotek.SitemapCreator.Providers.Html;
 using Cyotek.SitemapCreator.Providers.Xml;
+using Cyotek.Web.Crawler;
+using CopyTools.Tests;
 using Xunit;
 
 namespace Sitemap.Tests
@@ -17,6 +21,7 @@ namespace Sitemap.Tests
   /// <summary>
   /// Crawls a small site served by an HttpListener on 127.0.0.1 and writes sitemaps through the providers.
   /// </summary>
+  [Collection("ServiceManager")]
   public class SitemapTests : IDisposable
   {
     #region Fields
@@ -37,6 +42,12 @@ namespace Sitemap.Tests
     #endregion
 
     #region Constructors
+
+    static SitemapTests()
+    {
+      // the test host runs from the SDK folder, so the crawler's page title reader is loaded as from the exe folder
+      MetaProviderCollection.All.LoadAssembly(typeof(MetaProviderCollection).Assembly);
+    }
 
     public SitemapTests()
     {
@@ -64,8 +75,8 @@ namespace Sitemap.Tests
 
     [Theory]
     [InlineData(typeof(XmlSitemap), "BuildFile", "sitemap.xml", "<loc>{0}docs/guide.html</loc>")]
-    [InlineData(typeof(HtmlSitemap), "Output", "sitemap.html", "href=\"{0}docs/guide.html\"")]
-    [InlineData(typeof(AspNetSitemap), "FilePath", "Web.sitemap", "url=\"~/docs/guide.html\"")]
+    [InlineData(typeof(HtmlSitemap), "Output", "sitemap.html", "href=\"{0}docs/guide.html\">Guide</a>")]
+    [InlineData(typeof(AspNetSitemap), "FilePath", "Web.sitemap", "url=\"~/docs/guide.html\" title=\"Guide\"")]
     public void CreateSitemap_CrawlsSiteAndWritesFile(Type providerType, string setting, string file, string expected)
     {
       SitemapCreatorProject project;
@@ -137,6 +148,59 @@ namespace Sitemap.Tests
     }
 
     [Fact]
+    public void FtpAddin_UploadsTheCreatedSitemaps()
+    {
+      SitemapCreatorProject project;
+      OptionDialogInitializationEventArgs args;
+
+      using (FtpServer server = new FtpServer())
+      using (MainForm form = MainFormTests.CreateMainForm())
+      {
+        IApplication application;
+
+        application = form;
+        // silent: a failed upload is thrown rather than shown
+        form.Silent = true;
+        application.MainMenu.AddMenu("Tools", "&Tools");
+        new FtpAddin().Initialize(ServiceManager.Current.Container, StartupMode.Standard);
+        application.Settings.SaveSetting("FtpHost", "127.0.0.1");
+        application.Settings.SaveSetting("FtpPort", server.Port);
+
+        project = this.CreateProject();
+        project.Providers[typeof(XmlSitemap)].Values["BuildFile"] = "sitemap.xml";
+        form.Project = project;
+        form.SitemapCreator.CreateSitemaps();
+
+        // Tools > Options (the "Settings" group) shows the general page and the add-in's page
+        args = new OptionDialogInitializationEventArgs("Settings");
+        application.NotifyOptionDialogInitializing(args);
+
+        Assert.Equal(File.ReadAllText(Path.Combine(_folder, "sitemap.xml")), File.ReadAllText(Path.Combine(server.Root, "sitemap.xml")));
+        Assert.Equal(2, args.Categories.Count);
+        Assert.Equal(typeof(FtpSettingsEditor), args.Categories[1].EditorType);
+      }
+    }
+
+    [Fact]
+    public void MainForm_CrawlsASecondProjectOpenedInTheSameRun()
+    {
+      using (MainForm form = MainFormTests.CreateMainForm())
+      {
+        foreach (string fileName in new[] { "first.xml", "second.xml" })
+        {
+          SitemapCreatorProject project;
+
+          project = this.CreateProject();
+          project.Providers[typeof(XmlSitemap)].Values["BuildFile"] = fileName;
+          form.Project = project;
+          form.SitemapCreator.CreateSitemaps();
+        }
+      }
+
+      Assert.Contains(string.Format("<loc>{0}docs/guide.html</loc>", _root), File.ReadAllText(Path.Combine(_folder, "second.xml")));
+    }
+
+    [Fact]
     public void Project_SavesAndLoadsBack()
     {
       SitemapCreatorProject project;
@@ -172,8 +236,9 @@ namespace Sitemap.Tests
     {
       SitemapCreatorProject project;
 
-      // the navigation link rules of the sitemap crawler are hidden strings, so the pages are start addresses too
-      project = new SitemapCreatorProject { Uri = _root, FileName = Path.Combine(_folder, "site.xml") };
+      // the navigation link rules of the sitemap crawler are hidden strings, so the pages are start addresses
+      // too, listed as the project properties page writes them
+      project = new SitemapCreatorProject { Uri = _root, FileName = Path.Combine(_folder, "site.xml"), AdditionalUriSource = UriListSource.Text };
       project.AdditionalRootUris.Add(new Uri(_root + "about.html"));
       project.AdditionalRootUris.Add(new Uri(_root + "docs/guide.html"));
 
