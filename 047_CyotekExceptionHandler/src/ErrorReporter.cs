@@ -28,7 +28,7 @@ namespace Cyotek.ExceptionHandler
                 // up again on every access.
                 if (string.IsNullOrEmpty(companyName))
                 {
-                    companyName = GetAssemblyAttributeValue<AssemblyCompanyAttribute>(Assembly.GetEntryAssembly(), StringResources.GetCachedString(24333));
+                    companyName = AssemblyHelpers.GetCompanyName(Assembly.GetEntryAssembly());
                 }
 
                 return companyName;
@@ -41,7 +41,7 @@ namespace Cyotek.ExceptionHandler
             {
                 if (string.IsNullOrEmpty(productName))
                 {
-                    productName = GetAssemblyAttributeValue<AssemblyProductAttribute>(Assembly.GetEntryAssembly(), StringResources.GetCachedString(23882));
+                    productName = AssemblyHelpers.GetProductName();
                 }
 
                 return productName;
@@ -54,7 +54,7 @@ namespace Cyotek.ExceptionHandler
             {
                 if (string.IsNullOrEmpty(productVersion))
                 {
-                    productVersion = GetAssemblyAttributeValue<AssemblyInformationalVersionAttribute>(Assembly.GetEntryAssembly(), StringResources.GetCachedString(23874));
+                    productVersion = AssemblyHelpers.GetAssemblyAttribute<AssemblyInformationalVersionAttribute>(Assembly.GetEntryAssembly(), "AssemblyProductVersion", a => a.InformationalVersion);
                 }
 
                 return productVersion;

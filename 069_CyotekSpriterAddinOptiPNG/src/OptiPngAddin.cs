@@ -8,6 +8,7 @@ using System.Windows.Forms;
 using Cyotek.ApplicationServices;
 using Cyotek.ApplicationServices.Windows.Forms;
 using Cyotek.Spriter.ApplicationServices;
+using Cyotek.Spriter.Ui.Commands;
 
 
 namespace Cyotek.Spriter.Addin.OptiPNG
@@ -45,6 +46,7 @@ namespace Cyotek.Spriter.Addin.OptiPNG
       if (startupMode != StartupMode.VirtualizedHost)
       {
         Windows.Forms.IndirectUi.UiSettingGroupPageCollection uiPages;
+        IMenu view;
 
         uiPages = ServiceManager.Current.GetService<Windows.Forms.IndirectUi.UiSettingGroupPageCollection>();
 
@@ -71,6 +73,11 @@ namespace Cyotek.Spriter.Addin.OptiPNG
                     });
 
         ServiceManager.Current.ViewerManager.Add(new OptimizeView());
+        ServiceManager.Current.CommandManager.RegisterAssembly(this.GetType().Assembly);
+
+        // the view's command goes after the effects view on the View menu
+        view = this.Application.MainMenu.MenuItems["View"];
+        view.InsertMenuItem(view.GetIndexOf(ServiceManager.Current.CommandManager[typeof(ViewEffectsCommand)]) + 1, ServiceManager.Current.CommandManager[typeof(ViewOptimizeCommand)]);
 
         this.Application.FileCreated += this.ProjectFileChangedHandler;
         this.Application.FileOpened += this.ProjectFileChangedHandler;

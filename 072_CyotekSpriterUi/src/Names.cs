@@ -34,8 +34,7 @@ namespace Cyotek.Spriter.Ui
 
     public const string IdCommandViewFolderList = "Application.View.FoldersList";
 
-    // the watched folders, CSS options and custom fields are edited in the project properties view
-    public const string IdViewWatchedFolders = ViewNames.ProjectProperties;
+    public const string IdViewWatchedFolders = "Cyotek.Spriter.Ui.Views.ProjectFolders";
 
     public const string ImageIdCommandAddEffect = "AddEffect";
 
@@ -80,9 +79,10 @@ namespace Cyotek.Spriter.Ui
 
     internal static class ViewNames
     {
+      // the CSS options are edited in the project properties view
       public const string Css = ProjectProperties;
 
-      public const string Fields = ProjectProperties;
+      public const string Fields = "Cyotek.Spriter.Ui.Views.ProjectCustomFields";
 
       public const string ProjectProperties = "{FD4DE979-F949-4A0F-9F4A-EF21AA56152D}";
     }

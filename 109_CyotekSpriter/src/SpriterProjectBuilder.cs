@@ -854,6 +854,7 @@ namespace Cyotek.Spriter
       // A cancelled file skips saving, optimization and the ExportedFile event alike.
       if (!eventArgs.Cancel)
       {
+        System.IO.Directory.CreateDirectory(System.IO.Path.GetDirectoryName(System.IO.Path.GetFullPath(fileName)));
         save();
 
         if (optimize)

@@ -6,6 +6,7 @@ using System.Windows.Forms;
 using Cyotek.ApplicationServices;
 using Cyotek.ApplicationServices.Commands;
 using Cyotek.ApplicationServices.Windows.Forms;
+using Cyotek.ApplicationServices.Windows.Forms.Commands;
 using Cyotek.Collections;
 using Cyotek.Spriter.ApplicationServices;
 using Cyotek.Spriter.Ui.Commands;
@@ -118,18 +119,24 @@ namespace Cyotek.Spriter.Client
       menu = application.MainMenu.AddMenu("File", "&File");
       AddItems(menu, commands, typeof(NewFileCommand), typeof(OpenFileCommand), typeof(SaveFileCommand), typeof(SaveFileAsCommand), null, typeof(ExportCommand), typeof(ExportSpriteCommand), null, typeof(ExitCommand));
       menu = application.MainMenu.AddMenu("Project", "&Project");
-      AddItems(menu, commands, typeof(AddImageFileCommand), typeof(AddImageFolderCommand), typeof(RemoveSelectedImageFilesCommand), null, typeof(AddWatchedFolderCommand), typeof(RemoveWatchedFolderCommand), typeof(RefreshCommand), null, typeof(AddEffectCommand), typeof(DuplicateEffectCommand), typeof(RemoveEffectCommand));
+      // removing a watched folder needs the folder, so that is done in the folders view
+      AddItems(menu, commands, typeof(AddImageFileCommand), typeof(AddImageFolderCommand), typeof(RemoveSelectedImageFilesCommand), null, typeof(AddWatchedFolderCommand), typeof(ViewFoldersListCommand), typeof(RefreshCommand), null, typeof(AddEffectCommand), typeof(DuplicateEffectCommand), typeof(RemoveEffectCommand));
       // menu, tool bar and context menu names are the ones 072 looks up (its Names.cs); the sheet view
       // inserts its zoom items before the sprite view item; the shell adds tool bar toggles to "Toolbars"
       menu = application.MainMenu.AddMenu("View", "&View");
-      AddItems(menu, commands, typeof(ViewSpriteCommand), typeof(ViewPreviewCommand), typeof(ViewFileListCommand), typeof(ViewEffectsCommand), typeof(ViewProjectPropertiesCommand), typeof(ViewCommentsCommand), null, typeof(ViewImagePropertiesCommand), typeof(ViewEffectPropertiesCommand), null);
+      AddItems(menu, commands, typeof(ViewSpriteCommand), typeof(ViewCssCommand), typeof(ViewPreviewCommand), typeof(ViewFileListCommand), typeof(ViewEffectsCommand), typeof(ViewProjectPropertiesCommand), typeof(ViewCommentsCommand), typeof(ViewCustomFieldsCommand), typeof(ViewFoldersListCommand), null, typeof(ViewImagePropertiesCommand), typeof(ViewEffectPropertiesCommand), null);
       menu.AddToggleMenu(commands[typeof(ShowImageNamesCommand)]);
       menu.AddToggleMenu(commands[typeof(ShowImageNumbersCommand)]);
       menu.AddToggleMenu(commands[typeof(ShowPixelGridCommand)]);
       menu.AddSeparator();
       menu.AddMenu("Toolbars", "&Toolbars");
+      menu.AddToggleMenu(commands[typeof(StatusBarToggleCommand)]);
+      menu.AddMenuItem(commands[typeof(ThemeCommand)], Keys.None, new ThemeCommandToolStripMenuItem());
+      menu.AddToggleMenu(commands[typeof(AlwaysOnTopToggleCommand)]);
       menu = application.MainMenu.AddMenu("Tools", "&Tools");
-      AddItems(menu, commands, typeof(CssTemplateEditorCommand), typeof(HtmlTemplateEditorCommand), typeof(ViewOptimizationProfilesCommand));
+      AddItems(menu, commands, typeof(CssTemplateEditorCommand), typeof(HtmlTemplateEditorCommand), typeof(ViewOptimizationProfilesCommand), null, typeof(AddinManagerCommand));
+      menu.AddMenuItem(null, Keys.None, new ExternalToolCommandToolStripMenuItem());
+      AddItems(menu, commands, typeof(ExternalToolsConfigurationCommand), null, typeof(ToolsOptionsCommand));
       CommandBars.CreateHelpMenu();
 
       AddItems(application.ContextMenus.Add("SpriteViewContextMenu"), commands, typeof(ViewImagePropertiesCommand), typeof(RemoveSelectedImageFilesCommand), null, typeof(ExportSpriteCommand));

@@ -4,6 +4,7 @@ using Cyotek.ApplicationServices;
 using Cyotek.ApplicationServices.Commands;
 using Cyotek.ApplicationServices.Windows.Forms;
 using Cyotek.ApplicationServices.Windows.Forms.Commands;
+using Cyotek.ApplicationServices.Windows.Forms.Settings;
 using Cyotek.Spriter.ApplicationServices;
 using Cyotek.Spriter.Ui.Commands;
 using Cyotek.Windows.Forms.IndirectUi;
@@ -28,8 +29,15 @@ namespace Cyotek.Spriter.Client
       // the effect plug-ins sit beside the exe
       EffectsManager.All.Load(Application.StartupPath);
 
-      // add-ins (loaded when the form initializes) add their settings pages here
-      ServiceManager.Current.AddService(new UiSettingGroupPageCollection());
+      // the pages of Tools > Options; add-ins (loaded when the form initializes) add their settings pages here
+      ServiceManager.Current.AddService(new UiSettingGroupPageCollection
+                                        {
+                                          SettingsPages.CreateGeneralPage(),
+                                          SettingsPages.CreateAppearancePage(),
+                                          SettingsPages.CreateNotificationPage(),
+                                          SettingsPages.CreateProductFeedbackPage(),
+                                          CreateImagesPage()
+                                        });
 
       commandManager = ServiceManager.Current.CommandManager;
       commandManager.Add(new NewFileCommand());
@@ -43,6 +51,36 @@ namespace Cyotek.Spriter.Client
 
       // the menus and tool bars look up commands by type, so they are built after registration
       MainForm.BuildMenus(ServiceManager.Current.Application, commandManager);
+    }
+
+    /// <summary>
+    /// The image masks that Add Images from Folder looks for.
+    /// </summary>
+    private static UiSettingGroupPage CreateImagesPage()
+    {
+      SpriterAppSettings settings;
+
+      settings = (SpriterAppSettings)ServiceManager.Current.Settings;
+
+      return new UiSettingGroupPage("Images")
+             {
+               Groups = new UiSettingGroupCollection
+                        {
+                          new UiSettingGroup("Images", "Images")
+                          {
+                            Settings = new UiSettingCollection
+                                       {
+                                         new StringUiSetting
+                                         {
+                                           Text = "Image &masks:",
+                                           HintText = "Separate masks with semicolons, for example *.png;*.gif",
+                                           Value = settings.ImageMasks,
+                                           SaveSettingAction = setting => settings.ImageMasks = ((StringUiSetting)setting).Value
+                                         }
+                                       }
+                          }
+                        }
+             };
     }
 
     [STAThread]

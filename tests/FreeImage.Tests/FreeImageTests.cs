@@ -104,6 +104,27 @@ namespace FreeImage.Tests
     }
 
     [Fact]
+    public void SaveReducesDepthForJpeg()
+    {
+      const FREE_IMAGE_FORMAT jpeg = (FREE_IMAGE_FORMAT)2; // FIF_JPEG, as 038 casts its own format
+
+      string jpegFile;
+      FIBITMAP dib;
+
+      jpegFile = Path.Combine(this._folder, "copy.jpg");
+
+      // FreeImage takes 32 bits for JPEG only as CMYK, so the RGBA copy is saved as 24 bits
+      using (Bitmap source = CreateImage())
+      {
+        dib = FreeImageAPI.FreeImage.CreateFromBitmap(source);
+        Assert.True(FreeImageAPI.FreeImage.Save(jpeg, dib, jpegFile, FREE_IMAGE_SAVE_FLAGS.DEFAULT));
+        FreeImageAPI.FreeImage.Unload(dib);
+      }
+
+      Assert.Equal(jpeg, FreeImageAPI.FreeImage.GetFileType(jpegFile, 0));
+    }
+
+    [Fact]
     public void NonImageFileIsUnknownAndLoadsAsNull()
     {
       string textFile;

@@ -7,11 +7,15 @@ using System.Windows.Forms;
 using Cyotek;
 using Cyotek.ApplicationServices;
 using Cyotek.ApplicationServices.Windows.Forms;
+using Cyotek.ApplicationServices.Windows.Forms.Commands;
 using Cyotek.Spriter;
 using Cyotek.Spriter.Addin.OptiPNG;
 using Cyotek.Spriter.ApplicationServices;
 using Cyotek.Spriter.Client;
+using Cyotek.Spriter.Ui;
 using Cyotek.Spriter.Ui.Commands;
+using Cyotek.Spriter.Ui.Views;
+using Cyotek.Windows.Forms.IndirectUi;
 using Xunit;
 
 namespace Spriter.Tests
@@ -54,6 +58,10 @@ namespace Spriter.Tests
       Assert.Same(form.Project, ServiceManager.Current.GetService<SpriterProject>());
       Assert.NotNull(ServiceManager.Current.ViewerManager["Cyotek.Spriter.ViewFile.Image"].Interface);
       Assert.NotNull(((IApplication)form).Toolbars["Main"]);
+
+      // Tools > Options shows the framework's pages (the splash screen setting is on General), Spriter's and the add-in's
+      Assert.NotEqual(-1, ((IApplication)form).MainMenu.MenuItems["Tools"].GetIndexOf(ServiceManager.Current.CommandManager[typeof(ToolsOptionsCommand)]));
+      Assert.Equal(new[] { "General", "Images", "OptiPNG" }, ServiceManager.Current.GetService<UiSettingGroupPageCollection>().Select(p => p.Name).Intersect(new[] { "General", "Images", "OptiPNG" }));
     }
 
     [Fact]
@@ -64,7 +72,6 @@ namespace Spriter.Tests
 
       application = _form.Value;
       ServiceManager.Current.Settings.SaveSetting("OptiPNGPath", "/usr/bin/optipng");
-      new OptiPngAddin().Initialize(ServiceManager.Current.Container, StartupMode.Standard);
       Assert.True(application.OpenFile(this.CreateProjectFile()));
       application.Project.AddinSettings["OptiPNG.Optimize"] = "True";
       exportedSize = 0;
@@ -75,6 +82,49 @@ namespace Spriter.Tests
       // optipng rewrites the sheet of four flat colours smaller, as a palette image (colour type 3)
       Assert.True(new FileInfo(application.Project.ExportOptions.ImageFileName).Length < exportedSize);
       Assert.Equal(3, File.ReadAllBytes(application.Project.ExportOptions.ImageFileName)[25]);
+    }
+
+    [Fact]
+    public void ExportDialog_StartsWithTheProjectsNamesAndExportMakesTheirFolder()
+    {
+      ISpriterApplication application;
+      string fileName;
+
+      application = _form.Value;
+      fileName = this.CreateProjectFile();
+      Assert.True(application.OpenFile(fileName));
+      application.Project.ExportOptions.ImageFileName = null;
+      application.Project.ExportOptions.CssFileName = null;
+
+      using (new ExportDialog(application.Project.ExportOptions))
+      {
+      }
+
+      Assert.Equal(Path.ChangeExtension(fileName, "png"), application.Project.ExportOptions.ImageFileName);
+      Assert.Equal(Path.ChangeExtension(fileName, "css"), application.Project.ExportOptions.CssFileName);
+
+      application.Project.ExportOptions.ImageFileName = Path.Combine(_folder, "out", "sheet.png");
+      Assert.True(application.ProjectBuilder.Export().Success);
+      Assert.True(File.Exists(application.Project.ExportOptions.ImageFileName));
+    }
+
+    [Fact]
+    public void ImagesOptionsPage_SetsTheMasksAFolderIsAddedWith()
+    {
+      UiSettingEditorOptionPanel page;
+      SpriterProject project;
+
+      Assert.NotNull(_form.Value);
+      this.CreateProjectFile();
+      page = new UiSettingEditorOptionPanel();
+      page.Initialize(ServiceManager.Current.Container, "Images");
+      ((TextBox)ServiceManager.Current.GetService<UiSettingGroupPageCollection>()["Images"].Groups[0].Settings[0].Editor).Text = "*.png";
+      page.WriteSettings();
+      project = new SpriterProject();
+
+      project.AddImages(new[] { _folder });
+
+      Assert.Equal(new[] { "blue", "green", "orange", "red" }, project.Images.Select(i => i.ClassName).OrderBy(n => n));
     }
 
     [Fact]
@@ -94,6 +144,33 @@ namespace Spriter.Tests
       Assert.Equal(new[] { "red", "blue", "orange" }, application.Project.Images.Select(i => i.ClassName));
       Assert.DoesNotContain(".green", css);
       Assert.Contains(".orange", css);
+    }
+
+    [Fact]
+    public void ViewCommands_ShowTheCssFieldsFoldersAndOptimizeViews()
+    {
+      IApplication application;
+      IViewerManager views;
+
+      application = _form.Value;
+      views = application.Views;
+      Assert.True(application.OpenFile(this.CreateProjectFile()));
+      ((ISpriterApplication)application).Project.Folders.Add(_folder);
+
+      foreach (Tuple<Type, IViewer> item in new[]
+                                            {
+                                              Tuple.Create(typeof(ViewCssCommand), views[typeof(CssDocument)]),
+                                              Tuple.Create(typeof(ViewCustomFieldsCommand), views["Cyotek.Spriter.Ui.Views.ProjectCustomFields"]),
+                                              Tuple.Create(typeof(ViewFoldersListCommand), views["Cyotek.Spriter.Ui.Views.ProjectFolders"]),
+                                              Tuple.Create(typeof(ViewOptimizeCommand), views["View.OptimizeOutput"])
+                                            })
+      {
+        ServiceManager.Current.CommandManager[item.Item1].Execute(CommandSource.MenuItem);
+
+        Assert.True(application.IsViewActive(item.Item2));
+      }
+
+      Assert.Equal(new object[] { _folder }, views["Cyotek.Spriter.Ui.Views.ProjectFolders"].Interface.Controls.OfType<ListBox>().Single().Items.Cast<object>());
     }
 
     #endregion
@@ -131,6 +208,7 @@ namespace Spriter.Tests
       services.AddService<IApplication>(form);
 
       Program.Initialize();
+      new OptiPngAddin().Initialize(services.Container, StartupMode.Standard);
       form.Show();
       Application.DoEvents();
 

@@ -60,7 +60,7 @@ namespace Cyotek.Spriter.ApplicationServices
         public string ImageMasks
         {
             get { return this.GetSetting(global::StringTable.u(0x411B), DefaultValues.DefaultImageMasks); }
-            set { this.SaveSetting(global::StringTable.u(0x4106), value); }
+            set { this.SaveSetting(global::StringTable.u(0x411B), value); }
         }
 
         /// <summary>

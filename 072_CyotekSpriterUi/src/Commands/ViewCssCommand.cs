@@ -23,9 +23,8 @@ namespace Cyotek.Spriter.Ui.Commands
         public override void Execute(CommandSource commandSource,  params object[] arguments)
         {
             base.Execute(commandSource, arguments);
-            // The view is looked up by name in the viewer manager and activated within the
-            // application.
-            base.Application.ActivateView(Cyotek.ApplicationServices.ServiceManager.Current.ViewerManager[q.ui(23572)]);
+            // the CSS view is registered under CssDocument's own name, so it is looked up by its type
+            base.Application.ActivateView(Cyotek.ApplicationServices.ServiceManager.Current.ViewerManager[typeof(Views.CssDocument)]);
         }
 
         #endregion Methods
