@@ -16,6 +16,14 @@ namespace Cyotek.ApplicationServices.Windows.Forms
 
     public const string HelpWelcomeDialog = "helpWelcomeDialog";
 
+    public const string EditCopy = "editCopy";
+
+    public const string EditCut = "editCut";
+
+    public const string EditDelete = "editDelete";
+
+    public const string EditPaste = "editPaste";
+
     public const string EditSelectAll = "editSelectAll";
 
     public const string ListViewEdit = "listViewEdit";

@@ -1,5 +1,5 @@
 // Generation A standard commands that the programs register or look up by type and no part holds (013's
-// EditCommand, EditSelectAllCommand, HelpAboutCommand, HelpCustomerFeedbackOptionsCommand and ToolsOptionsCommand
+// EditCommand, its Edit*Command classes, HelpAboutCommand, HelpCustomerFeedbackOptionsCommand and ToolsOptionsCommand
 // are the generation B copies).
 using System.ComponentModel;
 using System.Windows.Forms;
@@ -60,10 +60,38 @@ namespace Cyotek.ApplicationServices.Windows.Forms.Commands
       {
         result = processor.Execute(this.Action);
       }
-      else if (control is TextBoxBase textBox && this.Action == ApplicationAction.SelectAll)
+      else if (control is TextBoxBase textBox)
       {
-        textBox.SelectAll();
+        // the shortcut keys of the edit commands would otherwise keep these keys from a text box
         result = true;
+
+        switch (this.Action)
+        {
+          case ApplicationAction.Cut:
+            textBox.Cut();
+            break;
+          case ApplicationAction.Copy:
+            textBox.Copy();
+            break;
+          case ApplicationAction.Paste:
+            textBox.Paste();
+            break;
+          case ApplicationAction.Delete:
+            // like the Delete key: the selection, or else the character after the caret
+            if (textBox.SelectionLength == 0 && textBox.SelectionStart < textBox.TextLength)
+            {
+              textBox.SelectionLength = 1;
+            }
+
+            textBox.SelectedText = string.Empty;
+            break;
+          case ApplicationAction.SelectAll:
+            textBox.SelectAll();
+            break;
+          default:
+            result = false;
+            break;
+        }
       }
       else
       {
@@ -85,6 +113,62 @@ namespace Cyotek.ApplicationServices.Windows.Forms.Commands
     {
       this.Text = "Select &All";
       this.ShortcutKeys = Keys.Control | Keys.A;
+    }
+
+    #endregion
+  }
+
+  public class EditCutCommand : EditCommand
+  {
+    #region Constructors
+
+    public EditCutCommand()
+      : base(CommandNames.EditCut, ApplicationAction.Cut)
+    {
+      this.Text = "Cu&t";
+      this.ShortcutKeys = Keys.Control | Keys.X;
+    }
+
+    #endregion
+  }
+
+  public class EditCopyCommand : EditCommand
+  {
+    #region Constructors
+
+    public EditCopyCommand()
+      : base(CommandNames.EditCopy, ApplicationAction.Copy)
+    {
+      this.Text = "&Copy";
+      this.ShortcutKeys = Keys.Control | Keys.C;
+    }
+
+    #endregion
+  }
+
+  public class EditPasteCommand : EditCommand
+  {
+    #region Constructors
+
+    public EditPasteCommand()
+      : base(CommandNames.EditPaste, ApplicationAction.Paste)
+    {
+      this.Text = "&Paste";
+      this.ShortcutKeys = Keys.Control | Keys.V;
+    }
+
+    #endregion
+  }
+
+  public class EditDeleteCommand : EditCommand
+  {
+    #region Constructors
+
+    public EditDeleteCommand()
+      : base(CommandNames.EditDelete, ApplicationAction.Delete)
+    {
+      this.Text = "&Delete";
+      this.ShortcutKeys = Keys.Delete;
     }
 
     #endregion
