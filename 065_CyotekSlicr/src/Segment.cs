@@ -290,14 +290,14 @@ namespace Cyotek.Slicr
 
       tag = (TagCompound)parent;
 
-      tag.Value.Add(StringLookup.ih(6458), this.Id);
-      tag.Value.Add(StringLookup.ih(6472), this.Enabled);
-      tag.Value.Add(StringLookup.ih(6480), (int)this.Orientation);
+      tag.Value.Add(StringLookup.ih(6430), this.Id);
+      tag.Value.Add(StringLookup.ih(6641), this.Enabled);
+      tag.Value.Add(StringLookup.ih(6438), (int)this.Orientation);
       // The location is written as two separate values and read back through
       // TagConversions.ToPoint.
-      tag.Value.Add(StringLookup.ih(6508), this.Location.X);
-      tag.Value.Add(StringLookup.ih(7847), this.Location.Y);
-      tag.Value.Add(StringLookup.ih(7845), this.Size);
+      tag.Value.Add("X", this.Location.X);
+      tag.Value.Add("Y", this.Location.Y);
+      tag.Value.Add(StringLookup.ih(6402), this.Size);
     }
 
     #endregion

@@ -89,7 +89,7 @@ namespace Slicr.Tests
       Assert.Equal(new Size(40, 20), loaded.Size);
       Assert.Equal("header", loaded.Comments);
       Assert.Equal(SliceImageFormat.Jpeg, loaded.OutputOptions.ImageFormat);
-      Assert.Single(loaded.Segments);
+      Assert.Equal("25,0,20,Vertical", loaded.Segments.Select(segment => $"{segment.Location.X},{segment.Location.Y},{segment.Size},{segment.Orientation}").Single());
       Assert.Equal(new[] { "0,0,25,20,", "25,0,15,20,right" }, loaded.Slices.Select(slice => $"{slice.Bounds.X},{slice.Bounds.Y},{slice.Bounds.Width},{slice.Bounds.Height},{slice.Name}").OrderBy(text => text));
     }
 
