@@ -274,7 +274,7 @@ namespace Cyotek.Slicr.Ui
         Name = segment.Id.ToString(),
         ImageKey = "segment.png",
         SelectedImageKey = "segment.png",
-        Tag = "segment.png"
+        Tag = "segment"
       };
 
       root.Nodes.Add(node);
@@ -321,7 +321,7 @@ namespace Cyotek.Slicr.Ui
         Name = slice.Id.ToString(),
         ImageKey = "slice.png",
         SelectedImageKey = "slice.png",
-        Tag = "slice.png"
+        Tag = "slice"
       };
 
       root.Nodes.Add(node);

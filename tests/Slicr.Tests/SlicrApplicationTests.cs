@@ -1,10 +1,13 @@
 using System;
+using System.Collections.Generic;
 using System.Drawing;
 using System.IO;
 using System.Linq;
 using System.Reflection;
+using System.Windows.Forms;
 using Cyotek;
 using Cyotek.ApplicationServices;
+using Cyotek.ApplicationServices.Windows.Forms.Commands;
 using Cyotek.Slicr;
 using Cyotek.Slicr.ApplicationServices;
 using Cyotek.Slicr.ApplicationServices.Commands;
@@ -79,6 +82,41 @@ namespace Slicr.Tests
     }
 
     [Fact]
+    public void TemplatesView_ATemplateWrittenThereIsRenderedByTheSlice()
+    {
+      ISlicrApplication application;
+      SlicrProject project;
+      IViewer viewer;
+      Control view;
+
+      application = _form.Value;
+
+      // each View command names a viewer of the registered views
+      foreach (ActivateViewCommand command in new ActivateViewCommand[] { new ViewTemplateEditorCommand(), new ViewProjectExplorerCommand(), new ViewCustomFieldsCommand(), new ViewProjectCommentsCommand() })
+      {
+        Assert.True(ServiceManager.Current.ViewerManager.Contains(command.ViewName), command.ViewName);
+      }
+
+      project = new SlicrProject();
+      project.LoadImage(this.CreateImage("image.png"));
+      project.Segments.Add(25, 0, 20, SegmentOrientation.Vertical);
+      application.NewFile();
+      application.ActiveProject = project;
+
+      // the templates view as its tab builds it: Add, then the content typed into its text box
+      viewer = ServiceManager.Current.ViewerManager[new ViewTemplateEditorCommand().ViewName];
+      view = viewer.Interface;
+      ((IViewerInterface)view).Initialize(viewer);
+      typeof(Control).GetMethod("OnClick", BindingFlags.Instance | BindingFlags.NonPublic).Invoke(FindControls<Button>(view).First(button => button.Text == "&Add"), new object[] { EventArgs.Empty });
+      project.Templates.Single().OutputFileName = Path.Combine(_folder, "slices.txt");
+      FindControls<TextBox>(view).Single(textBox => textBox.Multiline).Text = "@Project.Slices.Count slices";
+
+      project.SliceImages();
+
+      Assert.Equal("2 slices", File.ReadAllText(Path.Combine(_folder, "slices.txt")));
+    }
+
+    [Fact]
     public void SpriteSheetPackerImport_MakesANamedSliceOfEachSprite()
     {
       ISlicrApplication application;
@@ -107,6 +145,12 @@ namespace Slicr.Tests
       return command;
     }
 
+    private static IEnumerable<T> FindControls<T>(Control parent)
+      where T : Control
+    {
+      return parent.Controls.Cast<Control>().SelectMany(FindControls<T>).Concat(parent.Controls.OfType<T>());
+    }
+
     private static MainForm CreateForm()
     {
       ServiceManager services;
@@ -116,6 +160,7 @@ namespace Slicr.Tests
       services = new ServiceManager(StartupMode.Silent);
       services.AddService<AppSettings>(new SlicrAppSettings { SaveBackups = false });
       services.AddService<IViewerManager>(new ViewerManager());
+      services.ViewerManager.RegisterAssembly(typeof(ISlicrApplication).Assembly);
       form = new MainForm();
       services.AddService<IApplication>(form);
 
