@@ -3,6 +3,7 @@ using System.IO;
 using System.Linq;
 using System.Windows.Forms;
 using Cyotek.ApplicationServices;
+using Cyotek.ApplicationServices.Commands;
 using Cyotek.Slicr.ApplicationServices;
 
 namespace Cyotek.Slicr.Extensions.SpriteSheetPackerImport
@@ -51,9 +52,9 @@ namespace Cyotek.Slicr.Extensions.SpriteSheetPackerImport
         commandManager.RegisterAssembly(this.GetType().Assembly);
 
         IMenu fileMenu = ServiceManager.Current.Application.MainMenu.MenuItems["File"];
-        // The entry goes just after FileExit; both inserts use this same index, so the separator
-        // pushes the command down and ends up between FileExit and the new entry.
-        int position = fileMenu.GetIndexOf("FileExit") + 1;
+        // The entry goes just after the exit command; both inserts use this same index, so the
+        // separator pushes the command down and ends up between the exit item and the new entry.
+        int position = fileMenu.GetIndexOf(commandManager[typeof(ExitCommand)]) + 1;
 
         fileMenu.InsertMenuItem(position, commandManager[typeof(ImportSpriteSheetCommand)]);
         fileMenu.InsertSeparator(position);
