@@ -6,6 +6,7 @@ using System.Windows.Forms;
 using Cyotek.ApplicationServices;
 using Cyotek.ApplicationServices.Commands;
 using Cyotek.ApplicationServices.Windows.Forms;
+using Cyotek.ApplicationServices.Windows.Forms.Commands;
 using Cyotek.Slicr.ApplicationServices;
 using Cyotek.Slicr.ApplicationServices.Commands;
 using Cyotek.Slicr.Ui;
@@ -182,9 +183,9 @@ namespace Cyotek.Slicr.Client
       menu = application.MainMenu.AddMenu("File", "&File");
       AddItems(menu, commands, typeof(NewProjectWizardCommand), typeof(OpenFileCommand), null, typeof(SaveFileCommand), typeof(SaveFileAsCommand), null, typeof(ExitCommand));
       menu = application.MainMenu.AddMenu("Edit", "&Edit");
-      AddItems(menu, commands, typeof(DeleteSelectedItemCommand), typeof(ExcludeSelectedItemCommand), typeof(SelectedItemPropertiesCommand), null, typeof(CombineSegmentsCommand), typeof(ExpandSegmentsCommand), null, typeof(NudgeUpCommand), typeof(NudgeDownCommand), typeof(NudgeLeftCommand), typeof(NudgeRightCommand));
+      AddItems(menu, commands, typeof(DeleteSelectedItemCommand), typeof(ExcludeSelectedItemCommand), typeof(SelectedItemPropertiesCommand), null, typeof(CombineSegmentsCommand), typeof(ExpandSegmentsCommand), null, typeof(NudgeUpCommand), typeof(NudgeDownCommand), typeof(NudgeLeftCommand), typeof(NudgeRightCommand), null, typeof(IncreaseWidthCommand), typeof(DecreaseWidthCommand), typeof(IncreaseHeightCommand), typeof(DecreaseHeightCommand));
       menu = application.MainMenu.AddMenu("View", "&View");
-      AddItems(menu, commands, typeof(ViewProjectEditorCommand), typeof(ViewProjectPropertiesCommand), null);
+      AddItems(menu, commands, typeof(ViewProjectEditorCommand), typeof(ViewTemplateEditorCommand), typeof(ViewProjectPropertiesCommand), typeof(ViewProjectExplorerCommand), typeof(ViewCustomFieldsCommand), typeof(ViewProjectCommentsCommand), null);
       foreach (Type type in new[] { typeof(ShowImageCommand), typeof(ShowPixelGridCommand), typeof(ShowSliceNamesCommand), typeof(ShowSliceIndexesCommand), typeof(ShowConnectionsCommand), typeof(ShowIntersectionsCommand), typeof(HighlightSlicesCommand) })
       {
         menu.AddToggleMenu(commands[type]);
@@ -192,8 +193,16 @@ namespace Cyotek.Slicr.Client
       menu.AddSeparator();
       // ApplicationForm adds a toggle per tool bar here
       menu.AddMenu("Toolbars", "&Toolbars");
+      menu.AddToggleMenu(commands[typeof(StatusBarToggleCommand)]);
+      menu.AddMenuItem(commands[typeof(ThemeCommand)], Keys.None, new ThemeCommandToolStripMenuItem());
+      menu.AddToggleMenu(commands[typeof(AlwaysOnTopToggleCommand)]);
       menu = application.MainMenu.AddMenu("Project", "&Project");
       AddItems(menu, commands, typeof(AddSlicesWizardCommand), typeof(SliceImageCommand), typeof(SaveSelectedSliceCommand), null, typeof(SelectSegmentToolCommand), typeof(DrawSegmentToolCommand), typeof(DrawRectangleToolCommand));
+      menu = application.MainMenu.AddMenu("Tools", "&Tools");
+      AddItems(menu, commands, typeof(AddinManagerCommand));
+      menu.AddMenuItem(null, Keys.None, new ExternalToolCommandToolStripMenuItem());
+      AddItems(menu, commands, typeof(ExternalToolsConfigurationCommand), null, typeof(ToolsOptionsCommand));
+      CommandBars.CreateHelpMenu();
 
       AddItems(application.ContextMenus.Add("Project Explorer/Slice"), commands, typeof(ExcludeSelectedItemCommand), typeof(SaveSelectedSliceCommand), null, typeof(SelectedItemPropertiesCommand));
       AddItems(application.ContextMenus.Add("Project Explorer/Segment"), commands, typeof(DeleteSelectedItemCommand), typeof(ExcludeSelectedItemCommand), null, typeof(SelectedItemPropertiesCommand));

@@ -3,8 +3,10 @@ using Cyotek.ApplicationServices;
 using Cyotek.ApplicationServices.Commands;
 using Cyotek.ApplicationServices.Windows.Forms;
 using Cyotek.ApplicationServices.Windows.Forms.Commands;
+using Cyotek.ApplicationServices.Windows.Forms.Settings;
 using Cyotek.Slicr.ApplicationServices;
 using Cyotek.Slicr.ApplicationServices.Commands;
+using Cyotek.Windows.Forms.IndirectUi;
 
 namespace Cyotek.Slicr.Client
 {
@@ -24,6 +26,9 @@ namespace Cyotek.Slicr.Client
       ServicesApplication.Initialize(typeof(MainForm), StartupMode.Standard, new SlicrAppSettings(), () =>
       {
         ICommandManager commandManager;
+
+        // the pages of Tools > Options; add-ins add theirs when they load
+        ServiceManager.Current.AddService(new UiSettingGroupPageCollection { SettingsPages.CreateGeneralPage(), SettingsPages.CreateAppearancePage(), SettingsPages.CreateNotificationPage(), SettingsPages.CreateProductFeedbackPage() });
 
         commandManager = ServiceManager.Current.CommandManager;
         commandManager.Add(new OpenFileCommand("Open Project", SlicrStrings.Filter, SlicrStrings.CompressedExtension));
