@@ -6,6 +6,7 @@ using System.Windows.Forms;
 using Cyotek.ApplicationServices;
 using Cyotek.ApplicationServices.Commands;
 using Cyotek.ApplicationServices.Windows.Forms;
+using Cyotek.ApplicationServices.Windows.Forms.Commands;
 using Cyotek.ColorPaletteEditor.ApplicationServices;
 using Cyotek.ColorPaletteEditor.ApplicationServices.Commands;
 using Cyotek.ColorPaletteEditor.Windows.Forms;
@@ -99,6 +100,8 @@ namespace Cyotek.ColorPaletteEditor.Client
         {
           value.UndoManager.Enabled = true;
           value.PropertyChanged += this.PalettePropertyChangedHandler;
+          // the add-ins (020) take the open palette from the services
+          ServiceManager.Current.AddService(value);
         }
 
         // the views still show the old palette here; the first swatch is selected once they have
@@ -153,18 +156,26 @@ namespace Cyotek.ColorPaletteEditor.Client
       menu = application.MainMenu.AddMenu("File", "&File");
       AddItems(menu, commands, typeof(NewPaletteCommand), typeof(OpenFileCommand), null, typeof(SavePaletteCommand), typeof(SavePaletteAsCommand), typeof(SaveCopyAsCommand), null, typeof(ImportPaletteCommand), typeof(ImportExportCommand), typeof(BatchProcessCommand), null, typeof(ExitCommand));
       menu = application.MainMenu.AddMenu("Edit", "&Edit");
-      AddItems(menu, commands, typeof(EditUndoCommand), typeof(EditRedoCommand), null, typeof(EditorCopyImageCommand), typeof(CopyColorCommand), null, typeof(GoToCommand), typeof(SyncColorCommand));
+      AddItems(menu, commands, typeof(EditUndoCommand), typeof(EditRedoCommand), null, typeof(EditorCopyImageCommand), typeof(CopyColorCommand), null, typeof(EditCutCommand), typeof(EditCopyCommand), typeof(EditPasteCommand), typeof(EditDeleteCommand), null, typeof(GoToCommand), typeof(SyncColorCommand));
       menu = application.MainMenu.AddMenu("Palette", "&Palette");
       AddItems(menu, commands, typeof(AddSwatchCommand), typeof(DuplicateSwatchCommand), typeof(EditSwatchCommand), typeof(InvertSwatchCommand), null, typeof(LightenColorCommand), typeof(DarkenColorCommand), typeof(SaturateColorCommand), typeof(DesaturateColorCommand), null, typeof(ReorderPaletteCommand), typeof(ReversePaletteCommand), typeof(ResizePaletteCommand), typeof(RemoveDuplicateColorsCommand), null, typeof(ComparePalettesCommand), typeof(TemplatesCommand));
       menu = application.MainMenu.AddMenu("Images", "&Images");
       AddItems(menu, commands, typeof(NewPaletteFromImageCommand));
+      menu = application.MainMenu.AddMenu("View", "&View");
+      // ApplicationForm adds a toggle per tool bar here
+      menu.AddMenu("Toolbars", "&Toolbars");
+      menu.AddToggleMenu(commands[typeof(StatusBarToggleCommand)]);
+      menu.AddMenuItem(commands[typeof(ThemeCommand)], Keys.None, new ThemeCommandToolStripMenuItem());
+      menu.AddToggleMenu(commands[typeof(AlwaysOnTopToggleCommand)]);
       // the scripting add-in (011) finds the menu for its Macros menu by a hidden name, read as its key
       menu = application.MainMenu.AddMenu("15013", "&Tools");
-      AddItems(menu, commands, typeof(ViewFormatsCommand), typeof(SubmitFileFormatCommand));
+      AddItems(menu, commands, typeof(ViewFormatsCommand), typeof(SubmitFileFormatCommand), null, typeof(AddinManagerCommand));
+      menu.AddMenuItem(null, Keys.None, new ExternalToolCommandToolStripMenuItem());
+      AddItems(menu, commands, typeof(ExternalToolsConfigurationCommand), null, typeof(ToolsOptionsCommand));
       CommandBars.CreateHelpMenu();
 
-      AddItems(application.ContextMenus.Add("ColorGridContextMenu"), commands, typeof(EditSwatchCommand), typeof(AddSwatchCommand), typeof(DuplicateSwatchCommand), null, typeof(CopyColorCommand));
-      AddItems(application.ContextMenus.Add("ColorListContextMenu"), commands, typeof(EditSwatchCommand), typeof(AddSwatchCommand), typeof(DuplicateSwatchCommand), null, typeof(CopyColorCommand));
+      AddItems(application.ContextMenus.Add("ColorGridContextMenu"), commands, typeof(EditSwatchCommand), typeof(AddSwatchCommand), typeof(DuplicateSwatchCommand), null, typeof(CopyColorCommand), null, typeof(EditCutCommand), typeof(EditCopyCommand), typeof(EditPasteCommand), typeof(EditDeleteCommand));
+      AddItems(application.ContextMenus.Add("ColorListContextMenu"), commands, typeof(EditSwatchCommand), typeof(AddSwatchCommand), typeof(DuplicateSwatchCommand), null, typeof(CopyColorCommand), null, typeof(EditCutCommand), typeof(EditCopyCommand), typeof(EditPasteCommand), typeof(EditDeleteCommand));
 
       toolbar = application.Toolbars.Add("palette");
       toolbar.AddButton(commands[typeof(NewPaletteCommand)]);
@@ -216,10 +227,25 @@ namespace Cyotek.ColorPaletteEditor.Client
 
     protected override Task<bool> SaveFileCoreAsync(string fileName)
     {
-      _palette.Save(fileName);
-      _palette.IsDirty = false;
+      ColorContainerSerializer serializer;
+      bool result;
 
-      return Task.FromResult(true);
+      // the format chosen in Save As must hold the palette, as the export checks
+      serializer = _palette.PendingSerializer ?? _palette.Serializer;
+      result = serializer == null || PaletteExportValidator.ValidateExport(serializer, _palette.Serializer, _palette.Palette);
+
+      if (result)
+      {
+        _palette.Save(fileName);
+        _palette.IsDirty = false;
+      }
+      else
+      {
+        // a refused format is not kept for the next save of the open file
+        _palette.PendingSerializer = null;
+      }
+
+      return Task.FromResult(result);
     }
 
     private static void AddItems(IMenu menu, ICommandManager commands, params Type[] types)

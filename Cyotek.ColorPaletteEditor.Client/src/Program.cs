@@ -4,11 +4,14 @@ using System.Reflection;
 using System.Windows.Forms;
 using Cyotek.ApplicationServices;
 using Cyotek.ApplicationServices.Commands;
+using Cyotek.ApplicationServices.ResourceManager;
 using Cyotek.ApplicationServices.Windows.Forms;
 using Cyotek.ApplicationServices.Windows.Forms.Commands;
+using Cyotek.ApplicationServices.Windows.Forms.Settings;
 using Cyotek.ColorPaletteEditor.ApplicationServices;
 using Cyotek.ColorPaletteEditor.ApplicationServices.Commands;
 using Cyotek.ColorPaletteEditor.Serialization;
+using Cyotek.Windows.Forms.IndirectUi;
 
 namespace Cyotek.ColorPaletteEditor.Client
 {
@@ -38,6 +41,11 @@ namespace Cyotek.ColorPaletteEditor.Client
 
         SerializationManager.LoadSerializers();
         WrappedSerializer.LoadCustom(Application.StartupPath);
+
+        // the pages of Tools > Options; add-ins add theirs when they load
+        ServiceManager.Current.AddService(new UiSettingGroupPageCollection { SettingsPages.CreateGeneralPage(), SettingsPages.CreateAppearancePage(), SettingsPages.CreateNotificationPage(), SettingsPages.CreateProductFeedbackPage() });
+        PresetManager.PresetPath = Path.Combine(ApplicationEnvironment.UserSettingsFolder, "Presets");
+        PresetManager.ApplicationPresetPath = Path.Combine(Application.StartupPath, "Presets");
 
         commandManager = ServiceManager.Current.CommandManager;
         commandManager.Add(new OpenFileCommand("Open Palette", SerializationManager.DefaultOpenFilter, null));

@@ -6,11 +6,16 @@ using System.Reflection;
 using System.Windows.Forms;
 using Cyotek.ApplicationServices;
 using Cyotek.ApplicationServices.ImportExport;
+using Cyotek.ApplicationServices.Windows.Forms;
+using Cyotek.ApplicationServices.Windows.Forms.Commands;
 using Cyotek.ColorPaletteEditor;
 using Cyotek.ColorPaletteEditor.ApplicationServices;
+using Cyotek.ColorPaletteEditor.ApplicationServices.Commands;
+using Cyotek.ColorPaletteEditor.ApplicationServices.Views;
 using Cyotek.ColorPaletteEditor.Client;
 using Cyotek.ColorPaletteEditor.Extensions.PreviewImage;
 using Cyotek.ColorPaletteEditor.Import.General;
+using Cyotek.ColorPaletteEditor.Serialization;
 using Cyotek.ColorPaletteEditor.Windows.Forms;
 using Cyotek.Drawing;
 using Cyotek.Windows.Forms;
@@ -21,6 +26,12 @@ namespace PaletteEditor.Tests
 {
   public partial class PaletteEditorTests
   {
+    #region Fields
+
+    private static readonly Lazy<MainForm> _form = new Lazy<MainForm>(CreateForm);
+
+    #endregion
+
     #region Test Methods
 
     [Fact]
@@ -99,25 +110,16 @@ namespace PaletteEditor.Tests
     public void MainForm_OpensAPaletteAndSavesAChangedColourInItsFormat()
     {
       string fileName;
-      ServiceManager services;
-      MainForm form;
       IPaletteEditorApplication application;
 
-      fileName = Path.Combine(_folder, "colours.axpal");
-      File.WriteAllText(fileName, "<AxialisPalette><Swatch><Name>Sky</Name><Color>#87ceeb</Color></Swatch><Swatch><Name>Olive</Name><Color>#808000</Color></Swatch></AxialisPalette>");
-
-      // the services the program starts with, without showing the form (ServiceManager allows one per process)
-      Cyotek.SettingsKey.DefaultSettings = new Cyotek.IniSettingsKey(Path.Combine(_folder, "settings.ini"));
-      services = new ServiceManager(StartupMode.Silent);
-      services.AddService<AppSettings>(new PaletteEditorAppSettings { SaveBackups = false });
-      services.AddService<IViewerManager>(new ViewerManager());
-      form = new MainForm();
-      services.AddService<IApplication>(form);
-      application = form;
+      fileName = this.CreatePaletteFile();
+      application = _form.Value;
 
       Assert.True(application.OpenFile(fileName));
       Assert.Equal(0, application.SelectedColorIndex);
       Assert.Equal("Sky", application.SelectedColor.Name);
+      // the preview add-in (020) takes the open palette from the services
+      Assert.Same(application.Palette, ServiceManager.Current.GetService<ColorPalette>());
 
       application.Palette.ReplaceColor(1, new Rgba8Color("Olive", Color.Teal), "Edit");
 
@@ -125,8 +127,102 @@ namespace PaletteEditor.Tests
       Assert.True(application.SaveFile(fileName));
       Assert.False(application.IsDirty);
       Assert.Equal(new[] { "#87ceeb", "#008080" }, System.Xml.Linq.XDocument.Load(fileName).Descendants("Color").Select(e => e.Value));
+    }
 
-      form.Dispose();
+    [Fact]
+    public void MainForm_SaveAsRefusesAFormatThatCannotHoldThePalette()
+    {
+      string fileName;
+      IPaletteEditorApplication application;
+      Timer timer;
+      bool refused;
+
+      application = _form.Value;
+      Assert.True(application.OpenFile(this.CreatePaletteFile()));
+
+      // Save As NES (exactly 64 colours): the refusal is shown and closed here
+      refused = false;
+      timer = new Timer { Interval = 100 };
+      timer.Tick += (sender, e) =>
+      {
+        foreach (Form form in Application.OpenForms.Cast<Form>().Where(form => form != _form.Value).ToArray())
+        {
+          refused = true;
+          form.Close();
+        }
+      };
+      timer.Start();
+      fileName = Path.Combine(_folder, "nes.pal");
+      application.Palette.PendingSerializer = SerializationManager.WritableProviders.Single(s => s.Name == "NES RGB Palette");
+
+      Assert.False(application.SaveFile(fileName));
+      timer.Stop();
+      Assert.True(refused);
+      Assert.False(File.Exists(fileName));
+    }
+
+    [Fact]
+    public void EditDelete_RemovesTheSelectedColourOfThePaletteViewWithTheFocus()
+    {
+      MainForm form;
+      IPaletteEditorApplication application;
+
+      form = _form.Value;
+      application = form;
+      Assert.True(application.OpenFile(this.CreatePaletteFile()));
+      application.SelectedColorIndex = 1;
+      form.ActiveControl = ServiceManager.Current.ViewerManager.Select(viewer => viewer.Interface).OfType<ColorGridViewInterface>().Single();
+
+      ServiceManager.Current.CommandManager[typeof(EditDeleteCommand)].Execute(CommandSource.Code);
+
+      Assert.Equal(new[] { "Sky" }, application.Palette.Palette.Select(color => color.Name));
+    }
+
+    #endregion
+
+    #region Methods
+
+    /// <summary>
+    /// The services the program starts with, its palette views included, and the form shown without a message loop
+    /// (ServiceManager allows one per process).
+    /// </summary>
+    private static MainForm CreateForm()
+    {
+      ServiceManager services;
+      CommandLine commandLine;
+      MainForm form;
+
+      Cyotek.SettingsKey.DefaultSettings = new Cyotek.IniSettingsKey(Path.Combine(Path.GetTempPath(), "pe-ui-tests-" + Guid.NewGuid().ToString("N") + ".ini"));
+      services = new ServiceManager(StartupMode.Standard & ~StartupMode.AutoShow);
+      services.AddService<AppSettings>(new PaletteEditorAppSettings { SaveBackups = false, CheckForUpdates = false });
+      Cyotek.Session.Initialize(typeof(PaletteEditorTests).Assembly);
+      commandLine = new CommandLine();
+      commandLine.Parse(new[] { "/skipaddins", "/nofile" });
+      services.AddService<ICommandLineParser>(commandLine);
+      services.AddService<ICommandManager>(new CommandManager());
+      services.AddService<IViewerManager>(new ViewerManager());
+      services.ViewerManager.RegisterAssembly(typeof(IPaletteEditorApplication).Assembly);
+      services.AddService(new AddinManager());
+      services.AddService<IThemeManager>(new ChromeThemeManager());
+      form = new MainForm();
+      services.AddService<IApplication>(form);
+      services.CommandManager.RegisterAssembly(typeof(Cyotek.ApplicationServices.Commands.ExitCommand).Assembly);
+      services.CommandManager.RegisterAssembly(typeof(EditDeleteCommand).Assembly);
+      services.CommandManager.RegisterAssembly(typeof(PaletteCommand).Assembly);
+      form.Show();
+      Application.DoEvents();
+
+      return form;
+    }
+
+    private string CreatePaletteFile()
+    {
+      string fileName;
+
+      fileName = Path.Combine(_folder, "colours.axpal");
+      File.WriteAllText(fileName, "<AxialisPalette><Swatch><Name>Sky</Name><Color>#87ceeb</Color></Swatch><Swatch><Name>Olive</Name><Color>#808000</Color></Swatch></AxialisPalette>");
+
+      return fileName;
     }
 
     #endregion
