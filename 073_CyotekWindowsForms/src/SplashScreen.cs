@@ -130,6 +130,18 @@ namespace Cyotek.Windows.Forms
       {
         Cursor.Current = Cursors.AppStarting;
 
+        // Mono's X11 driver reads the events of every thread's windows from one display connection,
+        // so a message loop on a second thread takes events the main thread's layout waits for; Mono
+        // also gives its one synchronization context control to the thread of the first control (the
+        // splash) and raises ApplicationExit when that loop ends. Under Mono the splash is shown on
+        // the calling thread.
+        if (Type.GetType("Mono.Runtime") != null)
+        {
+          _splashForm = new SplashForm();
+          _splashForm.Show();
+          return;
+        }
+
         // A background thread cannot keep the process alive, so the splash never blocks shutdown
         // if Close is never called.
         _thread = new Thread(ShowThreadProc) { Name = "StartScreen-SplashThread", IsBackground = true };
