@@ -9,6 +9,25 @@ namespace WinForms.Tests
   public class FormTests
   {
     [Fact]
+    public void MainFormGivesTheFocusBackWhenADialogCloses()
+    {
+      using (BaseApplicationForm form = new BaseApplicationForm())
+      using (Form dialog = new Form())
+      {
+        System.Windows.Forms.ListView listView = new System.Windows.Forms.ListView { Dock = DockStyle.Fill };
+
+        form.Controls.Add(listView);
+        form.Show();
+        listView.Focus();
+        dialog.Controls.Add(new Button());
+        dialog.Shown += (sender, e) => dialog.BeginInvoke(new MethodInvoker(dialog.Close));
+        dialog.ShowDialog(form);
+
+        Assert.True(listView.ContainsFocus);
+      }
+    }
+
+    [Fact]
     public void SplashScreenClosesWithoutEndingTheApplication()
     {
       bool exited = false;
