@@ -13,6 +13,6 @@ namespace Cyotek.Web.Crawler
     File = 1 << 1,
 
     // names the crawler UI (077) uses for these values
-    Text = 1 << 2
+    Text = Collection
   }
 }

@@ -1135,12 +1135,12 @@ namespace Cyotek.Web.Crawler
             this._baseFolder = this._saveFolder;
           }
 
-          // A single trailing backslash is appended so callers can concatenate relative paths
-          // directly. An empty save folder leaves the cache null, and the value is then worked out
-          // again on every call.
-          if (this._baseFolder.Length > 0 && !this._baseFolder.EndsWith(@"\"))
+          // A single trailing directory separator is appended so callers can concatenate relative
+          // paths directly. An empty save folder leaves the cache null, and the value is then worked
+          // out again on every call.
+          if (this._baseFolder.Length > 0 && !this._baseFolder.EndsWith(Path.DirectorySeparatorChar.ToString()))
           {
-            this._baseFolder += @"\";
+            this._baseFolder += Path.DirectorySeparatorChar;
           }
         }
       }

@@ -461,7 +461,7 @@ static class TagCompoundExtensions
 			type = source.GetType();
 			// The assembly-qualified type name is stored beside the properties so the record names
 			// the exact type it came from.
-			tag.Value.Add(ResourceStrings.LookupString(11518), type.AssemblyQualifiedName);
+			tag.Value.Add(Cyotek.StringConstants.TypePropertyName, type.AssemblyQualifiedName);
 
 			WriteProperties(tag, source);
 		}

@@ -196,7 +196,8 @@ namespace Cyotek.Web.Crawler.Serialization
 
     public const string OldRedirectUriIdTag = "OldRedirectUriId";
 
-    public const string OldTempIdsTag = "OldTempIds";
+    // the add-ins' settings, read from the compound the writer names
+    public const string OldTempIdsTag = TagNames.WebCrawlerProject.CustomSettings;
 
     public const string OptionsTag = "Options";
 

@@ -50,6 +50,12 @@ namespace Cyotek
         property = properties[i];
         key = property.Name.ToLowerCamelCase();
 
+        // read-only properties (such as IsUpdatingLocked) were written but can't be set back
+        if (!property.CanWrite)
+        {
+          continue;
+        }
+
         if (!values.TryGetValue(key, out value))
         {
           // A missing string property gets an empty string. Any other property gets a boxed int 0,

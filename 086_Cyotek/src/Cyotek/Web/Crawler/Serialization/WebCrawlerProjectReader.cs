@@ -110,7 +110,7 @@ namespace Cyotek.Web.Crawler.Serialization
         // Before 109 only an entire-site flag existed: true maps to EntireWebsite, false to
         // SinglePage.
         settings.CrawlMode = version < 109 ? container.GetBooleanValue(NbtWebCrawlerProject.EntireSiteTag) ? CrawlMode.EntireWebsite : CrawlMode.SinglePage : (CrawlMode)container.GetIntValue(NbtWebCrawlerProject.CrawlModeTag);
-        settings.AdditionalUriSource = container.Value.Contains(NbtWebCrawlerProject.AdditionalUriSourceTag) ? (UriListSource)container.GetIntValue(NbtWebCrawlerProject.AdditionalUriSourceTag, (int)UriListSource.File) : UriListSource.File;
+        settings.AdditionalUriSource = container.Value.Contains(NbtWebCrawlerProject.AdditionalUriSourceTag) ? (UriListSource)container.GetIntValue(NbtWebCrawlerProject.AdditionalUriSourceTag, (int)UriListSource.Collection) : UriListSource.Collection;
 
         // Before 110, deflate and gzip were separate booleans; they are merged into flags here, so
         // both true gives Deflate | GZip.
