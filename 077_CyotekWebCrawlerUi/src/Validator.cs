@@ -124,14 +124,20 @@ namespace Cyotek.Web.Crawler.Ui
       TaskDialogResult taskDialogResult;
       TaskDialog taskDialog;
 
+      repairMode = result.RepairMode;
+
+      // Task dialogs need Vista or later (as in MessageWindow); elsewhere the same question is asked in a message box
+      if (!OS.IsVistaOrGreater)
+      {
+        return TaskDialog.ConvertFromDialogResult(MessageWindow.Show(result.ErrorText, result.ErrorInstructionText, Application.ProductName, repairMode == RepairMode.AllowClose ? MessageBoxButtons.YesNoCancel : repairMode == RepairMode.NoClose ? MessageBoxButtons.YesNo : MessageBoxButtons.OKCancel, MessageBoxIcon.Warning));
+      }
+
       taskDialog = new TaskDialog
       {
         Caption = Application.ProductName,
         Text = result.ErrorInstructionText,
         InstructionText = result.ErrorText
       };
-
-      repairMode = result.RepairMode;
 
       switch (repairMode)
       {

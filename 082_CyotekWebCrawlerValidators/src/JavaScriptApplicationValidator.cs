@@ -6,7 +6,7 @@ using Cyotek.Web.Crawler.Dom;
 namespace Cyotek.Web.Crawler.Validators
 {
   /// <summary>
-  /// Fetches the project's page with the crawl's own client settings and fails unless the page has
+  /// Fetches the project's page with the crawl's own client settings and fails when the page has
   /// no links and at least one script.
   /// </summary>
   public sealed class JavaScriptApplicationValidator : IProjectValidator
@@ -46,7 +46,7 @@ namespace Cyotek.Web.Crawler.Validators
             HtmlDocument document = new HtmlDocument();
             document.Load(stream);
 
-            if (!IsValidSinglePageApplication(document))
+            if (IsValidSinglePageApplication(document))
             {
               result = new ValidatorResult
               {
