@@ -2,12 +2,12 @@ using System;
 using System.Windows.Forms;
 using Cyotek.ApplicationServices;
 
-namespace Cyotek.CopyTools.Client
+namespace Cyotek.ApplicationServices.Windows.Forms
 {
   /// <summary>
   /// Tools menu item listing the configured external tools; choosing one runs it (missing from the part).
   /// </summary>
-  internal class ExternalToolCommandToolStripMenuItem : ToolStripMenuItem
+  public class ExternalToolCommandToolStripMenuItem : ToolStripMenuItem
   {
     #region Constructors
 
