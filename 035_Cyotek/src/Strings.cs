@@ -22,6 +22,10 @@ namespace Cyotek
     /// </summary>
     public const string Ellipsis = "…";
     /// <summary>
+    /// Represents the line break <c>\r\n</c>
+    /// </summary>
+    public const string NewLine = "\r\n";
+    /// <summary>
     /// Represents the character <c>\0</c> 
     /// </summary>
     public const string NullTerminator = "\0";

@@ -61,6 +61,10 @@ namespace Cyotek.Web.Crawler
     ImagesOnly = 1 << 6,
     MediaOnly = 1 << 7,
     PageOnly = 1 << 8,
-    SameHostOnly = Domain
+    SameHostOnly = Domain,
+
+    // names the New Project Wizard (080) uses for these values
+    Everything = External,
+    DownloadAllResources = LinkedResources
   }
 }

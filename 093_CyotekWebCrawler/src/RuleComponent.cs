@@ -32,6 +32,11 @@ namespace Cyotek.Web.Crawler
     UriScheme = Scheme,
     UriHost = Authority,
     UriPath = Path,
-    ByteArray = Query
+    ByteArray = Query,
+
+    // names the New Project Wizard (080) uses: a file's extension is matched in the path, a file name in the path
+    // and query
+    Extension = Path,
+    File = PathAndQuery
   }
 }

@@ -37,6 +37,11 @@ namespace Cyotek.Web.Crawler
     Download = 1 << 17,
     Follow = 1 << 18,
     AssumeResponseTypeMatchesRequest = 1 << 19,
-    ExcludeFromProcessRules = 1 << 20
+    ExcludeFromProcessRules = 1 << 20,
+
+    // names the New Project Wizard (080) uses: its catch-all file type rule excludes (Apply) and is marked as added
+    // by the wizard, not by the user (Implied)
+    Apply = Exclude,
+    Implied = 1 << 21
   }
 }

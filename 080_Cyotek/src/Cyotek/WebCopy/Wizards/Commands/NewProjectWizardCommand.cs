@@ -2,7 +2,7 @@ using System;
 using System.Drawing;
 using System.Windows.Forms;
 using Cyotek.ApplicationServices;
-using Cyotek.Web.Crawler.Robots;
+using Cyotek.Windows.Forms.Wizard;
 using Cyotek.WebCopy.ApplicationServices;
 using Cyotek.WebCopy.Wizards.Pages;
 using Cyotek.Windows.Forms;

@@ -4,6 +4,7 @@ using System.Windows.Forms;
 using Cyotek.Collections;
 using Cyotek.Web.Crawler;
 using Cyotek.Windows.Forms;
+using TextBox = System.Windows.Forms.TextBox;
 
 namespace Cyotek.WebCopy.Wizards.Pages
 {
