@@ -1,6 +1,7 @@
 using System;
 using System.ComponentModel;
 using System.Windows.Forms;
+using Cyotek.ApplicationServices;
 using Cyotek.Collections;
 using Cyotek.Net.Http;
 using Cyotek.Web.Crawler.Ui.Resources;
@@ -11,11 +12,13 @@ namespace Cyotek.Web.Crawler.Ui
   /// List of crawled addresses that follows a bound WebCrawler's events and shows each address's
   /// current action as its icon.
   /// </summary>
-  public class ResultsListView : LinkInfoListView
+  public class ResultsListView : LinkInfoListView, IViewerInterface
   {
     #region Instance Fields
 
     private WebCrawler _crawler;
+
+    private IViewer _view;
 
     #endregion
 
@@ -151,6 +154,40 @@ namespace Cyotek.Web.Crawler.Ui
 
       return iconKey;
     }
+
+    #endregion
+
+    #region IViewerInterface
+
+    // The host tells every view of file and settings changes; the crawl results viewer rebinds the list to the
+    // crawler itself, so these have nothing more to do.
+
+    bool IViewerInterface.IsActive => _view != null && ServiceManager.Current.Application.IsViewActive(_view);
+
+    IViewer IViewerInterface.View => _view;
+
+    void IViewerInterface.Activated()
+    { }
+
+    void IViewerInterface.FileCreated()
+    { }
+
+    void IViewerInterface.FileOpened()
+    { }
+
+    void IViewerInterface.Initialize(IViewer view)
+    {
+      _view = view;
+    }
+
+    void IViewerInterface.OnStartupComplete()
+    { }
+
+    void IViewerInterface.RequestRefresh()
+    { }
+
+    void IViewerInterface.SettingsChanged()
+    { }
 
     #endregion
 

@@ -40,7 +40,7 @@ namespace Cyotek.WebCopy.Extensions.Sitemap
 
         ServiceManager.Current.CommandManager.RegisterAssembly(this.GetType().Assembly);
 
-        _ = webCopyApplication.MainMenu.MenuItems["Plugins"];
+        webCopyApplication.MainMenu.MenuItems["Plugins"].AddMenuItem(ServiceManager.Current.CommandManager[typeof(CreateSitemapCommand)]);
       }
     }
 

@@ -210,9 +210,9 @@ namespace Cyotek.Web.Crawler.Ui
 
     public const string SelectLocalFileToolTip = "Select local file tool tip";
 
-    public const string SettingsSaveFolderCommand_Text = "Settings save folder command";
+    public const string SettingsSaveFolderCommand_Text = "Save &folder:";
 
-    public const string SettingsSaveFolderCommand_ToolTipText = "Settings save folder command";
+    public const string SettingsSaveFolderCommand_ToolTipText = "The folder the website is copied to";
 
     public const string ShowExcludedItemsCommand_Text = "Show excluded items command";
 

@@ -1,5 +1,6 @@
 using System.Windows.Forms;
 using Cyotek.ApplicationServices;
+using Cyotek.Web.Crawler.Ui;
 using Cyotek.WebCopy.ApplicationServices;
 
 namespace Cyotek.WebCopy.Client
@@ -33,6 +34,15 @@ namespace Cyotek.WebCopy.Client
 
       application = (IWebCopyApplication)ServiceManager.Current.Application;
       application.WebsiteCopier.CopyWebsite(application.Project, application.Project.AlwaysRequestLatestVersion);
+    }
+
+    /// <summary>
+    /// Checks the project on the UI thread before the copy starts, telling the user what is missing (an address, a
+    /// save folder, a broken rule).
+    /// </summary>
+    public override bool Validate()
+    {
+      return WebCrawlerUiHelpers.ValidateProjectProperties(((IWebCopyApplication)ServiceManager.Current.Application).Project, ValidationLevels.Uri | ValidationLevels.Download);
     }
 
     #endregion

@@ -5,9 +5,17 @@ using System.Windows.Forms;
 using Cyotek.ApplicationServices;
 using Cyotek.ApplicationServices.Commands;
 using Cyotek.ApplicationServices.Windows.Forms;
+using Cyotek.ApplicationServices.Windows.Forms.Commands;
+using Cyotek.ApplicationServices.Windows.Forms.Settings;
 using Cyotek.Web.Crawler;
+using Cyotek.Web.Crawler.Ui;
 using Cyotek.Web.Crawler.Ui.Commands;
+using Cyotek.Web.Crawler.Ui.Settings;
 using Cyotek.WebCopy.ApplicationServices;
+using Cyotek.WebCopy.ApplicationServices.Commands;
+using Cyotek.WebCopy.Wizards.Commands;
+using Cyotek.Windows.Forms;
+using Cyotek.Windows.Forms.IndirectUi;
 
 namespace Cyotek.WebCopy.Client
 {
@@ -17,6 +25,16 @@ namespace Cyotek.WebCopy.Client
   /// </summary>
   public sealed class MainForm : ApplicationForm, IWebCopyApplication
   {
+    #region Constants
+
+    private const string ProjectOptionsGroupName = "ProjectOptionsCommand.CategoryOverride";
+
+    private const string SettingsOptionsName = "Settings";
+
+    private const string WebCrawlerOptionsName = "Web Crawler";
+
+    #endregion
+
     #region Fields
 
     private WebCopyProject _project;
@@ -66,21 +84,36 @@ namespace Cyotek.WebCopy.Client
       IToolbar toolbar;
 
       menu = application.MainMenu.AddMenu("fileToolStripMenuItem", "&File");
-      AddItems(menu, commands, typeof(NewFileCommand), typeof(OpenFileCommand), typeof(SaveFileCommand), typeof(SaveFileAsCommand), null, typeof(CopyWebsiteCommand), null, typeof(ExitCommand));
+      AddItems(menu, commands, typeof(NewFileCommand), typeof(OpenFileCommand), typeof(SaveFileCommand), typeof(SaveFileAsCommand), null, typeof(CopyWebsiteCommand), null, typeof(NewProjectWizardCommand), null, typeof(ExitCommand));
       menu = application.MainMenu.AddMenu("Project", "&Project");
-      AddItems(menu, commands, typeof(SettingsUriCommand), typeof(SettingsSaveFolderCommand), null, typeof(ProjectPropertiesCommand), typeof(OpenSaveFolderCommand));
+      AddItems(menu, commands, typeof(ProjectPropertiesCommand), typeof(ProjectSettingsEditorCommand), null, typeof(CopySettingsEditorCommand), typeof(InclusionExclusionSettingsEditorCommand), typeof(RulesEditorCommand), typeof(AdditionalHostsEditorCommand), typeof(DomainAliasesEditorCommand), typeof(FormsEditorCommand), typeof(CaptureFormCommand), typeof(UserAgentEditorCommand), typeof(ProxySettingsCommand), null, typeof(OpenSaveFolderCommand), typeof(OpenSiteInBrowserCommand));
       menu = application.MainMenu.AddMenu("Map", "&Map");
-      AddItems(menu, commands, typeof(ViewLinkMapCommand), typeof(ExportLinkMapToCsvCommand), typeof(ClearLinkMapCommand));
+      AddItems(menu, commands, typeof(ViewLinkMapCommand), typeof(ViewWebsiteSizeCommand), typeof(ExportLinkMapToCsvCommand), null, typeof(ReportListCommand), null, typeof(RemoveMissingLinksCommand), typeof(ClearLinkMapCommand));
+      menu.AddToggleMenu(commands[typeof(ShowExcludedItemsCommand)]);
       menu = application.MainMenu.AddMenu("View", "&View");
       menu.AddMenu("Toolbars", "&Toolbars");
-      application.MainMenu.AddMenu("toolsToolStripMenuItem", "&Tools");
+      menu.AddToggleMenu(commands[typeof(StatusBarToggleCommand)]);
+      menu.AddMenuItem(commands[typeof(ThemeCommand)], Keys.None, new ThemeCommandToolStripMenuItem());
+      menu.AddToggleMenu(commands[typeof(AlwaysOnTopToggleCommand)]);
+      menu.AddSeparator();
+      menu.AddToggleMenu(commands[typeof(AutoScrollToggleCommand)]);
+      menu = application.MainMenu.AddMenu("toolsToolStripMenuItem", "&Tools");
+      AddItems(menu, commands, typeof(TestRulesCommand), typeof(TestUrlCommand), null, typeof(AddinManagerCommand));
+      menu.AddMenuItem(null, Keys.None, new ExternalToolCommandToolStripMenuItem());
+      AddItems(menu, commands, typeof(ExternalToolsConfigurationCommand), null, typeof(ToolsOptionsCommand));
       application.MainMenu.AddMenu("Plugins", "P&lugins");
+      CommandBars.CreateHelpMenu();
 
       toolbar = application.Toolbars.Add("Standard");
+      toolbar.AddButton(commands[typeof(NewProjectWizardCommand)]);
       toolbar.AddButton(commands[typeof(OpenFileCommand)]);
       toolbar.AddButton(commands[typeof(SaveFileCommand)]);
       toolbar.AddSeparator();
       toolbar.AddButton(commands[typeof(CopyWebsiteCommand)]);
+      toolbar = application.Toolbars.Add("Project");
+      AddTextBox(toolbar, (ITextCommand)commands[typeof(SettingsUriCommand)], 300);
+      AddTextBox(toolbar, (ITextCommand)commands[typeof(SettingsSaveFolderCommand)], 250);
+      toolbar.AddButton(commands[typeof(BrowseSaveFolderCommand)]);
       toolbar = application.Toolbars.Add("MapToolbar");
       toolbar.AddButton(commands[typeof(ViewLinkMapCommand)]);
       toolbar.AddButton(commands[typeof(ClearLinkMapCommand)]);
@@ -99,6 +132,33 @@ namespace Cyotek.WebCopy.Client
       return true;
     }
 
+    /// <summary>
+    /// Answers Tools > Options with the program's settings pages, and the project properties (077's project option
+    /// commands) with the crawler's pages and a Tasks page; the add-ins add their pages to these under the name they
+    /// know.
+    /// </summary>
+    protected override void OnOptionDialogInitializing(OptionDialogInitializationEventArgs e)
+    {
+      if (e.Name == SettingsOptionsName)
+      {
+        // Tools > Options embeds these pages; built anew each time so they show the current settings
+        ServiceManager.Current.AddService(new UiSettingGroupPageCollection { SettingsPages.CreateGeneralPage(), SettingsPages.CreateAppearancePage(), SettingsPages.CreateNotificationPage(), SettingsPages.CreateProductFeedbackPage(), new EmbeddedWebBrowserPage() });
+      }
+      else if (e.Name == ProjectOptionsGroupName)
+      {
+        foreach (SettingsCategory category in WebCrawlerOptionPages.CreatePropertiesTree())
+        {
+          e.Categories.Add(category);
+        }
+
+        e.Categories.Add(new SettingsCategory { Name = "Tasks", Text = "Tasks", EditorType = typeof(MessageOptionPanel) });
+
+        e = new OptionDialogInitializationEventArgs(WebCrawlerOptionsName) { Categories = e.Categories };
+      }
+
+      base.OnOptionDialogInitializing(e);
+    }
+
     protected override Task<OpenFileResult> OpenFileCoreAsync(string fileName)
     {
       this.SetProject(WebCopyProject.Read(fileName));
@@ -111,6 +171,15 @@ namespace Cyotek.WebCopy.Client
       _project.Write(fileName);
 
       return Task.FromResult(true);
+    }
+
+    /// <summary>
+    /// Hosts a text command on a tool bar: its text as a label, then a box that edits its value.
+    /// </summary>
+    private static void AddTextBox(IToolbar toolbar, ITextCommand command, int width)
+    {
+      toolbar.AddLabel(command.Text);
+      ((System.Windows.Forms.ToolStrip)toolbar).Items.Add(new CommandTextBoxHost(command, width));
     }
 
     private static void AddItems(IMenu menu, ICommandManager commands, params Type[] types)
@@ -159,6 +228,53 @@ namespace Cyotek.WebCopy.Client
       // read by the crawler commands (CrawlerCommand.Settings) and views; replacing them disposes the old ones
       ServiceManager.Current.AddService<WebCrawlerProject>(project);
       ServiceManager.Current.AddService<WebCrawler>(_websiteCopier);
+
+      // the tool bar's address and folder boxes show the project's
+      ((ITextCommand)this.CommandManager[typeof(SettingsUriCommand)]).Value = project.Uri;
+      ((ITextCommand)this.CommandManager[typeof(SettingsSaveFolderCommand)]).Value = project.SaveFolder;
+    }
+
+    #endregion
+
+    #region Nested Types
+
+    /// <summary>
+    /// Tool bar item holding a text command's box, as wide as given; the width is given as the preferred size, the
+    /// only size a control host on a tool strip keeps under Mono, and the box fills the item.
+    /// </summary>
+    private sealed class CommandTextBoxHost : ToolStripControlHost
+    {
+      #region Fields
+
+      private readonly int _width;
+
+      #endregion
+
+      #region Constructors
+
+      public CommandTextBoxHost(ITextCommand command, int width)
+        : base(new CommandTextBox(command))
+      {
+        _width = width;
+      }
+
+      #endregion
+
+      #region Methods
+
+      public override Size GetPreferredSize(Size constrainingSize)
+      {
+        return new Size(_width, base.GetPreferredSize(constrainingSize).Height);
+      }
+
+      protected override void OnBoundsChanged()
+      {
+        base.OnBoundsChanged();
+
+        this.Control.Size = this.Bounds.Size;
+      }
+
+      #endregion
     }
 
     #endregion

@@ -1,10 +1,13 @@
 using System;
+using System.Windows.Forms;
 using Cyotek.ApplicationServices;
 using Cyotek.ApplicationServices.Commands;
 using Cyotek.ApplicationServices.Windows.Forms;
 using Cyotek.ApplicationServices.Windows.Forms.Commands;
 using Cyotek.Web.Crawler.Ui.Settings;
 using Cyotek.Web.Crawler.Ui.Commands;
+using Cyotek.Web.Crawler.Ui.Viewers;
+using Cyotek.WebCopy.ApplicationServices.Commands;
 
 namespace Cyotek.WebCopy.Client
 {
@@ -33,14 +36,17 @@ namespace Cyotek.WebCopy.Client
 
         // this exe's own [AutoLoad] commands are found by RegisterAssemblies (entry assembly)
         commandManager = ServiceManager.Current.CommandManager;
-        commandManager.Add(new NewFileCommand());
+        // the New Project Wizard keeps the Ctrl+N of its command
+        commandManager.Add(new NewFileCommand { ShortcutKeys = Keys.None });
         commandManager.Add(new OpenFileCommand("Open Project", ProjectFilter, "cwp"));
         commandManager.Add(new SaveFileCommand("Save Project", ProjectFilter, "cwp"));
         commandManager.Add(new SaveFileAsCommand("Save Project As", ProjectFilter, "cwp"));
         commandManager.RegisterAssembly(typeof(ExitCommand).Assembly);
         commandManager.RegisterAssembly(typeof(ListViewEditCommand).Assembly);
         commandManager.RegisterAssembly(typeof(ClearLinkMapCommand).Assembly);
+        commandManager.RegisterAssembly(typeof(AutoScrollToggleCommand).Assembly);
         commandManager.RegisterAssemblies();
+        ServiceManager.Current.ViewerManager.Add(new CrawlResultsViewer());
 
         // the menus look up commands by type, so they are built after registration (and before the
         // add-ins load, as they add to the Map menu and tool bar)

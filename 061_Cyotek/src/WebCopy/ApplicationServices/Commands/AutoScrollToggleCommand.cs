@@ -7,11 +7,11 @@ namespace Cyotek.WebCopy.ApplicationServices.Commands
   public class AutoScrollToggleCommand : BooleanAppSettingsCommand
   {
     /// <summary>
-    /// The two resource strings passed to the base identify the command and the boolean setting it
-    /// toggles.
+    /// The resource string passed to the base identifies the command; the boolean setting it toggles is the
+    /// application settings' AutoScroll.
     /// </summary>
     public AutoScrollToggleCommand()
-      : base(ResourceStrings.GetResourceString(11565), ResourceStrings.GetResourceString(11572))
+      : base(ResourceStrings.GetResourceString(11565), "AutoScroll")
     {
       this.Text = ResourceStrings.GetResourceString(11716);
       this.SmallImageName = ResourceStrings.GetResourceString(11729);
