@@ -1,7 +1,8 @@
+using System;
 using System.Windows.Forms;
 using Cyotek.ApplicationServices;
-using Cyotek.Web.Crawler.Ui;
 using Cyotek.WebCopy.ApplicationServices;
+using Cyotek.Windows.Forms;
 
 namespace Cyotek.WebCopy.Client
 {
@@ -33,16 +34,16 @@ namespace Cyotek.WebCopy.Client
       base.Execute(commandSource, arguments);
 
       application = (IWebCopyApplication)ServiceManager.Current.Application;
-      application.WebsiteCopier.CopyWebsite(application.Project, application.Project.AlwaysRequestLatestVersion);
-    }
 
-    /// <summary>
-    /// Checks the project on the UI thread before the copy starts, telling the user what is missing (an address, a
-    /// save folder, a broken rule).
-    /// </summary>
-    public override bool Validate()
-    {
-      return WebCrawlerUiHelpers.ValidateProjectProperties(((IWebCopyApplication)ServiceManager.Current.Application).Project, ValidationLevels.Uri | ValidationLevels.Download);
+      try
+      {
+        application.WebsiteCopier.CopyWebsite(application.Project, application.Project.AlwaysRequestLatestVersion);
+      }
+      catch (InvalidOperationException ex)
+      {
+        // the copier refuses a project without an address or save folder; the user is told why
+        MessageWindow.Show(application.MainForm, ex.Message, application.ProductName, MessageBoxButtons.OK, MessageBoxIcon.Warning);
+      }
     }
 
     #endregion
