@@ -27,6 +27,8 @@ namespace Cyotek.WebCopy.Client
   {
     #region Constants
 
+    private const string CrawlResultsViewName = "CrawlResultsViewer";
+
     private const string ProjectOptionsGroupName = "ProjectOptionsCommand.CategoryOverride";
 
     private const string SettingsOptionsName = "Settings";
@@ -39,6 +41,8 @@ namespace Cyotek.WebCopy.Client
 
     private WebCopyProject _project;
 
+    private readonly TabbedViewHost _viewHost;
+
     private WebsiteCopier _websiteCopier;
 
     #endregion
@@ -50,7 +54,8 @@ namespace Cyotek.WebCopy.Client
       CommandToolStripContainer toolStrip;
 
       toolStrip = new CommandToolStripContainer { Dock = DockStyle.Fill };
-      toolStrip.ContentPanel.Controls.Add(new TabbedViewHost { Dock = DockStyle.Fill, ViewType = ViewerType.Tool | ViewerType.UserInterface });
+      _viewHost = new TabbedViewHost { Dock = DockStyle.Fill, ViewType = ViewerType.Tool | ViewerType.UserInterface };
+      toolStrip.ContentPanel.Controls.Add(_viewHost);
 
       this.ClientSize = new Size(1000, 640);
       this.Controls.Add(toolStrip);
@@ -213,16 +218,33 @@ namespace Cyotek.WebCopy.Client
       }
     }
 
+    /// <summary>
+    /// Raised on the copier's thread; the crawl results are brought to the front as the copy starts.
+    /// </summary>
+    private void CopyingWebsiteHandler(object sender, EventArgs e)
+    {
+      if (this.InvokeRequired)
+      {
+        this.BeginInvoke(new EventHandler(this.CopyingWebsiteHandler), sender, e);
+      }
+      else
+      {
+        _viewHost.SetView(ServiceManager.Current.ViewerManager[CrawlResultsViewName]);
+      }
+    }
+
     private void SetProject(WebCopyProject project)
     {
       if (_websiteCopier != null)
       {
         _websiteCopier.CopiedWebsite -= this.CopiedWebsiteHandler;
+        _websiteCopier.CopyingWebsite -= this.CopyingWebsiteHandler;
       }
 
       _project = project;
       _websiteCopier = new WebsiteCopier(project);
       _websiteCopier.CopiedWebsite += this.CopiedWebsiteHandler;
+      _websiteCopier.CopyingWebsite += this.CopyingWebsiteHandler;
       this.Document = project;
 
       // read by the crawler commands (CrawlerCommand.Settings) and views; replacing them disposes the old ones
