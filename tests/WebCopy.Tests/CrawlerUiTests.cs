@@ -5,6 +5,7 @@ using System.Net.Sockets;
 using System.Text;
 using Cyotek.Web.Crawler;
 using Cyotek.Web.Crawler.Ui;
+using Cyotek.Web.Crawler.Validators;
 using Cyotek.WebCopy;
 using Xunit;
 
@@ -69,6 +70,29 @@ namespace WebCopy.Tests
 
       Assert.Equal(project.LinkMap.Count + 1, lines.Length);
       Assert.True(Array.Exists(lines, line => line.StartsWith("\"" + root + "a,b.html\",", StringComparison.Ordinal)), string.Join("\n", lines));
+    }
+
+    [Fact]
+    public void JavaScriptApplicationValidator_PassesAPageWithLinks()
+    {
+      HttpListener listener;
+      string root;
+
+      root = "http://127.0.0.1:" + CrawlerUiTests.GetFreePort() + "/";
+      listener = new HttpListener();
+      listener.Prefixes.Add(root);
+      listener.Start();
+      listener.BeginGetContext(CrawlerUiTests.Serve, listener);
+
+      try
+      {
+        // copying and viewing the links of an ordinary site go through this check
+        Assert.True(new JavaScriptApplicationValidator().Validate(new WebCopyProject { Uri = root }).Success);
+      }
+      finally
+      {
+        listener.Close();
+      }
     }
 
     #endregion

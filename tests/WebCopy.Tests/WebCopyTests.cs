@@ -2,6 +2,7 @@ using System;
 using System.Collections.Generic;
 using System.Diagnostics;
 using System.IO;
+using System.Linq;
 using System.Net;
 using System.Net.Sockets;
 using System.Text;
@@ -77,6 +78,8 @@ namespace WebCopy.Tests
       Assert.True(File.Exists(Path.Combine(_folder, "style.css")));
       Assert.Contains("href=\"sub/page.html\"", File.ReadAllText(Path.Combine(_folder, "about.html")));
       Assert.Contains("src=\"../logo.png\"", File.ReadAllText(Path.Combine(_folder, "sub", "page.html")));
+      // the crawler's file list goes into the save folder, not a folder named "<save folder>\" beside it
+      Assert.True(File.Exists(Path.Combine(_folder, "files.txt")));
     }
 
     [Fact]
@@ -88,6 +91,8 @@ namespace WebCopy.Tests
 
       project = new WebCopyProject { Uri = _root, SaveFolder = _folder };
       project.Rules.Add(new Rule("about", RuleOption.Exclude));
+      project.AdditionalRootUris.Add(_root + "sub/page.html");
+      project.GetCustomSetting("Addin", () => new AddinSettings()).FileName = "sitemap.xml";
       project.LinkMap.Add(new LinkInfo(new Uri(_root + "about.html")) { ContentType = "text/html" });
       fileName = Path.Combine(_folder, "site.cwp");
 
@@ -99,6 +104,10 @@ namespace WebCopy.Tests
       Assert.Equal(_folder, loaded.SaveFolder);
       Assert.Equal("about", loaded.Rules[0].Pattern);
       Assert.Equal("text/html", loaded.LinkMap[new Uri(_root + "about.html")].ContentType);
+      // the default address source (not written) and an add-in's settings come back too
+      Assert.Equal(UriListSource.Collection, loaded.AdditionalUriSource);
+      Assert.Equal(_root + "sub/page.html", loaded.GetInitialUriList().Last().OriginalString);
+      Assert.Equal("sitemap.xml", loaded.GetCustomSetting<AddinSettings>("Addin").FileName);
     }
 
     [Fact]
@@ -219,6 +228,18 @@ namespace WebCopy.Tests
       {
         // listener closed
       }
+    }
+
+    #endregion
+
+    #region Nested Types
+
+    /// <summary>
+    /// An add-in's per-project settings, kept by the project as custom settings.
+    /// </summary>
+    public class AddinSettings : Cyotek.PropertyNotificationObject
+    {
+      public string FileName { get; set; }
     }
 
     #endregion
