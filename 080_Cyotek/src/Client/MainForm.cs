@@ -87,6 +87,8 @@ namespace Cyotek.WebCopy.Client
     {
       IMenu menu;
       IToolbar toolbar;
+      ResultsListView results;
+      System.Windows.Forms.ListView list;
 
       menu = application.MainMenu.AddMenu("fileToolStripMenuItem", "&File");
       AddItems(menu, commands, typeof(NewFileCommand), typeof(OpenFileCommand), typeof(SaveFileCommand), typeof(SaveFileAsCommand), null, typeof(CopyWebsiteCommand), null, typeof(NewProjectWizardCommand), null, typeof(ExitCommand));
@@ -108,6 +110,26 @@ namespace Cyotek.WebCopy.Client
       AddItems(menu, commands, typeof(ExternalToolsConfigurationCommand), null, typeof(ToolsOptionsCommand));
       application.MainMenu.AddMenu("Plugins", "P&lugins");
       CommandBars.CreateHelpMenu();
+
+      // the crawl results' context menu: the list commands for the selected addresses
+      results = (ResultsListView)application.Views[CrawlResultsViewName].Interface;
+      list = results.ListView;
+      menu = application.ContextMenus.Add("CrawlResultsContextMenu", "Crawl results");
+      menu.AddMenuItem(commands.Add(new UriListOpenUrlCommand("UriListOpenUrl", list)));
+      menu.AddMenuItem(commands.Add(new UriListOpenLocalFileCommand("UriListOpenLocalFile", list)));
+      menu.AddMenuItem(commands.Add(new UriListOpenLocalFolderCommand("UriListOpenLocalFolder", list)));
+      menu.AddMenuItem(commands.Add(new UriListEditLocalFileCommand("UriListEditLocalFile", list)));
+      menu.AddSeparator();
+      menu.AddMenuItem(commands.Add(new UriListAddRuleCommand("UriListAddRule", list)));
+      menu.AddSeparator();
+      menu.AddMenuItem(commands.Add(new ListViewCopyCommand("UriListCopy", list)));
+      menu.AddMenuItem(commands.Add(new ListViewExportCommand("UriListExport", list)));
+      menu.AddSeparator();
+      menu.AddMenuItem(commands.Add(new UriListLinkMapCommand("UriListLinkMap", list)));
+      menu.AddMenuItem(commands.Add(new UriListViewSizeCommand("UriListViewSize", list)));
+      menu.AddSeparator();
+      menu.AddMenuItem(commands.Add(new UriListLinkPropertiesCommand("UriListLinkProperties", list)));
+      results.ContextMenuStrip = (ContextMenuStrip)menu;
 
       toolbar = application.Toolbars.Add("Standard");
       toolbar.AddButton(commands[typeof(NewProjectWizardCommand)]);
