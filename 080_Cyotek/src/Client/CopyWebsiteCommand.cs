@@ -1,6 +1,8 @@
+using System;
 using System.Windows.Forms;
 using Cyotek.ApplicationServices;
 using Cyotek.WebCopy.ApplicationServices;
+using Cyotek.Windows.Forms;
 
 namespace Cyotek.WebCopy.Client
 {
@@ -32,7 +34,16 @@ namespace Cyotek.WebCopy.Client
       base.Execute(commandSource, arguments);
 
       application = (IWebCopyApplication)ServiceManager.Current.Application;
-      application.WebsiteCopier.CopyWebsite(application.Project, application.Project.AlwaysRequestLatestVersion);
+
+      try
+      {
+        application.WebsiteCopier.CopyWebsite(application.Project, application.Project.AlwaysRequestLatestVersion);
+      }
+      catch (InvalidOperationException ex)
+      {
+        // the copier refuses a project without an address or save folder; the user is told why
+        MessageWindow.Show(application.MainForm, ex.Message, application.ProductName, MessageBoxButtons.OK, MessageBoxIcon.Warning);
+      }
     }
 
     #endregion
