@@ -124,7 +124,9 @@ namespace Cyotek.ApplicationServices.Windows.Forms
       {
         state |= VisualComponentState.Enabled;
       }
-      else
+      // An item also reports false while its tool strip is disabled (as the other forms are while
+      // a dialog is shown); that is not the command's state, so the flag is kept.
+      else if (e.Owner == null || e.Owner.Enabled)
       {
         state &= ~VisualComponentState.Enabled;
       }
