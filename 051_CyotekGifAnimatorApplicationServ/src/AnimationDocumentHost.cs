@@ -1,6 +1,7 @@
 #region Using Directives
 
 using System;
+using System.Drawing;
 using System.Linq;
 using System.Windows.Forms;
 using Cyotek.ApplicationServices;
@@ -121,6 +122,80 @@ namespace Cyotek.GifAnimator.ApplicationServices
       }
 
       base.Dispose(disposing);
+    }
+
+    /// <summary>
+    /// The editing actions work on the frames selected in the reel: Copy places the focused frame's
+    /// image on the clipboard, Cut copies it and removes the selected frames as Delete does, and Paste
+    /// adds the clipboard image as a frame where Add Frame would.
+    /// </summary>
+    protected override bool PerformAction(ApplicationAction action)
+    {
+      bool result;
+      IAnimation animation;
+      IAnimationFrame[] frames;
+
+      animation = _animationDocument.Animation;
+      frames = this.imageReel.SelectedFrames.ToArray();
+      result = true;
+
+      // A key typed into a box (of this window's status strip, or of a docked pane: the active
+      // window stays the document where the docking panel can't follow the focus) leaves the
+      // frames alone.
+      switch (this.imageReel.Focused || !this.TopLevelControl.ContainsFocus ? action : ApplicationAction.None)
+      {
+        case ApplicationAction.Cut:
+          result = this.PerformAction(ApplicationAction.Copy) && this.PerformAction(ApplicationAction.Delete);
+          break;
+
+        case ApplicationAction.Copy:
+          result = this.imageReel.SelectedFrame != null && ClipboardHelpers.CopyImage(this.imageReel.SelectedFrame.GetImage());
+          break;
+
+        case ApplicationAction.Delete:
+          foreach (IAnimationFrame frame in frames)
+          {
+            animation.Frames.Remove(frame);
+          }
+          break;
+
+        case ApplicationAction.Paste:
+          result = Clipboard.ContainsImage();
+
+          if (result)
+          {
+            using (Image image = Clipboard.GetImage())
+            {
+              IAnimationFrame frame;
+
+              frame = animation.CreateFrame();
+
+              if (AnimationUtilities.ImportImage(animation, frame, image, (IGifAnimatorSettings)this.Application.Settings))
+              {
+                animation.Frames.Insert(this.imageReel.SelectedFrame != null ? animation.Frames.IndexOf(this.imageReel.SelectedFrame) : animation.Frames.Count, frame);
+              }
+            }
+          }
+          break;
+
+        case ApplicationAction.SelectAll:
+          this.imageReel.SelectFrames(animation.Frames);
+          break;
+
+        case ApplicationAction.SelectNone:
+          this.imageReel.SelectFrames(new IAnimationFrame[0]);
+          break;
+
+        case ApplicationAction.InvertSelection:
+          this.imageReel.SelectFrames(animation.Frames.Except(frames));
+          break;
+
+        default:
+          result = base.PerformAction(action);
+          break;
+      }
+
+      return result;
     }
 
     /// <summary>

@@ -205,6 +205,17 @@ namespace Cyotek.GifAnimator.Windows.Forms
       return result;
     }
 
+    /// <summary>
+    /// Makes the given frames the selection; the focused frame stays focused if it is among them.
+    /// </summary>
+    public void SelectFrames(IEnumerable<IAnimationFrame> frames)
+    {
+      _selectedFrames.Clear();
+      _selectedFrames.AddRange(frames);
+
+      this.SetSelectedFrame(_selectedFrames.Contains(_selectedFrame) ? _selectedFrame : _selectedFrames.Count != 0 ? _selectedFrames[0] : null);
+    }
+
     protected override void Dispose(bool disposing)
     {
       if (disposing)
