@@ -475,6 +475,36 @@ namespace Cyotek.Windows.Forms.Docking
         this.Invalidate();
       }
 
+      /// <summary>
+      /// The panel gives the strip its whole client area and narrows it to the edges with a Region,
+      /// which Mono's X11 driver does not apply to the window, so the strip would lie over the panes:
+      /// it takes the edges that hold tabs instead, and no room while there are none.
+      /// </summary>
+      protected override void SetBoundsCore(int x, int y, int width, int height, BoundsSpecified specified)
+      {
+        Rectangle bounds;
+
+        bounds = Rectangle.Empty;
+
+        foreach (DockState state in _states)
+        {
+          if (this.GetPanes(state).Count != 0)
+          {
+            Rectangle edge;
+            int size;
+
+            size = this.MeasureHeight();
+            edge = state == DockState.DockLeftAutoHide ? new Rectangle(x, y, size, height)
+              : state == DockState.DockRightAutoHide ? new Rectangle(x + width - size, y, size, height)
+              : state == DockState.DockTopAutoHide ? new Rectangle(x, y, width, size)
+              : new Rectangle(x, y + height - size, width, size);
+            bounds = bounds.IsEmpty ? edge : Rectangle.Union(bounds, edge);
+          }
+        }
+
+        base.SetBoundsCore(bounds.X, bounds.Y, bounds.Width, bounds.Height, specified);
+      }
+
       private void VisitTabs(Action<Tab, Rectangle, bool> action)
       {
         foreach (DockState state in _states)

@@ -1,4 +1,5 @@
 using System.Drawing;
+using System.Linq;
 using System.Windows.Forms;
 using Cyotek.Windows.Forms.Docking;
 using WeifenLuo.WinFormsUI.Docking;
@@ -36,6 +37,32 @@ namespace WinForms.Tests
 
         tool.Close();
         Assert.True(tool.IsDisposed);
+      }
+    }
+
+    [Fact]
+    public void AutoHideStripTakesOnlyTheEdgesThatHoldTabs()
+    {
+      using (Form form = new Form { Size = new Size(600, 400) })
+      {
+        DockPanel panel = new DockPanel { Dock = DockStyle.Fill, DocumentStyle = DocumentStyle.DockingWindow };
+        panel.Theme = DockPanelRendererTheme.Office2007Blue();
+        form.Controls.Add(panel);
+        form.Show();
+
+        new DockContent { Text = "Tool" }.Show(panel, DockState.DockTop);
+        Application.DoEvents();
+        AutoHideStripBase strip = panel.Controls.OfType<AutoHideStripBase>().Single();
+
+        // the strip is a window of its own, which the panes beneath it can't show through (Mono
+        // keeps an empty window at 1 x 1)
+        Assert.InRange(strip.Width * strip.Height, 0, 1);
+
+        new DockContent { Text = "Hidden" }.Show(panel, DockState.DockRightAutoHide);
+        Application.DoEvents();
+
+        Assert.Equal(new Rectangle(panel.ClientSize.Width - strip.Width, 0, strip.Width, panel.ClientSize.Height), strip.Bounds);
+        Assert.InRange(strip.Width, 1, 50);
       }
     }
   }
