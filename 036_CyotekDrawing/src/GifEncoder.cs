@@ -99,7 +99,7 @@ namespace Cyotek.Drawing
 
     /// <summary>
     /// Returns the palette count rounded up to the next power of two, which is the entry count
-    /// actually written.
+    /// actually written; a GIF colour table has at least two entries.
     /// </summary>
     private int NextSize(ArgbColorPalette palette)
     {
@@ -107,7 +107,7 @@ namespace Cyotek.Drawing
       int colors;
 
       colors = palette.Count;
-      size = colors;
+      size = Math.Max(2, colors);
 
       if (!CyotekMath.IsPowerOfTwo(size))
       {

@@ -69,6 +69,32 @@ namespace Drawing.Tests
     }
 
     [Fact]
+    public void Encode_WritesAOneColourFrameWithATwoEntryColourTable()
+    {
+      GifAnimation animation;
+      IAnimationFrame frame;
+
+      animation = new GifAnimation { Size = new Size(4, 3) };
+      frame = animation.CreateFrame();
+      animation.Frames.Add(frame);
+      frame.Size = animation.Size;
+      frame.Palette = new ArgbColorPalette(new[] { ArgbColor.FromArgb(255, 90, 90, 90) });
+      frame.IndexedPixelData = new byte[12];
+      frame.UseGlobalPalette = false;
+
+      using (MemoryStream stream = new MemoryStream())
+      {
+        new GifEncoder().Encode(stream, animation);
+        stream.Position = 0;
+
+        using (Bitmap bitmap = new Bitmap(stream))
+        {
+          Assert.Equal(Color.FromArgb(90, 90, 90).ToArgb(), bitmap.GetPixel(3, 2).ToArgb());
+        }
+      }
+    }
+
+    [Fact]
     public void Quantize_ReducesAFullColourFrameToAPaletteOfItsColours()
     {
       Animation animation;
