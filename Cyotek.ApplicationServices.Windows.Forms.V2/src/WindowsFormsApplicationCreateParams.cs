@@ -14,7 +14,8 @@ namespace Cyotek.ApplicationServices.Windows.Forms
     public WindowsFormsApplicationCreateParams()
     {
       this.StartupMode = StartupMode.Standard;
-      this.Arguments = new string[0];
+      // The program's own command line, which a second copy forwards to the first.
+      this.Arguments = CommandLineTokenizer.DefaultArguments;
       this.DefaultPackages = new List<Assembly>();
       // Package folders (Addons, Plugins, Extensions) are scanned unless a host turns this off.
       this.SupportsPackages = true;
