@@ -450,13 +450,10 @@ namespace Cyotek
           masksBuilder.Append(';');
         }
 
-        masksBuilder.Append('*');
         // Indexing at 0 throws on an empty extension string. A leading dot is accepted, so "png"
-        // and ".png" both give "*.png".
-        if(extension[0] != '.')
-        {
-          masksBuilder.Append('.');
-        }
+        // and ".png" both give "*.png"; a mask such as "*.png" (a file type's, or one collected by
+        // AddCombined) is kept as it is.
+        masksBuilder.Append(extension.StartsWith("*.") ? string.Empty : extension[0] == '.' ? "*" : "*.");
         masksBuilder.Append(extension);
       }
 

@@ -15,6 +15,19 @@ namespace Core.Tests
 
       Assert.Equal("PNG Files (*.png)|*.png|All Files (*.*)|*.*", builder.Filter);
     }
+
+    [Fact]
+    public void AddCombined_KeepsTheMasksOfTheEntries()
+    {
+      FileDialogFilterBuilder builder = new FileDialogFilterBuilder();
+
+      // a file type gives masks, a file format extensions
+      builder.Add("PNG Files", new[] { "*.png" });
+      builder.Add("GIF Files", new[] { "gif" });
+      builder.AddCombined("Supported");
+
+      Assert.Equal("Supported (*.gif;*.png)|*.gif;*.png|PNG Files (*.png)|*.png|GIF Files (*.gif)|*.gif", builder.Filter);
+    }
   }
 
   public sealed class ApplicationEnvironmentTests
