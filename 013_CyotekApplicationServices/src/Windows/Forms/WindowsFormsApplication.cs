@@ -186,11 +186,12 @@ namespace Cyotek.ApplicationServices.Windows.Forms
 
         registry = this.Configuration.FileTypeRegistry;
         dialog.Title = this.GetLocalizedString(titleKey);
-        dialog.FileName = document.FullPath;
-        dialog.SetFileName(document.FullPath);
         filter = registry.GetSaveDocumentAsFilter(document);
         builder = new FileDialogFilterBuilder(filter);
+        // The filter is set first, so SetFileName can choose the entry of the file's extension.
         dialog.Filter = filter;
+        dialog.FileName = document.FullPath;
+        dialog.SetFileName(document.FullPath);
 
         if (dialog.ShowDialog() == DialogResult.OK)
         {
@@ -205,10 +206,10 @@ namespace Cyotek.ApplicationServices.Windows.Forms
             // FilterIndex is 1-based while the builder is indexed from 0, so filter 1 maps to
             // builder[0]; 0 means no filter was chosen and is skipped by the check above.
             typeName = builder[dialog.FilterIndex - 1];
-            // Each builder entry holds a display name and a pattern split by '|'; only the display
-            // part is kept.
+            // A builder entry is its display name followed by " (" and its patterns; a '|' that
+            // splits the two ends the display part too.
             index = typeName.IndexOf('|');
-            name = typeName.Substring(0, index);
+            name = index != -1 ? typeName.Substring(0, index) : typeName;
 
             // A display name such as "Text Files (*.txt)" is cut to "Text Files": the substring
             // stops one character before the parenthesis to drop the space in front of it, so the
