@@ -255,7 +255,7 @@ namespace Cyotek.CLI
       // accepted only in YesNoAll mode, so in YesNo mode the result can never be All.
       do
       {
-        key = Console.ReadKey(true);
+        key = Console.IsInputRedirected ? ReadRedirectedKey() : Console.ReadKey(true);
       } while (key.Key != ConsoleKey.Y &&
                key.Key != ConsoleKey.N &&
                !(allow && key.Key == ConsoleKey.A));
@@ -280,6 +280,19 @@ namespace Cyotek.CLI
     }
 
     public bool Confirm(string value) => Confirm(value, ConfirmMode.YesNo) == ConfirmResult.Yes;
+
+    /// <summary>
+    /// Keys can't be read from redirected input, so its next character is taken as the key; the
+    /// end of the input answers N.
+    /// </summary>
+    private static ConsoleKeyInfo ReadRedirectedKey()
+    {
+      int value;
+
+      value = Console.In.Read();
+
+      return value == -1 ? new ConsoleKeyInfo('n', ConsoleKey.N, false, false, false) : new ConsoleKeyInfo((char)value, (ConsoleKey)char.ToUpperInvariant((char)value), false, false, false);
+    }
 
     /// <summary>
     /// Writes the string representation of a specified value to standard output.
