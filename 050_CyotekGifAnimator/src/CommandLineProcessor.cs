@@ -315,9 +315,9 @@ namespace Cyotek.GifAnimator
         else
         {
           // Without an explicit input switch, the first loose file is only taken as the input GIF
-          // when frames are being extracted; otherwise every loose file except the last is a
-          // frame.
-          if (_extractFrames)
+          // when frames are being extracted or the GIF is reported on; otherwise every loose file
+          // except the last is a frame.
+          if (_extractFrames || commandLine.IsFlagSet(LookupKeys.ShowGifInfo))
           {
             if (commandLine.Files.Count > 0)
             {

@@ -1,6 +1,7 @@
 using System;
 using Cyotek.ApplicationServices;
 using Cyotek.Drawing.Imaging;
+using Cyotek.GifAnimator.ApplicationServices;
 
 namespace Cyotek.GifAnimator.FileTypes.ExtendedImages
 {
@@ -53,9 +54,9 @@ namespace Cyotek.GifAnimator.FileTypes.ExtendedImages
                          new FileTypeFilterOption(StringResources.GetString(6577), StringResources.GetString(6590)),
                          new FileTypeFilterOption(StringResources.GetString(6562), StringResources.GetString(6567))
                        };
-      // The document type the host builds from the loaded image; the string must parse as a Guid
-      // or construction throws.
-      this.DefaultDocumentType = new Guid(StringResources.GetString(6572));
+      // The document type the host builds from the loaded image: the image document, as for the
+      // editor's own image file type.
+      this.DefaultDocumentType = new Guid(typeof(ImageDocument).GetAttribute<DocumentTypeAttribute>().Value);
     }
 
     #endregion

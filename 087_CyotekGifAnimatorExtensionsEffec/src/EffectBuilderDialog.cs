@@ -185,8 +185,16 @@ namespace Cyotek.GifAnimator.Extensions.EffectBuilder
       {
         Effect effect;
 
-        effect = (Effect)Activator.CreateInstance(compiler.CompiledAssembly.GetTypes().First(type => typeof(Effect).IsAssignableFrom(type)));
-        this._previewPictureBox.Image = new EffectProcessor().ApplyEffect(this.PreviewImage, effect, effect.CreateToken(), CancellationToken.None).ToBitmap();
+        // An effect that fails while it runs shows its error where the build errors go.
+        try
+        {
+          effect = (Effect)Activator.CreateInstance(compiler.CompiledAssembly.GetTypes().First(type => typeof(Effect).IsAssignableFrom(type)));
+          this._previewPictureBox.Image = new EffectProcessor().ApplyEffect(this.PreviewImage, effect, effect.CreateToken(), CancellationToken.None).ToBitmap();
+        }
+        catch (Exception ex)
+        {
+          this._errorsListBox.Items.Add(ex.GetBaseException().Message);
+        }
       }
       else
       {

@@ -104,7 +104,8 @@ namespace Cyotek.GifAnimator.Extensions.EffectBuilder
 
       source.AppendFormat("[assembly: Cyotek.PluginSupportInfo({0}, {1}, null, null, {2}, {3})]\n", Quote(menuText), Quote(this.Options.Author), Quote(version), Quote(this.Options.WebsiteUri?.OriginalString));
       source.AppendLine("namespace Cyotek.GifAnimator.UserEffects\n{");
-      source.AppendFormat("[EffectCategory((EffectCategory){0})]\npublic sealed class {1} : Effect\n{{\n", (int)this.Options.Category, className);
+      // The effect works on 32-bit pixels, as the template's src[x, y] and dst[x, y] need.
+      source.AppendFormat("[EffectCategory((EffectCategory){0})]\n[PixelFormatHint(ImagePixelFormat.Format32bppArgb)]\npublic sealed class {1} : Effect\n{{\n", (int)this.Options.Category, className);
       source.AppendFormat("public {0}() : base({1}, (Image)null) {{ }}\n", className, Quote(menuText));
 
       if (!string.IsNullOrEmpty(this.Options.SubCategoryName))

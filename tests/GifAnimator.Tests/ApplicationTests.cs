@@ -36,14 +36,17 @@ namespace GifAnimator.Tests
     #region Test Methods
 
     [Fact]
-    public void Client_StartsAndRunsUntilClosed()
+    public void Client_StartsWithTheNewsPackageAndRunsUntilClosed()
     {
       string exe;
+      ProcessStartInfo startInfo;
 
-      // the program as built into its product folder, run as a user runs it
+      // the program as built into its product folder, run as a new user runs it
       exe = Path.GetFullPath(Path.Combine(Path.GetDirectoryName(typeof(ApplicationTests).Assembly.Location), "../../../out/GifAnimator/Cyotek.GifAnimator.Client.exe"));
+      startInfo = new ProcessStartInfo("mono", "\"" + exe + "\"") { UseShellExecute = false, RedirectStandardError = true };
+      startInfo.EnvironmentVariables["HOME"] = _folder;
 
-      using (Process process = Process.Start(new ProcessStartInfo("mono", "\"" + exe + "\"") { UseShellExecute = false, RedirectStandardError = true }))
+      using (Process process = Process.Start(startInfo))
       {
         try
         {
@@ -57,6 +60,9 @@ namespace GifAnimator.Tests
           }
         }
       }
+
+      // the packages found in its Extensions folder are cached for the next start
+      Assert.Contains(Directory.GetFiles(_folder, "*Extensions.dat", SearchOption.AllDirectories), file => File.ReadAllText(file).Contains("Cyotek.Extensions.Rss"));
     }
 
     [Fact]
@@ -100,6 +106,76 @@ namespace GifAnimator.Tests
         document = (IAnimationDocument)application.Open(fileName);
         Assert.Equal(new[] { 50, 250 }, document.Animation.Frames.Select(frame => frame.Duration));
         Assert.False(document.IsDirty);
+      }
+    }
+
+    [Fact]
+    public void CommandLineClient_KeepsAnExistingOutputWhenItsInputEnds()
+    {
+      string exe;
+      string output;
+
+      exe = Path.GetFullPath(Path.Combine(Path.GetDirectoryName(typeof(ApplicationTests).Assembly.Location), "../../../out/GifAnimator/Cyotek.GifAnimator.CommandLineClient.exe"));
+      output = Path.Combine(_folder, "out.gif");
+      File.WriteAllText(output, "old");
+
+      using (Process process = Process.Start(new ProcessStartInfo("mono", string.Format("\"{0}\" /nologo \"{1}\" \"{2}\"", exe, this.CreateFrame("a.png", Color.Red), output)) { UseShellExecute = false, RedirectStandardInput = true, RedirectStandardOutput = true }))
+      {
+        // the overwrite question reads the closed input: its end answers no
+        process.StandardInput.Close();
+
+        try
+        {
+          Assert.True(process.WaitForExit(30000), "still asking");
+          Assert.Contains("overwrite", process.StandardOutput.ReadToEnd());
+        }
+        finally
+        {
+          if (!process.HasExited)
+          {
+            process.Kill();
+          }
+        }
+      }
+
+      Assert.Equal("old", File.ReadAllText(output));
+    }
+
+    [Fact]
+    public void ExtendedImages_OpensAPictureAsAnImageDocument()
+    {
+      TestAnimatorApplication.Folder = _folder;
+
+      using (TestAnimatorApplication application = new TestAnimatorApplication())
+      {
+        // the package's reader is the only file type
+        application.Configuration.DocumentRegistry.RegisterAssembly(typeof(AnimatorApplication).Assembly);
+        Cyotek.Windows.Forms.Docking.DockPanelManager.RenderMode = DockPanelRenderMode.Professional;
+        application.Configuration.FileTypeRegistry.RegisterAssembly(typeof(Cyotek.GifAnimator.FileTypes.ExtendedImages.ExtendedReadableImageFileType).Assembly);
+
+        Assert.Equal(Color.Red.ToArgb(), Assert.IsType<ImageDocument>(application.Open(this.CreateFrame("a.png", Color.Red))).Image.GetPixel(1, 1).ToArgb());
+      }
+    }
+
+    [Fact]
+    public void GifDocument_DeletesTheFramesSelectedInTheReel()
+    {
+      string fileName;
+
+      fileName = Path.Combine(_folder, "anim.gif");
+      new CommandLineApplication(new[] { "/nologo", this.CreateFrame("a.png", Color.Red), this.CreateFrame("b.png", Color.Lime), this.CreateFrame("c.png", Color.Blue), fileName }).Run();
+
+      using (TestAnimatorApplication application = this.StartApplication())
+      {
+        IAnimationDocument document;
+        AnimationDocumentHost host;
+
+        document = (IAnimationDocument)application.Open(fileName);
+        host = (AnimationDocumentHost)document.Host;
+        host.ImageReel.SelectedFrame = document.Animation.Frames[1];
+
+        Assert.True(((IActionProcessor)document).PerformAction(ApplicationAction.Delete));
+        Assert.Equal(new[] { Color.Red.ToArgb(), Color.Blue.ToArgb() }, document.Animation.Frames.Select(frame => frame.GetImage().GetPixel(1, 1).ToArgb()));
       }
     }
 

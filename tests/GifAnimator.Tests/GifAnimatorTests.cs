@@ -76,6 +76,26 @@ namespace GifAnimator.Tests
     }
 
     [Fact]
+    public void CommandLine_ReportsOnALooseInputFile()
+    {
+      string input;
+      CommandLineProcessor processor;
+      string report;
+
+      input = Path.Combine(_folder, "in.gif");
+      this.Run("-fd:70", this.CreateFrame("a.png", Color.Red), input);
+      report = null;
+
+      processor = new CommandLineProcessor();
+      processor.StatusUpdated += (sender, e) => report += e.Message;
+      processor.LoadArguments(new CommandLineTokenizer(new[] { "-s", input }));
+      processor.Process();
+
+      Assert.Equal(CommandLineProcessorExitCode.Success, processor.ExitCode);
+      Assert.Contains("Delay: 70", report);
+    }
+
+    [Fact]
     public void CommandLine_MissingInputIsFileNotFound()
     {
       CommandLineProcessor processor;

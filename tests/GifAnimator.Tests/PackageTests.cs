@@ -3,7 +3,6 @@ using System.Drawing;
 using System.Drawing.Imaging;
 using System.IO;
 using System.Linq;
-using System.Threading;
 using Cyotek;
 using Cyotek.Drawing;
 using Cyotek.Drawing.Imaging.Effects;
@@ -44,6 +43,8 @@ namespace GifAnimator.Tests
       EffectCompiler compiler;
       ImageEffectsManager manager;
       Effect effect;
+      GifAnimation animation;
+      IAnimationFrame frame;
 
       compiler = new EffectCompiler(new EffectCompilerOptions { MenuText = "Red Only", Author = "Tester", Version = new Version(1, 2, 0, 0), FileName = "RedOnly.dll", ScriptFileName = Path.Combine(_folder, "RedOnly.cs") })
                  {
@@ -59,10 +60,20 @@ namespace GifAnimator.Tests
       Assert.Equal("Red Only", effect.DisplayName);
       Assert.Equal(EffectCategory.Effect, effect.Category);
       Assert.Equal("Tester", PluginSupportInfo.GetPluginSupportInfo(effect).Author);
-      using (Bitmap image = new Bitmap(2, 2))
+
+      // applied to a GIF frame as GifAnimator's effect commands do
+      animation = new GifAnimation { Size = new Size(2, 1), Palette = new ArgbColorPalette(new[] { Color.FromArgb(255, 200, 100, 50) }) };
+      frame = animation.CreateFrame();
+      animation.Frames.Add(frame);
+      frame.Size = animation.Size;
+      frame.IndexedPixelData = new byte[2];
+      frame.ColorDepth = ColorDepth.Depth8Bit;
+      frame.UseGlobalPalette = true;
+      EffectRunner.Apply(effect, frame, null);
+
+      using (Bitmap image = frame.GetImage())
       {
-        image.SetPixel(1, 1, Color.FromArgb(255, 200, 100, 50));
-        Assert.Equal(Color.FromArgb(255, 200, 0, 0), new EffectProcessor().ApplyEffect(image, effect, null, CancellationToken.None)[1, 1].ToColor());
+        Assert.Equal(Color.FromArgb(255, 200, 0, 0), image.GetPixel(1, 0));
       }
     }
 
