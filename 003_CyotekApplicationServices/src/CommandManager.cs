@@ -248,7 +248,7 @@ namespace Cyotek.ApplicationServices
     /// Returns true when a subscriber set ExceptionHandled, telling the caller to carry on instead
     /// of rethrowing.
     /// </summary>
-    protected virtual bool ExceptionHandler(Type type, ICommand command, Exception ex)
+    public virtual bool ExceptionHandler(Type type, ICommand command, Exception ex)
     {
       CommandExceptionEventArgs e = new CommandExceptionEventArgs(type, command, ex);
 

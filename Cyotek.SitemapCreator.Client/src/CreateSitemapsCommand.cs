@@ -34,8 +34,17 @@ namespace Cyotek.SitemapCreator.Client
       this.Application.StatusText = "Creating sitemaps...";
       Cursor.Current = Cursors.WaitCursor;
 
-      this.Builder.DisableMissingProviders();
-      results = this.Builder.CreateSitemaps().ToArray();
+      try
+      {
+        this.Builder.DisableMissingProviders();
+        results = this.Builder.CreateSitemaps().ToArray();
+      }
+      finally
+      {
+        // cleared when the sitemaps could not be made too (the error is shown by the command manager)
+        this.Application.StatusText = string.Empty;
+      }
+
       this.Application.IsDirty = true;
 
       this.Application.StatusText = string.Format("Created {0} of {1} sitemaps", results.Count(r => r.Success), results.Length);

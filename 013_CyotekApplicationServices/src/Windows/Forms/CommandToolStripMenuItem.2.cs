@@ -217,15 +217,25 @@ namespace Cyotek.ApplicationServices.Windows.Forms
             this._command.Selected = this.Checked;
           }
 
-          // This is an async void event override, so an exception thrown by ExecuteAsync is not
-          // returned to the caller. It surfaces on the synchronization context instead.
-          if (this._command.AsynchronousExecution)
+          // This is an async void event override, so an exception thrown by the command is not
+          // returned to the caller; it is handed to the command manager, whose handler shows it.
+          try
           {
-            await this._command.ExecuteAsync(CommandSource.Menu);
+            if (this._command.AsynchronousExecution)
+            {
+              await this._command.ExecuteAsync(CommandSource.Menu);
+            }
+            else
+            {
+              this._command.Execute(CommandSource.Menu);
+            }
           }
-          else
+          catch (Exception ex)
           {
-            this._command.Execute(CommandSource.Menu);
+            if (!((CommandManager)ServiceManager.Current.CommandManager).ExceptionHandler(this._command.GetType(), this._command, ex))
+            {
+              throw;
+            }
           }
         }
       }
