@@ -53,6 +53,14 @@ namespace Cyotek.WebCopy.Client
 
     public WebsiteCopier WebsiteCopier => _websiteCopier;
 
+    /// <summary>
+    /// The project keeps the flag itself (its property changes set it, saving clears it).
+    /// </summary>
+    protected override bool IsDirty
+    {
+      get { return _project != null && _project.IsDirty; }
+    }
+
     #endregion
 
     #region Methods

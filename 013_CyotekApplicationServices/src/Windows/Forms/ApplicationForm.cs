@@ -571,8 +571,9 @@ namespace Cyotek.ApplicationServices.Windows.Forms
     {
       bool result;
 
-      // A null document or a clean one closes without prompting.
-      if (_document == null || !_dirty)
+      // A null document or a clean one closes without prompting. The properties are read, as a
+      // program's form may keep the flag itself (overriding IsDirty).
+      if (this.Document == null || !this.IsDirty)
       {
         result = true;
       }
@@ -591,7 +592,7 @@ namespace Cyotek.ApplicationServices.Windows.Forms
             if (string.IsNullOrEmpty(_fileName))
             {
               this.CommandManager[Commands.Commands.FileSave].Execute(CommandSource.Code);
-              result = !_dirty;
+              result = !this.IsDirty;
             }
             else
             {
@@ -664,7 +665,8 @@ namespace Cyotek.ApplicationServices.Windows.Forms
 
         this.SetStatus(text);
 
-        result = this.NewFileCore();
+        // a changed document is offered for saving first; Cancel keeps it
+        result = this.ConfirmCloseFile() && this.NewFileCore();
 
         if (result)
         {
