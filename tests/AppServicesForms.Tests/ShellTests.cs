@@ -125,6 +125,128 @@ namespace AppServicesForms.Tests
       }
     }
 
+    [Fact]
+    public void MenuItem_FailingCommand_IsHandedToCommandManagerHandler()
+    {
+      CommandManager commandManager;
+      FailingCommand command;
+      CommandExceptionEventArgs handled;
+      EventHandler<CommandExceptionEventArgs> handler;
+
+      commandManager = (CommandManager)Shell.Services.CommandManager;
+      command = new FailingCommand();
+      handled = null;
+      handler = (sender, e) =>
+      {
+        handled = e;
+        e.ExceptionHandled = true;
+      };
+      commandManager.CommandException += handler;
+
+      try
+      {
+        using (CommandToolStripMenuItem item = new CommandToolStripMenuItem(command))
+        {
+          item.PerformClick();
+        }
+
+        Assert.Same(command, handled?.Command);
+        Assert.Equal("failed", handled.Exception.Message);
+      }
+      finally
+      {
+        commandManager.CommandException -= handler;
+      }
+    }
+
+    [Fact]
+    public void NewFile_AsksToSaveChangedDocument_AndCancelKeepsIt()
+    {
+      bool asked;
+
+      Assert.NotNull(Shell.Services);
+      asked = false;
+
+      using (DocumentForm form = new DocumentForm())
+      using (System.Windows.Forms.Timer timer = new System.Windows.Forms.Timer { Interval = 100 })
+      {
+        // answers the save question with Cancel
+        timer.Tick += (sender, e) =>
+        {
+          foreach (Form open in Application.OpenForms.Cast<Form>().Where(f => f.Modal).ToArray())
+          {
+            asked = true;
+            open.DialogResult = DialogResult.Cancel;
+          }
+        };
+        timer.Start();
+
+        Assert.False(((IApplication)form).NewFile());
+        Assert.True(asked);
+        Assert.Equal(0, form.NewFileCount);
+      }
+    }
+
+    #endregion
+  }
+
+  /// <summary>
+  /// A program's form that keeps the changed flag itself, overriding only the IsDirty getter.
+  /// </summary>
+  public class DocumentForm : ApplicationForm
+  {
+    #region Constructors
+
+    public DocumentForm()
+    {
+      this.Document = new object();
+    }
+
+    #endregion
+
+    #region Properties
+
+    public int NewFileCount { get; private set; }
+
+    protected override bool IsDirty
+    {
+      get { return true; }
+    }
+
+    #endregion
+
+    #region Methods
+
+    protected override bool NewFileCore()
+    {
+      this.NewFileCount++;
+
+      return true;
+    }
+
+    #endregion
+  }
+
+  public class FailingCommand : CommandBase
+  {
+    #region Constructors
+
+    public FailingCommand()
+      : base("failingCommand")
+    {
+    }
+
+    #endregion
+
+    #region Methods
+
+    public override void Execute(CommandSource commandSource, params object[] arguments)
+    {
+      base.Execute(commandSource, arguments);
+
+      throw new InvalidOperationException("failed");
+    }
+
     #endregion
   }
 
