@@ -515,9 +515,14 @@ namespace Cyotek
           int dot;
           string subKey;
 
-          // Lazy loading needs a dotted key; keys without a dot are never loaded from disk and
-          // only match entries already present.
+          // Lazy loading reads the keys sharing the key's prefix, up to its first dot; a key
+          // without a dot (a plain word such as "Untitled") is its own prefix.
           dot = key.IndexOf('.');
+          if (dot == -1)
+          {
+            dot = key.Length - 1;
+          }
+
           if (dot != -1)
           {
             // The prefix includes the dot, e.g. "Program.Common.Yes" loads every key beginning

@@ -88,7 +88,8 @@ namespace Cyotek.ApplicationServices
 
     public string Language
     {
-      get { return this.GetString("Language", string.Empty); }
+      // English by default, as in generation A (the language file of the folder "en").
+      get { return this.GetString("Language", "en"); }
       set
       {
         this.SaveSetting("Language", value);

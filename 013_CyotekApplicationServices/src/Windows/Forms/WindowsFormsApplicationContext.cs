@@ -60,6 +60,8 @@ namespace Cyotek.ApplicationServices.Windows.Forms
         // The cache mode has to be set from the arguments before the application is constructed.
         this.ConfigureBehaviour(createParams);
         TApplication application = (TApplication)constructorInfo.Invoke(new object[] { createParams.StartupMode, typeInjector });
+        // Menus and windows read their texts from the language file of the chosen language.
+        TranslationProvider.Initialize(application.Settings.Language);
 
         try
         {
