@@ -665,7 +665,7 @@ namespace Cyotek.ApplicationServices.Windows.Forms
 
         this.SetStatus(text);
 
-        // a changed document is offered for saving first; Cancel keeps it
+        // A changed document is offered for saving first; Cancel keeps it.
         result = this.ConfirmCloseFile() && this.NewFileCore();
 
         if (result)
