@@ -707,21 +707,139 @@ int DeviceIoControl(void *device, int code, void *in, int in_size, void *out, in
   int32_t name() { return (int32_t)0x80004005; }
 
 CANT_HELP(AppendMenuW) CANT_HELP(AppendMenu) CANT_HELP(BitBlt) CANT_HELP(CloseThemeData) CANT_HELP(CreateCompatibleBitmap)
-CANT_HELP(CreateCompatibleDC) CANT_HELP(CreateFontIndirectW) CANT_HELP(CreateFontIndirect) CANT_HELP(CreateIconIndirect) CANT_HELP(DeleteDC)
-CANT_HELP(DeleteObject) CANT_HELP(DestroyIcon) CANT_HELP(DrawIconEx) CANT_HELP(DrawTextExW)
-CANT_HELP(GetDC) CANT_HELP(GetDesktopWindow) CANT_HELP(GetDlgItem) CANT_HELP(GetFocus) CANT_HELP(GetIconInfo)
+CANT_HELP(CreateCompatibleDC) CANT_HELP(CreateFontIndirectW) CANT_HELP(CreateIconIndirect) CANT_HELP(DeleteDC)
+CANT_HELP(DestroyIcon) CANT_HELP(DrawIconEx)
+CANT_HELP(GetComboBoxInfo) CANT_HELP(GetDC) CANT_HELP(GetDesktopWindow) CANT_HELP(GetDlgItem) CANT_HELP(GetFocus) CANT_HELP(GetIconInfo)
 CANT_HELP(GetPixel) CANT_HELP(GetScrollInfo) CANT_HELP(GetSystemMenu) CANT_HELP(GetWindowLong) CANT_HELP(GetWindowLongW)
 CANT_HELP(GetWindowLongPtr) CANT_HELP(GetWindowLongPtrW) CANT_HELP(GetWindowPlacement) CANT_HELP(GetWindowRect)
 CANT_HELP(ImageList_GetIcon) CANT_HELP(InsertMenuItemW) CANT_HELP(LoadImageW) CANT_HELP(OpenThemeData) CANT_HELP(RealGetWindowClassW)
-CANT_HELP(ReleaseCapture) CANT_HELP(ReleaseDC) CANT_HELP(SelectObject) CANT_HELP(SendMessage) CANT_HELP(SendMessageW)
+CANT_HELP(ReleaseCapture) CANT_HELP(ReleaseDC) CANT_HELP(SendMessage) CANT_HELP(SendMessageW)
 CANT_HELP(SetBkColor) CANT_HELP(SetBkMode) CANT_HELP(SetCapture) CANT_HELP(SetForegroundWindow) CANT_HELP(SetPixel)
-CANT_HELP(SetTextColor) CANT_HELP(SetWindowLong) CANT_HELP(SetWindowLongW) CANT_HELP(SetWindowPos) CANT_HELP(SetWindowTheme)
+CANT_HELP(SetWindowLong) CANT_HELP(SetWindowLongW) CANT_HELP(SetWindowPos) CANT_HELP(SetWindowTheme)
 CANT_HELP(SHAddToRecentDocs) CANT_HELP(SHGetFileInfoW) CANT_HELP(ShellExecuteExW) CANT_HELP(StretchBlt) CANT_HELP(SystemParametersInfo)
 CANT_HELP(ShutdownBlockReasonCreate) CANT_HELP(ShutdownBlockReasonDestroy)
 CANT_HELP(SystemParametersInfoW) CANT_HELP(WindowFromPoint)
 
 FAILED_HRESULT(GetThemeColor) FAILED_HRESULT(GetThemeFont) FAILED_HRESULT(SHCreateItemFromParsingName)
 FAILED_HRESULT(SHGetStockIconInfo) FAILED_HRESULT(TaskDialog) FAILED_HRESULT(TaskDialogIndirect)
+
+/* ---- text on Mono's device contexts ----
+ * Under Mono, Graphics.GetHdc hands out the libgdiplus graphics itself and Font.ToHfont its libgdiplus font, so
+ * DrawTextExW measures and draws through libgdiplus, with the font and text colour that the caller selected into
+ * the device context just before, on the same thread. CreateFontIndirect makes a libgdiplus font from the LOGFONT;
+ * DeleteObject frees those fonts and leaves every other handle to its owner. */
+
+typedef struct
+{
+  float x, y, width, height;
+} rect_f;
+
+typedef struct created_font
+{
+  void *font;
+  struct created_font *next;
+} created_font;
+
+int GdipCreateFontFromLogfontW(void *dc, const void *logfont, void **font);
+int GdipDeleteFont(void *font);
+int GdipCreateStringFormat(int flags, int language, void **format);
+int GdipSetStringFormatAlign(void *format, int align);
+int GdipSetStringFormatLineAlign(void *format, int align);
+int GdipSetStringFormatTrimming(void *format, int trimming);
+int GdipSetStringFormatHotkeyPrefix(void *format, int prefix);
+int GdipDeleteStringFormat(void *format);
+int GdipMeasureString(void *graphics, const wchar *text, int length, void *font, const rect_f *layout, void *format, rect_f *bounds, int *fitted, int *lines);
+int GdipCreateSolidFill(uint32_t argb, void **brush);
+int GdipDrawString(void *graphics, const wchar *text, int length, void *font, const rect_f *layout, void *format, void *brush);
+int GdipDeleteBrush(void *brush);
+
+static __thread void *selected_font;
+static __thread uint32_t text_color;
+static __thread created_font *created_fonts;
+
+void *CreateFontIndirect(const void *logfont)
+{
+  created_font *entry;
+  void *font = NULL;
+  /* libgdiplus asks for a device context beside the LOGFONT but only checks that one is given */
+  if (GdipCreateFontFromLogfontW((void *)logfont, logfont, &font) != 0)
+    return NULL;
+  entry = malloc(sizeof(created_font));
+  entry->font = font;
+  entry->next = created_fonts;
+  created_fonts = entry;
+  return font;
+}
+
+int DeleteObject(void *object)
+{
+  created_font **entry;
+  for (entry = &created_fonts; *entry; entry = &(*entry)->next)
+    if ((*entry)->font == object)
+    {
+      created_font *found = *entry;
+      *entry = found->next;
+      GdipDeleteFont(found->font);
+      free(found);
+      return 1;
+    }
+  return 0;
+}
+
+/* Memory device contexts are never made here (CreateCompatibleDC answers NULL), so what is selected into a real
+ * device context is a font. */
+void *SelectObject(void *dc, void *object)
+{
+  void *previous = selected_font;
+  if (!dc)
+    return NULL;
+  selected_font = object;
+  return previous;
+}
+
+uint32_t SetTextColor(void *dc, uint32_t color)
+{
+  uint32_t previous = text_color;
+  text_color = color;
+  return previous;
+}
+
+/* DT_CENTER 1, DT_RIGHT 2, DT_VCENTER 4 and DT_BOTTOM 8 (single lines only), DT_WORDBREAK 0x10, DT_SINGLELINE 0x20,
+ * DT_CALCRECT 0x400, DT_NOPREFIX 0x800, DT_END_ELLIPSIS 0x8000, DT_HIDEPREFIX 0x100000. Returns the text height. */
+int DrawTextExW(void *dc, const wchar *text, int length, int32_t *rect, uint32_t flags, void *params)
+{
+  void *format = NULL, *brush = NULL;
+  rect_f layout, bounds = { 0, 0, 0, 0 };
+  int single = (flags & 0x20) || !(flags & 0x10);
+  if (!dc || !selected_font || !text)
+    return 0;
+  if (length < 0)
+    for (length = 0; text[length]; length++)
+      ;
+  GdipCreateStringFormat(single ? 0x1000 : 0, 0, &format);
+  GdipSetStringFormatAlign(format, flags & 1 ? 1 : flags & 2 ? 2 : 0);
+  GdipSetStringFormatLineAlign(format, !(flags & 0x20) ? 0 : flags & 4 ? 1 : flags & 8 ? 2 : 0);
+  GdipSetStringFormatTrimming(format, flags & 0x8000 ? 3 : 1);
+  GdipSetStringFormatHotkeyPrefix(format, flags & 0x800 ? 0 : flags & 0x100000 ? 2 : 1);
+  layout.x = rect[0];
+  layout.y = rect[1];
+  layout.width = rect[2] > rect[0] ? rect[2] - rect[0] : 0;
+  layout.height = rect[3] > rect[1] && !(flags & 0x400) ? rect[3] - rect[1] : 0;
+  GdipMeasureString(dc, text, length, selected_font, &layout, format, &bounds, NULL, NULL);
+  if (flags & 0x400)
+  {
+    rect[2] = rect[0] + (int)(bounds.width + 0.999f);
+    rect[3] = rect[1] + (int)(bounds.height + 0.999f);
+  }
+  else
+  {
+    GdipCreateSolidFill(0xFF000000 | (text_color & 0xFF) << 16 | (text_color & 0xFF00) | (text_color >> 16 & 0xFF), &brush);
+    GdipDrawString(dc, text, length, selected_font, &layout, format, brush);
+    GdipDeleteBrush(brush);
+  }
+  GdipDeleteStringFormat(format);
+  return (int)(bounds.height + 0.999f);
+}
 
 /* Screen resolution: the 96 dots per inch of an X display (LOGPIXELSX 88, LOGPIXELSY 90). */
 int GetDeviceCaps(void *dc, int index)
