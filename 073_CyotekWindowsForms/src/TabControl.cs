@@ -592,7 +592,9 @@ namespace Cyotek.Windows.Forms
         }
 
         /// <summary>
-        /// Swaps two pages' positions by assigning each to the other's index.
+        /// Swaps two pages' positions by taking both out and inserting each at the other's index,
+        /// the lower index first. (Mono's indexer setter removes the page at the index rather than
+        /// replacing it.)
         /// </summary>
         private void SwapTabPages(TabPage a, TabPage b)
         {
@@ -605,8 +607,19 @@ namespace Cyotek.Windows.Forms
             aIndex = pages.IndexOf(a);
             bIndex = pages.IndexOf(b);
 
-            pages[aIndex] = b;
-            pages[bIndex] = a;
+            pages.Remove(a);
+            pages.Remove(b);
+
+            if (aIndex < bIndex)
+            {
+                pages.Insert(aIndex, b);
+                pages.Insert(bIndex, a);
+            }
+            else
+            {
+                pages.Insert(bIndex, a);
+                pages.Insert(aIndex, b);
+            }
         }
 
         #endregion Private Members
