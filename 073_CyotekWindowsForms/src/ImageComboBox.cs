@@ -25,7 +25,6 @@ namespace Cyotek.Windows.Forms
     public ImageComboBox()
     {
       this.DrawMode = DrawMode.OwnerDrawFixed;
-      base.DropDownStyle = ComboBoxStyle.DropDownList;
       this.FullRowSelect = true;
       this.HighlightBackColor = SystemColors.Highlight;
       this.HighlightForeColor = SystemColors.HighlightText;
@@ -36,7 +35,7 @@ namespace Cyotek.Windows.Forms
 
     #region Properties
 
-    [DefaultValue(ComboBoxStyle.DropDownList)]
+    [DefaultValue(ComboBoxStyle.DropDown)]
     public new virtual ComboBoxStyle DropDownStyle
     {
       get { return base.DropDownStyle; }

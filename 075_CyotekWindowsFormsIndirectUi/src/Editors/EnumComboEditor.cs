@@ -20,7 +20,7 @@ namespace Cyotek.Windows.Forms.IndirectUi.Editors
 
     public EnumComboEditor()
     {
-      _comboBox = new ImageComboBox { Dock = DockStyle.Top };
+      _comboBox = new ImageComboBox { Dock = DockStyle.Top, DropDownStyle = ComboBoxStyle.DropDownList };
       _comboBox.SelectedIndexChanged += (sender, e) => this.OnComboChanged(e);
       this.Controls.Add(_comboBox);
       this.Height = _comboBox.Height;

@@ -18,7 +18,7 @@ namespace Cyotek.Windows.Forms.IndirectUi.Editors
 
     public StringItemComboEditor()
     {
-      _comboBox = new ImageComboBox { Dock = DockStyle.Top };
+      _comboBox = new ImageComboBox { Dock = DockStyle.Top, DropDownStyle = ComboBoxStyle.DropDownList };
       _comboBox.SelectedIndexChanged += (sender, e) => this.OnComboChanged(e);
       this.Controls.Add(_comboBox);
       this.Height = _comboBox.Height;
