@@ -92,7 +92,10 @@ namespace Cyotek.CopyTools
 
     public bool IsBusy => _isBusy;
 
-    public bool IsRunning => _thread != null && _thread.IsAlive;
+    /// <summary>
+    /// Whether the scheduler is started and enabled, so that due profiles are queued.
+    /// </summary>
+    public bool IsRunning => _enabled && this.IsStarted;
 
     public ProfileSet ProfileSet
     {
@@ -115,6 +118,8 @@ namespace Cyotek.CopyTools
         }
       }
     }
+
+    private bool IsStarted => _thread != null && _thread.IsAlive;
 
     #endregion
 
@@ -183,7 +188,7 @@ namespace Cyotek.CopyTools
 
     public void Start()
     {
-      if (!this.IsRunning)
+      if (!this.IsStarted)
       {
         _stopping = false;
         _thread = new Thread(this.Process)
@@ -202,7 +207,7 @@ namespace Cyotek.CopyTools
       this.Cancel();
       _signal.Set();
 
-      if (this.IsRunning && Thread.CurrentThread != _thread)
+      if (this.IsStarted && Thread.CurrentThread != _thread)
       {
         _thread.Join();
       }
