@@ -599,7 +599,8 @@ namespace Cyotek.CopyTools.Client
 
     protected override void OnOptionDialogInitializing(OptionDialogInitializationEventArgs e)
     {
-      if (e.Name == nameof(CopyToolsAppSettings))
+      // the group that Tools > Options asks for, whose pages the base form embeds
+      if (e.Name == "Settings")
       {
         global::Cyotek.ApplicationServices.ServiceManager.Current.AddService<UiSettingGroupPageCollection>(SettingsPageBuilder.CreateSettingPages());
 

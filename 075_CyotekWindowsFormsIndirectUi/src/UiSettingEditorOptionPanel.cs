@@ -84,6 +84,16 @@ namespace Cyotek.Windows.Forms.IndirectUi
             if (setting.Editor.IsDirty)
             {
               setting.Editor.Save();
+
+              // a setting is stored under its name unless it saves itself
+              if (setting.SaveSettingAction != null)
+              {
+                setting.SaveSettingAction(setting);
+              }
+              else
+              {
+                SettingsKey.DefaultSettings.SaveSetting<object>(setting.Name, setting.GetValue<object>());
+              }
             }
           }
         }
