@@ -49,10 +49,14 @@ namespace Cyotek.Windows.Forms
 
     #region Members
 
-    /// <inheritdoc />
+    /// <summary>
+    /// The handle is released rather than destroyed: Mono's X11 driver takes every window it
+    /// destroys for a control's and throws on this one, which stopped the program from closing.
+    /// The hidden window then goes with the process.
+    /// </summary>
     public void Dispose()
     {
-      this.DestroyHandle();
+      this.ReleaseHandle();
 
       GC.SuppressFinalize(this);
     }
