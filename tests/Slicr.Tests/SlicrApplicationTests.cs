@@ -59,7 +59,7 @@ namespace Slicr.Tests
 
       // the wizards and the import hand a new project to the application like this
       application = _form.Value;
-      application.NewFile();
+      NewFile(application);
       application.ActiveProject = project;
       nudge = CreateCommand<NudgeRightCommand>();
       exclude = CreateCommand<ExcludeSelectedItemCommand>();
@@ -100,7 +100,7 @@ namespace Slicr.Tests
       project = new SlicrProject();
       project.LoadImage(this.CreateImage("image.png"));
       project.Segments.Add(25, 0, 20, SegmentOrientation.Vertical);
-      application.NewFile();
+      NewFile(application);
       application.ActiveProject = project;
 
       // the templates view as its tab builds it: Add, then the content typed into its text box
@@ -126,7 +126,7 @@ namespace Slicr.Tests
       File.WriteAllLines(fileName, new[] { "left = 0 0 25 20", "right = 25 0 15 20", "not a sprite" });
 
       application = _form.Value;
-      application.NewFile();
+      NewFile(application);
 
       typeof(ImportSpriteSheetCommand).GetMethod("Import", BindingFlags.Instance | BindingFlags.NonPublic).Invoke(CreateCommand<ImportSpriteSheetCommand>(), new object[] { fileName, this.CreateImage("sheet.png") });
 
@@ -143,6 +143,13 @@ namespace Slicr.Tests
       command.Initialize(ServiceManager.Current.StartupMode, ServiceManager.Current.Container);
 
       return command;
+    }
+
+    private static void NewFile(ISlicrApplication application)
+    {
+      // the tests share one form, and a project changed by an earlier test would make New ask to save it
+      ((IDirty)application).IsDirty = false;
+      application.NewFile();
     }
 
     private static IEnumerable<T> FindControls<T>(Control parent)
