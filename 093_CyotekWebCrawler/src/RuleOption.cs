@@ -39,9 +39,10 @@ namespace Cyotek.Web.Crawler
     AssumeResponseTypeMatchesRequest = 1 << 19,
     ExcludeFromProcessRules = 1 << 20,
 
-    // names the New Project Wizard (080) uses: its catch-all file type rule excludes (Apply) and is marked as added
-    // by the wizard, not by the user (Implied)
-    Apply = Exclude,
+    // names the New Project Wizard (080) uses for its catch-all file type rule: it applies to every address with no
+    // action of its own (Apply), and what it matches is left out once the response shows it is not a page (Implied),
+    // so the pages are still copied and the include rules after it keep the chosen file types
+    Apply = None,
     Implied = 1 << 21
   }
 }

@@ -21,8 +21,9 @@ namespace Cyotek.Web.Crawler
       long length = result.ContentLength;
 
       // The checks run in priority order and the first match wins, so a resource that is both
-      // excluded and too large is reported as excluded.
-      if (this.allowRedirects && this.project.IsContentTypeExcluded(parentUri.Uri, mimeType))
+      // excluded and too large is reported as excluded. A rule marked Implied excludes only what is
+      // not a page.
+      if ((this.allowRedirects && this.project.IsContentTypeExcluded(parentUri.Uri, mimeType)) || (this.project.Rules.IsMatchFor(parentUri.Uri, RuleOption.Implied) && !MimeHelpers.IsHtml(mimeType)))
       {
         reason = SkipReason.Excluded;
       }

@@ -83,6 +83,27 @@ namespace WebCopy.Tests
     }
 
     [Fact]
+    public void CopyWebsite_CustomFileTypesSaveThePagesAndTheChosenTypes()
+    {
+      WebCopyProject project;
+
+      project = new WebCopyProject { Uri = _root, SaveFolder = _folder, CreateFolderForDomain = false };
+
+      // the rules the New Project Wizard writes for a custom file type list with only .png ticked
+      project.Rules.Add(new Rule { Pattern = @"\.*", Options = RuleOption.Apply | RuleOption.Implied, Component = RuleComponent.Extension });
+      project.Rules.Add(new Rule { Pattern = ".png", Options = RuleOption.Include, Component = RuleComponent.Extension });
+
+      using (WebsiteCopier copier = new WebsiteCopier(project))
+      {
+        copier.CopyWebsite(project, false);
+      }
+
+      Assert.True(File.Exists(Path.Combine(_folder, "sub", "page.html")));
+      Assert.True(File.Exists(Path.Combine(_folder, "logo.png")));
+      Assert.False(File.Exists(Path.Combine(_folder, "style.css")));
+    }
+
+    [Fact]
     public void Project_SavesAndLoadsBack()
     {
       WebCopyProject project;
