@@ -13,7 +13,7 @@ using Cyotek.Windows.Forms.Design;
 
 namespace Cyotek.Web.Crawler.Ui
 {
-  public class SiteBrowserTreeView : Cyotek.Windows.Forms.TreeView, IActionProcessor
+  public class SiteBrowserTreeView : Cyotek.Windows.Forms.TreeView, IActionProcessor, IViewerInterface
   {
     #region Public Events
     [Category("Action")]
@@ -59,6 +59,7 @@ namespace Cyotek.Web.Crawler.Ui
     private SiteBrowserTextParts _textParts;
     private bool _useShellIcons;
     private LinkInfoWalker _walker;
+    private IViewer _view;
     #endregion
     #region Public Constructors
     public SiteBrowserTreeView()
@@ -249,6 +250,46 @@ namespace Cyotek.Web.Crawler.Ui
 
       return result;
     }
+    #endregion
+
+    #region IViewerInterface
+
+    // As the sitemap view, the tree shows the project the host opens or creates; the host fills it again after a crawl.
+
+    bool IViewerInterface.IsActive => _view != null && ServiceManager.Current.Application.IsViewActive(_view);
+
+    IViewer IViewerInterface.View => _view;
+
+    void IViewerInterface.Activated()
+    { }
+
+    void IViewerInterface.FileCreated()
+    {
+      ((IViewerInterface)this).FileOpened();
+    }
+
+    void IViewerInterface.FileOpened()
+    {
+      this.Project = ServiceManager.Current.GetService<WebCrawlerProject>();
+      this.Populate();
+    }
+
+    void IViewerInterface.Initialize(IViewer view)
+    {
+      _view = view;
+    }
+
+    void IViewerInterface.OnStartupComplete()
+    { }
+
+    void IViewerInterface.RequestRefresh()
+    {
+      this.Populate();
+    }
+
+    void IViewerInterface.SettingsChanged()
+    { }
+
     #endregion
     #region Protected Methods
     protected override void Dispose(bool disposing)
@@ -507,7 +548,7 @@ namespace Cyotek.Web.Crawler.Ui
 
           if (child.HasChildren)
           {
-            childNode.Nodes.Add(EmbeddedStringTable.LookupString(4955), string.Empty);
+            childNode.Nodes.Add(EmbeddedStringTable.LookupString(3467), string.Empty);
           }
 
           node.Nodes.Add(childNode);

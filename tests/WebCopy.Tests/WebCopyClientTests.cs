@@ -173,6 +173,29 @@ namespace WebCopy.Tests
     }
 
     [Fact]
+    public void SitemapView_ShowsThePagesOfTheOpenProject()
+    {
+      MainForm form;
+      WebCopyProject project;
+      TreeView tree;
+
+      project = new WebCopyProject { Uri = _root, SaveFolder = _folder, CreateFolderForDomain = false };
+
+      using (WebsiteCopier copier = new WebsiteCopier(project))
+      {
+        copier.CopyWebsite(project, false);
+      }
+
+      using (form = this.CreateForm())
+      {
+        ((IWebCopyApplication)form).OpenFile(project);
+        tree = (TreeView)ServiceManager.Current.ViewerManager["SiteBrowserViewer"].Interface;
+
+        Assert.Contains(tree.Nodes[0].Nodes.Cast<TreeNode>(), node => node.Name == _root + "a,b.html");
+      }
+    }
+
+    [Fact]
     public void ToolbarBoxes_SetTheAddressAndFolderOfTheOpenProject()
     {
       MainForm form;
@@ -213,6 +236,7 @@ namespace WebCopy.Tests
 
       form = new MainForm();
       ServiceManager.Current.AddService<IApplication>(form);
+      ServiceManager.Current.ViewerManager.Add(new SiteBrowserViewer());
 
       return form;
     }

@@ -33,6 +33,8 @@ namespace Cyotek.WebCopy.Client
 
     private const string SettingsOptionsName = "Settings";
 
+    private const string SiteBrowserViewName = "SiteBrowserViewer";
+
     private const string WebCrawlerOptionsName = "Web Crawler";
 
     #endregion
@@ -97,6 +99,7 @@ namespace Cyotek.WebCopy.Client
       IToolbar toolbar;
       ResultsListView results;
       System.Windows.Forms.ListView list;
+      SiteBrowserTreeView tree;
 
       menu = application.MainMenu.AddMenu("fileToolStripMenuItem", "&File");
       AddItems(menu, commands, typeof(NewFileCommand), typeof(OpenFileCommand), typeof(SaveFileCommand), typeof(SaveFileAsCommand), null, typeof(CopyWebsiteCommand), null, typeof(NewProjectWizardCommand), null, typeof(ExitCommand));
@@ -138,6 +141,24 @@ namespace Cyotek.WebCopy.Client
       menu.AddSeparator();
       menu.AddMenuItem(commands.Add(new UriListLinkPropertiesCommand("UriListLinkProperties", list)));
       results.ContextMenuStrip = (ContextMenuStrip)menu;
+
+      // the sitemap's context menu: the same commands for the selected page or folder
+      tree = (SiteBrowserTreeView)application.Views[SiteBrowserViewName].Interface;
+      menu = application.ContextMenus.Add("SiteBrowserContextMenu", "Sitemap");
+      menu.AddMenuItem(commands.Add(new UriNodeOpenUrlCommand("UriNodeOpenUrl", tree)));
+      menu.AddMenuItem(commands.Add(new UriNodeOpenLocalFileCommand("UriNodeOpenLocalFile", tree)));
+      menu.AddMenuItem(commands.Add(new UriNodeOpenLocalFolderCommand("UriNodeOpenLocalFolder", tree)));
+      menu.AddMenuItem(commands.Add(new UriNodeEditLocalFileCommand("UriNodeEditLocalFile", tree)));
+      menu.AddSeparator();
+      menu.AddMenuItem(commands.Add(new UriNodeAddRuleCommand("UriNodeAddRule", tree)));
+      menu.AddToggleMenu(commands.Add(new UriNodeAutoRuleCommand("UriNodeAutoRule", tree)));
+      menu.AddSeparator();
+      menu.AddMenuItem(commands.Add(new UriNodeCopyUrlCommand("UriNodeCopyUrl", tree)));
+      menu.AddSeparator();
+      menu.AddMenuItem(commands.Add(new UriNodeLinkMapCommand("UriNodeLinkMap", tree)));
+      menu.AddSeparator();
+      menu.AddMenuItem(commands.Add(new UriNodeLinkPropertiesCommand("UriNodeLinkProperties", tree)));
+      tree.ContextMenuStrip = (ContextMenuStrip)menu;
 
       toolbar = application.Toolbars.Add("Standard");
       toolbar.AddButton(commands[typeof(NewProjectWizardCommand)]);
@@ -244,6 +265,7 @@ namespace Cyotek.WebCopy.Client
       else
       {
         this.StatusText = string.Empty;
+        ((IViewerInterface)ServiceManager.Current.ViewerManager[SiteBrowserViewName].Interface).RequestRefresh();
         this.CopiedWebsite?.Invoke(this, new CopiedWebsiteEventArgs());
       }
     }

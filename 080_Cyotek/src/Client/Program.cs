@@ -47,6 +47,7 @@ namespace Cyotek.WebCopy.Client
         commandManager.RegisterAssembly(typeof(AutoScrollToggleCommand).Assembly);
         commandManager.RegisterAssemblies();
         ServiceManager.Current.ViewerManager.Add(new CrawlResultsViewer());
+        ServiceManager.Current.ViewerManager.Add(new SiteBrowserViewer());
 
         // the menus look up commands by type, so they are built after registration (and before the
         // add-ins load, as they add to the Map menu and tool bar)
