@@ -181,10 +181,10 @@ namespace Cyotek.Windows.Forms
         case CheckBox ckb:
           ckb.CheckedChanged += this.ControlChangedHandler;
           break;
-        case RadioButton rdo:
+        case System.Windows.Forms.RadioButton rdo:
           rdo.CheckedChanged += this.ControlChangedHandler;
           break;
-        case ComboBox cbo:
+        case System.Windows.Forms.ComboBox cbo:
           cbo.SelectedIndexChanged += this.ControlChangedHandler;
           // Both events are hooked so typing into an editable combo counts as well as picking an
           // item. A single change may raise PropertyChanged twice.

@@ -1,10 +1,13 @@
 using System;
 using System.IO;
+using System.Linq;
 using System.Net;
 using System.Net.Sockets;
 using System.Text;
+using Cyotek;
 using Cyotek.Web.Crawler;
 using Cyotek.Web.Crawler.Ui;
+using Cyotek.Web.Crawler.Ui.Design;
 using Cyotek.Web.Crawler.Validators;
 using Cyotek.WebCopy;
 using Xunit;
@@ -15,11 +18,38 @@ using Xunit;
 namespace WebCopy.Tests
 {
   /// <summary>
-  /// The crawler UI library (077): link map export and the crawl mode editor of the new project wizard (080).
+  /// The crawler UI library (077): link map export, a project properties page and the crawl mode editor of the new
+  /// project wizard (080).
   /// </summary>
   public class CrawlerUiTests
   {
     #region Tests
+
+    [Fact]
+    public void AdditionalUrlsEditor_SwitchesTheProjectBackToTheTypedAddresses()
+    {
+      WebCopyProject project;
+      IOptionPage page;
+
+      // saved with a file as the address source and no file name, which "View all downloaded links" refuses
+      project = new WebCopyProject { AdditionalUriSource = UriListSource.File };
+
+      using (AdditionalUrlsEditor editor = new AdditionalUrlsEditor())
+      {
+        page = editor;
+        page.Initialize(null, null);
+        page.SettingsObject = project;
+        page.ReadSettings();
+
+        editor.Controls.OfType<System.Windows.Forms.RadioButton>().First(button => !button.Checked).Checked = true;
+
+        // the options dialog writes only the pages marked changed
+        Assert.True(page.IsDirty);
+        page.WriteSettings();
+      }
+
+      Assert.Equal(UriListSource.Collection, project.AdditionalUriSource);
+    }
 
     [Fact]
     public void CrawlModeEditor_KeepsModeAndSameHostFlag()
