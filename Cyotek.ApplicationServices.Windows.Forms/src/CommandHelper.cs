@@ -1,7 +1,8 @@
-// Helpers that build and refresh the tool strip items of the generation A command strips (the classes are missing
-// from the parts; each strip names its own helper, all share one implementation).
+// Helpers that build and refresh the tool strip items of the generation A command strips and run their commands (the
+// classes are missing from the parts; each strip names its own helper, all share one implementation).
 using System;
 using System.Drawing;
+using System.Threading.Tasks;
 using System.Windows.Forms;
 
 namespace Cyotek.ApplicationServices.Windows.Forms
@@ -9,6 +10,32 @@ namespace Cyotek.ApplicationServices.Windows.Forms
   internal static class CommandHelper
   {
     #region Methods
+
+    /// <summary>
+    /// Runs the command as it asks, awaited or not. The hosts call this from async void click handlers, whose
+    /// exceptions reach no caller, so a failure is handed to the command manager, whose handler shows it.
+    /// </summary>
+    public static async Task ExecuteAsync(ICommand command, CommandSource commandSource, params object[] arguments)
+    {
+      try
+      {
+        if (command.AsynchronousExecution)
+        {
+          await command.ExecuteAsync(commandSource, arguments);
+        }
+        else
+        {
+          command.Execute(commandSource, arguments);
+        }
+      }
+      catch (Exception ex)
+      {
+        if (!((CommandManager)ServiceManager.Current.CommandManager).ExceptionHandler(command.GetType(), command, ex))
+        {
+          throw;
+        }
+      }
+    }
 
     /// <summary>
     /// Names the item after the command, so strips can find it by the command's name.

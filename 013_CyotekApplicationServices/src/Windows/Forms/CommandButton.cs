@@ -163,16 +163,9 @@ namespace Cyotek.ApplicationServices.Windows.Forms
       // The base Click event is raised in every case.
       if (_command != null && _command.Validate() && _command.Enabled)
       {
-        if (_command.AsynchronousExecution)
-        {
-          // The await returns to the UI thread, so base.OnClick below runs after an asynchronous
-          // command has finished.
-          await _command.ExecuteAsync(CommandSource.Button);
-        }
-        else
-        {
-          _command.Execute(CommandSource.Button);
-        }
+        // The await returns to the UI thread, so base.OnClick below runs after an asynchronous
+        // command has finished.
+        await CommandHelper.ExecuteAsync(_command, CommandSource.Button);
       }
 
       // Click subscribers are notified after the command has run, not before.

@@ -72,7 +72,8 @@ namespace Cyotek.ApplicationServices.Windows.Forms
     }
 
     /// <summary>
-    /// Being async void, an exception from ExecuteAsync is not returned to the caller of OnClick.
+    /// Being async void, an exception from the command is not returned to the caller of OnClick; it is handed to
+    /// the command manager, whose handler shows it.
     /// </summary>
     async protected override void OnClick(EventArgs e)
     {
@@ -91,14 +92,7 @@ namespace Cyotek.ApplicationServices.Windows.Forms
           ((IAction)this._command).Selected = this.Checked;
         }
 
-        if (this._command.AsynchronousExecution)
-        {
-          await this._command.ExecuteAsync(CommandSource.Ui);
-        }
-        else
-        {
-          this._command.Execute(CommandSource.Ui);
-        }
+        await CommandHelper.ExecuteAsync(this._command, CommandSource.Ui);
       }
     }
 

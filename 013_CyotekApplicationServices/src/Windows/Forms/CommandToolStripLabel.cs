@@ -103,16 +103,9 @@ namespace Cyotek.ApplicationServices.Windows.Forms
         return;
       }
 
-      if (_command.AsynchronousExecution)
-      {
-        // Awaiting keeps the message loop running while the command works. Any state changes it
-        // raises may arrive off the UI thread, which the Invoke checks handle.
-        await _command.ExecuteAsync(CommandSource.UserInterface);
-      }
-      else
-      {
-        _command.Execute(CommandSource.UserInterface);
-      }
+      // Awaiting keeps the message loop running while the command works. Any state changes it
+      // raises may arrive off the UI thread, which the Invoke checks handle.
+      await CommandHelper.ExecuteAsync(_command, CommandSource.UserInterface);
     }
 
     #endregion

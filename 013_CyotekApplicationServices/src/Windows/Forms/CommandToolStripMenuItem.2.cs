@@ -219,24 +219,7 @@ namespace Cyotek.ApplicationServices.Windows.Forms
 
           // This is an async void event override, so an exception thrown by the command is not
           // returned to the caller; it is handed to the command manager, whose handler shows it.
-          try
-          {
-            if (this._command.AsynchronousExecution)
-            {
-              await this._command.ExecuteAsync(CommandSource.Menu);
-            }
-            else
-            {
-              this._command.Execute(CommandSource.Menu);
-            }
-          }
-          catch (Exception ex)
-          {
-            if (!((CommandManager)ServiceManager.Current.CommandManager).ExceptionHandler(this._command.GetType(), this._command, ex))
-            {
-              throw;
-            }
-          }
+          await CommandHelper.ExecuteAsync(this._command, CommandSource.Menu);
         }
       }
     }
@@ -396,14 +379,7 @@ namespace Cyotek.ApplicationServices.Windows.Forms
       {
         menuItem = (ToolStripMenuItem)sender;
 
-        if (this._command.AsynchronousExecution)
-        {
-          await this._command.ExecuteAsync(CommandSource.List, menuItem.Tag);
-        }
-        else
-        {
-          this._command.Execute(CommandSource.List, menuItem.Tag);
-        }
+        await CommandHelper.ExecuteAsync(this._command, CommandSource.List, menuItem.Tag);
       }
     }
 

@@ -91,14 +91,7 @@ namespace Cyotek.ApplicationServices.Windows.Forms
 
       if (_command != null && _command.Validate() && _command.Enabled && (owner == null || owner.Enabled))
       {
-        if (_command.AsynchronousExecution)
-        {
-          await _command.ExecuteAsync(CommandSource.Control);
-        }
-        else
-        {
-          _command.Execute(CommandSource.Control);
-        }
+        await CommandHelper.ExecuteAsync(_command, CommandSource.Control);
       }
     }
 
@@ -148,16 +141,9 @@ namespace Cyotek.ApplicationServices.Windows.Forms
         ToolStripMenuItem menuItem;
 
         menuItem = (ToolStripMenuItem)sender;
-        if (_command.AsynchronousExecution)
-        {
-          // The clicked item's Tag is passed as the value, so each entry runs the same command
-          // with its own argument.
-          await _command.ExecuteAsync(CommandSource.Control, menuItem.Tag);
-        }
-        else
-        {
-          _command.Execute(CommandSource.Control, menuItem.Tag);
-        }
+        // The clicked item's Tag is passed as the value, so each entry runs the same command
+        // with its own argument.
+        await CommandHelper.ExecuteAsync(_command, CommandSource.Control, menuItem.Tag);
       }
     }
 

@@ -81,14 +81,7 @@ namespace Cyotek.ApplicationServices.Windows.Forms
       // as a disabled command does.
       if (_command != null && _command.Validate() && ((IAction)_command).Enabled && (item == null || item.Enabled))
       {
-        if (_command.AsynchronousExecution)
-        {
-          await _command.ExecuteAsync(CommandSource.Toolbar);
-        }
-        else
-        {
-          _command.Execute(CommandSource.Toolbar);
-        }
+        await CommandHelper.ExecuteAsync(_command, CommandSource.Toolbar);
       }
     }
 
