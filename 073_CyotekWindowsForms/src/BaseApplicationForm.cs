@@ -266,25 +266,6 @@ namespace Cyotek.Windows.Forms
       drgevent.Effect = drgevent.Data.GetDataPresent(DataFormats.FileDrop, false) ? DragDropEffects.Copy : DragDropEffects.None;
     }
 
-    protected override void OnEnabledChanged(EventArgs e)
-    {
-      Control control;
-
-      base.OnEnabledChanged(e);
-
-      // Mono disables the form while a modal dialog is open and enables it again when the dialog
-      // closes, but without a window manager nothing activates the form, so the focus the dialog
-      // took is not given back and no key reaches the form. The active control gets it back here.
-      control = this.Enabled ? this.ActiveControl : null;
-
-      while (control is ContainerControl container && container.ActiveControl != null)
-      {
-        control = container.ActiveControl;
-      }
-
-      control?.Focus();
-    }
-
     protected virtual void OnFileDrop(string fileName)
     {
     }

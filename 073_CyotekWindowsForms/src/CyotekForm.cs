@@ -350,6 +350,25 @@ namespace Cyotek.Windows.Forms
       Application.DoEvents();
     }
 
+    protected override void OnEnabledChanged(EventArgs e)
+    {
+      Control control;
+
+      base.OnEnabledChanged(e);
+
+      // Mono disables the form while a modal dialog is open and enables it again when the dialog
+      // closes, but without a window manager nothing activates the form, so the focus the dialog
+      // took is not given back and no key reaches the form. The active control gets it back here.
+      control = this.Enabled ? this.ActiveControl : null;
+
+      while (control is ContainerControl container && container.ActiveControl != null)
+      {
+        control = container.ActiveControl;
+      }
+
+      control?.Focus();
+    }
+
     /// <summary>
     /// Raises the <see cref="E:System.Windows.Forms.Control.FontChanged" /> event.
     /// </summary>

@@ -9,9 +9,9 @@ namespace WinForms.Tests
   public class FormTests
   {
     [Fact]
-    public void MainFormGivesTheFocusBackWhenADialogCloses()
+    public void FormGivesTheFocusBackWhenADialogCloses()
     {
-      using (BaseApplicationForm form = new BaseApplicationForm())
+      using (CyotekForm form = new CyotekForm())
       using (Form dialog = new Form())
       {
         System.Windows.Forms.ListView listView = new System.Windows.Forms.ListView { Dock = DockStyle.Fill };
