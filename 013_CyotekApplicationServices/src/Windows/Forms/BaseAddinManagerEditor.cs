@@ -4,6 +4,7 @@ namespace Cyotek.ApplicationServices.Windows.Forms
   using System.ComponentModel;
   using System.Diagnostics.CodeAnalysis;
   using System.Drawing;
+  using System.Linq;
   using System.Windows.Forms;
   using Cyotek.Windows.Forms;
   using Cyotek.Windows.Forms.IndirectUi;
@@ -15,6 +16,8 @@ namespace Cyotek.ApplicationServices.Windows.Forms
   public class BaseAddinManagerEditor : OptionPanel
   {
     #region Instance Fields
+
+    private IAddin[] _addins;
 
     private PluginDiscoverer _plugins;
 
@@ -76,6 +79,9 @@ namespace Cyotek.ApplicationServices.Windows.Forms
       // A fresh discoverer is built for the current group on every read, so a change to
       // PluginGroup takes effect at the next ReadSettings.
       _plugins = new PluginDiscoverer(_pluginGroup);
+      // The add-ins the add-in manager loaded from the program's folder have no manifest; they are
+      // listed after the group's manifests.
+      _addins = ServiceManager.Current.AddinManager.ToArray();
       this.RefreshScripts();
 
       base.ReadSettings();
@@ -101,7 +107,18 @@ namespace Cyotek.ApplicationServices.Windows.Forms
       index = _scriptsList.SelectedIndex;
 
       // SelectedIndex is -1 when there is no selection, and then every detail field is blanked.
-      if (index != -1)
+      if (index >= _plugins.Count)
+      {
+        IAddin addin;
+
+        addin = _addins[index - _plugins.Count];
+
+        _fileNameTextBox.Text = addin.GetType().Assembly.Location;
+        _descriptionTextBox.Text = addin.Description;
+        _uriDisplay.Text = addin.Author;
+        _uriDisplay.Tag = string.IsNullOrEmpty(addin.AuthorUri) ? null : new Uri(addin.AuthorUri);
+      }
+      else if (index != -1)
       {
         PluginManifest plugin;
 
@@ -142,6 +159,11 @@ namespace Cyotek.ApplicationServices.Windows.Forms
       for (int i = 0; i < _plugins.Count; i++)
       {
         _scriptsList.Items.Add(((PluginSupportInfo)_plugins[i]).DisplayName, _plugins.GetEnabled(i));
+      }
+
+      foreach (IAddin addin in _addins)
+      {
+        _scriptsList.Items.Add(addin.Title, true);
       }
 
       _scriptsList.EndUpdate();
