@@ -58,6 +58,28 @@ namespace AppServicesForms.Tests
     }
 
     [Fact]
+    public void AddinManagerEditor_ListsTheLoadedAddins()
+    {
+      AddinManager addins;
+      CheckedListBox list;
+
+      addins = Shell.Services.AddinManager;
+
+      if (!addins.ContainsKey(typeof(TestAddin)))
+      {
+        addins.Add(new TestAddin());
+      }
+
+      using (AddinManagerEditor editor = new AddinManagerEditor())
+      {
+        editor.ReadSettings();
+        list = (CheckedListBox)editor.Controls.Find("_scriptsList", true).Single();
+
+        Assert.Equal(new object[] { typeof(TestAddin).FullName }, list.CheckedItems.Cast<object>().ToArray());
+      }
+    }
+
+    [Fact]
     public void MainForm_IsCreatedWithMenusAndToolbar()
     {
       TestForm form;
@@ -126,7 +148,7 @@ namespace AppServicesForms.Tests
     }
 
     [Fact]
-    public void MenuItem_FailingCommand_IsHandedToCommandManagerHandler()
+    public void MenuItemAndToolbarButton_FailingCommand_IsHandedToCommandManagerHandler()
     {
       CommandManager commandManager;
       FailingCommand command;
@@ -135,7 +157,6 @@ namespace AppServicesForms.Tests
 
       commandManager = (CommandManager)Shell.Services.CommandManager;
       command = new FailingCommand();
-      handled = null;
       handler = (sender, e) =>
       {
         handled = e;
@@ -145,13 +166,18 @@ namespace AppServicesForms.Tests
 
       try
       {
-        using (CommandToolStripMenuItem item = new CommandToolStripMenuItem(command))
+        foreach (ToolStripItem item in new ToolStripItem[] { new CommandToolStripMenuItem(command), new CommandToolStripButton(command) })
         {
-          item.PerformClick();
-        }
+          handled = null;
 
-        Assert.Same(command, handled?.Command);
-        Assert.Equal("failed", handled.Exception.Message);
+          using (item)
+          {
+            item.PerformClick();
+          }
+
+          Assert.Same(command, handled?.Command);
+          Assert.Equal("failed", handled.Exception.Message);
+        }
       }
       finally
       {
